@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using Obneza.Common;
 using Obneza.HsHotelDAL.MealDAL;
+using WeiShengHuoDataSetTableAdapters = Obneza.HsHotelDAL.MealDAL.WeiShengHuoDataSetTableAdapters;
 
 namespace Obneza.Meal
 {

@@ -1,6 +1,5 @@
 using Obneza.Meal;
 using System.Threading;
-using Obneza.HsBLL;
 
 namespace Obneza.Meal
 {

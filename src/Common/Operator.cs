@@ -1,0 +1,27 @@
+using Obneza.HsHotelDAL;
+using Obneza.HsHotelDAL.EmployeeDataSetTableAdapters;
+
+namespace Obneza.Common
+{
+    /// <summary>
+    /// Checks an employee's number and password against the Employees table.
+    /// </summary>
+    public class Operator
+    {
+        public bool Login(string no, string password, ref EmployeeDataSet.EmployeesRow employee)
+        {
+            EmployeeDataSet.EmployeesDataTable employees = new EmployeesTableAdapter().GetDataByEmployeeNo(no);
+            if (employees.Count == 0 || employees[0].Password != HotelPassword.EncryptPasswordDES(password))
+            {
+                return false;
+            }
+            employee = employees[0];
+            return true;
+        }
+
+        public bool LoginPDA(string no, string password, string PDAno, string apNo, ref EmployeeDataSet.EmployeesRow employee)
+        {
+            return Login(no, password, ref employee);
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using System.Configuration;
+using System.Data;
+using Npgsql;
+
+namespace Obneza.HsHotelDAL
+{
+    /// <summary>
+    /// The base of every TableAdapter: owns the connection (the HsHotelDALConnectionString
+    /// setting) and runs the adapters' SQL. Values are passed as parameters @p0, @p1, ...
+    /// in the order given.
+    /// </summary>
+    public abstract class TableAdapterBase
+    {
+        public static string ConnectionString
+        {
+            get { return ConfigurationManager.ConnectionStrings["HsHotelDALConnectionString"].ConnectionString; }
+        }
+
+        private int commandTimeout = 30;
+
+        public int CommandTimeout
+        {
+            get { return commandTimeout; }
+            set { commandTimeout = value; }
+        }
+
+        public static NpgsqlConnection OpenConnection()
+        {
+            NpgsqlConnection connection = new NpgsqlConnection(ConnectionString);
+            connection.Open();
+            return connection;
+        }
+
+        protected NpgsqlCommand CreateCommand(NpgsqlConnection connection, string sql, object[] values)
+        {
+            NpgsqlCommand command = new NpgsqlCommand(sql, connection);
+            command.CommandTimeout = commandTimeout;
+            for (int i = 0; i < values.Length; i++)
+            {
+                command.Parameters.AddWithValue("p" + i, values[i] ?? DBNull.Value);
+            }
+            return command;
+        }
+
+        protected int Fill(DataTable table, string sql, params object[] values)
+        {
+            using (NpgsqlConnection connection = OpenConnection())
+            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(CreateCommand(connection, sql, values)))
+            {
+                return adapter.Fill(table);
+            }
+        }
+
+        protected T GetData<T>(string sql, params object[] values) where T : DataTable, new()
+        {
+            T table = new T();
+            Fill(table, sql, values);
+            return table;
+        }
+
+        protected int Execute(string sql, params object[] values)
+        {
+            using (NpgsqlConnection connection = OpenConnection())
+            {
+                return CreateCommand(connection, sql, values).ExecuteNonQuery();
+            }
+        }
+
+        protected object Scalar(string sql, params object[] values)
+        {
+            using (NpgsqlConnection connection = OpenConnection())
+            {
+                object result = CreateCommand(connection, sql, values).ExecuteScalar();
+                return result == DBNull.Value ? null : result;
+            }
+        }
+
+        /// <summary>
+        /// Writes the added, changed and deleted rows of the table back to dbo.tableName by its
+        /// primary key.
+        /// </summary>
+        protected int Update(DataTable table, string tableName)
+        {
+            using (NpgsqlConnection connection = OpenConnection())
+            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(CreateCommand(connection, "select * from dbo." + tableName, new object[0])))
+            using (NpgsqlCommandBuilder builder = new NpgsqlCommandBuilder(adapter))
+            {
+                return adapter.Update(table);
+            }
+        }
+    }
+}
