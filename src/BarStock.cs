@@ -1,6 +1,6 @@
 using System;
 using Obneza.Common;
-using Obneza.TalvoZoDAL.MealDAL.BarStockDataSet;
+using Obneza.HsHotelDAL.MealDAL.BarStockDataSet;
 
 
 namespace Obneza.Meal
@@ -50,7 +50,7 @@ namespace Obneza.Meal
             for (int i = 0; i < carryMonth4Number; i++)
             {
                 string stockMonth = monthCurrent.ToString("yyyyMM");
-                iStock.BarCarryOver(barNo, stockMonth, TalvoZoEnvironment.CurrentOperator.Id, string.Empty);
+                iStock.BarCarryOver(barNo, stockMonth, HsHotelEnvironment.CurrentOperator.Id, string.Empty);
                 monthCurrent = monthCurrent.AddMonths(1);
             }
         }
@@ -62,7 +62,7 @@ namespace Obneza.Meal
 
         public void BarStockCarryOver(Guid BarId, string CarryOverMonth, string comment)
         {
-            iStock.BarStockCarryOver(BarId, CarryOverMonth, TalvoZoEnvironment.CurrentOperator.Id, comment);
+            iStock.BarStockCarryOver(BarId, CarryOverMonth, HsHotelEnvironment.CurrentOperator.Id, comment);
         }
 
         /// <summary>
@@ -94,14 +94,14 @@ namespace Obneza.Meal
             {
                 // If there is still no "yyyyMM" value, the server time is returned as is, not
                 // moved to the first of the month.
-                CurrentmonthDate = TalvoZoEnvironment.GetServerDatetime();
+                CurrentmonthDate = HsHotelEnvironment.GetServerDatetime();
             }
             return CurrentmonthDate;
         }
 
         public void InitializeBar(string barNo, ref string lastStockMonth)
         {
-            iStock.InitializeBar(barNo, TalvoZoEnvironment.CurrentOperator.Id, ref lastStockMonth);
+            iStock.InitializeBar(barNo, HsHotelEnvironment.CurrentOperator.Id, ref lastStockMonth);
         }
     }
 }

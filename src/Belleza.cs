@@ -2,9 +2,9 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Data;
-using Obneza.TalvoZoDAL.MealDAL.MealBusinessBaseInfoDataSet;
+using static Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSet;
 using Obneza.Common;
-using Obneza.TalvoZoDAL.HotelBaseInfoDataSet;
+using static Obneza.HsHotelDAL.HotelBaseInfoDataSet;
 
 namespace Obneza.Meal
 {
@@ -94,7 +94,7 @@ namespace Obneza.Meal
         {
             get
             {
-                TalvoZoDAL.HotelBaseInfoDataSet.PaymentMethodsDataTable defaultPayTable = new PaymentMethod().GetPaymentMethods();
+                HsHotelDAL.HotelBaseInfoDataSet.PaymentMethodsDataTable defaultPayTable = new PaymentMethod().GetPaymentMethods();
                 IBelleZaPaymentMethodsDataTable result = new IBelleZaPaymentMethodsDataTable();
                 IBelleZaPaymentMethodsDataTable saveData = iDBBelleza.GetPaymentMethods();
                 foreach (PaymentMethodsRow row in defaultPayTable)
@@ -288,7 +288,7 @@ namespace Obneza.Meal
         private static IList<PaymentMethodsRow> GetPayMethodsByHL(EnumBellezaPayMethod payMethod)
         {
             IList<PaymentMethodsRow> result = new List<PaymentMethodsRow>();
-            TalvoZoDAL.HotelBaseInfoDataSet.PaymentMethodsDataTable methods = new PaymentMethod().GetPaymentMethods();
+            HsHotelDAL.HotelBaseInfoDataSet.PaymentMethodsDataTable methods = new PaymentMethod().GetPaymentMethods();
             IBelleZaPaymentMethodsDataTable HLPayTb = iDBBelleza.GetPaymentMethods();
             switch (payMethod)
             {

@@ -39,7 +39,7 @@ namespace Obneza.Meal
   private DateTime? mRunTime = DateTime.Now;
   private bool? isNeedCompete = false;
   private bool isRunFunction = false;
-  private Obneza.TalvoZoDAL.MealDAL.WeixinReservedTableAdapters.Meal_WXCaptainsOrdersTableAdapter taCap = new Obneza.TalvoZoDAL.MealDAL.WeixinReservedTableAdapters.Meal_WXCaptainsOrdersTableAdapter();
+  private Obneza.HsHotelDAL.MealDAL.WeixinReservedTableAdapters.Meal_WXCaptainsOrdersTableAdapter taCap = new Obneza.HsHotelDAL.MealDAL.WeixinReservedTableAdapters.Meal_WXCaptainsOrdersTableAdapter();
 
   int iUpdateRunTimeErr = 0;
         public void RunFuction()

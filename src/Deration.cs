@@ -2,7 +2,7 @@ using System;
 
 
 using Obneza.Generic;
-using Obneza.TalvoZoDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters;
+using Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters;
 using Obneza.Common;
 namespace Obneza.Meal
 {
@@ -19,7 +19,7 @@ namespace Obneza.Meal
             return ((Obneza.Common.IAutoIncrease)iDeration).GetCurrentNo(ref CurrentValue, out ErrorMsg);
         }
 
-        public Obneza.TalvoZoDAL.MealDAL.MealBusinessBaseInfoDataSet.DerationsDataTable GetDerations()
+        public Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSet.DerationsDataTable GetDerations()
         {
 
             return iDeration.GetDerations();
@@ -31,13 +31,13 @@ namespace Obneza.Meal
         /// </summary>
         /// <param name="isActive"></param>
         /// <returns></returns>
-        public Obneza.TalvoZoDAL.MealDAL.MealBusinessBaseInfoDataSet.DerationsDataTable GetDerations(bool isActive)
+        public Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSet.DerationsDataTable GetDerations(bool isActive)
         {
 
             return iDeration.GetDerations(isActive);
         }
 
-        public int Update(Obneza.TalvoZoDAL.MealDAL.MealBusinessBaseInfoDataSet.DerationsDataTable derations)
+        public int Update(Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSet.DerationsDataTable derations)
         {
             
                 return iDeration.Update(derations);
@@ -47,12 +47,12 @@ namespace Obneza.Meal
         /// <summary>
         /// Internal, so it can be called only within this assembly.
         /// </summary>
-        internal Obneza.TalvoZoDAL.MealDAL.MealBusinessBaseInfoDataSet.DerationsRow  GetADeration(int p)
+        internal Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSet.DerationsRow  GetADeration(int p)
         {
             return iDeration.GetADeration(p);
         }
 
-        public Obneza.TalvoZoDAL.MealDAL.MealBusinessBaseInfoDataSet.DerationsRow GetADerationInAll(int id)
+        public Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSet.DerationsRow GetADerationInAll(int id)
         {
             return iDeration.GetADerationInAllById(id);
         }

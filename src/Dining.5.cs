@@ -5,9 +5,9 @@ using System.Collections.Generic;
 using Obneza.Meal;
 using Obneza.Meal.DataAccess;
 using Obneza.Common;
-using Obneza.TalvoZoDAL;
-using Obneza.TalvoZoDAL.MealDAL;
-using Obneza.TalvoZoDAL.CommonDAL;
+using Obneza.HsHotelDAL;
+using Obneza.HsHotelDAL.MealDAL;
+using Obneza.HsHotelDAL.CommonDAL;
 
 namespace Obneza.Meal {
     public partial class Dining {
@@ -19,7 +19,7 @@ namespace Obneza.Meal {
         /// and throws with a message on any breach. It always returns true, including for a null
         /// row or a row without set data.
         /// </summary>
-        public bool ControlSuitCost(Obneza.TalvoZoDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow MealCaptainsOrderRow) {
+        public bool ControlSuitCost(Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow MealCaptainsOrderRow) {
             decimal suitTotal = 0, captainOrderSuiteTotal = 0;
             MealBusinessDataSet.Meal_CaptainsOrders4SuitsRow suitData = null;
             MealBusinessBaseInfoDataSet.SuitsRow SuitRow = null;
@@ -29,10 +29,10 @@ namespace Obneza.Meal {
                 suitTotal = GetTotal4Suit(MealCaptainsOrderRow.OrderFoods);
                 IDictionary<string, string> dic = null;
                 if (MealEnvironment.IsPDA) {
-                    dic = Obneza.Common.TalvoZoEnvironment.GetPermit(MealCaptainsOrderRow.OperatorId);
+                    dic = Obneza.Common.HsHotelEnvironment.GetPermit(MealCaptainsOrderRow.OperatorId);
                 }
                 else {
-                    dic = Obneza.Common.TalvoZoEnvironment.GetPermit(Obneza.Common.TalvoZoEnvironment.CurrentOperator.Id);
+                    dic = Obneza.Common.HsHotelEnvironment.GetPermit(Obneza.Common.HsHotelEnvironment.CurrentOperator.Id);
                 }
                 // Profit and price checks are skipped for operators whose permissions contain the
                 // bypass key. On a PDA, the order's operator is checked instead of the logged-in
@@ -82,10 +82,10 @@ namespace Obneza.Meal {
         /// price; any other number uses that specification's price. Foods or specifications that
         /// cannot be found add nothing.
         /// </summary>
-        public static decimal GetTotal4Suit(TalvoZoDAL.MealDAL.MealBusinessDataSet.Meal_OrderFoodsDataTable mOrderFoods) {
+        public static decimal GetTotal4Suit(HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_OrderFoodsDataTable mOrderFoods) {
             decimal total = 0;
-            TalvoZoDAL.MealDAL.MealBusinessDataSet.V_Foods4OrderRow v_Foods4OrderRow = null;
-            TalvoZoDAL.MealDAL.FoodDataSet.FoodMultiSpecificationRow specificationRow = null;
+            HsHotelDAL.MealDAL.MealBusinessDataSet.V_Foods4OrderRow v_Foods4OrderRow = null;
+            HsHotelDAL.MealDAL.FoodDataSet.FoodMultiSpecificationRow specificationRow = null;
             foreach (var item in mOrderFoods) {
                 v_Foods4OrderRow = v_AllFoods4OrderDataTable.FindById(item.FoodId);
                 if (v_Foods4OrderRow != null) {
@@ -107,7 +107,7 @@ namespace Obneza.Meal {
         /// ordered, and the set header must exist. When suitId is given, the set's dishes are
         /// checked against IsOrderFood for the quantity first.
         /// </summary>
-        public TalvoZoDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow AddSuitCaptainsOrder(int numberOfGuests, decimal price4Suit, EnumSuitPriceType suitPriceType, Guid OrdererId, int quantity, Guid? suitId,bool IsPromotionFoods, decimal promotionPriceDis ,Guid PromotionId) {
+        public HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow AddSuitCaptainsOrder(int numberOfGuests, decimal price4Suit, EnumSuitPriceType suitPriceType, Guid OrdererId, int quantity, Guid? suitId,bool IsPromotionFoods, decimal promotionPriceDis ,Guid PromotionId) {
             if (this.diningTablesRow.TableStatus == (short)EnumArrangedTableStatus.Dining || this.diningTablesRow.TableStatus == (short)EnumArrangedTableStatus.Ordered) {
                 if (this.mSuitCaptainsRow != null) {
                     MealBusinessBaseInfoDataSet.SuitsRow suitRow = null;
@@ -124,14 +124,14 @@ namespace Obneza.Meal {
                         }
                         suitRow.SuitDetails = detailsTable;
                     }
-                    TalvoZoDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow mOrdersRow = this.dbDining.AddSuitCaptainsOrder(this.ArrangedTable.Id, this.mSuitCaptainsRow.Id, numberOfGuests, price4Suit, suitPriceType, OrdererId, Obneza.Common.TalvoZoEnvironment.CurrentOperator.Id, quantity, suitRow, suitType,IsPromotionFoods,promotionPriceDis,PromotionId);
+                    HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow mOrdersRow = this.dbDining.AddSuitCaptainsOrder(this.ArrangedTable.Id, this.mSuitCaptainsRow.Id, numberOfGuests, price4Suit, suitPriceType, OrdererId, Obneza.Common.HsHotelEnvironment.CurrentOperator.Id, quantity, suitRow, suitType,IsPromotionFoods,promotionPriceDis,PromotionId);
                     if (mOrdersRow == null) {
                         throw new Exception("加套餐单失败");
                     }
                     // The imported copy does not carry the OrderFoods and CaptainsOrders4Suit
                     // properties, so they are assigned again from the returned row.
                     this.meal_CaptainsOrdersDataTable.ImportRow(mOrdersRow);
-                    TalvoZoDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow result = this.meal_CaptainsOrdersDataTable.FindById(mOrdersRow.Id);
+                    HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow result = this.meal_CaptainsOrdersDataTable.FindById(mOrdersRow.Id);
                     result.OrderFoods = mOrdersRow.OrderFoods;
                     result.CaptainsOrders4Suit = mOrdersRow.CaptainsOrders4Suit;
                     return result;
@@ -150,7 +150,7 @@ namespace Obneza.Meal {
         /// Same as the overload above, except that the caller's edited detail table is used in
         /// place of the set's stored details.
         /// </summary>
-        public TalvoZoDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow AddSuitCaptainsOrder(int numberOfGuests, decimal price4Suit, EnumSuitPriceType suitPriceType, Guid OrdererId, int quantity, Guid? suitId, MealBusinessBaseInfoDataSet.SuitDetailsDataTable changeDetailsDT, bool IsPromotionFoods, decimal promotionPriceDis, Guid PromotionId) {
+        public HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow AddSuitCaptainsOrder(int numberOfGuests, decimal price4Suit, EnumSuitPriceType suitPriceType, Guid OrdererId, int quantity, Guid? suitId, MealBusinessBaseInfoDataSet.SuitDetailsDataTable changeDetailsDT, bool IsPromotionFoods, decimal promotionPriceDis, Guid PromotionId) {
             if (this.diningTablesRow.TableStatus == (short)EnumArrangedTableStatus.Dining || this.diningTablesRow.TableStatus == (short)EnumArrangedTableStatus.Ordered) {
                 if (this.mSuitCaptainsRow != null) {
                     MealBusinessBaseInfoDataSet.SuitsRow suitRow = null;
@@ -167,12 +167,12 @@ namespace Obneza.Meal {
                         }
                         suitRow.SuitDetails = detailsTable;
                     }
-                    TalvoZoDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow mOrdersRow = this.dbDining.AddSuitCaptainsOrder(this.ArrangedTable.Id, this.mSuitCaptainsRow.Id, numberOfGuests, price4Suit, suitPriceType, OrdererId, Obneza.Common.TalvoZoEnvironment.CurrentOperator.Id, quantity, suitRow, suitType, IsPromotionFoods, promotionPriceDis, PromotionId);
+                    HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow mOrdersRow = this.dbDining.AddSuitCaptainsOrder(this.ArrangedTable.Id, this.mSuitCaptainsRow.Id, numberOfGuests, price4Suit, suitPriceType, OrdererId, Obneza.Common.HsHotelEnvironment.CurrentOperator.Id, quantity, suitRow, suitType, IsPromotionFoods, promotionPriceDis, PromotionId);
                     if (mOrdersRow == null) {
                         throw new Exception("加套餐单失败");
                     }
                     this.meal_CaptainsOrdersDataTable.ImportRow(mOrdersRow);
-                    TalvoZoDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow result = this.meal_CaptainsOrdersDataTable.FindById(mOrdersRow.Id);
+                    HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow result = this.meal_CaptainsOrdersDataTable.FindById(mOrdersRow.Id);
                     result.OrderFoods = mOrdersRow.OrderFoods;
                     result.CaptainsOrders4Suit = mOrdersRow.CaptainsOrders4Suit;
                     return result;
@@ -240,7 +240,7 @@ namespace Obneza.Meal {
                         throw new Exception(failOrderReason);
                     }
                     suitRow.SuitDetails = detailsTable;
-                    meal_CaptainsOrdersRow.OrderFoods = this.dbDining.UpdateSuitFoods(meal_CaptainsOrdersRow.Id, suitRow, quantity, Convert.ToByte('1'), IsSuitPriceFixed, meal_CaptainsOrdersRow.OrdererId, Obneza.Common.TalvoZoEnvironment.CurrentOperator.Id,IsPromotionFoods,promotionPriceDis,PromotionId);
+                    meal_CaptainsOrdersRow.OrderFoods = this.dbDining.UpdateSuitFoods(meal_CaptainsOrdersRow.Id, suitRow, quantity, Convert.ToByte('1'), IsSuitPriceFixed, meal_CaptainsOrdersRow.OrdererId, Obneza.Common.HsHotelEnvironment.CurrentOperator.Id,IsPromotionFoods,promotionPriceDis,PromotionId);
                     meal_CaptainsOrdersRow.CaptainsOrders4Suit = this.mSuit.GetAMeal_CaptainsOrders4Suit(meal_CaptainsOrdersRow.Id);
                     return;
                 }
@@ -264,7 +264,7 @@ namespace Obneza.Meal {
                         throw new Exception(failOrderReason);
                     }
                     suitRow.SuitDetails = detailsTable;
-                    meal_CaptainsOrdersRow.OrderFoods = this.dbDining.UpdateSuitFoods(meal_CaptainsOrdersRow.Id, suitRow, quantity, Convert.ToByte('1'), IsSuitPriceFixed, meal_CaptainsOrdersRow.OrdererId, Obneza.Common.TalvoZoEnvironment.CurrentOperator.Id, IsPromotionFoods, promotionPriceDis, PromotionId);
+                    meal_CaptainsOrdersRow.OrderFoods = this.dbDining.UpdateSuitFoods(meal_CaptainsOrdersRow.Id, suitRow, quantity, Convert.ToByte('1'), IsSuitPriceFixed, meal_CaptainsOrdersRow.OrdererId, Obneza.Common.HsHotelEnvironment.CurrentOperator.Id, IsPromotionFoods, promotionPriceDis, PromotionId);
                     meal_CaptainsOrdersRow.CaptainsOrders4Suit = this.mSuit.GetAMeal_CaptainsOrders4Suit(meal_CaptainsOrdersRow.Id);
                     return;
                 }
@@ -579,7 +579,7 @@ namespace Obneza.Meal {
                 if (!IsOrderFood (OrderedFoods, out failOrderReason)) {
                     throw new Exception (failOrderReason);
                 }
-                MealBusinessDataSet.Meal_OrderFoodsDataTable returnTable = dbDining.OrderSuitFoods(CaptainsOrderId, OrderedFoods,ordererId, Obneza.Common.TalvoZoEnvironment.CurrentOperator.Id);
+                MealBusinessDataSet.Meal_OrderFoodsDataTable returnTable = dbDining.OrderSuitFoods(CaptainsOrderId, OrderedFoods,ordererId, Obneza.Common.HsHotelEnvironment.CurrentOperator.Id);
                 // The whole order table for the primary table is reloaded after saving, so rows
                 // fetched before this call are stale.
                 this.meal_CaptainsOrdersDataTable = captainsOrder.GetMeal_CaptainsOrders(meal_ArrangedTablesRow.PrimaryArrangedTableId);
@@ -595,7 +595,7 @@ namespace Obneza.Meal {
         /// <summary>
         /// 折扣审批人
         /// </summary>
-        public Obneza.TalvoZoDAL.EmployeeDataSet.EmployeesRow DiscountApprover
+        public Obneza.HsHotelDAL.EmployeeDataSet.EmployeesRow DiscountApprover
         {
             // Setting an approver marks the discount as whole-bill. Clearing it removes the
             // per-food discount settings only when the category was whole-bill.
@@ -628,7 +628,7 @@ namespace Obneza.Meal {
         /// 减免菜例审批人
         /// 手动换菜减免审批人
         /// </summary>
-        public Obneza.TalvoZoDAL.EmployeeDataSet.EmployeesRow DerateApprover
+        public Obneza.HsHotelDAL.EmployeeDataSet.EmployeesRow DerateApprover
         {
             get
             {

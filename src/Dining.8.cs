@@ -1,19 +1,19 @@
 using System;
 using System.Data;
-using Obneza.TalvoZoDAL.MealDAL.MealBusinessDataSetTableAdapters;
-using Obneza.TalvoZoDAL.MealDAL.MealBusinessDataSet;
+using Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters;
+using Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet;
 using Obneza.Common;
-using Obneza.TalvoZoDAL.MealDAL.ChargeItemsDataSetTableAdapters;
+using Obneza.HsHotelDAL.MealDAL.ChargeItemsDataSetTableAdapters;
 using System.Windows.Forms;
-using Obneza.TalvoZoDAL.CRMDAL.CustomerRelationsDataSetTableAdapters;
-using Obneza.TalvoZoDAL.CRMDAL.CRMBLLDataSetTableAdapters;
+using Obneza.HsHotelDAL.CRMDAL.CustomerRelationsDataSetTableAdapters;
+using Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSetTableAdapters;
 using Obneza.Generic;
-using Obneza.TalvoZoDAL.CRMDAL.CustomersRelationsDataSet;
-using Obneza.TalvoZoDAL.MealDAL.ChargeItemsDataSet;
+using Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSet;
+using Obneza.HsHotelDAL.MealDAL.ChargeItemsDataSet;
 using Obneza.CRM;
-using Obneza.TalvoZoDAL.MealDAL.MealReservedDataSetTableAdapters;
-using Obneza.TalvoZoDAL.CRMDAL;
-using Obneza.TalvoZoDAL.HotelDAL.PriceSchemeDataSetTableAdapters;
+using Obneza.HsHotelDAL.MealDAL.MealReservedDataSetTableAdapters;
+using Obneza.HsHotelDAL.CRMDAL;
+using Obneza.HsHotelDAL.HotelDAL.PriceSchemeDataSetTableAdapters;
 
 namespace Obneza.Meal
 {
@@ -140,7 +140,7 @@ namespace Obneza.Meal
             // reach storage only through the dbDining.PayBill call below.
             SaveBill();
 
-            meal_BillsRow.OperatorId = TalvoZoEnvironment.CurrentOperator.Id;
+            meal_BillsRow.OperatorId = HsHotelEnvironment.CurrentOperator.Id;
             // The sales person is copied only when the bill came from a reservation that names
             // one.
             if (mVReservedOrderRow != null && !mVReservedOrderRow.IsSalesPersonIdNull())
@@ -158,7 +158,7 @@ namespace Obneza.Meal
                 // passed as the score and an empty password is sent.
                 if (this.V_ClubCardsRow != null && V_ClubCardsRow.IsScore)
                 {
-                    Obneza.TalvoZoDAL.CRMDAL.CustomersRelationsDataSet.ClubCardTypesRow clubCardTypesRow = new Obneza.CRM.ClubCardType().GetAClubCardType(V_ClubCardsRow.ClubCardTypeId);
+                    Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSet.ClubCardTypesRow clubCardTypesRow = new Obneza.CRM.ClubCardType().GetAClubCardType(V_ClubCardsRow.ClubCardTypeId);
                     // A card type without a score rule still goes through the scoring PayBill
                     // call, with a score of 0 and the card password.
                     if (!clubCardTypesRow.IsScoreRuleIdNull())
@@ -208,7 +208,7 @@ namespace Obneza.Meal
                                         if (!orderFoodRow.IsScoreExchange)
                                         {
                                             //遍历当前积分规则的消费类型设置
-                                            foreach (Obneza.TalvoZoDAL.CRMDAL.ScoreDataSet.ScoreRuleSettingRow settingRow in scoreRule.scoreRuleSettings)
+                                            foreach (Obneza.HsHotelDAL.CRMDAL.ScoreDataSet.ScoreRuleSettingRow settingRow in scoreRule.scoreRuleSettings)
                                             {
                                                 //匹配
                                                 if (orderFoodRow.FoodTypeId == settingRow.ConsumeTypeId)
@@ -231,13 +231,13 @@ namespace Obneza.Meal
                                 }
                             }
                             //遍历时长费用Meal_BillTimeCharges
-                            Obneza.TalvoZoDAL.MealDAL.ChargeItemsDataSet.V_BillTimeChargesDataTable dt = this.chargeitems.QueryBillTimeChargesByBillId(this.Meal_BillId, this.OtherCombinedBills);
+                            Obneza.HsHotelDAL.MealDAL.ChargeItemsDataSet.V_BillTimeChargesDataTable dt = this.chargeitems.QueryBillTimeChargesByBillId(this.Meal_BillId, this.OtherCombinedBills);
                             if (dt.Rows.Count > 0)
                             {
-                                foreach (Obneza.TalvoZoDAL.MealDAL.ChargeItemsDataSet.V_BillTimeChargesRow timeChargeRow in dt)
+                                foreach (Obneza.HsHotelDAL.MealDAL.ChargeItemsDataSet.V_BillTimeChargesRow timeChargeRow in dt)
                                 {
                                     //遍历当前积分规则的消费类型设置
-                                    foreach (Obneza.TalvoZoDAL.CRMDAL.ScoreDataSet.ScoreRuleSettingRow settingRow in scoreRule.scoreRuleSettings)
+                                    foreach (Obneza.HsHotelDAL.CRMDAL.ScoreDataSet.ScoreRuleSettingRow settingRow in scoreRule.scoreRuleSettings)
                                     {
                                         //匹配
                                         if (timeChargeRow.ChargeItemsId == settingRow.ConsumeTypeId)
@@ -261,9 +261,9 @@ namespace Obneza.Meal
                     password = V_ClubCardsRow.Password;
                     //设置为true时写入IC卡，否则不写
                     //调用带积分参数的字典
-                    dbDining.PayBill(meal_BillsRow, Obneza.Common.TalvoZoEnvironment.BusinessDate, MealEnvironment.BusinessHour, this.getModifiedOrderFoods(), Math.Truncate(score), OperatorId,
-                        MealEnvironment.atCashierCounter.CashierCounterNo, TalvoZoEnvironment.TalvoZoId,
-                        TalvoZoEnvironment.IcCardPwd, TalvoZoEnvironment.IcCardReader, 0, TalvoZoEnvironment.CheckData4IcCard, TalvoZoEnvironment.DataWriteInICCard, UseClubCardMoney, password);
+                    dbDining.PayBill(meal_BillsRow, Obneza.Common.HsHotelEnvironment.BusinessDate, MealEnvironment.BusinessHour, this.getModifiedOrderFoods(), Math.Truncate(score), OperatorId,
+                        MealEnvironment.atCashierCounter.CashierCounterNo, HsHotelEnvironment.HsHotelId,
+                        HsHotelEnvironment.IcCardPwd, HsHotelEnvironment.IcCardReader, 0, HsHotelEnvironment.CheckData4IcCard, HsHotelEnvironment.DataWriteInICCard, UseClubCardMoney, password);
                     //设置积分
                     this.m_Score = score;
                 }
@@ -271,9 +271,9 @@ namespace Obneza.Meal
                 {
                     //设置为true时写入IC卡，否则不写
                     //调用不带积分参数的字典
-                    dbDining.PayBill(meal_BillsRow, Obneza.Common.TalvoZoEnvironment.BusinessDate, MealEnvironment.BusinessHour, this.getModifiedOrderFoods(), null, OperatorId,
-                        MealEnvironment.atCashierCounter.CashierCounterNo, TalvoZoEnvironment.TalvoZoId,
-                        TalvoZoEnvironment.IcCardPwd, TalvoZoEnvironment.IcCardReader, 0, TalvoZoEnvironment.CheckData4IcCard, TalvoZoEnvironment.DataWriteInICCard, UseClubCardMoney, String.Empty);
+                    dbDining.PayBill(meal_BillsRow, Obneza.Common.HsHotelEnvironment.BusinessDate, MealEnvironment.BusinessHour, this.getModifiedOrderFoods(), null, OperatorId,
+                        MealEnvironment.atCashierCounter.CashierCounterNo, HsHotelEnvironment.HsHotelId,
+                        HsHotelEnvironment.IcCardPwd, HsHotelEnvironment.IcCardReader, 0, HsHotelEnvironment.CheckData4IcCard, HsHotelEnvironment.DataWriteInICCard, UseClubCardMoney, String.Empty);
                 }
             }
 
@@ -298,7 +298,7 @@ namespace Obneza.Meal
         public void PayBill(EnumCheckoutAndCookRoomPrint enumPrint, decimal UseClubCardMoney)
         {
             // Settles the bill as the current operator.
-            PayBill(enumPrint, UseClubCardMoney, TalvoZoEnvironment.CurrentOperator.Id);
+            PayBill(enumPrint, UseClubCardMoney, HsHotelEnvironment.CurrentOperator.Id);
         }
 
         /// <summary>
@@ -394,7 +394,7 @@ namespace Obneza.Meal
             meal_BillsRow.VolumeOfConsumption = this.VolumeOfConsumption;
             // Here the operator is set before SaveBill, unlike in PayBill. IsPartPay and the club
             // and promotion discounts are not written.
-            meal_BillsRow.OperatorId = TalvoZoEnvironment.CurrentOperator.Id;
+            meal_BillsRow.OperatorId = HsHotelEnvironment.CurrentOperator.Id;
             SaveBill();
 
             decimal score = 0M;
@@ -403,7 +403,7 @@ namespace Obneza.Meal
             //为false时不进行任何操作
             if (this.V_ClubCardsRow != null && V_ClubCardsRow.IsScore)
             {
-                Obneza.TalvoZoDAL.CRMDAL.CustomersRelationsDataSet.ClubCardTypesRow clubCardTypesRow = new Obneza.CRM.ClubCardType().GetAClubCardType(V_ClubCardsRow.ClubCardTypeId);
+                Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSet.ClubCardTypesRow clubCardTypesRow = new Obneza.CRM.ClubCardType().GetAClubCardType(V_ClubCardsRow.ClubCardTypeId);
                 if (!clubCardTypesRow.IsScoreRuleIdNull())
                 {
                     ScoreRule scoreRule = new Obneza.CRM.ScoreRule(clubCardTypesRow.ScoreRuleId);
@@ -417,17 +417,17 @@ namespace Obneza.Meal
                 string password = String.Empty;
                 password = V_ClubCardsRow.Password;
                 //设置为true时写入IC卡，否则不写
-                dbDining.PayBill4ChargeToRoom(meal_BillsRow, TalvoZoEnvironment.BusinessDate, MealEnvironment.BusinessHour, getModifiedOrderFoods(), Math.Truncate(score), TalvoZoEnvironment.CurrentOperator.Id,
-                        MealEnvironment.atCashierCounter.CashierCounterNo, roomNo, registrationGuestId, masterFolioId, ChargeReceiptNo, chargeId, Amount, Description, Reference, isGroup, TalvoZoEnvironment.TalvoZoId,
-                        TalvoZoEnvironment.IcCardPwd, TalvoZoEnvironment.IcCardReader, 0, TalvoZoEnvironment.CheckData4IcCard, TalvoZoEnvironment.DataWriteInICCard, UseClubCardMoney, password);
+                dbDining.PayBill4ChargeToRoom(meal_BillsRow, HsHotelEnvironment.BusinessDate, MealEnvironment.BusinessHour, getModifiedOrderFoods(), Math.Truncate(score), HsHotelEnvironment.CurrentOperator.Id,
+                        MealEnvironment.atCashierCounter.CashierCounterNo, roomNo, registrationGuestId, masterFolioId, ChargeReceiptNo, chargeId, Amount, Description, Reference, isGroup, HsHotelEnvironment.HsHotelId,
+                        HsHotelEnvironment.IcCardPwd, HsHotelEnvironment.IcCardReader, 0, HsHotelEnvironment.CheckData4IcCard, HsHotelEnvironment.DataWriteInICCard, UseClubCardMoney, password);
                 this.m_Score = score;
             }
             else
             {
                 //设置为true时写入IC卡，否则不写
-                dbDining.PayBill4ChargeToRoom(meal_BillsRow, TalvoZoEnvironment.BusinessDate, MealEnvironment.BusinessHour, getModifiedOrderFoods(), null, TalvoZoEnvironment.CurrentOperator.Id,
-                        MealEnvironment.atCashierCounter.CashierCounterNo, roomNo, registrationGuestId, masterFolioId, ChargeReceiptNo, chargeId, Amount, Description, Reference, isGroup, TalvoZoEnvironment.TalvoZoId,
-                        TalvoZoEnvironment.IcCardPwd, TalvoZoEnvironment.IcCardReader, 0, TalvoZoEnvironment.CheckData4IcCard, TalvoZoEnvironment.DataWriteInICCard, UseClubCardMoney, String.Empty);
+                dbDining.PayBill4ChargeToRoom(meal_BillsRow, HsHotelEnvironment.BusinessDate, MealEnvironment.BusinessHour, getModifiedOrderFoods(), null, HsHotelEnvironment.CurrentOperator.Id,
+                        MealEnvironment.atCashierCounter.CashierCounterNo, roomNo, registrationGuestId, masterFolioId, ChargeReceiptNo, chargeId, Amount, Description, Reference, isGroup, HsHotelEnvironment.HsHotelId,
+                        HsHotelEnvironment.IcCardPwd, HsHotelEnvironment.IcCardReader, 0, HsHotelEnvironment.CheckData4IcCard, HsHotelEnvironment.DataWriteInICCard, UseClubCardMoney, String.Empty);
             }
         }
 
@@ -466,8 +466,8 @@ namespace Obneza.Meal
                         }
                     }
                 }
-                dbDining.PayPartAmount(meal_BillsRow, TalvoZoEnvironment.CurrentOperator.Id, MealEnvironment.atCashierCounter.CashierCounterNo, TalvoZoEnvironment.TalvoZoId, 
-                    TalvoZoEnvironment.IcCardPwd, TalvoZoEnvironment.IcCardReader, 0, TalvoZoEnvironment.CheckData4IcCard, TalvoZoEnvironment.DataWriteInICCard, UseClubCardMoney);
+                dbDining.PayPartAmount(meal_BillsRow, HsHotelEnvironment.CurrentOperator.Id, MealEnvironment.atCashierCounter.CashierCounterNo, HsHotelEnvironment.HsHotelId, 
+                    HsHotelEnvironment.IcCardPwd, HsHotelEnvironment.IcCardReader, 0, HsHotelEnvironment.CheckData4IcCard, HsHotelEnvironment.DataWriteInICCard, UseClubCardMoney);
             }
         }
 
@@ -505,9 +505,9 @@ namespace Obneza.Meal
                 }
             }
             // Unlike PayPartAmount, this runs even when the payment list is empty.
-            dbDining.PayPartAmount4ChargeToRoom(meal_BillsRow, TalvoZoEnvironment.CurrentOperator.Id, MealEnvironment.atCashierCounter.CashierCounterNo, roomNo, registrationGuestId, masterFolioId, ChargeReceiptNo, chargeId,
-                Amount, Description, Reference, isGroup, TalvoZoEnvironment.TalvoZoId,
-                TalvoZoEnvironment.IcCardPwd, TalvoZoEnvironment.IcCardReader, 0, TalvoZoEnvironment.CheckData4IcCard, TalvoZoEnvironment.DataWriteInICCard, UseClubCardMoney);
+            dbDining.PayPartAmount4ChargeToRoom(meal_BillsRow, HsHotelEnvironment.CurrentOperator.Id, MealEnvironment.atCashierCounter.CashierCounterNo, roomNo, registrationGuestId, masterFolioId, ChargeReceiptNo, chargeId,
+                Amount, Description, Reference, isGroup, HsHotelEnvironment.HsHotelId,
+                HsHotelEnvironment.IcCardPwd, HsHotelEnvironment.IcCardReader, 0, HsHotelEnvironment.CheckData4IcCard, HsHotelEnvironment.DataWriteInICCard, UseClubCardMoney);
 
             // The flag is set locally before reloading. RetrieveBill then refreshes the row from
             // storage.
@@ -626,7 +626,7 @@ namespace Obneza.Meal
                 if (tcount > 0)
                 {
                     //查询ArrangedTableState
-                    ArrangedTableStateDataTable datatable = new Obneza.TalvoZoDAL.MealDAL.ChargeItemsDataSet.ArrangedTableStateDataTable();
+                    ArrangedTableStateDataTable datatable = new Obneza.HsHotelDAL.MealDAL.ChargeItemsDataSet.ArrangedTableStateDataTable();
                     datatable = new ChargeItems().QueryArrangedTableStateByArranged(ArrangedTable.Id);
                     ArrangedTableStateRow arow = null;
                     //获取最近的ArrangedTableState
@@ -653,12 +653,12 @@ namespace Obneza.Meal
                                 if (chagerow.ChargeItemsNo == "fj")
                                 {
                                     //获取包房时长
-                                    Obneza.TalvoZoDAL.MealDAL.TimeConsumeDataSet.TimeConsumeByTimeDataTable timedatatabale = timeConsume.GetTimeConsumeByTime(arow.DiningTableId, arow.ArrangeDatetime);
+                                    Obneza.HsHotelDAL.MealDAL.TimeConsumeDataSet.TimeConsumeByTimeDataTable timedatatabale = timeConsume.GetTimeConsumeByTime(arow.DiningTableId, arow.ArrangeDatetime);
                                     //获取超时的费用
                                     if (timedatatabale.Rows.Count > 0)
                                     {
 
-                                        Obneza.TalvoZoDAL.MealDAL.TimeConsumeDataSet.TimeConsumeByTimeRow timerow = timedatatabale.Rows[0] as Obneza.TalvoZoDAL.MealDAL.TimeConsumeDataSet.TimeConsumeByTimeRow;
+                                        Obneza.HsHotelDAL.MealDAL.TimeConsumeDataSet.TimeConsumeByTimeRow timerow = timedatatabale.Rows[0] as Obneza.HsHotelDAL.MealDAL.TimeConsumeDataSet.TimeConsumeByTimeRow;
                                         if (timerow.IsCanBuyout)
                                         {
                                             // The buyout window runs BuyOutTimes minutes from
@@ -713,16 +713,16 @@ namespace Obneza.Meal
         public bool ContinieTime()
         {
             //提示信息
-            if (!TalvozoMessage.DeleteQueryMessage("将执行继续计时操作，是否继续？", System.Windows.Forms.MessageBoxDefaultButton.Button1))
+            if (!HshotelMessage.DeleteQueryMessage("将执行继续计时操作，是否继续？", System.Windows.Forms.MessageBoxDefaultButton.Button1))
             {
                 return false;
             }
 
             // This instance is replaced at once by the query result below.
-            ArrangedTableStateDataTable datatable = new Obneza.TalvoZoDAL.MealDAL.ChargeItemsDataSet.ArrangedTableStateDataTable();
+            ArrangedTableStateDataTable datatable = new Obneza.HsHotelDAL.MealDAL.ChargeItemsDataSet.ArrangedTableStateDataTable();
                 datatable = new ChargeItems().QueryArrangedTableStateByArranged(ArrangedTable.Id);
                 
-                DateTime serverTime = TalvoZoEnvironment.GetServerDatetime();
+                DateTime serverTime = HsHotelEnvironment.GetServerDatetime();
                 DateTime starttime = serverTime;
                 foreach (ArrangedTableStateRow tempRow in datatable)
                 {
@@ -769,11 +769,11 @@ namespace Obneza.Meal
         {
             if (MealEnvironment.UseScoreCompensate)
             {
-                Obneza.TalvoZoDAL.MealDAL.MealBusinessDataSet.ScoreCompensateDataTable dt = dbDining.GetScoreCompensateByBillId(meal_BillsRow.Id);
+                Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.ScoreCompensateDataTable dt = dbDining.GetScoreCompensateByBillId(meal_BillsRow.Id);
                 if ((dt != null) && (dt.Rows.Count > 0))
                 {
                     // Only the first compensation row for the bill is attached.
-                    meal_BillsRow.RowScoreCompensate = dt.Rows[0] as Obneza.TalvoZoDAL.MealDAL.MealBusinessDataSet.ScoreCompensateRow;
+                    meal_BillsRow.RowScoreCompensate = dt.Rows[0] as Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.ScoreCompensateRow;
                 }
             }
         }
@@ -810,7 +810,7 @@ namespace Obneza.Meal
         public bool CheckDiningLock(string tableNo, out string errMsg)
         {
             errMsg = string.Empty;
-            Obneza.TalvoZoDAL.MealDAL.DiningLock.DiningLockRow lockRow = null;
+            Obneza.HsHotelDAL.MealDAL.DiningLock.DiningLockRow lockRow = null;
             // lockRow is read only when CheckLock reports a lock.
             bool lockResult = new DBDiningLock().CheckLock(tableNo, out lockRow);
             if (lockResult)

@@ -1,6 +1,6 @@
 using System;
 using Obneza.Common;
-using Obneza.TalvoZoDAL.MealDAL;
+using Obneza.HsHotelDAL.MealDAL;
 using Obneza.Meal.IMeal;
 
 namespace Obneza.Meal
@@ -31,7 +31,7 @@ namespace Obneza.Meal
         /// Takes the current operator and client computer, so the lock belongs to whoever
         /// constructs it.
         /// </summary>
-        public DiningLock(string tableNo) : this(tableNo, TalvoZoEnvironment.CurrentOperator.EmployeeNo, TalvoZoEnvironment.ClientComputerName) { }
+        public DiningLock(string tableNo) : this(tableNo, HsHotelEnvironment.CurrentOperator.EmployeeNo, HsHotelEnvironment.ClientComputerName) { }
 
         private IDiningLock iDiningLock = new DBDiningLock();
 
@@ -61,7 +61,7 @@ namespace Obneza.Meal
         {
             // Unlocking needs the same computer and operator that created this instance; on a PDA
             // nothing happens and nothing is thrown.
-            if (!MealEnvironment.IsPDA && this.Computer == TalvoZoEnvironment.ClientComputerName && this.OperatorNo == TalvoZoEnvironment.CurrentOperator.EmployeeNo)
+            if (!MealEnvironment.IsPDA && this.Computer == HsHotelEnvironment.ClientComputerName && this.OperatorNo == HsHotelEnvironment.CurrentOperator.EmployeeNo)
                 iDiningLock.UnLock(this.Computer, this.OperatorNo);
             else if (!MealEnvironment.IsPDA)
             {
@@ -74,7 +74,7 @@ namespace Obneza.Meal
         /// </summary>
         public void UnLock(string tableNo)
         {
-            if (!MealEnvironment.IsPDA && this.Computer == TalvoZoEnvironment.ClientComputerName && this.OperatorNo == TalvoZoEnvironment.CurrentOperator.EmployeeNo)
+            if (!MealEnvironment.IsPDA && this.Computer == HsHotelEnvironment.ClientComputerName && this.OperatorNo == HsHotelEnvironment.CurrentOperator.EmployeeNo)
                 iDiningLock.UnLock(this.Computer, this.OperatorNo, tableNo);
             else if (!MealEnvironment.IsPDA)
             {
@@ -94,7 +94,7 @@ namespace Obneza.Meal
             }
             else
             {
-                if (!MealEnvironment.IsPDA && this.Computer == TalvoZoEnvironment.ClientComputerName && this.OperatorNo == TalvoZoEnvironment.CurrentOperator.EmployeeNo)
+                if (!MealEnvironment.IsPDA && this.Computer == HsHotelEnvironment.ClientComputerName && this.OperatorNo == HsHotelEnvironment.CurrentOperator.EmployeeNo)
                     iDiningLock.UnLock(this.Computer, this.OperatorNo, tableNo);
                 else if (!MealEnvironment.IsPDA)
                 {
@@ -109,7 +109,7 @@ namespace Obneza.Meal
         /// <returns></returns>
         public bool IsEnable(bool IsIgnoreLock, out DiningLock diningLock)
         {
-            Obneza.TalvoZoDAL.MealDAL.DiningLock.DiningLockRow row;
+            Obneza.HsHotelDAL.MealDAL.DiningLock.DiningLockRow row;
 
             // When no lock row exists for the table, ordering is allowed and diningLock comes back
             // null.

@@ -1,4 +1,4 @@
-using Obneza.TalvoZoDAL.MealDAL.InterfaceDataSet;
+using Obneza.HsHotelDAL.MealDAL.InterfaceDataSet;
 
 namespace Obneza.Meal
 {

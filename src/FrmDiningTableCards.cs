@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Obneza.Generic;
 using Obneza.Common;
 
-using Obneza.TalvoZoDAL.MealDAL;
+using Obneza.HsHotelDAL.MealDAL;
 using Obneza.Meal;
 
 namespace Obneza.Meal
@@ -39,10 +39,10 @@ namespace Obneza.Meal
         /// instance each time.
         /// </summary>
         private TerminalEmployeeDataSet.View_DiningTableCardsDataTable
-            mDtCardDT = new Obneza.TalvoZoDAL.MealDAL.TerminalEmployeeDataSet.View_DiningTableCardsDataTable();
+            mDtCardDT = new Obneza.HsHotelDAL.MealDAL.TerminalEmployeeDataSet.View_DiningTableCardsDataTable();
 
         private TerminalEmployeeDataSetTableAdapters.View_DiningTableCardsTableAdapter
-            mDtCardTA = new Obneza.TalvoZoDAL.MealDAL.TerminalEmployeeDataSetTableAdapters.View_DiningTableCardsTableAdapter();
+            mDtCardTA = new Obneza.HsHotelDAL.MealDAL.TerminalEmployeeDataSetTableAdapters.View_DiningTableCardsTableAdapter();
 
 
         private TerminalEmployee mTerminalEmployee = new TerminalEmployee();
@@ -142,7 +142,7 @@ namespace Obneza.Meal
         private void btnSetDiningTableNo_Click(object sender, EventArgs e)
         {
             bool hasSetted =
-                    TalvozoMessage.DeleteQueryMessage("您已经设置了部分台位卡，继续此操作将会删除之前的台位卡信息！是否继续？");
+                    HshotelMessage.DeleteQueryMessage("您已经设置了部分台位卡，继续此操作将会删除之前的台位卡信息！是否继续？");
 
             if (!hasSetted)
             {
@@ -153,7 +153,7 @@ namespace Obneza.Meal
             {
                 mTerminalEmployee.SetDindingTableAsTableCard();                              
 
-                TalvozoMessage.CheckInformationMessage("设置成功！");
+                HshotelMessage.CheckInformationMessage("设置成功！");
 
                 // The list is reloaded only on success. On an exception the message is shown and
                 // the grid keeps its old rows.
@@ -163,7 +163,7 @@ namespace Obneza.Meal
             }
             catch (Exception ex)
             {
-                TalvozoMessage.CheckInformationMessage(ex.Message);
+                HshotelMessage.CheckInformationMessage(ex.Message);
             }
 
         }
@@ -423,7 +423,7 @@ namespace Obneza.Meal
             // 
             // bindingSourceTableCards
             // 
-            this.bindingSourceTableCards.DataSource = typeof(Obneza.TalvoZoDAL.MealDAL.TerminalEmployeeDataSet.View_DiningTableCardsDataTable);
+            this.bindingSourceTableCards.DataSource = typeof(Obneza.HsHotelDAL.MealDAL.TerminalEmployeeDataSet.View_DiningTableCardsDataTable);
             // 
             // FrmDiningTableCards
             // 

@@ -283,7 +283,7 @@ namespace Obneza.Meal
             // 
             // estimateBindingSource
             // 
-            this.estimateBindingSource.DataSource = typeof(Obneza.TalvoZoDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsDataTable);
+            this.estimateBindingSource.DataSource = typeof(Obneza.HsHotelDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsDataTable);
             // 
             // sPanelEx1
             // 

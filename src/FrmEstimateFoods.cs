@@ -1,8 +1,8 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Obneza.TalvoZoDAL.MealDAL.MealKitchenDataSetTableAdapters;
-using Obneza.TalvoZoDAL;
+using Obneza.HsHotelDAL.MealDAL.MealKitchenDataSetTableAdapters;
+using Obneza.HsHotelDAL;
 using Obneza.Common;
 using Obneza.Generic;
 namespace Obneza.Meal
@@ -16,10 +16,10 @@ namespace Obneza.Meal
         }
         #region 定义变量
         private string idParameter=null;
-        TalvoZoDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsDataTable dtV_EstimateFoods = new TalvoZoDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsDataTable();
+        HsHotelDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsDataTable dtV_EstimateFoods = new HsHotelDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsDataTable();
         EstimateFoods estimateFoods = new EstimateFoods();
 
-        TalvoZoDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsRow rowV_EstimateFoods = null;
+        HsHotelDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsRow rowV_EstimateFoods = null;
         int rowIndex = 0;
         string foodNames = string.Empty;
         String bussinessNames = string.Empty;
@@ -27,8 +27,8 @@ namespace Obneza.Meal
         /// Converting through ToShortDateString drops the time of day, so the first load covers
         /// only the server's current date, from midnight.
         /// </summary>
-        DateTime beginTimes = System.Convert.ToDateTime(TalvoZoEnvironment.GetServerDatetime().ToShortDateString());
-        DateTime endTimes = System.Convert.ToDateTime(TalvoZoEnvironment.GetServerDatetime().ToShortDateString());
+        DateTime beginTimes = System.Convert.ToDateTime(HsHotelEnvironment.GetServerDatetime().ToShortDateString());
+        DateTime endTimes = System.Convert.ToDateTime(HsHotelEnvironment.GetServerDatetime().ToShortDateString());
         EnumOpenFormFlag buttonflag;
         bool isActive = true;
 
@@ -70,11 +70,11 @@ namespace Obneza.Meal
 
             buttonflag = EnumOpenFormFlag.修改;
             DataRowView dr = dgvEstimateFoods.CurrentRow.DataBoundItem as DataRowView;
-            rowV_EstimateFoods = dr.Row as TalvoZoDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsRow;
+            rowV_EstimateFoods = dr.Row as HsHotelDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsRow;
             // The cast gives null when the bound item is not a V_EstimateFoodsRow.
             if (rowV_EstimateFoods == null)
             {
-                TalvozoMessage.CheckInformationMessage("请重新选择行");
+                HshotelMessage.CheckInformationMessage("请重新选择行");
                 return;
             }
             FrmEstimateFoods_iu frm = new FrmEstimateFoods_iu();
@@ -96,14 +96,14 @@ namespace Obneza.Meal
 
             buttonflag = EnumOpenFormFlag.删除;
             DataRowView dr = dgvEstimateFoods.CurrentRow.DataBoundItem as DataRowView;
-            rowV_EstimateFoods = dr.Row as TalvoZoDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsRow;
+            rowV_EstimateFoods = dr.Row as HsHotelDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsRow;
             string foodName = rowV_EstimateFoods.FoodName;
 
             // ToShortDateString follows the current culture, so the prompt's date format depends
             // on the machine.
             string businessDate = rowV_EstimateFoods.BusinessDate.ToShortDateString();
             String bussinesshour = rowV_EstimateFoods.BusinessHourName;
-            if (!TalvozoMessage.DeleteQueryMessage("确实要删除“" + businessDate + bussinesshour + "营业时段的" + foodName + "菜例”的沽清设置吗?"))
+            if (!HshotelMessage.DeleteQueryMessage("确实要删除“" + businessDate + bussinesshour + "营业时段的" + foodName + "菜例”的沽清设置吗?"))
                 return;
             try
             {
@@ -158,12 +158,12 @@ namespace Obneza.Meal
 
             buttonflag = EnumOpenFormFlag.删除;
             DataRowView dr = dgvEstimateFoods.CurrentRow.DataBoundItem as DataRowView;
-            rowV_EstimateFoods = dr.Row as TalvoZoDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsRow;
+            rowV_EstimateFoods = dr.Row as HsHotelDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsRow;
 
             // The prompt uses BusinessDate, not the server date used for the initial range.
-            string businessDate = Common.TalvoZoEnvironment.BusinessDate.ToShortDateString();
+            string businessDate = Common.HsHotelEnvironment.BusinessDate.ToShortDateString();
 
-            if (!TalvozoMessage.DeleteQueryMessage("确实要清除“" + businessDate + "”日期之前的所有记录吗?"))
+            if (!HshotelMessage.DeleteQueryMessage("确实要清除“" + businessDate + "”日期之前的所有记录吗?"))
                 return;
             try
             {
@@ -193,7 +193,7 @@ namespace Obneza.Meal
         private void btnPrint_Click(object sender, EventArgs e)
         {
             //如果查询参数为空则默认为当天
-            DateTime dt = TalvoZoEnvironment.BusinessDate;
+            DateTime dt = HsHotelEnvironment.BusinessDate;
             dt = Convert.ToDateTime(dt.ToShortDateString());
             string beginDate;
             string endDate;

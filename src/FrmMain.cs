@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Obneza.Common;
+using Obneza.Generic;
 
 namespace Obneza.Meal
 {
@@ -16,10 +17,42 @@ namespace Obneza.Meal
             Text = "MealBusiness - " + HsHotelEnvironment.CurrentOperator.EmployeeName;
             WindowState = FormWindowState.Maximized;
             ToolStripMenuItem system = new ToolStripMenuItem("系统");
+            system.DropDownItems.Add("账套数据库连接", null, (sender, e) => new FrmConnectionString().ShowDialog(this));
             system.DropDownItems.Add("退出", null, (sender, e) => Close());
-            menu.Items.Add(system);
+            ToolStripMenuItem interfaces = new ToolStripMenuItem("接口设置");
+            interfaces.DropDownItems.Add("CQDP", null, (sender, e) => new FrmCQDPInterfaceSet().ShowDialog(this));
+            interfaces.DropDownItems.Add("CT", null, (sender, e) => new FrmCTInterfaceSet().ShowDialog(this));
+            interfaces.DropDownItems.Add("XD", null, (sender, e) => new FrmXDInterfaceSet().ShowDialog(this));
+            interfaces.DropDownItems.Add("Roosevelt", null, (sender, e) => new FrmRooseveltInterfaceSet().ShowDialog(this));
+            interfaces.DropDownItems.Add("ZH", null, (sender, e) => new 其他接口.FrmZHInterfaceSet().ShowDialog(this));
+            interfaces.DropDownItems.Add("ZBWXH", null, (sender, e) => new FrmZBWXHInterFaceSet().ShowDialog(this));
+            interfaces.DropDownItems.Add("HL", null, (sender, e) => new FrmHLInterfaceSet().ShowDialog(this));
+            interfaces.DropDownItems.Add("会员服务", null, (sender, e) => new FrmWshSettings().ShowDialog(this));
+            ToolStripMenuItem controls = new ToolStripMenuItem("控件");
+            controls.DropDownItems.Add("软键盘", null, (sender, e) => ShowKeyboard(new MealSoftKeybord()));
+            controls.DropDownItems.Add("软键盘1024", null, (sender, e) => ShowKeyboard(new MealSoftKeyboard1024()));
+            menu.Items.AddRange(new ToolStripItem[] { system, interfaces, controls });
             MainMenuStrip = menu;
             Controls.Add(menu);
+        }
+
+        /// <summary>
+        /// A small window with a text box that the keyboard types into.
+        /// </summary>
+        public Form ShowKeyboard(MealSoftKeybord keyboard)
+        {
+            Form host = new Form();
+            STextBoxEx input = new STextBoxEx();
+            host.Text = "软键盘";
+            host.ClientSize = new System.Drawing.Size(keyboard.Width, keyboard.Height + input.Height);
+            input.Dock = DockStyle.Top;
+            keyboard.Dock = DockStyle.Bottom;
+            keyboard.InputText = input;
+            keyboard.TheParentForm = host;
+            host.Controls.Add(keyboard);
+            host.Controls.Add(input);
+            host.Show(this);
+            return host;
         }
     }
 }

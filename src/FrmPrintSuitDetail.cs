@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using grproLib;
 using Obneza.Common;
-using Obneza.TalvoZoDAL.MealDAL;
+using Obneza.HsHotelDAL.MealDAL;
 
 namespace Obneza.Meal
 {

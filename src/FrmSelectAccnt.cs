@@ -283,7 +283,7 @@ namespace Obneza.Meal
                     {
                         if (info.Post == "N")
                         {
-                            TalvozoMessage.CheckInformationMessage("选择的挂账客户不能挂账");
+                            HshotelMessage.CheckInformationMessage("选择的挂账客户不能挂账");
                             return;
                         }
                     }
@@ -293,7 +293,7 @@ namespace Obneza.Meal
             }
             else
             {
-                TalvozoMessage.CheckInformationMessage("请选择挂账客户");
+                HshotelMessage.CheckInformationMessage("请选择挂账客户");
             }
         }
 

@@ -46,7 +46,7 @@ namespace Obneza.Meal
             // 
             // bindingSourceFoodTypes
             // 
-            this.bindingSourceFoodTypes.DataSource = typeof(Obneza.TalvoZoDAL.MealDAL.FoodDataSet.FoodTypesDataTable);
+            this.bindingSourceFoodTypes.DataSource = typeof(Obneza.HsHotelDAL.MealDAL.FoodDataSet.FoodTypesDataTable);
             // 
             // panelBottom
             // 

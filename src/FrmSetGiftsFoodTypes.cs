@@ -7,12 +7,12 @@ using Obneza.Meal;
 using Obneza.Generic;
 using Obneza.Common;
 using Obneza.Empowerment;
-using Obneza.TalvoZoDAL;
-using EmployeesRow = Obneza.TalvoZoDAL.EmployeeDataSet.EmployeesRow;
-using FoodTypesRow = Obneza.TalvoZoDAL.MealDAL.FoodDataSet.FoodTypesRow;
-using FoodTypesDataTable = Obneza.TalvoZoDAL.MealDAL.FoodDataSet.FoodTypesDataTable;
-using GiftFoodType4EmployeesRow = Obneza.TalvoZoDAL.EmpowermentDataSet.GiftFoodType4EmployeesRow;
-using GiftFoodType4EmployeesDataTable = Obneza.TalvoZoDAL.EmpowermentDataSet.GiftFoodType4EmployeesDataTable;
+using Obneza.HsHotelDAL;
+using EmployeesRow = Obneza.HsHotelDAL.EmployeeDataSet.EmployeesRow;
+using FoodTypesRow = Obneza.HsHotelDAL.MealDAL.FoodDataSet.FoodTypesRow;
+using FoodTypesDataTable = Obneza.HsHotelDAL.MealDAL.FoodDataSet.FoodTypesDataTable;
+using GiftFoodType4EmployeesRow = Obneza.HsHotelDAL.EmpowermentDataSet.GiftFoodType4EmployeesRow;
+using GiftFoodType4EmployeesDataTable = Obneza.HsHotelDAL.EmpowermentDataSet.GiftFoodType4EmployeesDataTable;
 
 namespace Obneza.Meal
 {
@@ -42,7 +42,7 @@ namespace Obneza.Meal
             ColorPlan.SetFrmColor(this);   //加载色调方案
 
             //最佳视觉效果为默认风格
-            if (Obneza.Common.TalvoZoEnvironment.ColorPlan == "默认")
+            if (Obneza.Common.HsHotelEnvironment.ColorPlan == "默认")
             {
                 this.BackColor = Color.FromArgb(234, 242, 253);
             }
@@ -79,7 +79,7 @@ namespace Obneza.Meal
         {
             try
             {
-                if (TalvozoMessage.DeleteQueryMessage("确定要保存当前设置吗？"))
+                if (HshotelMessage.DeleteQueryMessage("确定要保存当前设置吗？"))
                 {
                     // The employee's saved list is deleted first and then rebuilt from the checked
                     // rows, so the result replaces the old list. EmployeeInfo must be set before

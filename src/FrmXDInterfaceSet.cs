@@ -25,7 +25,7 @@ namespace Obneza.Meal
             string strErrData;
             if(!CheckData(out strErrData))
             {
-                TalvozoMessage.CheckInformationMessage(strErrData);
+                HshotelMessage.CheckInformationMessage(strErrData);
                 return;
             }
 
@@ -74,7 +74,7 @@ namespace Obneza.Meal
             catch(Exception ex)
             {
                 // A failure while storing the values is shown and the form stays open.
-                TalvozoMessage.CheckInformationMessage(ex.Message);
+                HshotelMessage.CheckInformationMessage(ex.Message);
             }            
         }
 

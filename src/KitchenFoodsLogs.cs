@@ -1,5 +1,5 @@
 using System;
-using Obneza.TalvoZoDAL.MealDAL.MealKitchenDataSet;
+using Obneza.HsHotelDAL.MealDAL.MealKitchenDataSet;
 using Obneza.Common;
 
 
@@ -20,8 +20,8 @@ namespace Obneza.Meal
             foodLogsRow.Comment = Comment;
             foodLogsRow.DiningTableNo = diningTableNo;
             foodLogsRow.FoodId = FoodId;
-            foodLogsRow.OperateDateTime = TalvoZoEnvironment.GetServerDatetime();
-            foodLogsRow.Operator = TalvoZoEnvironment.CurrentOperator.Id;
+            foodLogsRow.OperateDateTime = HsHotelEnvironment.GetServerDatetime();
+            foodLogsRow.Operator = HsHotelEnvironment.CurrentOperator.Id;
             foodLogsRow.OrderFoodId = OrderFoodId;
             foodLogsRow.Quantity = Quantity;
             // The enum is stored as its byte value, so its members must stay within 0 to 255.

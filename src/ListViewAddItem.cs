@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using Obneza.TalvoZoDAL.MealDAL;
+using Obneza.HsHotelDAL.MealDAL;
 using Obneza.Common;
 
 namespace Obneza.Meal
@@ -230,7 +230,7 @@ namespace Obneza.Meal
             // Server time is used, not local time, so the alarm agrees across desks. With
             // alarmtime = 30 at 18:00, a reservation still in 预订 status that arrives before 18:30
             // is coloured. Arrivals that are already past are coloured too.
-            DateTime currentDatetime = TalvoZoEnvironment.GetServerDatetime();
+            DateTime currentDatetime = HsHotelEnvironment.GetServerDatetime();
             DateTime arrivedatetime = Convert.ToDateTime(arrivetime);
             if (currentDatetime.AddMinutes(alarmtime) > arrivedatetime
                 && reservedstatus == EnumReservedStatus.预订)
@@ -329,7 +329,7 @@ namespace Obneza.Meal
             list.SubItems[9].Text = salesPersonName;
             list.SubItems[10].Text = operatorName;
 
-            DateTime currentDatetime = TalvoZoEnvironment.GetServerDatetime();
+            DateTime currentDatetime = HsHotelEnvironment.GetServerDatetime();
             DateTime arrivedatetime = Convert.ToDateTime(arrivetime);
             // The alarm is tested again on each refresh, so a reservation turns coloured as its
             // arrival time approaches. It also turns black again once its status leaves 预订.

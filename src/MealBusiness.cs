@@ -3,21 +3,21 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 
-using Obneza.TalvoZoDAL.MealDAL;
+using Obneza.HsHotelDAL.MealDAL;
 using Obneza.Meal;
-using Obneza.TalvoZoDAL.MealDAL.MealBusinessDataSetTableAdapters;
+using Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters;
 using Obneza.Empowerment;
-using Obneza.TalvoZoDAL.CRMDAL;
+using Obneza.HsHotelDAL.CRMDAL;
 using Obneza.Common;
 using Obneza.Card;
 using Obneza.CRM;
 using Obneza.MachineInterface;
-using ActionsRow = Obneza.TalvoZoDAL.EmpowermentDataSet.ActionsRow;
-using EmployeesRow = Obneza.TalvoZoDAL.EmployeeDataSet.EmployeesRow;
-using EmployeesDataTable = Obneza.TalvoZoDAL.EmployeeDataSet.EmployeesDataTable;
-using DS4LocalReportTableAdapters = Obneza.TalvoZoDAL.MealDAL.DS4LocalReportTableAdapters;
-using NewMealBusinessDataSetTableAdapters = Obneza.TalvoZoDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
-using WeiShengHuoDataSetTableAdapters = Obneza.TalvoZoDAL.MealDAL.WeiShengHuoDataSetTableAdapters;
+using ActionsRow = Obneza.HsHotelDAL.EmpowermentDataSet.ActionsRow;
+using EmployeesRow = Obneza.HsHotelDAL.EmployeeDataSet.EmployeesRow;
+using EmployeesDataTable = Obneza.HsHotelDAL.EmployeeDataSet.EmployeesDataTable;
+using DS4LocalReportTableAdapters = Obneza.HsHotelDAL.MealDAL.DS4LocalReportTableAdapters;
+using NewMealBusinessDataSetTableAdapters = Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
+using WeiShengHuoDataSetTableAdapters = Obneza.HsHotelDAL.MealDAL.WeiShengHuoDataSetTableAdapters;
 
 namespace Obneza.Meal
 {
@@ -278,8 +278,8 @@ namespace Obneza.Meal
         else
         {
           printBills.CreateAAdviceNoteBill(oldTableId, memo, "转台",
-            TalvoZoEnvironment.CurrentOperator.Id,
-            TalvoZoEnvironment.CurrentOperator.EmployeeName,
+            HsHotelEnvironment.CurrentOperator.Id,
+            HsHotelEnvironment.CurrentOperator.EmployeeName,
             ConsignmentArrangedTablesRow.BillId, FoodIds); 
         }
         
@@ -353,7 +353,7 @@ namespace Obneza.Meal
         throw new Exception(errorCode2.ToString());
       }
 
-      bool result = dbMealBusiness.CombineTables(primaryArrangedTable, combinedArrangedTableIds, Obneza.Common.TalvoZoEnvironment.CurrentOperator.Id);
+      bool result = dbMealBusiness.CombineTables(primaryArrangedTable, combinedArrangedTableIds, Obneza.Common.HsHotelEnvironment.CurrentOperator.Id);
 
       #region 同步后厨台位联并营业
       // The kitchen is told about each merged arrangement only after the database merge succeeds.
@@ -456,7 +456,7 @@ namespace Obneza.Meal
       {
         throw new Exception(errorCode.ToString());
       }
-      bool result = dbMealBusiness.SplitTable(PrimaryArrangedTable, splitArrangedable, Obneza.Common.TalvoZoEnvironment.CurrentOperator.Id);
+      bool result = dbMealBusiness.SplitTable(PrimaryArrangedTable, splitArrangedable, Obneza.Common.HsHotelEnvironment.CurrentOperator.Id);
       
       #region 同步后厨台位联并营业
       if (result)
@@ -583,10 +583,10 @@ namespace Obneza.Meal
         #region 主桌台一次并目标台
         CombinedTable = CombinedTables.NewCombinedTablesRow();
         CombinedTable.Id = Guid.NewGuid();
-        CombinedTable.CombinedDatetime = TalvoZoEnvironment.GetServerDatetime();
+        CombinedTable.CombinedDatetime = HsHotelEnvironment.GetServerDatetime();
         CombinedTable.PrimaryDiningTableId = primaryDiningTableId;
         CombinedTable.CombinedDiningTableId = primaryDiningTableId;
-        CombinedTable.BusinessDate = TalvoZoEnvironment.BusinessDate;
+        CombinedTable.BusinessDate = HsHotelEnvironment.BusinessDate;
         CombinedTable.BusinessHourId = MealEnvironment.BusinessHour.Id;
         CombinedTable.Status = (byte)EnumDiningTableStatus.Dining;
         CombinedTables.AddCombinedTablesRow(CombinedTable);
@@ -594,10 +594,10 @@ namespace Obneza.Meal
       }
       CombinedTable = CombinedTables.NewCombinedTablesRow();
       CombinedTable.Id = Guid.NewGuid();
-      CombinedTable.CombinedDatetime = TalvoZoEnvironment.GetServerDatetime();
+      CombinedTable.CombinedDatetime = HsHotelEnvironment.GetServerDatetime();
       CombinedTable.PrimaryDiningTableId = primaryDiningTableId;
       CombinedTable.CombinedDiningTableId = regionTableId;
-      CombinedTable.BusinessDate = TalvoZoEnvironment.BusinessDate;
+      CombinedTable.BusinessDate = HsHotelEnvironment.BusinessDate;
       CombinedTable.BusinessHourId = MealEnvironment.BusinessHour.Id;
       CombinedTable.Status = (byte)EnumDiningTableStatus.Dining;
       CombinedTables.AddCombinedTablesRow(CombinedTable);
@@ -738,8 +738,8 @@ namespace Obneza.Meal
       if (Tables.Count > 1)
         throw new Exception("此台位并过台，不能复制账单");
 
-      dbMealBusiness.CopyDining(mealArrangeRow, Dining, NotDining, TalvoZoEnvironment.CurrentOperator.Id,
-        MealEnvironment.BusinessHour.Id, TalvoZoEnvironment.BusinessDate);
+      dbMealBusiness.CopyDining(mealArrangeRow, Dining, NotDining, HsHotelEnvironment.CurrentOperator.Id,
+        MealEnvironment.BusinessHour.Id, HsHotelEnvironment.BusinessDate);
     }
 
     #endregion
@@ -799,7 +799,7 @@ namespace Obneza.Meal
           WeiShengHuoInterface wshInterface = new WeiShengHuoInterface();
           // The cashier identity is fetched again when it is missing or belongs to a different
           // operator than the one logged in now.
-          if (MealEnvironment.WshCashierId == string.Empty || MealEnvironment.WshCashierName != TalvoZoEnvironment.CurrentOperator.EmployeeName)
+          if (MealEnvironment.WshCashierId == string.Empty || MealEnvironment.WshCashierName != HsHotelEnvironment.CurrentOperator.EmployeeName)
           {
             try
             {
@@ -837,9 +837,9 @@ namespace Obneza.Meal
       // the data layer.
       if (!dbMealBusiness.ReverseABill(billId,
         reverseReason,
-        TalvoZoEnvironment.CurrentOperator.Id,
-        TalvoZoEnvironment.TalvoZoId,
-        TalvoZoEnvironment.IcCardPwd, serialnocode, 0, TrnInformation, strParReturnMsg
+        HsHotelEnvironment.CurrentOperator.Id,
+        HsHotelEnvironment.HsHotelId,
+        HsHotelEnvironment.IcCardPwd, serialnocode, 0, TrnInformation, strParReturnMsg
         , UseClubCardMoney))
       {
         result = false;
@@ -2112,7 +2112,7 @@ namespace Obneza.Meal
     private string GetConfigurationValue(string key)
     {
       string appConfigPath = AppDomain.CurrentDomain.BaseDirectory + "MealBusiness.exe.ini";
-      string value = Obneza.TalvoZoDAL.XmlConfigurationFileRW.IniReadValue(key, appConfigPath);
+      string value = Obneza.HsHotelDAL.XmlConfigurationFileRW.IniReadValue(key, appConfigPath);
       // A missing key or missing ini file gives an empty string rather than null.
       if (string.IsNullOrEmpty(value))
       {

@@ -1,11 +1,11 @@
 using System;
-using Obneza.TalvoZoDAL.MealDAL;
-using Obneza.TalvoZoDAL;
+using Obneza.HsHotelDAL.MealDAL;
+using Obneza.HsHotelDAL;
 using Obneza.DataWindow;
 
-using Obneza.TalvoZoDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
+using Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
 using Obneza.Meal.POS;
-using Obneza.TalvoZoDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters;
+using Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters;
 using System.Data;
 using System.Text.RegularExpressions;
 using Obneza.Common;
@@ -504,7 +504,7 @@ namespace Obneza.Meal
                         // the codes in the input.
                         row.DisplayNo = strCount;
                         ++strCount;
-                        row.OrderDatetime = TalvoZoEnvironment.GetServerDatetime();
+                        row.OrderDatetime = HsHotelEnvironment.GetServerDatetime();
                         // The ordering employee is used when one is set; otherwise the operator is
                         // used.
                         if (this.mOrderEmRow != null)
@@ -545,8 +545,8 @@ namespace Obneza.Meal
                             row.Spell = trow.Spell;
                             row.DisplayNo = strCount;
                             ++strCount;
-                            row.OrderDatetime = TalvoZoEnvironment.GetServerDatetime();
-                            row.OrderId = TalvoZoEnvironment.CurrentOperator.Id;
+                            row.OrderDatetime = HsHotelEnvironment.GetServerDatetime();
+                            row.OrderId = HsHotelEnvironment.CurrentOperator.Id;
                             mFoodProductionDT.AddMeal_OrderFoodProductionMethodsRow(row);
                             bFind = true;
                             break;
@@ -577,8 +577,8 @@ namespace Obneza.Meal
                                 row.Spell = arow.Spell;
                                 row.DisplayNo = strCount;
                                 ++strCount;
-                                row.OrderDatetime = TalvoZoEnvironment.GetServerDatetime();
-                                row.OrderId = TalvoZoEnvironment.CurrentOperator.Id;
+                                row.OrderDatetime = HsHotelEnvironment.GetServerDatetime();
+                                row.OrderId = HsHotelEnvironment.CurrentOperator.Id;
                                 mFoodProductionDT.AddMeal_OrderFoodProductionMethodsRow(row);
                                 break;
                             }
@@ -666,7 +666,7 @@ namespace Obneza.Meal
             row.No = string.Empty;
             row.ArrangedTableId = this.mPrimaryArr.Id;
             row.SequenceNo = 0;
-            row.OrderDatetime = TalvoZoEnvironment.GetServerDatetime();
+            row.OrderDatetime = HsHotelEnvironment.GetServerDatetime();
             row.OperatorId = mOperatorId;
             row.OrdererId = mOperatorId;
 

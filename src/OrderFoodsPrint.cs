@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Obneza.TalvoZoDAL.MealDAL.ProductionDataSetTableAdapters;
-using Obneza.TalvoZoDAL.MealDAL;
+using Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters;
+using Obneza.HsHotelDAL.MealDAL;
 using Obneza.Production;
 using System.Messaging;
 
@@ -475,8 +475,8 @@ namespace Obneza.Meal
         /// </summary>
         public void RePrintAFood(ProductionDataSet.FoodsPrintListRow mFPRow)
         {
-            ProductionDataSetTableAdapters.PrintTaskTableAdapter ptTA = new Obneza.TalvoZoDAL.MealDAL.ProductionDataSetTableAdapters.PrintTaskTableAdapter();
-            ProductionDataSetTableAdapters.PrintFoodsListTableAdapter pflTA = new Obneza.TalvoZoDAL.MealDAL.ProductionDataSetTableAdapters.PrintFoodsListTableAdapter();
+            ProductionDataSetTableAdapters.PrintTaskTableAdapter ptTA = new Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters.PrintTaskTableAdapter();
+            ProductionDataSetTableAdapters.PrintFoodsListTableAdapter pflTA = new Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters.PrintFoodsListTableAdapter();
 
             ProductionDataSet.PrintTaskDataTable NewpDT = new ProductionDataSet.PrintTaskDataTable();
             ProductionDataSet.PrintFoodsListDataTable NewpfDT = new ProductionDataSet.PrintFoodsListDataTable();
@@ -515,7 +515,7 @@ namespace Obneza.Meal
             NewpRow.FoodtypeId = pRow.FoodtypeId;
             NewpRow.ReceivedJobPrinter = pRow.ReceivedJobPrinter;
             NewpRow.ExecuteJobPrinter = pRow.ExecuteJobPrinter;
-            NewpRow.BeginTime = Obneza.Common.TalvoZoEnvironment.GetServerDatetime();
+            NewpRow.BeginTime = Obneza.Common.HsHotelEnvironment.GetServerDatetime();
             NewpRow.PrintCause = EnumPrintCause.Reprint.ToString();
             NewpRow.OrderFormFileName = pRow.OrderFormFileName;
             if (!pRow.IsSubmitDatetimeNull())
@@ -596,7 +596,7 @@ namespace Obneza.Meal
         /// </summary>
         public void RePrintATask(ProductionDataSet.FoodsPrintListRow mFPRow)
         {
-            ProductionDataSetTableAdapters.PrintTaskTableAdapter ptTA = new Obneza.TalvoZoDAL.MealDAL.ProductionDataSetTableAdapters.PrintTaskTableAdapter();
+            ProductionDataSetTableAdapters.PrintTaskTableAdapter ptTA = new Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters.PrintTaskTableAdapter();
 
             ProductionDataSet.PrintTaskDataTable NewpDT = new ProductionDataSet.PrintTaskDataTable();
 
@@ -627,7 +627,7 @@ namespace Obneza.Meal
             NewpRow.FoodtypeId = pRow.FoodtypeId;
             NewpRow.ReceivedJobPrinter = pRow.ReceivedJobPrinter;
             NewpRow.ExecuteJobPrinter = pRow.ExecuteJobPrinter;
-            NewpRow.BeginTime = Obneza.Common.TalvoZoEnvironment.GetServerDatetime();
+            NewpRow.BeginTime = Obneza.Common.HsHotelEnvironment.GetServerDatetime();
             NewpRow.PrintCause = EnumPrintCause.Reprint.ToString();
             NewpRow.OrderFormFileName = pRow.OrderFormFileName;
             if (!pRow.IsSubmitDatetimeNull())
@@ -689,7 +689,7 @@ namespace Obneza.Meal
         /// <summary>
         /// 根据菜类id返回该菜类的打印机
         /// </summary>
-        public Obneza.TalvoZoDAL.MealDAL.ProductionDataSet.FoodPrinterAssignDataTable GetFoodPrinterByFoodTypeId(Guid foodTypeId)
+        public Obneza.HsHotelDAL.MealDAL.ProductionDataSet.FoodPrinterAssignDataTable GetFoodPrinterByFoodTypeId(Guid foodTypeId)
         {
            return ifoodPrint.GetFoodPrinterByFoodTypeId(foodTypeId);
         }
@@ -702,7 +702,7 @@ namespace Obneza.Meal
         static private string printServer;
         static MessageSender()
         {
-            printServer = Obneza.Common.TalvoZoEnvironment.PrintServer;
+            printServer = Obneza.Common.HsHotelEnvironment.PrintServer;
             if (printServer != null && printServer != string.Empty )
             {
                 mq = new MessageQueue(@"FORMATNAME:DIRECT=OS:" + printServer + @"\private$\FoodsPrintQueue"); 

@@ -66,7 +66,7 @@ namespace Obneza.Meal
             catch (System.Exception ex)
             {
                 IsCanPrintFighterLabel = false;
-                TalvozoMessage.CheckInformationMessage("加载自助餐标签失败，" + ex.Message);
+                HshotelMessage.CheckInformationMessage("加载自助餐标签失败，" + ex.Message);
             }
 
         }
@@ -74,7 +74,7 @@ namespace Obneza.Meal
         {
             // Uses server time, not the local clock. E.g. a label printed at 18:30 with a 2-hour
             // limit gets a barcode holding the date and 2030.
-            DateTime printtime = Obneza.Common.TalvoZoEnvironment.GetServerDatetime();
+            DateTime printtime = Obneza.Common.HsHotelEnvironment.GetServerDatetime();
             string notime = printtime.ToString("MM.dd HH:mm");
             // AddHours takes fractions, so 1.5 gives 90 minutes.
             string timeat2 = printtime.AddHours(mMealTimes).ToString("yyyyMMddHHmm");

@@ -23,6 +23,7 @@ namespace Obneza.Meal
                 }
                 HsHotelEnvironment.CurrentOperator = login.Employee;
             }
+            MealEnvironment.Load();
             Application.Run(new FrmMain());
         }
     }

@@ -1,6 +1,6 @@
 using System;
 using Obneza.Generic;
-using Obneza.TalvoZoDAL.MealDAL.MealReservedDataSetTableAdapters;
+using Obneza.HsHotelDAL.MealDAL.MealReservedDataSetTableAdapters;
 
 namespace Obneza.Meal
 {
@@ -28,19 +28,19 @@ namespace Obneza.Meal
         /// No date is passed here, so which rows come back depends entirely on
         /// DBTelephoneCall.Get().
         /// </summary>
-        public Obneza.TalvoZoDAL.MealDAL.MealReservedDataSet.Meal_TelephoneCallDataTable GetDataByCurDate()
+        public Obneza.HsHotelDAL.MealDAL.MealReservedDataSet.Meal_TelephoneCallDataTable GetDataByCurDate()
         {
             DBTelephoneCall dbTelephoneCall = new DBTelephoneCall();
             return dbTelephoneCall.Get();
         }
 
-        public Obneza.TalvoZoDAL.MealDAL.MealReservedDataSet.Meal_TelephoneCallDataTable GetDataByDateAndIsReply(DateTime beginTime, DateTime endTime, Boolean isReply)
+        public Obneza.HsHotelDAL.MealDAL.MealReservedDataSet.Meal_TelephoneCallDataTable GetDataByDateAndIsReply(DateTime beginTime, DateTime endTime, Boolean isReply)
         {
             DBTelephoneCall dbTelephoneCall = new DBTelephoneCall();
             return dbTelephoneCall.Get(beginTime, endTime, isReply);
         }
 
-        public Obneza.TalvoZoDAL.MealDAL.MealReservedDataSet.Meal_TelephoneCallDataTable GetDataByDate(DateTime beginTime, DateTime endTime)
+        public Obneza.HsHotelDAL.MealDAL.MealReservedDataSet.Meal_TelephoneCallDataTable GetDataByDate(DateTime beginTime, DateTime endTime)
         {
             DBTelephoneCall dbTelephoneCall = new DBTelephoneCall();
             return dbTelephoneCall.Get(beginTime, endTime);

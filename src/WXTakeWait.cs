@@ -3,7 +3,7 @@ using System.Text;
 using System.Data;
 using System.Security.Cryptography;
 using Obneza.Common;
-using Obneza.TalvoZoDAL.MealDAL;
+using Obneza.HsHotelDAL.MealDAL;
 namespace Obneza.Meal
 {
     /// <summary>
@@ -204,7 +204,7 @@ namespace Obneza.Meal
                 drowWaitDetails.WaitTableTypeID = mWaitTableTypeId;
                 // Seven-digit random code stored with the entry; see RandN.
                 drowWaitDetails.RandN = RandN();
-                drowWaitDetails.OccurTime = TalvoZoEnvironment.GetServerDatetime();
+                drowWaitDetails.OccurTime = HsHotelEnvironment.GetServerDatetime();
                 drowWaitDetails.ISSendMessage = false;
                 drowWaitDetails.IsCreateMessage = false;
                 drowWaitDetails.BusinessHourNo = nowHoueRow.BusinessHourNo;
@@ -270,7 +270,7 @@ namespace Obneza.Meal
                 drowWaitDetails.WaitNumber = waitNoTemp;
                 drowWaitDetails.WaitTableTypeID = mWaitTableTypeId;
                 drowWaitDetails.RandN = RandN();
-                drowWaitDetails.OccurTime = TalvoZoEnvironment.GetServerDatetime();
+                drowWaitDetails.OccurTime = HsHotelEnvironment.GetServerDatetime();
                 drowWaitDetails.ISSendMessage = false;
                 drowWaitDetails.IsCreateMessage = false;
                 drowWaitDetails.BusinessHourNo = nowHoueRow.BusinessHourNo;
@@ -332,7 +332,7 @@ namespace Obneza.Meal
                 drowWaitDetails.WaitNumber = waitNoTemp;
                 drowWaitDetails.WaitTableTypeID = mWaitTableTypeId;
                 drowWaitDetails.RandN = RandN();
-                drowWaitDetails.OccurTime = TalvoZoEnvironment.GetServerDatetime();
+                drowWaitDetails.OccurTime = HsHotelEnvironment.GetServerDatetime();
                 drowWaitDetails.ISSendMessage = false;
                 drowWaitDetails.IsCreateMessage = false;
                 drowWaitDetails.BusinessHourNo = nowHoueRow.BusinessHourNo;
@@ -413,7 +413,7 @@ namespace Obneza.Meal
                     dtWaitDetails[0].CallTimes = dtWaitDetails[0].CallTimes + 1;
                     // Rewritten on every call, so after repeated calls it holds the latest call
                     // time.
-                    dtWaitDetails[0].FristCallTime = TalvoZoEnvironment.GetServerDatetime();
+                    dtWaitDetails[0].FristCallTime = HsHotelEnvironment.GetServerDatetime();
                     mWaitTable.UpDataWaitDetails(dtWaitDetails);
                     return true;
                 }
@@ -597,11 +597,11 @@ namespace Obneza.Meal
         {
             Obneza.CRM.Customer mCustomer = new Obneza.CRM.Customer();
             mRepasCount = 0;
-            Obneza.TalvoZoDAL.CRMDAL.CustomersRelationsDataSet.V_ReservedCustomersDataTable dtVReservedCustomers=  mCustomer.GetReservedCustomer(TelNumber);
+            Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSet.V_ReservedCustomersDataTable dtVReservedCustomers=  mCustomer.GetReservedCustomer(TelNumber);
             if (dtVReservedCustomers.Rows.Count > 0)
             {
-                Obneza.TalvoZoDAL.CRMDAL.CustomersRelationsDataSet.V_ReservedCustomersRow dr = dtVReservedCustomers[0];
-                Obneza.TalvoZoDAL.CRMDAL.CustomersRelationsDataSet.CustomersRow mCustomerRow = mCustomer.GetACustomer(dr.Id);
+                Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSet.V_ReservedCustomersRow dr = dtVReservedCustomers[0];
+                Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSet.CustomersRow mCustomerRow = mCustomer.GetACustomer(dr.Id);
                 if (mCustomerRow != null)
                 {
                     // The +1 adds the current visit to the past consumption records. For example,

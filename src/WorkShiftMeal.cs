@@ -1,5 +1,5 @@
 using System;
-using Obneza.TalvoZoDAL.MealDAL;
+using Obneza.HsHotelDAL.MealDAL;
 using System.Windows.Forms;
 namespace Obneza.Meal
 {

@@ -1,4 +1,3 @@
-using Obneza.HsHotelDAL.MealIDAL;
 using Obneza.HsHotelDAL.MealDAL;
 
 namespace Obneza.Meal

@@ -1,0 +1,15 @@
+namespace Obneza.HsHotelDAL.CommonActionDataSetTableAdapters
+{
+    public class Meal_EnvironmentSettingsTableAdapter : TableAdapterBase
+    {
+        public CommonActionDataSet.Meal_EnvironmentSettingsDataTable GetData()
+        {
+            return GetData<CommonActionDataSet.Meal_EnvironmentSettingsDataTable>("select * from dbo.Meal_EnvironmentSettings");
+        }
+
+        public int Update(CommonActionDataSet.Meal_EnvironmentSettingsDataTable table)
+        {
+            return Update(table, "Meal_EnvironmentSettings");
+        }
+    }
+}

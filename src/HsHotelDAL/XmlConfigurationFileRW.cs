@@ -1,0 +1,37 @@
+using System;
+using System.Configuration;
+
+namespace Obneza.HsHotelDAL
+{
+    /// <summary>
+    /// Reads and writes the program's XML configuration file (MealBusiness.exe.config).
+    /// </summary>
+    public static class XmlConfigurationFileRW
+    {
+        /// <summary>
+        /// The connection string of the accounting package's database; empty until one is saved.
+        /// </summary>
+        public static string GJPConnectionString
+        {
+            get
+            {
+                ConnectionStringSettings setting = OpenConfiguration().ConnectionStrings.ConnectionStrings["GJPConnectionString"];
+                return setting == null ? string.Empty : setting.ConnectionString;
+            }
+            set
+            {
+                Configuration configuration = OpenConfiguration();
+                configuration.ConnectionStrings.ConnectionStrings.Remove("GJPConnectionString");
+                configuration.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings("GJPConnectionString", value, "System.Data.SqlClient"));
+                configuration.Save();
+            }
+        }
+
+        private static Configuration OpenConfiguration()
+        {
+            ExeConfigurationFileMap map = new ExeConfigurationFileMap();
+            map.ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+            return ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+        }
+    }
+}
