@@ -60,3 +60,15 @@ create table dbo.IBelleZaExportLogs (
     ExportedDate timestamp not null,
     ExportedSerialNo varchar(10) not null
 );
+
+-- Smart-tray plates (RFID tag id) and the dish each carries.
+create table dbo.Meal_CorrelationFoodAndPlate (
+    PlateUId varchar(32) primary key,
+    FoodId uuid not null
+);
+
+create table dbo.Meal_ElectronicScalePlate (
+    Id uuid primary key,
+    PlateName varchar(50) not null,
+    Weight numeric(18, 4) not null
+);
