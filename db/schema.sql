@@ -72,3 +72,113 @@ create table dbo.Meal_ElectronicScalePlate (
     PlateName varchar(50) not null,
     Weight numeric(18, 4) not null
 );
+
+create table dbo.DiningAreas (
+    Id uuid primary key,
+    DiningAreaNo varchar(20) not null,
+    DiningAreaName varchar(50) not null,
+    ManageRegionId uuid
+);
+
+create view dbo.V_DiningAreas as
+select Id, DiningAreaNo, DiningAreaName, ManageRegionId from dbo.DiningAreas;
+
+-- A cashier counter is the station at IPAddress; it serves the dining areas assigned to it.
+create table dbo.CashierCounters (
+    Id uuid primary key,
+    CashierCounterNo varchar(20) not null,
+    CashierCounterName varchar(50) not null,
+    IPAddress varchar(50),
+    ManageRegionId uuid
+);
+
+create table dbo.CashierCounterDiningAreas (
+    CashierCounterId uuid not null references dbo.CashierCounters (Id) on delete cascade,
+    DiningAreaId uuid not null references dbo.DiningAreas (Id) on delete cascade,
+    primary key (CashierCounterId, DiningAreaId)
+);
+
+-- Business periods; times of day as 'HH:mm:ss' text.
+create table dbo.BussinessHours (
+    Id int primary key,
+    BusinessHourNo varchar(20) not null,
+    BusinessHourName varchar(50) not null,
+    BeginTime varchar(8) not null,
+    EndTime varchar(8) not null,
+    IsFirstHours boolean not null default false,
+    IsInActive boolean not null default false,
+    ManageRegionId uuid
+);
+
+create table dbo.ReservedTimeWithBusinessHours (
+    BusinessHourId int primary key references dbo.BussinessHours (Id) on delete cascade,
+    ReservedTime varchar(8)
+);
+
+create view dbo.V_ReservedTimeWithBusinessHours as
+select h.Id, h.BusinessHourNo, h.BusinessHourName, h.BeginTime, h.EndTime, r.ReservedTime
+from dbo.BussinessHours h left join dbo.ReservedTimeWithBusinessHours r on r.BusinessHourId = h.Id;
+
+-- Order-slip types.
+create table dbo.CaptainsOrders (
+    Id uuid primary key,
+    CaptainsOrderNo varchar(20) not null,
+    CaptainsOrderName varchar(50) not null,
+    IsGratis boolean not null default false,
+    IsReturnSales boolean not null default false
+);
+
+-- The order slips of a table session.
+create table dbo.Meal_CaptainsOrders (
+    Id uuid primary key,
+    ArrangedTableId uuid not null,
+    CaptainsOrderId uuid not null,
+    No varchar(20),
+    SequenceNo varchar(20),
+    OrdererId uuid,
+    OperatorId uuid,
+    OrderDatetime timestamp not null,
+    PDANo varchar(20)
+);
+
+-- Cashier shifts: current until handed over (IsWorkShift).
+create table dbo.Meal_WorkShift (
+    Id uuid primary key,
+    EmployeeId uuid not null,
+    ComputerIp varchar(50) not null,
+    HotelBuessDate date not null,
+    BusinessHourNo varchar(20),
+    WorkBeginTime timestamp not null,
+    WorkEndTime timestamp,
+    BYMoney numeric(18, 2) not null default 0,
+    IsWorkShift boolean not null default false,
+    CurrentWorkShiftComments varchar(500),
+    LeaveWords varchar(500)
+);
+
+create table dbo.Meal_WorkShiftDetails (
+    Id uuid primary key,
+    WorkShiftId uuid not null references dbo.Meal_WorkShift (Id) on delete cascade,
+    ItemName varchar(50) not null,
+    Amount numeric(18, 2) not null
+);
+
+create view dbo.Meal_V_WorkShift as
+select w.Id, w.EmployeeId, e.EmployeeNo, e.EmployeeName, w.ComputerIp, w.HotelBuessDate, w.BusinessHourNo,
+       (select h.BusinessHourName from dbo.BussinessHours h where h.BusinessHourNo = w.BusinessHourNo limit 1) as BusinessHourName,
+       w.WorkBeginTime, w.WorkEndTime, w.BYMoney, w.IsWorkShift, w.CurrentWorkShiftComments, w.LeaveWords
+from dbo.Meal_WorkShift w join dbo.Employees e on e.Id = w.EmployeeId;
+
+-- A table being worked on by one operator at one computer.
+create table dbo.DiningLock (
+    TableNo varchar(20) primary key,
+    OpearatorNo varchar(20) not null,
+    Computer varchar(100) not null,
+    LockTime timestamp not null
+);
+
+create table dbo.Meal_TakeAwayPlatTypes (
+    Id uuid primary key,
+    PlatTypeNo varchar(20) not null,
+    PlatTypeName varchar(50) not null
+);

@@ -1,5 +1,4 @@
 using System;
-using Obneza.Meal.HsHotelDAL;
 using Obneza.HsHotelDAL.MealDAL;
 
 namespace Obneza.Meal
@@ -152,10 +151,12 @@ namespace Obneza.Meal
         /// </summary>
         public EnumCaptainsOrder? GetCaptainsOrderType(Guid CaptainsOrderId)
         {
-            // The id argument is not used in the match: the first row in the full list that is
-            // gratis yields L, or else the first that is return-sales yields F, whatever its id.
             foreach (MealBusinessBaseInfoDataSet.CaptainsOrdersRow row in iCaptainsOrder.GetCaptainsOrders())
             {
+                if (row.Id != CaptainsOrderId)
+                {
+                    continue;
+                }
                 // Gratis is checked before return-sales, so a row with both flags set reports L.
                 if (row.IsGratis)
                 {
@@ -166,7 +167,7 @@ namespace Obneza.Meal
                     return EnumCaptainsOrder.F;
                 }
             }
-            // Null means no row in the list has either flag, and also covers an empty list.
+            // Null when the slip type has neither flag or is not in the list.
             return null;
         }
 

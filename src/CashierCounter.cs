@@ -1,13 +1,9 @@
 using System;
 
 using Obneza.HsHotelDAL;
-using Obneza.HsHotelEntity;
-using Obneza.HsHotelIDAL;
 using Obneza.Common;
 using Obneza.Generic;
 using Obneza.HsHotelDAL.MealDAL;
-using Obneza.HsHotelService;
-using Obneza.HsHotelDAL.MealDALDataSetTableAdapters;
 
 
 namespace Obneza.Meal

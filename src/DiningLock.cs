@@ -1,7 +1,6 @@
 using System;
 using Obneza.Common;
 using Obneza.HsHotelDAL.MealDAL;
-using Obneza.Meal.IMeal;
 
 namespace Obneza.Meal
 {

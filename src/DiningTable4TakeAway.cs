@@ -1,10 +1,5 @@
 using Obneza.Generic;
 using Obneza.Meal;
-using Obneza.Message;
-using Obneza.Meal.Equipment;
-using Obneza.Meal.Equipment.J9003;
-using Obneza.Meal.CRM;
-using Obneza.Generic.Log;
 
 namespace Obneza.Meal
 {

@@ -11,6 +11,11 @@ namespace Obneza.Meal
     {
         private static CommonActionDataSet.Meal_EnvironmentSettingsDataTable settings;
 
+        /// <summary>
+        /// True in the handheld-terminal host, which sets it; table locks are then not taken.
+        /// </summary>
+        public static bool IsPDA { get; set; }
+
         public static void Load()
         {
             settings = new Meal_EnvironmentSettingsTableAdapter().GetData();

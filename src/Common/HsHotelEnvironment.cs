@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using Obneza.HsHotelDAL;
 using Obneza.HsHotelDAL.MealDAL;
 
@@ -10,6 +11,18 @@ namespace Obneza.Common
     public static class HsHotelEnvironment
     {
         public static EmployeeDataSet.EmployeesRow CurrentOperator { get; set; }
+
+        /// <summary>
+        /// The colour plan; only the default plan ("默认") exists here, and it sets no colours.
+        /// </summary>
+        public static readonly string ColorPlan = "默认";
+
+        public static Color Color3;
+
+        public static string ClientComputerName
+        {
+            get { return Environment.MachineName; }
+        }
 
         public static DateTime GetServerDatetime()
         {

@@ -83,11 +83,46 @@ namespace Obneza.HsHotelDAL
         protected int Update(DataTable table, string tableName)
         {
             using (NpgsqlConnection connection = OpenConnection())
-            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(CreateCommand(connection, "select * from dbo." + tableName, new object[0])))
+            {
+                return Update(table, tableName, connection, null);
+            }
+        }
+
+        /// <summary>
+        /// The same, inside the caller's transaction.
+        /// </summary>
+        public static int Update(DataTable table, string tableName, NpgsqlConnection connection, NpgsqlTransaction transaction)
+        {
+            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(new NpgsqlCommand("select * from dbo." + tableName, connection, transaction)))
             using (NpgsqlCommandBuilder builder = new NpgsqlCommandBuilder(adapter))
             {
                 return adapter.Update(table);
             }
+        }
+
+        /// <summary>
+        /// The number that follows current, or follows the highest number in column when current
+        /// is empty: its trailing digits plus one, at the same width ("09" gives "10", "A19"
+        /// gives "A20"); "01" when there is none yet.
+        /// </summary>
+        protected string NextNo(string tableName, string column, string current)
+        {
+            if (string.IsNullOrEmpty(current))
+            {
+                current = (string)Scalar("select " + column + " from dbo." + tableName + " order by length(" + column + ") desc, " + column + " desc limit 1");
+                if (string.IsNullOrEmpty(current))
+                {
+                    return "01";
+                }
+            }
+            int digits = current.Length;
+            while (digits > 0 && char.IsDigit(current[digits - 1]))
+            {
+                digits--;
+            }
+            string number = current.Substring(digits);
+            long next = (number.Length == 0 ? 0 : long.Parse(number)) + 1;
+            return current.Substring(0, digits) + next.ToString().PadLeft(number.Length, '0');
         }
     }
 }

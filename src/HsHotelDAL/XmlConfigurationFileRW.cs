@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.IO;
 
 namespace Obneza.HsHotelDAL
 {
@@ -25,6 +26,27 @@ namespace Obneza.HsHotelDAL
                 configuration.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings("GJPConnectionString", value, "System.Data.SqlClient"));
                 configuration.Save();
             }
+        }
+
+        /// <summary>
+        /// The value of key=value in an INI file (any section); empty when the file or the key is
+        /// missing.
+        /// </summary>
+        public static string IniReadValue(string key, string path)
+        {
+            if (!File.Exists(path))
+            {
+                return string.Empty;
+            }
+            foreach (string line in File.ReadAllLines(path))
+            {
+                int equals = line.IndexOf('=');
+                if (equals > 0 && line.Substring(0, equals).Trim() == key)
+                {
+                    return line.Substring(equals + 1).Trim();
+                }
+            }
+            return string.Empty;
         }
 
         private static Configuration OpenConfiguration()

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Npgsql;
 using Obneza.HsHotelDAL;
 using Xunit;
@@ -14,6 +15,13 @@ namespace MealBusiness.Tests
     {
         public Database()
         {
+            // The program's base directory ends with a separator, which the code relies on
+            // (BaseDirectory + "TxtLogs\\"); the test runner's AppDomain gives it without one.
+            AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
+            if (!setup.ApplicationBase.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            {
+                setup.ApplicationBase += Path.DirectorySeparatorChar;
+            }
             NpgsqlConnectionStringBuilder builder = new NpgsqlConnectionStringBuilder(TableAdapterBase.ConnectionString);
             string name = builder.Database;
             builder.Database = "postgres";

@@ -46,8 +46,8 @@ namespace MealBusiness.Tests
         [Fact]
         public void RunLogAppendsToTheDatedLogFile()
         {
-            string file = AppDomain.CurrentDomain.BaseDirectory + "TxtLogs\\RunLog"
-                + HsHotelEnvironment.GetServerDatetime().ToString("yyyyMMdd") + ".txt";
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TxtLogs",
+                "RunLog" + HsHotelEnvironment.GetServerDatetime().ToString("yyyyMMdd") + ".txt");
             string first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
             CheckRuntimesLog.RunLog("", "开台", first);
             CheckRuntimesLog.RunLog("", "开台", second);

@@ -56,3 +56,103 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters
         }
     }
 }
+
+namespace Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters
+{
+    public class BussinessHoursTableAdapter : TableAdapterBase
+    {
+        public MealBusinessBaseInfoDataSet.BussinessHoursDataTable GetData()
+        {
+            return GetData<MealBusinessBaseInfoDataSet.BussinessHoursDataTable>("select * from dbo.BussinessHours order by BusinessHourNo");
+        }
+
+        public MealBusinessBaseInfoDataSet.BussinessHoursDataTable GetDataByActive(bool isActive)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.BussinessHoursDataTable>("select * from dbo.BussinessHours where IsInActive <> @p0 order by BusinessHourNo", isActive);
+        }
+
+        public MealBusinessBaseInfoDataSet.BussinessHoursDataTable GetDataById(int id)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.BussinessHoursDataTable>("select * from dbo.BussinessHours where Id = @p0", id);
+        }
+
+        public MealBusinessBaseInfoDataSet.BussinessHoursDataTable GetDataByRegionId(Guid regionId, bool isValid)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.BussinessHoursDataTable>("select * from dbo.BussinessHours where ManageRegionId = @p0 and IsInActive <> @p1 order by BusinessHourNo", regionId, isValid);
+        }
+
+        public int Update(MealBusinessBaseInfoDataSet.BussinessHoursDataTable table)
+        {
+            return Update(table, "BussinessHours");
+        }
+
+        public string GetNextNo(string current)
+        {
+            return NextNo("BussinessHours", "BusinessHourNo", current);
+        }
+    }
+
+    public class ReservedTimeWithBusinessHoursTableAdapter : TableAdapterBase
+    {
+        public MealBusinessBaseInfoDataSet.ReservedTimeWithBusinessHoursDataTable GetDataByBusinessHourId(int businessHourId)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.ReservedTimeWithBusinessHoursDataTable>("select * from dbo.ReservedTimeWithBusinessHours where BusinessHourId = @p0", businessHourId);
+        }
+
+        public int Update(MealBusinessBaseInfoDataSet.ReservedTimeWithBusinessHoursDataTable table)
+        {
+            return Update(table, "ReservedTimeWithBusinessHours");
+        }
+    }
+
+    public class V_ReservedTimeWithBusinessHoursTableAdapter : TableAdapterBase
+    {
+        public MealBusinessBaseInfoDataSet.V_ReservedTimeWithBusinessHoursDataTable GetData()
+        {
+            return GetData<MealBusinessBaseInfoDataSet.V_ReservedTimeWithBusinessHoursDataTable>("select * from dbo.V_ReservedTimeWithBusinessHours order by BusinessHourNo");
+        }
+
+        public MealBusinessBaseInfoDataSet.V_ReservedTimeWithBusinessHoursDataTable GetDataById(int id)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.V_ReservedTimeWithBusinessHoursDataTable>("select * from dbo.V_ReservedTimeWithBusinessHours where Id = @p0", id);
+        }
+    }
+
+    public class CaptainsOrdersTableAdapter : TableAdapterBase
+    {
+        public MealBusinessBaseInfoDataSet.CaptainsOrdersDataTable GetData()
+        {
+            return GetData<MealBusinessBaseInfoDataSet.CaptainsOrdersDataTable>("select * from dbo.CaptainsOrders order by CaptainsOrderNo");
+        }
+
+        public MealBusinessBaseInfoDataSet.CaptainsOrdersDataTable GetDataByIsReturnSales(bool isReturnSales)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.CaptainsOrdersDataTable>("select * from dbo.CaptainsOrders where IsReturnSales = @p0 order by CaptainsOrderNo", isReturnSales);
+        }
+
+        public MealBusinessBaseInfoDataSet.CaptainsOrdersDataTable GetDataById(Guid id)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.CaptainsOrdersDataTable>("select * from dbo.CaptainsOrders where Id = @p0", id);
+        }
+
+        public MealBusinessBaseInfoDataSet.CaptainsOrdersDataTable GetDataByNo(string captainsOrderNo)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.CaptainsOrdersDataTable>("select * from dbo.CaptainsOrders where CaptainsOrderNo = @p0", captainsOrderNo);
+        }
+
+        public int DeleteById(Guid id)
+        {
+            return Execute("delete from dbo.CaptainsOrders where Id = @p0", id);
+        }
+
+        public int Update(MealBusinessBaseInfoDataSet.CaptainsOrdersDataTable table)
+        {
+            return Update(table, "CaptainsOrders");
+        }
+
+        public string GetNextNo(string current)
+        {
+            return NextNo("CaptainsOrders", "CaptainsOrderNo", current);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Obneza.HsHotelDAL
+{
+    /// <summary>
+    /// The run log under the data layer's name: the same log as CheckRuntimesLog.
+    /// </summary>
+    public static class RunTimeLogs
+    {
+        public static void RunLog(string filesuffix, string functionName, string mComment)
+        {
+            Obneza.Meal.CheckRuntimesLog.RunLog(filesuffix, functionName, mComment);
+        }
+    }
+}
