@@ -1,4 +1,6 @@
+using System;
 using Obneza.HsHotelDAL;
+using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.CommonActionDataSetTableAdapters;
 
 namespace Obneza.Meal
@@ -15,6 +17,42 @@ namespace Obneza.Meal
         /// True in the handheld-terminal host, which sets it; table locks are then not taken.
         /// </summary>
         public static bool IsPDA { get; set; }
+
+        private static DateTime? businessDate;
+
+        private static MealBusinessBaseInfoDataSet.BussinessHoursRow businessHour;
+
+        /// <summary>
+        /// The restaurant's business date: by default the one the server clock falls in.
+        /// </summary>
+        public static DateTime BusinessDate
+        {
+            get
+            {
+                if (businessDate == null)
+                {
+                    businessDate = BusinessHours.GetCurrentBusinessDate().Date;
+                }
+                return businessDate.Value;
+            }
+            set { businessDate = value; }
+        }
+
+        /// <summary>
+        /// The business period: by default the one the server clock falls in.
+        /// </summary>
+        public static MealBusinessBaseInfoDataSet.BussinessHoursRow BusinessHour
+        {
+            get
+            {
+                if (businessHour == null)
+                {
+                    businessHour = BusinessHours.GetCurrentBusinessHours();
+                }
+                return businessHour;
+            }
+            set { businessHour = value; }
+        }
 
         public static void Load()
         {

@@ -24,6 +24,17 @@ namespace Obneza.Common
             get { return Environment.MachineName; }
         }
 
+        private static DateTime? businessDate;
+
+        /// <summary>
+        /// The hotel's business date: by default the restaurant's.
+        /// </summary>
+        public static DateTime BusinessDate
+        {
+            get { return businessDate ?? Obneza.Meal.MealEnvironment.BusinessDate; }
+            set { businessDate = value; }
+        }
+
         public static DateTime GetServerDatetime()
         {
             return (DateTime)DBHelper.ExecuteQuery("select localtimestamp").Rows[0][0];

@@ -93,6 +93,7 @@ namespace MealBusiness.Tests
         public void TheBusinessDateAndPeriodFollowTheServerClock()
         {
             BusinessHours hours = new BusinessHours();
+            DBHelper.ExecuteNonQuery("update dbo.BussinessHours set IsInActive = true where Id = 1");
             foreach (int startsIn in new[] { -10, 10 })
             {
                 DateTime now = HsHotelEnvironment.GetServerDatetime();
@@ -109,6 +110,7 @@ namespace MealBusiness.Tests
                 }
                 hours.Update(periods);
             }
+            DBHelper.ExecuteNonQuery("update dbo.BussinessHours set IsInActive = false where Id = 1");
         }
 
         private static EmployeeDataSet.EmployeesRow Operator(string no)
