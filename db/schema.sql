@@ -72,3 +72,111 @@ create table dbo.Meal_ElectronicScalePlate (
     PlateName varchar(50) not null,
     Weight numeric(18, 4) not null
 );
+
+-- The room-charge interface's message queue: the program writes a question to SPIRITMSG_SEND
+-- (STATUS 0); the interface program answers it in SPIRITMSG_RESULT (SENDID) and sets STATUS 1.
+create table dbo.SPIRITMSG_SEND (
+    ID serial primary key,
+    MSG text not null,
+    SENDTIME timestamp not null,
+    STATUS int not null default 0
+);
+
+create table dbo.SPIRITMSG_RESULT (
+    ID serial primary key,
+    SENDID int not null references dbo.SPIRITMSG_SEND (ID),
+    XML text
+);
+
+-- Bar stock: bars, stock receipts and their lines, and the months carried over with each
+-- commodity's stock at the month's end.
+create table dbo.Meal_Bars (
+    Id uuid primary key,
+    BarNo varchar(20) not null unique,
+    BarName varchar(50) not null
+);
+
+create table dbo.Meal_StockIns (
+    Id uuid primary key,
+    StockInNo varchar(30) not null,
+    BarNo varchar(20) not null references dbo.Meal_Bars (BarNo),
+    ReceiptDateTime timestamp not null,
+    OperatorId uuid,
+    Remark varchar(200)
+);
+
+create table dbo.Meal_StockDetails (
+    Id uuid primary key,
+    StockInId uuid not null references dbo.Meal_StockIns (Id) on delete cascade,
+    CommodityNo varchar(30) not null,
+    CommodityName varchar(50) not null,
+    Quantity numeric(18, 2) not null,
+    Price numeric(18, 2) not null
+);
+
+create table dbo.Meal_BarStockMonths (
+    BarNo varchar(20) not null references dbo.Meal_Bars (BarNo),
+    StockMonth char(6) not null,
+    OperatorId uuid,
+    CarryOverTime timestamp not null default localtimestamp,
+    Comment varchar(200),
+    primary key (BarNo, StockMonth)
+);
+
+create table dbo.Meal_BarStocks (
+    BarNo varchar(20) not null,
+    StockMonth char(6) not null,
+    CommodityNo varchar(30) not null,
+    CommodityName varchar(50) not null,
+    OpeningQuantity numeric(18, 2) not null,
+    InQuantity numeric(18, 2) not null,
+    ClosingQuantity numeric(18, 2) not null,
+    primary key (BarNo, StockMonth, CommodityNo),
+    foreign key (BarNo, StockMonth) references dbo.Meal_BarStockMonths (BarNo, StockMonth)
+);
+
+create view dbo.V_StockIns as
+select s.Id, s.StockInNo, s.BarNo, s.ReceiptDateTime, s.OperatorId, s.Remark, b.BarName, e.EmployeeName,
+       (select sum(d.Quantity * d.Price) from dbo.Meal_StockDetails d where d.StockInId = s.Id) as Amount
+from dbo.Meal_StockIns s
+join dbo.Meal_Bars b on b.BarNo = s.BarNo
+left join dbo.Employees e on e.Id = s.OperatorId;
+
+create view dbo.V_StockDetails as
+select d.Id, d.StockInId, d.CommodityNo, d.CommodityName, d.Quantity, d.Price, d.Quantity * d.Price as Amount
+from dbo.Meal_StockDetails d;
+
+-- Deposited guest goods (寄存): a bill per deposit, a line per kind of goods with what remains.
+create table dbo.Meal_RegisterBill (
+    Id uuid primary key,
+    No varchar(30) not null unique,
+    CustomerNo varchar(30),
+    CustomerName varchar(50) not null,
+    ClubCardNo varchar(30),
+    Tel varchar(30),
+    BoxNo varchar(20),
+    RegisterDate timestamp not null,
+    ExpiryDate timestamp,
+    EmployeeId uuid,
+    Remark varchar(200),
+    IsReturn boolean not null default false,
+    GetBackDateTime timestamp
+);
+
+create table dbo.Meal_RegisterBillDetails (
+    Id uuid primary key,
+    BillId uuid not null references dbo.Meal_RegisterBill (Id) on delete cascade,
+    GoodsNo varchar(30) not null,
+    GoodsName varchar(50) not null,
+    Amount numeric(18, 2) not null,
+    RemainAmount numeric(18, 2) not null
+);
+
+-- One row per line of goods of every bill (given SQL in MealBusinessLocalRL reads it too).
+create view dbo.Meal_V_RegisterBill as
+select b.Id, b.No, b.CustomerNo, b.CustomerName, b.ClubCardNo, b.Tel, b.BoxNo, b.RegisterDate, b.ExpiryDate,
+       e.EmployeeName, b.Remark, b.IsReturn, b.GetBackDateTime,
+       d.Id as DetailId, d.GoodsNo, d.GoodsName, d.Amount, d.RemainAmount
+from dbo.Meal_RegisterBill b
+join dbo.Meal_RegisterBillDetails d on d.BillId = b.Id
+left join dbo.Employees e on e.Id = b.EmployeeId;

@@ -1,6 +1,6 @@
 using System;
 using Obneza.Common;
-using Obneza.HsHotelDAL.MealDAL.BarStockDataSet;
+using static Obneza.HsHotelDAL.MealDAL.BarStockDataSet;
 
 
 namespace Obneza.Meal

@@ -5,7 +5,6 @@ using Obneza.Common;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.MealDAL.BarStockDataSetTableAdapters;
 
-using Obneza.HsHotelDAL.CommonDAL;
 
 namespace Obneza.Meal
 {

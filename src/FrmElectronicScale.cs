@@ -406,23 +406,23 @@ namespace Obneza.Meal
                 {
                     case EnumElectronScaleUnit.克:
                         this.txtPlateCount.Text = (drowPlate.Weight * 1000).ToString("0.00");
-                        this.lbWeight.Text = (Convert.ToDecimal(this.lbWeight.Text) - (drowPlate.Weight * 1000)).ToString();
+                        this.lbWeight.Text = (Convert.ToDecimal(this.txtCount.Text) - (drowPlate.Weight * 1000)).ToString();
                         break;
                     case EnumElectronScaleUnit.千克:
                         this.txtPlateCount.Text = drowPlate.Weight.ToString("0.00");
-                        this.lbWeight.Text = (Convert.ToDecimal(this.lbWeight.Text) - drowPlate.Weight).ToString();
+                        this.lbWeight.Text = (Convert.ToDecimal(this.txtCount.Text) - drowPlate.Weight).ToString();
                         break;
                     case EnumElectronScaleUnit.斤:
                         this.txtPlateCount.Text = (drowPlate.Weight * 2).ToString("0.00");
-                        this.lbWeight.Text = (Convert.ToDecimal(this.lbWeight.Text) - (drowPlate.Weight * 2)).ToString();
+                        this.lbWeight.Text = (Convert.ToDecimal(this.txtCount.Text) - (drowPlate.Weight * 2)).ToString();
                         break;
                     case EnumElectronScaleUnit.两:
                         this.txtPlateCount.Text = (drowPlate.Weight * 20).ToString("0.00");
-                        this.lbWeight.Text = (Convert.ToDecimal(this.lbWeight.Text) - (drowPlate.Weight * 20)).ToString();
+                        this.lbWeight.Text = (Convert.ToDecimal(this.txtCount.Text) - (drowPlate.Weight * 20)).ToString();
                         break;
                     default:
                         this.txtPlateCount.Text = drowPlate.Weight.ToString("0.00");
-                        this.lbWeight.Text = (Convert.ToDecimal(this.lbWeight.Text) - (drowPlate.Weight)).ToString();
+                        this.lbWeight.Text = (Convert.ToDecimal(this.txtCount.Text) - (drowPlate.Weight)).ToString();
                         break;
                 }
                 this.lbAmount.Text = (Convert.ToDecimal(this.lbWeight.Text) * VFood4Order.Price).ToString("0.00");

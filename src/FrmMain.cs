@@ -2,6 +2,8 @@ using System;
 using System.Windows.Forms;
 using Obneza.Common;
 using Obneza.Generic;
+using Obneza.HsHotelDAL.MealDAL;
+using Obneza.SystemConfiguration;
 
 namespace Obneza.Meal
 {
@@ -31,7 +33,9 @@ namespace Obneza.Meal
             ToolStripMenuItem controls = new ToolStripMenuItem("控件");
             controls.DropDownItems.Add("软键盘", null, (sender, e) => ShowKeyboard(new MealSoftKeybord()));
             controls.DropDownItems.Add("软键盘1024", null, (sender, e) => ShowKeyboard(new MealSoftKeyboard1024()));
-            menu.Items.AddRange(new ToolStripItem[] { system, interfaces, controls });
+            ToolStripMenuItem devices = new ToolStripMenuItem("设备");
+            devices.DropDownItems.Add("电子秤称重", null, (sender, e) => ElectronicScale(WeighedDish()).ShowDialog(this));
+            menu.Items.AddRange(new ToolStripItem[] { system, interfaces, controls, devices });
             MainMenuStrip = menu;
             Controls.Add(menu);
         }
@@ -53,6 +57,31 @@ namespace Obneza.Meal
             host.Controls.Add(input);
             host.Show(this);
             return host;
+        }
+
+        /// <summary>
+        /// The weighing dialog for a dish sold by weight, set up as the order screen sets it: the
+        /// scale plates and the scale settings (port, make, digits).
+        /// </summary>
+        public FrmElectronicScale ElectronicScale(NewMealBusinessDataSet.FoodsRow dish)
+        {
+            FrmElectronicScale scale = new FrmElectronicScale();
+            scale.VFood4Order = dish;
+            scale.DtPlate = new ElectronicScalePlate().getMealPlate();
+            scale.ChengCom = MealEnvironment.ElectronicScaleCom;
+            scale.ChengeWeiShu = MealEnvironment.ElectronicScaleWeiShu;
+            EnumElectronScale type;
+            scale.electronScaleType = Enum.TryParse(MealEnvironment.ElectronicScaleType, out type) ? type : EnumElectronScale.舜华;
+            return scale;
+        }
+
+        /// <summary>
+        /// The dish weighed from the menu: the dishes are not in the build yet (the order screen
+        /// passes the dish ordered), so a dish sold by the jin (斤) stands for it.
+        /// </summary>
+        private static NewMealBusinessDataSet.FoodsRow WeighedDish()
+        {
+            return new NewMealBusinessDataSet.FoodsDataTable().AddFoodsRow("称重菜品", 1m, "斤");
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Runtime.InteropServices;
 using Obneza.HsHotelDAL.MealDAL.InterfaceDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.InterfaceDataSet;
+using static Obneza.HsHotelDAL.MealDAL.InterfaceDataSet;
 
 namespace Obneza.Meal
 {

@@ -124,5 +124,45 @@ namespace Obneza.Meal
             get { return GetParamValue("XinDiWebService"); }
             set { SetParamValue("XinDiWebService", value); }
         }
+
+        /// <summary>
+        /// The factor a scale reading is multiplied by (FrmElectronicScale); 1 when unset.
+        /// </summary>
+        public static decimal ElectronicScaleWeight
+        {
+            get
+            {
+                decimal weight;
+                return decimal.TryParse(GetParamValue("ElectronicScaleWeight"), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out weight) ? weight : 1;
+            }
+            set { SetParamValue("ElectronicScaleWeight", value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
+        }
+
+        /// <summary>
+        /// The scale's serial port (FrmElectronicScale.ChengCom).
+        /// </summary>
+        public static string ElectronicScaleCom
+        {
+            get { return GetParamValue("ElectronicScaleCom"); }
+            set { SetParamValue("ElectronicScaleCom", value); }
+        }
+
+        /// <summary>
+        /// The scale's make, an EnumElectronScale name (FrmElectronicScale.electronScaleType).
+        /// </summary>
+        public static string ElectronicScaleType
+        {
+            get { return GetParamValue("ElectronicScaleType"); }
+            set { SetParamValue("ElectronicScaleType", value); }
+        }
+
+        /// <summary>
+        /// The scale's decimal digits (FrmElectronicScale.ChengeWeiShu).
+        /// </summary>
+        public static string ElectronicScaleWeiShu
+        {
+            get { return GetParamValue("ElectronicScaleWeiShu"); }
+            set { SetParamValue("ElectronicScaleWeiShu", value); }
+        }
     }
 }

@@ -65,9 +65,8 @@ namespace Obneza.Meal
             // Runs synchronously, so the caller is blocked for up to about 4 seconds of polling
             // plus database time.
             sendmessage();
-            // This reports the flag's value as left by the call, which is set to false only after
-            // a reply row has been read.
-            isSucces = isReceiveError;
+            // Succeeds once a reply row has been read (the flag is cleared only then).
+            isSucces = !isReceiveError;
             return strRecieveMessage;
 
         }

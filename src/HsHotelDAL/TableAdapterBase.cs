@@ -89,5 +89,19 @@ namespace Obneza.HsHotelDAL
                 return adapter.Update(table);
             }
         }
+
+        /// <summary>
+        /// The same as Update, inside the caller's transaction (for DB* classes that write several
+        /// tables at once).
+        /// </summary>
+        public static int Update(DataTable table, string tableName, NpgsqlTransaction transaction)
+        {
+            NpgsqlCommand select = new NpgsqlCommand("select * from dbo." + tableName, transaction.Connection, transaction);
+            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(select))
+            using (NpgsqlCommandBuilder builder = new NpgsqlCommandBuilder(adapter))
+            {
+                return adapter.Update(table);
+            }
+        }
     }
 }

@@ -33,5 +33,26 @@ namespace Obneza.HsHotelDAL
             map.ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
             return ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
         }
+
+        /// <summary>
+        /// The value of a "key=value" line of an INI file (in any section); empty when the file or
+        /// the key is missing.
+        /// </summary>
+        public static string IniReadValue(string key, string path)
+        {
+            if (!System.IO.File.Exists(path))
+            {
+                return string.Empty;
+            }
+            foreach (string line in System.IO.File.ReadAllLines(path))
+            {
+                int equals = line.IndexOf('=');
+                if (equals > 0 && line.Substring(0, equals).Trim().Equals(key, StringComparison.OrdinalIgnoreCase))
+                {
+                    return line.Substring(equals + 1).Trim();
+                }
+            }
+            return string.Empty;
+        }
     }
 }
