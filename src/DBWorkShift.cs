@@ -69,8 +69,8 @@ namespace Obneza.Meal
             using (NpgsqlConnection connection = TableAdapterBase.OpenConnection())
             using (NpgsqlTransaction transaction = connection.BeginTransaction())
             {
-                TableAdapterBase.Update(dtMealWorkShift, "Meal_WorkShift", connection, transaction);
-                TableAdapterBase.Update(dtMealWorkShiftDetails, "Meal_WorkShiftDetails", connection, transaction);
+                TableAdapterBase.Update(dtMealWorkShift, "Meal_WorkShift", transaction);
+                TableAdapterBase.Update(dtMealWorkShiftDetails, "Meal_WorkShiftDetails", transaction);
                 transaction.Commit();
             }
         }

@@ -83,17 +83,7 @@ namespace Obneza.HsHotelDAL
         protected int Update(DataTable table, string tableName)
         {
             using (NpgsqlConnection connection = OpenConnection())
-            {
-                return Update(table, tableName, connection, null);
-            }
-        }
-
-        /// <summary>
-        /// The same, inside the caller's transaction.
-        /// </summary>
-        public static int Update(DataTable table, string tableName, NpgsqlConnection connection, NpgsqlTransaction transaction)
-        {
-            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(new NpgsqlCommand("select * from dbo." + tableName, connection, transaction)))
+            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(CreateCommand(connection, "select * from dbo." + tableName, new object[0])))
             using (NpgsqlCommandBuilder builder = new NpgsqlCommandBuilder(adapter))
             {
                 return adapter.Update(table);
@@ -123,6 +113,20 @@ namespace Obneza.HsHotelDAL
             string number = current.Substring(digits);
             long next = (number.Length == 0 ? 0 : long.Parse(number)) + 1;
             return current.Substring(0, digits) + next.ToString().PadLeft(number.Length, '0');
+        }
+
+        /// <summary>
+        /// The same as Update, inside the caller's transaction (for DB* classes that write several
+        /// tables at once).
+        /// </summary>
+        public static int Update(DataTable table, string tableName, NpgsqlTransaction transaction)
+        {
+            NpgsqlCommand select = new NpgsqlCommand("select * from dbo." + tableName, transaction.Connection, transaction);
+            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(select))
+            using (NpgsqlCommandBuilder builder = new NpgsqlCommandBuilder(adapter))
+            {
+                return adapter.Update(table);
+            }
         }
     }
 }
