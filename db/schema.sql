@@ -182,3 +182,437 @@ create table dbo.Meal_TakeAwayPlatTypes (
     PlatTypeNo varchar(20) not null,
     PlatTypeName varchar(50) not null
 );
+
+-- Dish types; a cashier counter sees the types assigned to it (all when none is).
+create table dbo.FoodTypes (
+    Id uuid primary key,
+    FoodTypeNo varchar(20) not null,
+    FoodTypeName varchar(50) not null,
+    EnableAddToSuit boolean not null default true
+);
+
+create table dbo.CashierCounterFoodTypes (
+    CashierCounterId uuid not null references dbo.CashierCounters (Id) on delete cascade,
+    FoodTypeId uuid not null references dbo.FoodTypes (Id) on delete cascade,
+    primary key (CashierCounterId, FoodTypeId)
+);
+
+-- Dishes. The five prices are the price types; TiaoMa is the barcode.
+create table dbo.Foods (
+    Id uuid primary key,
+    FoodNo varchar(20) not null,
+    FoodTypeId uuid not null references dbo.FoodTypes (Id),
+    FoodName varchar(100) not null,
+    FoodNameEng varchar(100),
+    FoodNameOther varchar(100),
+    Specification varchar(20) not null default '',
+    Spell varchar(20) not null default '',
+    Price numeric(18, 2) not null default 0,
+    Price2 numeric(18, 2) not null default 0,
+    Price3 numeric(18, 2) not null default 0,
+    Price4 numeric(18, 2) not null default 0,
+    Price5 numeric(18, 2) not null default 0,
+    Commission numeric(18, 2) not null default 0,
+    ProcessTime int not null default 0,
+    Description varchar(500),
+    IsCurrentPriceDishes boolean not null default false,
+    IsDisableDiscount boolean not null default false,
+    IsBasis boolean not null default true,
+    IsConsignment boolean not null default false,
+    IsInActive boolean not null default false,
+    HasDefaultQuantity boolean not null default true,
+    IsNeedSubmit boolean not null default true,
+    OnTouchScreen boolean not null default true,
+    TiaoMa varchar(50),
+    SelfFood varchar(50)
+);
+
+create table dbo.FoodPhotos (
+    FoodId uuid primary key references dbo.Foods (Id) on delete cascade,
+    SmallPhoto bytea,
+    LargePhoto bytea
+);
+
+create table dbo.FoodsExpandAttribute (
+    Id uuid primary key,
+    FoodId uuid not null references dbo.Foods (Id) on delete cascade,
+    ModifyQuantity4Submit boolean not null default false,
+    CostPrice numeric(18, 2) not null default 0
+);
+
+-- Dishes set valid or not valid in a dining area (菜品区域); a dish not set is orderable.
+create table dbo.FoodRegions (
+    RegionId uuid not null,
+    FoodId uuid not null references dbo.Foods (Id) on delete cascade,
+    IsValid boolean not null default true,
+    primary key (RegionId, FoodId)
+);
+
+create table dbo.FoodMultiSpecification (
+    FoodId uuid not null references dbo.Foods (Id) on delete cascade,
+    SptNo int not null,
+    Specification varchar(20) not null,
+    Price numeric(18, 2) not null,
+    primary key (FoodId, SptNo)
+);
+
+create view dbo.V_Foods as
+select f.Id, f.FoodNo, f.FoodName, f.FoodTypeId, t.FoodTypeNo, t.FoodTypeName, f.Specification, f.Spell, f.Price,
+       f.IsCurrentPriceDishes, f.IsDisableDiscount, f.IsConsignment, f.IsNeedSubmit, f.HasDefaultQuantity, f.OnTouchScreen, f.IsInActive
+from dbo.Foods f join dbo.FoodTypes t on t.Id = f.FoodTypeId;
+
+create view dbo.V_Foods4Order as
+select f.Id, f.FoodNo, f.FoodName, f.FoodTypeId, t.FoodTypeNo, t.FoodTypeName, f.Specification, f.Spell,
+       f.Price, f.Price2, f.Price3, f.Price4, f.Price5, f.IsCurrentPriceDishes, f.IsDisableDiscount, f.IsBasis,
+       f.IsConsignment, f.HasDefaultQuantity, f.IsNeedSubmit, coalesce(x.ModifyQuantity4Submit, false) as ModifyQuantity4Submit
+from dbo.Foods f join dbo.FoodTypes t on t.Id = f.FoodTypeId left join dbo.FoodsExpandAttribute x on x.FoodId = f.Id
+where not f.IsInActive;
+
+-- Cooking methods (做法), their extra charge, and the methods offered for each dish.
+create table dbo.ProductionMethods (
+    Id int primary key,
+    ProductionMethodNo varchar(20) not null,
+    ProductionMethodName varchar(50) not null,
+    IncreaseTypes int not null default 0,
+    ProcessCharge numeric(18, 2) not null default 0,
+    Percentage numeric(18, 2) not null default 0,
+    QuantityIncrease boolean not null default false
+);
+
+create table dbo.ProductionMethods4Food (
+    Id uuid primary key,
+    FoodId uuid not null references dbo.Foods (Id) on delete cascade,
+    ProductionMethodId int not null references dbo.ProductionMethods (Id) on delete cascade
+);
+
+create view dbo.ProductionMethodView as
+select p.Id, p.FoodId, f.FoodNo, f.FoodName, p.ProductionMethodId, m.ProductionMethodNo, m.ProductionMethodName, m.ProcessCharge
+from dbo.ProductionMethods4Food p join dbo.Foods f on f.Id = p.FoodId join dbo.ProductionMethods m on m.Id = p.ProductionMethodId;
+
+-- Kitchen slips: the order of the dish types on a slip.
+create table dbo.Production_KitChenBillSort (
+    Id uuid primary key,
+    FoodTypeId uuid not null,
+    SortNo int not null
+);
+
+create table dbo.Printers (
+    Id uuid primary key,
+    PrinterName varchar(100) not null unique,
+    IsInActive boolean not null default false
+);
+
+-- Food types for statistics.
+create table dbo.FoodType4Stats (
+    Id uuid primary key,
+    FoodType4StatNo varchar(20) not null,
+    FoodType4StatName varchar(50) not null
+);
+
+-- The dishes that may stand in for a dish of a set meal.
+create table dbo.AlternativeFoods (
+    Id uuid primary key,
+    FoodId uuid not null references dbo.Foods (Id) on delete cascade,
+    AlternativeFoodId uuid not null references dbo.Foods (Id) on delete cascade
+);
+
+create view dbo.AlternativeFoodsView as
+select a.Id, a.FoodId, f.FoodNo, f.FoodName, a.AlternativeFoodId, g.FoodNo as AlternativeFoodNo, g.FoodName as AlternativeFoodName
+from dbo.AlternativeFoods a join dbo.Foods f on f.Id = a.FoodId join dbo.Foods g on g.Id = a.AlternativeFoodId;
+
+-- Discount schemes (优惠方式) and their rate per dish type; a scheme may belong to an employee
+-- (the approver's own discount) or to a club card type (ClubCardTypes.FoodDiscountId).
+create table dbo.FoodDiscounts (
+    Id uuid primary key,
+    FoodDiscountNo varchar(20) not null,
+    FoodDiscountName varchar(50) not null,
+    DiscountType int not null default 0,
+    BeginDate date,
+    EndDate date,
+    IsInActive boolean not null default false,
+    EmployeeId uuid,
+    IsDiscountUnconstrained boolean not null default false,
+    IsLimitDiscount boolean not null default false
+);
+
+create table dbo.FoodDiscountSetting (
+    Id uuid primary key,
+    FoodDiscountId uuid not null references dbo.FoodDiscounts (Id) on delete cascade,
+    FoodTypeId uuid not null,
+    Discount int not null default 100
+);
+
+create view dbo.V_DiscountSetting as
+select s.Id, s.FoodDiscountId, s.FoodTypeId, t.FoodTypeNo, t.FoodTypeName, s.Discount
+from dbo.FoodDiscountSetting s join dbo.FoodTypes t on t.Id = s.FoodTypeId;
+
+-- Club cards: only the columns the discount look-up reads.
+create table dbo.ClubCardTypes (
+    Id uuid primary key,
+    FoodDiscountId varchar(50)
+);
+
+create table dbo.ClubCards (
+    Id uuid primary key,
+    ClubCardNo varchar(50) not null,
+    ClubCardTypeId uuid references dbo.ClubCardTypes (Id)
+);
+
+-- Group-buy coupons; ItemType is EnumMealGroupon (0 cash coupon, 1 set-meal coupon).
+create table dbo.Meal_GroupBuyCoupons (
+    Id uuid primary key,
+    No varchar(20) not null,
+    GroupBuyingName varchar(100) not null,
+    PlatFormsName varchar(50) not null,
+    ItemType int not null,
+    CouponValue numeric(18, 2) not null default 0,
+    BalanceAmount numeric(18, 2) not null default 0,
+    IsSelfSign boolean not null default false
+);
+
+-- Dishes ordered at once when a table is opened (per guest when IsCapitation).
+create table dbo.Meal_OpenTableRequiredFoods (
+    Id uuid primary key,
+    FoodId uuid not null references dbo.Foods (Id) on delete cascade,
+    Quantity numeric(18, 2) not null default 1,
+    IsCapitation boolean not null default false
+);
+
+create table dbo.Tastes (
+    Id int primary key,
+    TasteNo varchar(20) not null,
+    TasteName varchar(50) not null
+);
+
+create table dbo.AvoidCertainFoods (
+    Id int primary key,
+    AvoidCertainFoodNo varchar(20) not null,
+    AvoidCertainFoodName varchar(50) not null
+);
+
+-- Reasons for waiving part of a bill.
+create table dbo.Derations (
+    Id int primary key,
+    DerationNo varchar(20) not null,
+    DerationName varchar(50) not null,
+    IsInActive boolean not null default false
+);
+
+-- Set meals and their dishes.
+create table dbo.Suits (
+    Id uuid primary key,
+    SuitNo varchar(20) not null,
+    SuitName varchar(100) not null,
+    NumberOfGuests int not null default 1,
+    Price numeric(18, 2) not null default 0,
+    IsInActive boolean not null default false
+);
+
+create table dbo.SuitDetails (
+    Id uuid primary key,
+    SuitId uuid not null references dbo.Suits (Id) on delete cascade,
+    FoodId uuid not null references dbo.Foods (Id),
+    Price numeric(18, 2) not null default 0,
+    Quantity numeric(18, 2) not null default 1,
+    Specification varchar(20) not null default '',
+    SpecificationNo int not null default 0,
+    IsChangeBySuitQuantity boolean not null default true,
+    SortOrder int not null default 0
+);
+
+create view dbo.V_SuitDetails as
+select d.Id, d.SuitId, d.FoodId, f.FoodNo, f.FoodName, d.Price, d.Quantity, d.Specification, d.SpecificationNo,
+       d.IsChangeBySuitQuantity, d.SortOrder
+from dbo.SuitDetails d join dbo.Foods f on f.Id = d.FoodId;
+
+-- A set meal's price against the dishes it holds (their price times quantity).
+create view dbo.SuitProfitRatio as
+select s.Id, s.SuitNo, s.SuitName, s.Price, coalesce(sum(d.Price * d.Quantity), 0) as FoodsAmount,
+       case when coalesce(sum(d.Price * d.Quantity), 0) = 0 then 0 else round(s.Price / sum(d.Price * d.Quantity), 4) end as ProfitRatio
+from dbo.Suits s left join dbo.SuitDetails d on d.SuitId = s.Id
+group by s.Id, s.SuitNo, s.SuitName, s.Price;
+
+-- The set meals ordered on a slip.
+create table dbo.Meal_CaptainsOrders4Suits (
+    Id uuid primary key,
+    CaptainsOrderId uuid not null,
+    SuitId uuid,
+    SuitName varchar(100) not null,
+    Quantity int not null default 1,
+    Price4Suit numeric(18, 2) not null default 0
+);
+
+-- The set-meal orders the kitchen takes in (Status 2: made).
+create table dbo.SuitOrder (
+    Id uuid primary key,
+    AreaId uuid,
+    Status int not null default 0,
+    OrderDatetime timestamp not null,
+    ArrangeDatetime timestamp not null,
+    BusinessDate date not null,
+    BusinessHourId int not null
+);
+
+-- Sold-out limits (沽清): how many of a dish may be sold in a period of a business date.
+-- SaleQuantity is what has been sold against the limit.
+create table dbo.EstimateFoods (
+    Id uuid primary key,
+    FoodId uuid not null references dbo.Foods (Id) on delete cascade,
+    BusinessHourId int not null references dbo.BussinessHours (Id),
+    BusinessDate date not null,
+    EstimateQuantity numeric(18, 2) not null,
+    SaleQuantity numeric(18, 2) not null default 0,
+    Comment varchar(200)
+);
+
+create view dbo.V_EstimateFoods as
+select e.Id, e.FoodId, f.FoodNo, f.FoodName, f.Spell, f.Specification, f.Price, f.FoodTypeId, t.FoodTypeNo, t.FoodTypeName,
+       e.BusinessDate, e.BusinessHourId, h.BusinessHourNo, h.BusinessHourName,
+       e.EstimateQuantity, e.SaleQuantity, e.EstimateQuantity - e.SaleQuantity as RemainQuantity, coalesce(e.Comment, '') as Comment
+from dbo.EstimateFoods e join dbo.Foods f on f.Id = e.FoodId join dbo.FoodTypes t on t.Id = f.FoodTypeId
+join dbo.BussinessHours h on h.Id = e.BusinessHourId;
+
+-- The chef who cooks a dish.
+create table dbo.Chef4Foods (
+    Id uuid primary key,
+    ChefId uuid not null references dbo.Employees (Id) on delete cascade,
+    FoodId uuid not null references dbo.Foods (Id) on delete cascade
+);
+
+create view dbo.V_Chef4Foods as
+select c.Id, c.ChefId, e.EmployeeNo, e.EmployeeName, c.FoodId, f.FoodNo, f.FoodName
+from dbo.Chef4Foods c join dbo.Employees e on e.Id = c.ChefId join dbo.Foods f on f.Id = c.FoodId;
+
+-- Promotion discount schemes and their rate per dish type.
+create table dbo.Meal_Promotion4Discounts (
+    Id uuid primary key,
+    PromotionNo varchar(20) not null,
+    PromotionName varchar(100) not null,
+    BeginDate date not null,
+    EndDate date not null,
+    IsInActive boolean not null default false
+);
+
+create table dbo.Meal_PromotionDetails4Discounts (
+    Id uuid primary key,
+    Promotion4DiscountsId uuid not null references dbo.Meal_Promotion4Discounts (Id) on delete cascade,
+    FoodTypeId uuid not null,
+    Discount int not null default 100
+);
+
+create view dbo.Meal_V_Promotion4Discounts as
+select d.Id, d.Promotion4DiscountsId, p.PromotionNo, p.PromotionName, p.BeginDate, p.EndDate,
+       d.FoodTypeId, t.FoodTypeNo, t.FoodTypeName, d.Discount
+from dbo.Meal_PromotionDetails4Discounts d join dbo.Meal_Promotion4Discounts p on p.Id = d.Promotion4DiscountsId
+join dbo.FoodTypes t on t.Id = d.FoodTypeId;
+
+-- Stock: materials and their classes (a dish sold as merchandise is a material).
+create table dbo.MaterialClasses (
+    Id uuid primary key,
+    No varchar(20) not null,
+    MaterialClassName varchar(50) not null,
+    Spell varchar(50) not null default '',
+    MaterialClassType int not null default 0,
+    Comment varchar(200)
+);
+
+create table dbo.Materials (
+    Id uuid primary key,
+    MaterialClassId uuid not null references dbo.MaterialClasses (Id),
+    No varchar(20) not null,
+    MaterialName varchar(100) not null,
+    Spell varchar(50) not null default '',
+    Specification varchar(50) not null default '',
+    Unit varchar(20) not null default '',
+    LeastQty numeric(18, 4) not null default 0,
+    MostQty numeric(18, 4) not null default 0,
+    PriceTyp varchar(10) not null default '0',
+    IsProductionDate boolean not null default false,
+    IsCount boolean not null default false,
+    CountUnit varchar(20) not null default '',
+    IsAssistantUnit boolean not null default false,
+    AssistantUnit varchar(20) not null default '',
+    AssistantCompute numeric(18, 4) not null default 0,
+    IsKitchenUnit boolean not null default false,
+    KitchenUnit varchar(20) not null default '',
+    KitchenCompute numeric(18, 4) not null default 0,
+    IsInActive boolean not null default false,
+    IsFood boolean not null default false,
+    Comment varchar(200)
+);
+
+-- Cost cards (成本卡): the materials a dish uses; BusinessType 0 dining, 1 meetings, 2 merchandise.
+create table dbo.FoodsCostCarts (
+    Id uuid primary key,
+    FoodId uuid not null references dbo.Foods (Id) on delete cascade,
+    appoint numeric(18, 2) not null default 0,
+    QualityStandards varchar(500) not null default '',
+    Step varchar(500) not null default '',
+    BusinessType int
+);
+
+create table dbo.FoodsCostCartsDetails (
+    FoodsCostCartsId uuid not null references dbo.FoodsCostCarts (Id) on delete cascade,
+    MaterialId uuid not null references dbo.Materials (Id),
+    MaterialName varchar(100) not null,
+    Quantity numeric(18, 4) not null,
+    CardUnit varchar(20) not null default '',
+    StockUnit varchar(20) not null default '',
+    isAutoOutStock boolean not null default false,
+    primary key (FoodsCostCartsId, MaterialId)
+);
+
+create view dbo.V_FoodsCostCarts as
+select c.Id, c.FoodId, f.FoodNo, f.FoodName, f.Specification, c.appoint, c.QualityStandards, c.Step, c.BusinessType
+from dbo.FoodsCostCarts c join dbo.Foods f on f.Id = c.FoodId;
+
+create view dbo.V_FoodsCostCartsDetails as
+select d.FoodsCostCartsId, d.MaterialId, m.No as MaterialNo, d.MaterialName, d.Quantity, d.CardUnit, d.StockUnit, d.isAutoOutStock
+from dbo.FoodsCostCartsDetails d join dbo.Materials m on m.Id = d.MaterialId;
+
+-- Processing of a material (washing, cutting ...) and its standard yield and by-products.
+create table dbo.MaterialProcessings (
+    Id uuid primary key,
+    ProcessingName varchar(50) not null
+);
+
+create table dbo.MaterialProcessingStandards (
+    Id uuid primary key,
+    MaterialId uuid not null references dbo.Materials (Id) on delete cascade,
+    MaterialProcessingId uuid not null references dbo.MaterialProcessings (Id),
+    NetRate numeric(18, 4) not null default 1
+);
+
+create table dbo.MaterialProcessingDetails (
+    Id uuid primary key,
+    MaterialProcessingStandardsId uuid not null references dbo.MaterialProcessingStandards (Id) on delete cascade,
+    MaterialId uuid not null references dbo.Materials (Id),
+    Quantity numeric(18, 4) not null
+);
+
+create view dbo.V_MaterialProcessingStandards as
+select s.Id, s.MaterialId, m.No as MaterialNo, m.MaterialName, s.MaterialProcessingId, p.ProcessingName, s.NetRate
+from dbo.MaterialProcessingStandards s join dbo.Materials m on m.Id = s.MaterialId
+join dbo.MaterialProcessings p on p.Id = s.MaterialProcessingId;
+
+create view dbo.V_MaterialProcessingDetails as
+select d.Id, d.MaterialProcessingStandardsId, d.MaterialId, m.No as MaterialNo, m.MaterialName, d.Quantity
+from dbo.MaterialProcessingDetails d join dbo.Materials m on m.Id = d.MaterialId;
+
+-- Settled bills moved out of Meal_Bills.
+create table dbo.Meal_History_Bills (
+    Id uuid primary key,
+    BusinessDate date not null,
+    IsCheckedOut boolean not null default true,
+    PayDatetime timestamp
+);
+
+create view dbo.V_FoodsIsHasCast as
+select f.Id, f.FoodNo, f.FoodName, f.Specification, exists (select 1 from dbo.FoodsCostCarts c where c.FoodId = f.Id) as IsHasCast
+from dbo.Foods f;
+
+-- Dishes and set meals in one list.
+create view dbo.Meal_VFoodOrSuit as
+select Id, FoodNo as No, FoodName as Name, Specification, Price, false as IsSuit from dbo.Foods where not IsInActive
+union all
+select Id, SuitNo, SuitName, '', Price, true from dbo.Suits where not IsInActive;

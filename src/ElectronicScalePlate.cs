@@ -1,4 +1,4 @@
-using Obneza.HsHotelDAL.MealDAL.InterfaceDataSet;
+using static Obneza.HsHotelDAL.MealDAL.InterfaceDataSet;
 
 namespace Obneza.Meal
 {

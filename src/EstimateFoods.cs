@@ -1,7 +1,6 @@
 using System;
 using System.Data.OleDb;
 using System.Data;
-using Obneza.HsHotelDAL.CommonDAL;
 using Obneza.Common;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.StockDAL;

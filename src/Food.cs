@@ -3,12 +3,12 @@ using System.Data;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.Common;
 using Obneza.HsHotelDAL.MealDAL.FoodDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.FoodDataSet;
-using Obneza.HsHotelDAL.MealDAL.AreasManageDataSet;
-using Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet;
+using static Obneza.HsHotelDAL.MealDAL.FoodDataSet;
+using static Obneza.HsHotelDAL.MealDAL.AreasManageDataSet;
+using static Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet;
 using System.Drawing;
-using Obneza.HsHotelDAL.StockDAL.MaterialDataSet;
-using Obneza.HsHotelDAL.MealDAL.FoodsCostCartsDataSet;
+using static Obneza.HsHotelDAL.StockDAL.MaterialDataSet;
+using static Obneza.HsHotelDAL.MealDAL.FoodsCostCartsDataSet;
 using Obneza.Stock;
 using Obneza.Generic;
 

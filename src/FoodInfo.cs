@@ -1,13 +1,6 @@
 using System;
-using Obneza.HsHotelDAL.MealDAL.OrderPointDataSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL;
-using Obneza.Meal.CRM;
-using Obneza.Meal.Equipment;
-using Obneza.Meal.Equipment.Common;
-using Obneza.Meal.Equipment.J9003;
 using Obneza.Generic;
-using Obneza.Message;
-using Obneza.Meal.Equipment.J9003.Messages;
 
 namespace Obneza.Meal
 {

@@ -31,7 +31,9 @@ namespace Obneza.Meal
             ToolStripMenuItem controls = new ToolStripMenuItem("控件");
             controls.DropDownItems.Add("软键盘", null, (sender, e) => ShowKeyboard(new MealSoftKeybord()));
             controls.DropDownItems.Add("软键盘1024", null, (sender, e) => ShowKeyboard(new MealSoftKeyboard1024()));
-            menu.Items.AddRange(new ToolStripItem[] { system, interfaces, controls });
+            ToolStripMenuItem foods = new ToolStripMenuItem("菜品");
+            foods.DropDownItems.Add("沽清设置", null, (sender, e) => new FrmEstimateFoods().ShowDialog(this));
+            menu.Items.AddRange(new ToolStripItem[] { system, interfaces, controls, foods });
             MainMenuStrip = menu;
             Controls.Add(menu);
         }

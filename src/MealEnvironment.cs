@@ -90,6 +90,24 @@ namespace Obneza.Meal
             new Meal_EnvironmentSettingsTableAdapter().Update(settings);
         }
 
+        /// <summary>
+        /// Dishes made merchandise get no stock material or cost card (Food.Update).
+        /// </summary>
+        public static bool IsConsignmentNotInsertSCM
+        {
+            get { return string.Equals(GetParamValue("IsConsignmentNotInsertSCM"), bool.TrueString, StringComparison.OrdinalIgnoreCase); }
+            set { SetParamValue("IsConsignmentNotInsertSCM", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The old chef report: one chef to a dish (Chef4Foods.Update).
+        /// </summary>
+        public static bool IsUseOldChefReport
+        {
+            get { return string.Equals(GetParamValue("IsUseOldChefReport"), bool.TrueString, StringComparison.OrdinalIgnoreCase); }
+            set { SetParamValue("IsUseOldChefReport", value.ToString()); }
+        }
+
         public static string WshAppId
         {
             get { return GetParamValue("WshAppId"); }

@@ -1,7 +1,5 @@
 using System;
-using MealIDAL;
 using Obneza.HsHotelDAL;
-using MealBLLDataAccess;
 using Obneza.HsHotelDAL.MealDAL;
 
 namespace Obneza.Meal

@@ -1,3 +1,6 @@
+using MealIDAL = Obneza.HsHotelDAL.MealIDAL;
+using MealDAL = Obneza.HsHotelDAL.MealDAL;
+
 namespace Obneza.Meal
 {
     /// <summary>

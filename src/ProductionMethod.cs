@@ -1,7 +1,6 @@
 using System.ServiceProcess;
 using System.Xml.Serialization;
 
-using Obneza.Tools;
 using Obneza.Common;
 using Obneza.HsHotelDAL.MealDAL;
 

@@ -156,3 +156,141 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters
         }
     }
 }
+
+namespace Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters
+{
+    public class TastesTableAdapter : TableAdapterBase
+    {
+        public MealBusinessBaseInfoDataSet.TastesDataTable GetData()
+        {
+            return GetData<MealBusinessBaseInfoDataSet.TastesDataTable>("select * from dbo.Tastes order by TasteNo");
+        }
+
+        public MealBusinessBaseInfoDataSet.TastesDataTable GetDataById(int id)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.TastesDataTable>("select * from dbo.Tastes where Id = @p0", id);
+        }
+
+        public int DeleteById(int id)
+        {
+            return Execute("delete from dbo.Tastes where Id = @p0", id);
+        }
+
+        public int Update(MealBusinessBaseInfoDataSet.TastesDataTable table)
+        {
+            return Update(table, "Tastes");
+        }
+
+        public string GetNextNo(string current)
+        {
+            return NextNo("Tastes", "TasteNo", current);
+        }
+    }
+
+    public class AvoidCertainFoodsTableAdapter : TableAdapterBase
+    {
+        public MealBusinessBaseInfoDataSet.AvoidCertainFoodsDataTable GetData()
+        {
+            return GetData<MealBusinessBaseInfoDataSet.AvoidCertainFoodsDataTable>("select * from dbo.AvoidCertainFoods order by AvoidCertainFoodNo");
+        }
+    }
+
+    public class DerationsTableAdapter : TableAdapterBase
+    {
+        public MealBusinessBaseInfoDataSet.DerationsDataTable GetData()
+        {
+            return GetData<MealBusinessBaseInfoDataSet.DerationsDataTable>("select * from dbo.Derations order by DerationNo");
+        }
+
+        public MealBusinessBaseInfoDataSet.DerationsDataTable GetDataByActive(bool isActive)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.DerationsDataTable>("select * from dbo.Derations where IsInActive <> @p0 order by DerationNo", isActive);
+        }
+
+        public MealBusinessBaseInfoDataSet.DerationsDataTable GetDataById(int id)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.DerationsDataTable>("select * from dbo.Derations where Id = @p0", id);
+        }
+
+        public int DeleteById(int id)
+        {
+            return Execute("delete from dbo.Derations where Id = @p0", id);
+        }
+
+        public int Update(MealBusinessBaseInfoDataSet.DerationsDataTable table)
+        {
+            return Update(table, "Derations");
+        }
+
+        public string GetNextNo(string current)
+        {
+            return NextNo("Derations", "DerationNo", current);
+        }
+    }
+
+    public class SuitsTableAdapter : TableAdapterBase
+    {
+        public MealBusinessBaseInfoDataSet.SuitsDataTable GetData()
+        {
+            return GetData<MealBusinessBaseInfoDataSet.SuitsDataTable>("select * from dbo.Suits order by SuitNo");
+        }
+
+        public MealBusinessBaseInfoDataSet.SuitsDataTable GetDataByIsInActive(bool isInActive)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.SuitsDataTable>("select * from dbo.Suits where IsInActive = @p0 order by SuitNo", isInActive);
+        }
+
+        public MealBusinessBaseInfoDataSet.SuitsDataTable GetDataById(Guid id)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.SuitsDataTable>("select * from dbo.Suits where Id = @p0", id);
+        }
+
+        public MealBusinessBaseInfoDataSet.SuitsDataTable GetDataBySuitNo(string suitNo)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.SuitsDataTable>("select * from dbo.Suits where SuitNo = @p0", suitNo);
+        }
+
+        /// <summary>
+        /// Number and name are LIKE patterns; guests and price are left out when 0.
+        /// </summary>
+        public MealBusinessBaseInfoDataSet.SuitsDataTable Query(string suitNo, string suitName, int numberOfGuests, decimal price, bool isInActive)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.SuitsDataTable>("select * from dbo.Suits where SuitNo like @p0 and SuitName like @p1 "
+                + "and (@p2 = 0 or NumberOfGuests = @p2) and (@p3 = 0 or Price = @p3) and IsInActive = @p4 order by SuitNo", suitNo, suitName, numberOfGuests, price, isInActive);
+        }
+
+        public string GetNextNo(string current)
+        {
+            return NextNo("Suits", "SuitNo", current);
+        }
+    }
+
+    public class SuitDetailsTableAdapter : TableAdapterBase
+    {
+        public MealBusinessBaseInfoDataSet.SuitDetailsDataTable GetDataBySuitId(Guid suitId)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.SuitDetailsDataTable>("select * from dbo.SuitDetails where SuitId = @p0 order by SortOrder", suitId);
+        }
+
+        public int ExchangeFood(Guid oldFoodId, Guid newFoodId, Guid suitId)
+        {
+            return Execute("update dbo.SuitDetails set FoodId = @p1 where FoodId = @p0 and SuitId = @p2", oldFoodId, newFoodId, suitId);
+        }
+    }
+
+    public class V_SuitDetailsTableAdapter : TableAdapterBase
+    {
+        public MealBusinessBaseInfoDataSet.V_SuitDetailsDataTable GetDataBySuitId(Guid suitId)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.V_SuitDetailsDataTable>("select * from dbo.V_SuitDetails where SuitId = @p0 order by SortOrder", suitId);
+        }
+    }
+
+    public class SuitProfitRatioTableAdapter : TableAdapterBase
+    {
+        public MealBusinessBaseInfoDataSet.SuitProfitRatioDataTable GetData()
+        {
+            return GetData<MealBusinessBaseInfoDataSet.SuitProfitRatioDataTable>("select * from dbo.SuitProfitRatio order by SuitNo");
+        }
+    }
+}

@@ -36,3 +36,31 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters
         }
     }
 }
+
+namespace Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters
+{
+    public class V_Foods4OrderTableAdapter : TableAdapterBase
+    {
+        public MealBusinessDataSet.V_Foods4OrderDataTable GetData()
+        {
+            return GetData<MealBusinessDataSet.V_Foods4OrderDataTable>("select * from dbo.V_Foods4Order order by FoodNo");
+        }
+
+        /// <summary>
+        /// The dishes orderable in the area: all but those set as not valid there.
+        /// </summary>
+        public MealBusinessDataSet.V_Foods4OrderDataTable GetDataByAreaId(Guid areaId)
+        {
+            return GetData<MealBusinessDataSet.V_Foods4OrderDataTable>("select * from dbo.V_Foods4Order where Id not in "
+                + "(select FoodId from dbo.FoodRegions where RegionId = @p0 and not IsValid) order by FoodNo", areaId);
+        }
+    }
+
+    public class Meal_CaptainsOrders4SuitsTableAdapter : TableAdapterBase
+    {
+        public MealBusinessDataSet.Meal_CaptainsOrders4SuitsDataTable GetDataByCaptainsOrderId(Guid captainsOrderId)
+        {
+            return GetData<MealBusinessDataSet.Meal_CaptainsOrders4SuitsDataTable>("select * from dbo.Meal_CaptainsOrders4Suits where CaptainsOrderId = @p0", captainsOrderId);
+        }
+    }
+}
