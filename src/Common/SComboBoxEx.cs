@@ -15,6 +15,22 @@ namespace Obneza.Generic
 
         public Color Getfocusbackcolor { get; set; }
 
+        /// <summary>
+        /// Setting an item that is not in the list leaves the selection as it is, as Windows'
+        /// ComboBox does (Mono's would clear it).
+        /// </summary>
+        public new object SelectedItem
+        {
+            get { return base.SelectedItem; }
+            set
+            {
+                if (value == null || Items.IndexOf(value) >= 0)
+                {
+                    base.SelectedItem = value;
+                }
+            }
+        }
+
         protected override void OnEnter(EventArgs e)
         {
             leaveBackColor = BackColor;

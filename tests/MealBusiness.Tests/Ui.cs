@@ -62,6 +62,12 @@ namespace MealBusiness.Tests
             return Answering(answer, () => ((Button)Field(form, button)).PerformClick());
         }
 
+        /// <summary>
+        /// The message lists of the clicks under way, innermost last: a message box is answered
+        /// by the innermost click (one made in a dialog that an outer click opened).
+        /// </summary>
+        private static readonly List<List<string>> listening = new List<List<string>>();
+
         public static List<string> Answering(DialogResult answer, Action action)
         {
             List<string> messages = new List<string>();
@@ -69,6 +75,10 @@ namespace MealBusiness.Tests
             timer.Interval = 50;
             timer.Tick += delegate
             {
+                if (listening[listening.Count - 1] != messages)
+                {
+                    return;
+                }
                 foreach (Form open in new List<Form>(EnumerateOpenForms()))
                 {
                     if (open.GetType().Name == "MessageBoxForm" && open.Visible)
@@ -79,6 +89,7 @@ namespace MealBusiness.Tests
                 }
             };
             timer.Start();
+            listening.Add(messages);
             try
             {
                 action();
@@ -86,10 +97,59 @@ namespace MealBusiness.Tests
             }
             finally
             {
+                listening.Remove(messages);
                 timer.Stop();
                 timer.Dispose();
             }
             return messages;
+        }
+
+        /// <summary>
+        /// Runs open, which shows a modal T, drives the T as it shows, then closes it if drive
+        /// left it open; an assertion that fails in drive fails the caller.
+        /// </summary>
+        public static void WhileShown<T>(Action open, Action<T> drive) where T : Form
+        {
+            Exception error = null;
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form shown in new List<Form>(EnumerateOpenForms()))
+                {
+                    if (shown is T && shown.Visible)
+                    {
+                        timer.Stop();
+                        try
+                        {
+                            drive((T)shown);
+                        }
+                        catch (Exception e)
+                        {
+                            error = e;
+                        }
+                        if (!shown.IsDisposed && shown.Visible)
+                        {
+                            shown.Close();
+                        }
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                open();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            if (error != null)
+            {
+                throw new Exception(error.Message, error);
+            }
         }
 
         private static IEnumerable<Form> EnumerateOpenForms()
