@@ -34,8 +34,19 @@ namespace Obneza.Meal
             controls.DropDownItems.Add("软键盘", null, (sender, e) => ShowKeyboard(new MealSoftKeybord()));
             controls.DropDownItems.Add("软键盘1024", null, (sender, e) => ShowKeyboard(new MealSoftKeyboard1024()));
             ToolStripMenuItem devices = new ToolStripMenuItem("设备");
-            devices.DropDownItems.Add("电子秤称重", null, (sender, e) => ElectronicScale(WeighedDish()).ShowDialog(this));
-            menu.Items.AddRange(new ToolStripItem[] { system, interfaces, controls, devices });
+            devices.DropDownItems.Add("电子秤称重", null, (sender, e) =>
+            {
+                NewMealBusinessDataSet.FoodsRow dish = WeighedDish();
+                if (dish == null)
+                {
+                    HshotelMessage.CheckInformationMessage("没有按重量出售的菜品");
+                    return;
+                }
+                ElectronicScale(dish).ShowDialog(this);
+            });
+            ToolStripMenuItem foods = new ToolStripMenuItem("菜品");
+            foods.DropDownItems.Add("沽清设置", null, (sender, e) => new FrmEstimateFoods().ShowDialog(this));
+            menu.Items.AddRange(new ToolStripItem[] { system, interfaces, controls, foods, devices });
             MainMenuStrip = menu;
             Controls.Add(menu);
         }
@@ -76,12 +87,19 @@ namespace Obneza.Meal
         }
 
         /// <summary>
-        /// The dish weighed from the menu: the dishes are not in the build yet (the order screen
-        /// passes the dish ordered), so a dish sold by the jin (斤) stands for it.
+        /// The dish weighed from the menu: the first active dish sold by weight (its unit, the
+        /// Specification, is 克, 两, 斤 or 千克); null when there is none.
         /// </summary>
         private static NewMealBusinessDataSet.FoodsRow WeighedDish()
         {
-            return new NewMealBusinessDataSet.FoodsDataTable().AddFoodsRow("称重菜品", 1m, "斤");
+            foreach (FoodDataSet.FoodsRow food in new Food().GetFoods(true))
+            {
+                if (Array.IndexOf(new[] { "克", "两", "斤", "千克" }, food.Specification) >= 0)
+                {
+                    return new NewMealBusinessDataSet.FoodsDataTable().AddFoodsRow(food.FoodName, food.Price, food.Specification);
+                }
+            }
+            return null;
         }
     }
 }
