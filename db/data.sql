@@ -2,3 +2,13 @@
 insert into dbo.Employees (EmployeeNo, EmployeeName, Password) values ('001', '系统管理员', 'n0DXYnX5IWs=');
 -- One business period covering the whole day.
 insert into dbo.BussinessHours (Id, BusinessHourNo, BusinessHourName, BeginTime, EndTime, IsFirstHours, IsInActive) values (1, '01', '全天', '06:00:00', '06:00:00', true, false);
+-- The hotel's own details.
+insert into dbo.HotelBaseInfo (HotelNo, HotelName) values ('001', '本店');
+-- The outside web services' addresses: the local stand-in server (stubs/StandInServer).
+insert into dbo.Meal_EnvironmentSettings (ParamCode, ParamValue) values
+    ('WeixinCloudUrl', 'http://127.0.0.1:18765/'),
+    ('WshAddress', 'http://127.0.0.1:18765/wsh/api_url'),
+    ('ErpLordeDorAddress', 'http://127.0.0.1:18765/erp/upload'),
+    ('WeixinResponseReserved', 'index.php/api/order/reservation'),
+    ('CheckhhyPayStatus', 'api-app/v1/pay/status'),
+    ('WhyOpenCard', 'api-app/v1/card/open');

@@ -13,7 +13,9 @@ create table dbo.Meal_HocOperateLogs (
     OperateType varchar(50),
     OperateTypeName varchar(100),
     OperateMessage text,
-    OperateTime timestamp not null default localtimestamp
+    OperateTime timestamp not null default localtimestamp,
+    IsUpdate boolean not null default false,
+    IsHappenErr boolean not null default false
 );
 
 create table dbo.Meal_EnvironmentSettings (
@@ -182,3 +184,371 @@ create table dbo.Meal_TakeAwayPlatTypes (
     PlatTypeNo varchar(20) not null,
     PlatTypeName varchar(50) not null
 );
+
+-- Member cards (the member service and the chat-app member cloud). The card read for a bill has
+-- the bill's Id; the payments made with cards are recorded per table session by the cloud.
+create table dbo.Meal_WshCards (
+    Id uuid primary key,
+    CardNo varchar(50) not null,
+    CustomerName varchar(50) not null default '',
+    CardPossWord varchar(50),
+    CustomerGrade varchar(50),
+    point int,
+    CustomerStore varchar(50),
+    NeedPassWord varchar(10),
+    CardNum varchar(50),
+    CustomerMobile varchar(20),
+    IsPay boolean not null default false,
+    WshBillNo varchar(50),
+    AddPoint int,
+    IsDingYun boolean not null default false,
+    InterfaceType int not null default 0,
+    totalBalance numeric(18, 2) not null default 0,
+    score numeric(18, 2) not null default 0,
+    deltaAmount numeric(18, 2) not null default 0,
+    consumeAmount numeric(18, 2) not null default 0,
+    deltaTimes int not null default 0,
+    consumeTimes int not null default 0,
+    lastDeltaDate varchar(30),
+    lastConsumeDate varchar(30),
+    validDate varchar(30),
+    openChannel varchar(50),
+    cardstatus varchar(20),
+    statusRemark varchar(100),
+    UseAmount numeric(18, 2) not null default 0,
+    PayMoney numeric(18, 2) not null default 0,
+    ArrangedTableId uuid,
+    WhyPayNo varchar(50)
+);
+
+create table dbo.Meal_WshCoupons (
+    Id uuid primary key,
+    BillId uuid not null,
+    CouponId varchar(50) not null,
+    CouponName varchar(100) not null default '',
+    CouponTypeId varchar(50) not null default '',
+    CouponTypeName varchar(50) not null default '',
+    CouponAvailable varchar(50) not null default '',
+    CouponMoney numeric(18, 2) not null default 0,
+    LimitedMoney numeric(18, 2) not null default 0,
+    EndDatetime varchar(30) not null default '',
+    IsUse boolean not null default false
+);
+
+create table dbo.Meal_WhyUseCoupons (
+    Id uuid primary key,
+    BillId uuid not null,
+    CouponId varchar(50) not null,
+    CouponName varchar(100) not null default '',
+    CouponTypeId varchar(50) not null default '',
+    CouponTypeName varchar(50) not null default '',
+    CouponAvailable varchar(50) not null default '',
+    CouponMoney numeric(18, 2) not null default 0,
+    LimitedMoney numeric(18, 2) not null default 0,
+    EndDatetime varchar(30) not null default '',
+    IsUse boolean not null default false,
+    UseDatetime timestamp,
+    ArrangedTableId uuid
+);
+
+create table dbo.Meal_WhyCardPayMents (
+    Id uuid primary key,
+    BillId uuid,
+    CardNo varchar(50) not null,
+    CustomerName varchar(50) not null default '',
+    CardPossWord varchar(50),
+    CustomerGrade varchar(50),
+    point int,
+    CustomerStore varchar(50),
+    NeedPassWord varchar(10),
+    CardNum varchar(50),
+    CustomerMobile varchar(20),
+    IsPay boolean not null default false,
+    WshBillNo varchar(50),
+    AddPoint int,
+    IsDingYun boolean not null default false,
+    InterfaceType int not null default 0,
+    totalBalance numeric(18, 2) not null default 0,
+    score numeric(18, 2) not null default 0,
+    deltaAmount numeric(18, 2) not null default 0,
+    consumeAmount numeric(18, 2) not null default 0,
+    deltaTimes int not null default 0,
+    consumeTimes int not null default 0,
+    lastDeltaDate varchar(30),
+    lastConsumeDate varchar(30),
+    validDate varchar(30),
+    openChannel varchar(50),
+    cardstatus varchar(20),
+    statusRemark varchar(100),
+    UseAmount numeric(18, 2) not null default 0,
+    PayMoney numeric(18, 2) not null default 0,
+    ArrangedTableId uuid,
+    WhyPayNo varchar(50),
+    PayDateTime timestamp not null default localtimestamp
+);
+
+-- Bills queued for upload to the member cloud.
+create table dbo.Meal_WhyUpdateMsg (
+    Id serial primary key,
+    BillId uuid not null,
+    UserInfo varchar(200),
+    AddDateTime timestamp not null,
+    IsUpdate boolean not null default false,
+    IsReverse boolean not null default false,
+    IsHappenErr boolean not null default false,
+    UpdateDateTime timestamp
+);
+
+-- Run claims of the background jobs shared by the stations: the time the runner last reported.
+create table dbo.Meal_WXThreadRunTime (
+    Id int primary key,
+    RunTime timestamp not null
+);
+
+-- Operators' action powers by code (e.g. WhyOpenCard).
+create table dbo.Meal_EmployeeActionPowers (
+    EmployeeNo varchar(20) not null,
+    ActionCode varchar(50) not null,
+    primary key (EmployeeNo, ActionCode)
+);
+
+create table dbo.HotelBaseInfo (
+    HotelNo varchar(20) primary key,
+    HotelName varchar(100) not null default '',
+    Tencho varchar(50) not null default '',
+    TenchoTel varchar(50) not null default '',
+    Address varchar(200) not null default '',
+    Tel varchar(50) not null default '',
+    Fax varchar(50) not null default '',
+    EMail varchar(100) not null default '',
+    BranchNo varchar(20) not null default ''
+);
+
+-- Changes to pass on to the shared (统货) goods and the self-run restaurants.
+create table dbo.Meal_BalanceUpdateLogs (
+    Id serial primary key,
+    ChangeId uuid not null,
+    ChangeType int not null,
+    IsDelete boolean not null default false,
+    LogDateTime timestamp not null default localtimestamp,
+    IsUpdate boolean not null default false
+);
+
+create table dbo.Meal_UnifiedManageInfo (
+    Id uuid primary key,
+    UnifiedType int not null,
+    UnifiedName varchar(100) not null default '',
+    SelfSupportId int not null
+);
+
+create table dbo.Meal_FoodUpdateLogs (
+    Id uuid primary key,
+    FoodId uuid not null,
+    UpdateDateTime timestamp not null,
+    IsUpdate boolean not null default false
+);
+
+-- Changes waiting to go to the head office's database (UploadCRMForYDL), and the day totals for it.
+create table dbo.CompaniesLog (
+    Id serial primary key,
+    CompaniesId uuid not null,
+    No varchar(20) not null default '',
+    CompanyName varchar(100) not null default '',
+    Spell varchar(100) not null default '',
+    Tel varchar(50) not null default '',
+    Fax varchar(50) not null default '',
+    Address varchar(200) not null default '',
+    Comment varchar(200) not null default '',
+    IsUploaded boolean not null default false
+);
+
+create table dbo.CustomersLog (
+    Id serial primary key,
+    CustomersId uuid not null,
+    No varchar(20) not null default '',
+    CustomerName varchar(50) not null default '',
+    Spell varchar(50) not null default '',
+    CustomerTypeId uuid,
+    CustomerRankId uuid,
+    CompanyId uuid,
+    Sex varchar(4) not null default '',
+    Mobile varchar(20) not null default '',
+    PHS varchar(20) not null default '',
+    Telephone varchar(20) not null default '',
+    OtherTel varchar(20) not null default '',
+    Favourites varchar(200),
+    Taboo varchar(200) not null default '',
+    IDNo varchar(30) not null default '',
+    Comment varchar(200) not null default '',
+    IsUploaded boolean not null default false
+);
+
+create table dbo.ClubCardsLog (
+    Id serial primary key,
+    ClubCardsId uuid not null,
+    ClubCardTypeId uuid not null,
+    No varchar(30) not null default '',
+    OwnerId uuid,
+    Password varchar(50) not null default '',
+    IsScore boolean not null default false,
+    IsSaving boolean not null default false,
+    ValidDate timestamp not null,
+    Status int not null default 0,
+    Balance numeric(18, 2) not null default 0,
+    OpenAmount numeric(18, 2) not null default 0,
+    OpenPayAmount numeric(18, 2) not null default 0,
+    ReleaseDatetime timestamp not null,
+    ReleaseAddress varchar(100) not null default '',
+    ReleaseReason varchar(100) not null default '',
+    Score numeric(18, 2) not null default 0,
+    IsUploaded boolean not null default false
+);
+
+create table dbo.CRM_ClubCardSavingLogs (
+    Id uuid primary key,
+    No varchar(30) not null default '',
+    ClubCardNo varchar(30) not null default '',
+    CustomerId uuid,
+    OccurDateTime timestamp not null,
+    SavingAdjustmentId int,
+    AdjustmentValue numeric(18, 2) not null default 0,
+    Balance numeric(18, 2) not null default 0,
+    PayAmount numeric(18, 2),
+    SaveValue numeric(18, 2),
+    DiscountReasonId int,
+    BusinessType int,
+    ConsumeNo varchar(30),
+    OperatorId uuid not null,
+    Comment varchar(200),
+    IsReversed boolean not null default false,
+    ReverseReason varchar(200),
+    PaymentMethodId int,
+    BusinessDate date,
+    BusinessHourId int,
+    AchievementId uuid,
+    IsUploaded boolean not null default false
+);
+
+create table dbo.SundryCollection (
+    Id serial primary key,
+    HotelNo varchar(20) not null default '',
+    BusinessDate date not null,
+    BusinessHourName varchar(50) not null default '',
+    SundryName varchar(50) not null default '',
+    Amount numeric(18, 2) not null default 0,
+    UpLoad boolean not null default false
+);
+
+create table dbo.FoodSaleCollection (
+    Id serial primary key,
+    HotelNo varchar(20) not null default '',
+    BusinessDate date not null,
+    BusinessHourName varchar(50) not null default '',
+    FoodtpyeName varchar(50) not null default '',
+    FoodName varchar(100) not null default '',
+    Quantity numeric(18, 2) not null default 0,
+    Amount numeric(18, 2) not null default 0,
+    RealAmount numeric(18, 2) not null default 0,
+    UpLoad boolean not null default false
+);
+
+create table dbo.PaymentCollection (
+    Id serial primary key,
+    HotelNo varchar(20) not null default '',
+    BusinessDate date not null,
+    BusinessHourName varchar(50) not null default '',
+    PaymentName varchar(50) not null default '',
+    Amount numeric(18, 2) not null default 0,
+    UpLoad boolean not null default false
+);
+
+create table dbo.CustomerConsumeCollection (
+    Id serial primary key,
+    BillId uuid not null,
+    HotelNO varchar(20) not null default '',
+    CompanyId uuid,
+    CustomerId uuid,
+    CardNo varchar(30),
+    Businessdate date not null,
+    PayTime timestamp not null,
+    Amount numeric(18, 2) not null default 0,
+    UpLoad boolean not null default false
+);
+
+-- Dishes, dish types and club-card types, as far as the cloud upload reads them (the dishes and
+-- CRM issues own these tables).
+create table if not exists dbo.FoodTypes (
+    Id uuid primary key,
+    FoodTypeNo varchar(20) not null,
+    FoodTypeName varchar(50) not null
+);
+
+create table if not exists dbo.Foods (
+    Id uuid primary key,
+    No varchar(20) not null,
+    FoodName varchar(100) not null,
+    FoodTypeId uuid,
+    Price numeric(18, 2) not null default 0,
+    ProcessTime int,
+    Specification varchar(20),
+    Description varchar(500),
+    FoodSmallPhoto bytea
+);
+
+create table if not exists dbo.ClubCardTypes (
+    Id uuid primary key,
+    ClubCardTypeNo varchar(20) not null,
+    ClubCardTypeName varchar(50) not null,
+    Discount numeric(5, 2) not null default 1
+);
+
+-- Changed rows to send to the cloud: logged by triggers on the dishes and club-card types.
+create table dbo.DataChangedLogs (
+    Id serial primary key,
+    BusinessName varchar(50) not null,
+    BusinessId uuid not null,
+    IsDeleted boolean not null default false,
+    LogDateTime timestamp not null default localtimestamp
+);
+
+create table dbo.ImageChangedLogs (
+    Id serial primary key,
+    BusinessName varchar(50) not null,
+    BusinessId uuid not null,
+    LogDateTime timestamp not null default localtimestamp
+);
+
+create function dbo.ufnLogDataChange() returns trigger language plpgsql as $$
+begin
+    if tg_op = 'DELETE' then
+        insert into dbo.DataChangedLogs (BusinessName, BusinessId, IsDeleted) values (tg_argv[0], old.Id, true);
+        return old;
+    end if;
+    insert into dbo.DataChangedLogs (BusinessName, BusinessId) values (tg_argv[0], new.Id);
+    if tg_argv[0] = 'Foods' and new.FoodSmallPhoto is not null
+       and (tg_op = 'INSERT' or new.FoodSmallPhoto is distinct from old.FoodSmallPhoto) then
+        insert into dbo.ImageChangedLogs (BusinessName, BusinessId) values ('Foods', new.Id);
+    end if;
+    return new;
+end $$;
+
+create trigger Foods_ChangedLogs after insert or update or delete on dbo.Foods
+for each row execute function dbo.ufnLogDataChange('Foods');
+
+create trigger ClubCardTypes_ChangedLogs after insert or update or delete on dbo.ClubCardTypes
+for each row execute function dbo.ufnLogDataChange('ClubCardTypes');
+
+create view dbo.V_Foods_ChangedLogs as
+select l.Id, l.IsDeleted, f.FoodName, f.No, f.Price, t.FoodTypeName, f.ProcessTime, f.Specification, f.Description
+from dbo.DataChangedLogs l left join dbo.Foods f on f.Id = l.BusinessId left join dbo.FoodTypes t on t.Id = f.FoodTypeId
+where l.BusinessName = 'Foods';
+
+create view dbo.V_ClubCardTypes_ChangedLogs as
+select l.Id, l.IsDeleted, c.ClubCardTypeNo, c.ClubCardTypeName, c.Discount
+from dbo.DataChangedLogs l left join dbo.ClubCardTypes c on c.Id = l.BusinessId
+where l.BusinessName = 'ClubCardTypes';
+
+create view dbo.V_Foods_ImageChangedLogs as
+select l.Id, f.No, f.FoodSmallPhoto
+from dbo.ImageChangedLogs l join dbo.Foods f on f.Id = l.BusinessId
+where l.BusinessName = 'Foods';

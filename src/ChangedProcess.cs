@@ -78,7 +78,7 @@ namespace Obneza.Meal
             WeixinReservation weReservation = new WeixinReservation();
             int Id = weReservation.MaxId("Foods")??0;
 
-            var dtFiles = DBHelper.ExecuteQuery(string.Format("select * from V_Foods_ImageChangedLogs where Id <{0}",Id.ToString()));
+            var dtFiles = DBHelper.ExecuteQuery(string.Format("select * from V_Foods_ImageChangedLogs where Id <={0}",Id.ToString()));
             string param = GetPostData();
 
             foreach (DataRow row in dtFiles.Rows)
@@ -87,7 +87,7 @@ namespace Obneza.Meal
                 var result = WebHelper.UploadImage("http://www.cloud-ordering.example/index.php/api/server/dishImg?" + param,row["No"].ToString(), buffer);
                 if(result.status==200)
                 {
-                    DBHelper.ExecuteNonQuery(string.Format("Delete ImageChangedLogs where Id = {0}",row["Id"].ToString()));
+                    DBHelper.ExecuteNonQuery(string.Format("Delete from ImageChangedLogs where Id = {0}",row["Id"].ToString()));
                 }
                 else
                 {

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Obneza.HsHotelDAL.MealDAL.InterfaceDataSet;
-using Obneza.HsHotelDAL.MealDAL.InterfaceAdapter;
+using static Obneza.HsHotelDAL.MealDAL.InterfaceDataSet;
 using System.Runtime.InteropServices;
 using Obneza.HsHotelDAL.MealDAL.InterfaceDataSetTableAdapters;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Obneza.Generic;
-using MealIDAL;
-using MealDAL;
 
 namespace Obneza.Meal
 {

@@ -3,14 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Obneza.DBUtility;
 using Obneza.Generic;
-using Obneza.Meal.Action;
-using Obneza.Meal.SEngine;
 using System.Runtime.InteropServices;
 using Obneza.HsHotelDAL.MealDAL.WeiShengHuoDataSetTableAdapters;
-using Obneza.Meal.Datas;
-using Obneza.Meal.Power;
 namespace Obneza.Meal {
     /// <summary>
     /// Read-only list of member cards used to pay a bill. Set WshInterface, PayAmount and IsCardPay

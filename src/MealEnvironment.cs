@@ -62,7 +62,7 @@ namespace Obneza.Meal
         /// <summary>
         /// An unset parameter reads as an empty string.
         /// </summary>
-        private static string GetParamValue(string paramCode)
+        internal static string GetParamValue(string paramCode)
         {
             if (settings == null)
             {
@@ -72,7 +72,7 @@ namespace Obneza.Meal
             return row == null || row.IsParamValueNull() ? string.Empty : row.ParamValue;
         }
 
-        private static void SetParamValue(string paramCode, string paramValue)
+        internal static void SetParamValue(string paramCode, string paramValue)
         {
             if (settings == null)
             {
@@ -166,6 +166,135 @@ namespace Obneza.Meal
         {
             get { return GetParamValue("XinDiWebService"); }
             set { SetParamValue("XinDiWebService", value); }
+        }
+
+        public static string WshStoreNo
+        {
+            get { return GetParamValue("WshStoreNo"); }
+            set { SetParamValue("WshStoreNo", value); }
+        }
+
+        public static string WshCashierId
+        {
+            get { return GetParamValue("WshCashierId"); }
+            set { SetParamValue("WshCashierId", value); }
+        }
+
+        public static string WshCashierName
+        {
+            get { return GetParamValue("WshCashierName"); }
+            set { SetParamValue("WshCashierName", value); }
+        }
+
+        /// <summary>
+        /// The chat-app cloud's id of this branch (GetBranchInfo fills it).
+        /// </summary>
+        public static string WxId
+        {
+            get { return GetParamValue("WxId"); }
+            set { SetParamValue("WxId", value); }
+        }
+
+        /// <summary>
+        /// The chat-app cloud's id of this brand (GetBranchInfo fills it).
+        /// </summary>
+        public static string WxUId
+        {
+            get { return GetParamValue("WxUId"); }
+            set { SetParamValue("WxUId", value); }
+        }
+
+        /// <summary>
+        /// The chat-app member cloud's address, ending with "/".
+        /// </summary>
+        public static string WeixinCloudUrl
+        {
+            get { return GetParamValue("WeixinCloudUrl"); }
+            set { SetParamValue("WeixinCloudUrl", value); }
+        }
+
+        /// <summary>
+        /// This shop's serial number at the chat-app cloud.
+        /// </summary>
+        public static string WeixinSN
+        {
+            get { return GetParamValue("WeixinSN"); }
+            set { SetParamValue("WeixinSN", value); }
+        }
+
+        public static string WeiXinNo
+        {
+            get { return GetParamValue("WeiXinNo"); }
+            set { SetParamValue("WeiXinNo", value); }
+        }
+
+        public static string WeiXinPassword
+        {
+            get { return GetParamValue("WeiXinPassword"); }
+            set { SetParamValue("WeiXinPassword", value); }
+        }
+
+        public static string WeixinExecuteURL
+        {
+            get { return GetParamValue("WeixinExecuteURL"); }
+            set { SetParamValue("WeixinExecuteURL", value); }
+        }
+
+        /// <summary>
+        /// The cloud's path for replies to reservation requests.
+        /// </summary>
+        public static string WeixinResponseReserved
+        {
+            get { return GetParamValue("WeixinResponseReserved"); }
+            set { SetParamValue("WeixinResponseReserved", value); }
+        }
+
+        /// <summary>
+        /// The ERP's upload address.
+        /// </summary>
+        public static string ErpLordeDorAddress
+        {
+            get { return GetParamValue("ErpLordeDorAddress"); }
+            set { SetParamValue("ErpLordeDorAddress", value); }
+        }
+
+        public static int WeiXinPort
+        {
+            get { int port; return int.TryParse(GetParamValue("WeiXinPort"), out port) ? port : 0; }
+            set { SetParamValue("WeiXinPort", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The cloud's path for the named call (a setting of that name).
+        /// </summary>
+        public static string GetRouterProxy(string name)
+        {
+            return GetParamValue(name);
+        }
+
+        /// <summary>
+        /// The branch's key at the head office, read from the dongle; there is no dongle here, so
+        /// it is empty.
+        /// </summary>
+        public static string DogId
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>
+        /// Money as printed on slips: two decimals.
+        /// </summary>
+        public static string GetDecString(decimal value)
+        {
+            return value.ToString("0.00");
+        }
+
+        /// <summary>
+        /// Whether the employee holds the named action power (a row of Meal_EmployeeActionPowers).
+        /// </summary>
+        public static bool IsHaveActionPower(string actionCode, string employeeNo)
+        {
+            return new Meal_EmployeeActionPowersTableAdapter().CountPower(actionCode, employeeNo) > 0;
         }
     }
 }

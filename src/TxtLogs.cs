@@ -15,5 +15,13 @@ namespace Obneza.Meal
             File.AppendAllText(folder + title + DateTime.Now.ToString("yyyyMMdd") + ".txt",
                 DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss ") + message + "\r\n");
         }
+
+        /// <summary>
+        /// A log line made of what happened and its details.
+        /// </summary>
+        public static void WriteFile(string title, string subject, string message)
+        {
+            Write(title, subject + message);
+        }
     }
 }

@@ -11,6 +11,8 @@ using Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters;
 using Obneza.Generic;
 using System.Net;
 using System.IO;
+using WeiShengHuoDataSetTableAdapters = Obneza.HsHotelDAL.MealDAL.WeiShengHuoDataSetTableAdapters;
+using NewMealBusinessDataSetTableAdapters = Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
 
 namespace Obneza.Meal {
     /// <summary>

@@ -39,5 +39,42 @@ namespace Obneza.Common
         {
             return (DateTime)DBHelper.ExecuteQuery("select localtimestamp").Rows[0][0];
         }
+
+        private static HotelBaseInfoDataSet.HotelBaseInfoRow hotelBaseInfo;
+
+        /// <summary>
+        /// The hotel's own details, read once.
+        /// </summary>
+        public static HotelBaseInfoDataSet.HotelBaseInfoRow HotelBaseInfo
+        {
+            get
+            {
+                if (hotelBaseInfo == null)
+                {
+                    hotelBaseInfo = new HotelBaseInfo().GetHotelBaseInfo();
+                }
+                return hotelBaseInfo;
+            }
+            set { hotelBaseInfo = value; }
+        }
+
+        /// <summary>
+        /// Whether the chat-app (cloud ordering and member) module is switched on: the setting
+        /// IsRegionWeiXin.
+        /// </summary>
+        public static bool IsRegionWeiXin
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("IsRegionWeiXin") == bool.TrueString; }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("IsRegionWeiXin", value.ToString()); }
+        }
+
+        /// <summary>
+        /// What the data-transfer helper program last reported, as "name;time".
+        /// </summary>
+        public static string HelperCloudToken
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("HelperCloudToken"); }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("HelperCloudToken", value); }
+        }
     }
 }

@@ -13,3 +13,14 @@ namespace Obneza.HsHotelDAL.CommonActionDataSetTableAdapters
         }
     }
 }
+
+namespace Obneza.HsHotelDAL.CommonActionDataSetTableAdapters
+{
+    public class Meal_EmployeeActionPowersTableAdapter : TableAdapterBase
+    {
+        public long CountPower(string actionCode, string employeeNo)
+        {
+            return (long)Scalar("select count(*) from dbo.Meal_EmployeeActionPowers where ActionCode = @p0 and EmployeeNo = @p1", actionCode, employeeNo);
+        }
+    }
+}

@@ -8,3 +8,14 @@ namespace Obneza.HsHotelDAL.HotelBaseInfoDataSetTableAdapters
         }
     }
 }
+
+namespace Obneza.HsHotelDAL.HotelBaseInfoDataSetTableAdapters
+{
+    public class HotelBaseInfoTableAdapter : TableAdapterBase
+    {
+        public HotelBaseInfoDataSet.HotelBaseInfoDataTable GetData()
+        {
+            return GetData<HotelBaseInfoDataSet.HotelBaseInfoDataTable>("select * from dbo.HotelBaseInfo");
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obneza.Meal.iDAL
+{
+    public interface IChangedLogs
+    {
+        int? GetMaxId(string key);
+    }
+}
