@@ -12,3 +12,5 @@ insert into dbo.Meal_EnvironmentSettings (ParamCode, ParamValue) values
     ('WeixinResponseReserved', 'index.php/api/order/reservation'),
     ('CheckhhyPayStatus', 'api-app/v1/pay/status'),
     ('WhyOpenCard', 'api-app/v1/card/open');
+-- The hotel PMS interface's version (Eissoft.EisVersion), 1 unless set otherwise.
+insert into dbo.IBelleZaSettings (SettingKey, SettingValue) values ('EisVersion', '1');

@@ -525,8 +525,12 @@ begin
         return old;
     end if;
     insert into dbo.DataChangedLogs (BusinessName, BusinessId) values (tg_argv[0], new.Id);
-    if tg_argv[0] = 'Foods' and new.FoodSmallPhoto is not null
-       and (tg_op = 'INSERT' or new.FoodSmallPhoto is distinct from old.FoodSmallPhoto) then
+    return new;
+end $$;
+
+create function dbo.ufnLogImageChange() returns trigger language plpgsql as $$
+begin
+    if new.FoodSmallPhoto is not null and (tg_op = 'INSERT' or new.FoodSmallPhoto is distinct from old.FoodSmallPhoto) then
         insert into dbo.ImageChangedLogs (BusinessName, BusinessId) values ('Foods', new.Id);
     end if;
     return new;
@@ -534,6 +538,9 @@ end $$;
 
 create trigger Foods_ChangedLogs after insert or update or delete on dbo.Foods
 for each row execute function dbo.ufnLogDataChange('Foods');
+
+create trigger Foods_ImageChangedLogs after insert or update on dbo.Foods
+for each row execute function dbo.ufnLogImageChange();
 
 create trigger ClubCardTypes_ChangedLogs after insert or update or delete on dbo.ClubCardTypes
 for each row execute function dbo.ufnLogDataChange('ClubCardTypes');
