@@ -1,13 +1,13 @@
-namespace Obneza.Common
+namespace Obneza.Generic
 {
     /// <summary>
-    /// What a maintenance dialog is opened for.
+    /// What a dialog was opened for.
     /// </summary>
     public enum EnumOpenFormFlag
     {
-        查询,
         新增,
         修改,
-        删除
+        删除,
+        查询
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using Npgsql;
@@ -83,10 +84,11 @@ namespace Obneza.HsHotelDAL
         protected int Update(DataTable table, string tableName)
         {
             using (NpgsqlConnection connection = OpenConnection())
-            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(CreateCommand(connection, "select * from dbo." + tableName, new object[0])))
-            using (NpgsqlCommandBuilder builder = new NpgsqlCommandBuilder(adapter))
+            using (NpgsqlTransaction transaction = connection.BeginTransaction())
             {
-                return adapter.Update(table);
+                int count = Update(table, tableName, transaction);
+                transaction.Commit();
+                return count;
             }
         }
 
@@ -121,7 +123,23 @@ namespace Obneza.HsHotelDAL
         /// </summary>
         public static int Update(DataTable table, string tableName, NpgsqlTransaction transaction)
         {
-            NpgsqlCommand select = new NpgsqlCommand("select * from dbo." + tableName, transaction.Connection, transaction);
+            // Only the columns the typed table holds: the database table may have more, which
+            // other DataSets use.
+            List<string> columns = new List<string>();
+            NpgsqlCommand schema = new NpgsqlCommand("select column_name from information_schema.columns where table_schema = 'dbo' and table_name = @p0",
+                transaction.Connection, transaction);
+            schema.Parameters.AddWithValue("p0", tableName.ToLowerInvariant());
+            using (NpgsqlDataReader reader = schema.ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    if (table.Columns.Contains(reader.GetString(0)))
+                    {
+                        columns.Add(reader.GetString(0));
+                    }
+                }
+            }
+            NpgsqlCommand select = new NpgsqlCommand("select " + string.Join(", ", columns) + " from dbo." + tableName, transaction.Connection, transaction);
             using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(select))
             using (NpgsqlCommandBuilder builder = new NpgsqlCommandBuilder(adapter))
             {

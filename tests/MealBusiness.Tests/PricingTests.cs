@@ -45,7 +45,7 @@ namespace MealBusiness.Tests
             member.FoodDiscountSetting.AddFoodDiscountSettingRow(Guid.NewGuid(), member.Id, type.Id, 90);
             discounts.Update(member);
             Guid cardType = Guid.NewGuid();
-            DBHelper.ExecuteNonQuery(string.Format("insert into dbo.ClubCardTypes values ('{0}', '{1}'); insert into dbo.ClubCards values ('{2}', 'VIP0088', '{0}')", cardType, member.Id, Guid.NewGuid()));
+            DBHelper.ExecuteNonQuery(string.Format("insert into dbo.ClubCardTypes (Id, FoodDiscountId) values ('{0}', '{1}'); insert into dbo.ClubCards (Id, ClubCardNo, ClubCardTypeId) values ('{2}', 'VIP0088', '{0}')", cardType, member.Id, Guid.NewGuid()));
             FoodDataSet.FoodDiscountsRow forCard = discounts.GetAFoodDiscount("VIP0088");
             Assert.Equal("会员九折", forCard.FoodDiscountName);
             Assert.Equal(90, forCard.FoodDiscountSetting[0].Discount);
