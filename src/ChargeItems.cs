@@ -3,12 +3,10 @@ using System.Data;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using Obneza.HsHotelDAL.SystemDAL;
 using Obneza.Generic;
 using Obneza.Common;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.MealDAL.ChargeItemsDataSetTableAdapters;
-using Obneza.CommonBLL;
 using Obneza.HsHotelDAL.CRMDAL;
 
 namespace Obneza.Meal

@@ -1,5 +1,5 @@
 using System;
-using Obneza.HsHotelDAL.MealDAL.MealKitchenDataSet;
+using static Obneza.HsHotelDAL.MealDAL.MealKitchenDataSet;
 using Obneza.Common;
 
 

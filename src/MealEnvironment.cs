@@ -167,5 +167,68 @@ namespace Obneza.Meal
             get { return GetParamValue("XinDiWebService"); }
             set { SetParamValue("XinDiWebService", value); }
         }
+
+        /// <summary>
+        /// Member prices: a member card on the bill prices table charges at its card type's price. Stored as "1"/"0".
+        /// </summary>
+        public static bool IsUseClubPrice
+        {
+            get { return GetParamValue("IsUseClubPrice") == "1"; }
+            set { SetParamValue("IsUseClubPrice", value ? "1" : "0"); }
+        }
+
+        /// <summary>
+        /// Percentage charges are taken of the amount paid (ChargeItems.PayAmount) instead of the food total. Stored as "1"/"0".
+        /// </summary>
+        public static bool IsConsumByPayAmountPercent
+        {
+            get { return GetParamValue("IsConsumByPayAmountPercent") == "1"; }
+            set { SetParamValue("IsConsumByPayAmountPercent", value ? "1" : "0"); }
+        }
+
+        /// <summary>
+        /// A table's minimum spend is measured against the discounted food total. Stored as "1"/"0".
+        /// </summary>
+        public static bool IsLowerPayByDiscount
+        {
+            get { return GetParamValue("IsLowerPayByDiscount") == "1"; }
+            set { SetParamValue("IsLowerPayByDiscount", value ? "1" : "0"); }
+        }
+
+        /// <summary>
+        /// A minimum spend applies once for each business period the table runs through. Stored as "1"/"0".
+        /// </summary>
+        public static bool IsLowerPayByOffer
+        {
+            get { return GetParamValue("IsLowerPayByOffer") == "1"; }
+            set { SetParamValue("IsLowerPayByOffer", value ? "1" : "0"); }
+        }
+
+        /// <summary>
+        /// Cards of different owners may pay one bill together. Stored as "1"/"0".
+        /// </summary>
+        public static bool IsUseDifferentOwnerCardPay
+        {
+            get { return GetParamValue("IsUseDifferentOwnerCardPay") == "1"; }
+            set { SetParamValue("IsUseDifferentOwnerCardPay", value ? "1" : "0"); }
+        }
+
+        /// <summary>
+        /// Named and unnamed cards may pay one bill together. Stored as "1"/"0".
+        /// </summary>
+        public static bool IsUseUnAndRigistCard
+        {
+            get { return GetParamValue("IsUseUnAndRigistCard") == "1"; }
+            set { SetParamValue("IsUseUnAndRigistCard", value ? "1" : "0"); }
+        }
+
+        /// <summary>
+        /// WeChat card mode: a named card stands for its owner's "WX" card. Stored as "1"/"0".
+        /// </summary>
+        public static bool IsUseWeiXinSendCardModel
+        {
+            get { return GetParamValue("IsUseWeiXinSendCardModel") == "1"; }
+            set { SetParamValue("IsUseWeiXinSendCardModel", value ? "1" : "0"); }
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters;
+using ProductionDataSetTableAdapters = Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.Production;
 using System.Messaging;
@@ -483,7 +484,7 @@ namespace Obneza.Meal
 
             ProductionDataSet.PrintTaskDataTable pDT = new ProductionDataSet.PrintTaskDataTable();
  
-            pDT = ptTA.GetDataByTaskId(mFPRow.FoodId); 
+            pDT = ptTA.GetDataByTaskId(mFPRow.TaskId); 
             if (pDT.Rows.Count < 1)
             {
                 return;
@@ -603,7 +604,7 @@ namespace Obneza.Meal
 
             ProductionDataSet.PrintTaskDataTable pDT = new ProductionDataSet.PrintTaskDataTable();
 
-            pDT = ptTA.GetDataByTaskId(mFPRow.FoodId);
+            pDT = ptTA.GetDataByTaskId(mFPRow.TaskId);
             if (pDT.Rows.Count < 1)
             {
                 return;

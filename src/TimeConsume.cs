@@ -155,7 +155,7 @@ namespace Obneza.Meal
             if (arrangeddatetime < dtBeginDate)
             {
                 TimeSpan ts = dtBeginDate - arrangeddatetime;
-                delaytime = ts.Minutes;
+                delaytime = (int)ts.TotalMinutes;
                 tempcomputedate = dtBeginDate;
             }
             else

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Drawing;
 using Obneza.HsHotelDAL;
 using Obneza.HsHotelDAL.MealDAL;
@@ -38,6 +39,42 @@ namespace Obneza.Common
         public static DateTime GetServerDatetime()
         {
             return (DateTime)DBHelper.ExecuteQuery("select localtimestamp").Rows[0][0];
+        }
+
+        /// <summary>
+        /// The version-licence check (IMS version permits such as "Meal_MealGetGift"). There is no
+        /// licence here, so every permit is refused and the features behind it stay closed.
+        /// </summary>
+        public static bool CheckIMSVersionPermit(string permitCode)
+        {
+            return false;
+        }
+
+        private static HotelBaseInfoDataSet.HotelBaseInfoRow hotelBaseInfo;
+
+        /// <summary>
+        /// The hotel's base information, the row of HotelBaseInfo; null when none is stored.
+        /// </summary>
+        public static HotelBaseInfoDataSet.HotelBaseInfoRow HotelBaseInfo
+        {
+            get
+            {
+                if (hotelBaseInfo == null)
+                {
+                    HotelBaseInfoDataSet.HotelBaseInfoDataTable table = new Obneza.HsHotelDAL.HotelBaseInfoDataSetTableAdapters.HotelBaseInfoTableAdapter().GetData();
+                    hotelBaseInfo = table.Count > 0 ? table[0] : null;
+                }
+                return hotelBaseInfo;
+            }
+        }
+
+        /// <summary>
+        /// The kitchen print server's host (appSettings "PrintServer" in the program's .config);
+        /// empty when there is none.
+        /// </summary>
+        public static string PrintServer
+        {
+            get { return ConfigurationManager.AppSettings["PrintServer"] ?? string.Empty; }
         }
     }
 }

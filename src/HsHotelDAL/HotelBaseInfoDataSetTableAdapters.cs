@@ -7,4 +7,12 @@ namespace Obneza.HsHotelDAL.HotelBaseInfoDataSetTableAdapters
             return GetData<HotelBaseInfoDataSet.PaymentMethodsDataTable>("select * from dbo.PaymentMethods order by PaymentMethodNo");
         }
     }
+
+    public class HotelBaseInfoTableAdapter : TableAdapterBase
+    {
+        public HotelBaseInfoDataSet.HotelBaseInfoDataTable GetData()
+        {
+            return GetData<HotelBaseInfoDataSet.HotelBaseInfoDataTable>("select * from dbo.HotelBaseInfo");
+        }
+    }
 }

@@ -35,4 +35,31 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters
             return Update(table, "Meal_CaptainsOrders");
         }
     }
+
+    public class Meal_OrderFoodsTableAdapter : TableAdapterBase
+    {
+        public MealBusinessDataSet.Meal_OrderFoodsDataTable GetDataById(Guid id)
+        {
+            return GetData<MealBusinessDataSet.Meal_OrderFoodsDataTable>("select * from dbo.Meal_OrderFoods where Id = @p0", id);
+        }
+
+        /// <summary>
+        /// The table the ordered dish was ordered at; null when there is no such dish.
+        /// </summary>
+        public Guid? GetDiningTableId(Guid id)
+        {
+            return (Guid?)Scalar("select a.DiningTableId from dbo.Meal_OrderFoods o join dbo.Meal_ArrangedTables a on a.Id = o.ArrangedTableId where o.Id = @p0", id);
+        }
+
+        /// <summary>
+        /// How many earlier sessions the ordered dish's table had on the same business date
+        /// (the table was opened again).
+        /// </summary>
+        public int CountEarlierSessions(Guid id)
+        {
+            return Convert.ToInt32(Scalar("select count(*) from dbo.Meal_OrderFoods o join dbo.Meal_ArrangedTables a on a.Id = o.ArrangedTableId join dbo.Meal_Bills b on b.Id = a.BillId "
+                + "join dbo.Meal_ArrangedTables e on e.DiningTableId = a.DiningTableId and e.ArrangeDatetime < a.ArrangeDatetime join dbo.Meal_Bills eb on eb.Id = e.BillId and eb.BusinessDate = b.BusinessDate "
+                + "where o.Id = @p0", id));
+        }
+    }
 }

@@ -1,0 +1,70 @@
+using System;
+using Obneza.HsHotelDAL.CRMDAL;
+using Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSetTableAdapters;
+
+namespace Obneza.CRM
+{
+    /// <summary>
+    /// Member cards. The central member records are this program's database (one site).
+    /// </summary>
+    public class ClubCard
+    {
+        /// <summary>
+        /// The card with that number as the centre holds it now; null when there is none.
+        /// </summary>
+        public CRMBLLDataSet.V_ClubCardsRow GetAClubCardFromCenter(string clubCardNo)
+        {
+            CRMBLLDataSet.V_ClubCardsDataTable cards = new V_ClubCardsTableAdapter().GetDataByClubCardNo(clubCardNo);
+            return cards.Count > 0 ? cards[0] : null;
+        }
+
+        public CRMBLLDataSet.V_ClubCardsDataTable GetClubCardsByOwnerId(Guid ownerId)
+        {
+            return new V_ClubCardsTableAdapter().GetDataByOwnerId(ownerId);
+        }
+    }
+
+    public class ClubCardType
+    {
+        /// <summary>
+        /// The member price (CommonEnumerator.PriceType) the card type gives at the restaurant.
+        /// </summary>
+        public int GetMealClubPriceType(Guid clubCardTypeId)
+        {
+            return new V_ClubCardsTableAdapter().GetMealClubPriceType(clubCardTypeId);
+        }
+    }
+
+    public class Customer
+    {
+        /// <summary>
+        /// The customer among the inactive ones (isInActive true) or the active ones; null when
+        /// there is none.
+        /// </summary>
+        public CustomersRelationsDataSet.CustomersRow GetACustomer(Guid customerId, bool isInActive)
+        {
+            CustomersRelationsDataSet.CustomersDataTable customers = new Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters.CustomersTableAdapter().GetDataById(customerId, isInActive);
+            return customers.Count > 0 ? customers[0] : null;
+        }
+    }
+
+    public class Company
+    {
+        public CustomersRelationsDataSet.CompaniesRow GetACompany(Guid companyId)
+        {
+            CustomersRelationsDataSet.CompaniesDataTable companies = new Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters.CompaniesTableAdapter().GetDataById(companyId);
+            return companies.Count > 0 ? companies[0] : null;
+        }
+    }
+
+    public class ScoreAdjustment
+    {
+        /// <summary>
+        /// Adds score (a negative one takes points back) to the card and logs why.
+        /// </summary>
+        public void AdjustScore(string clubCardNo, string billNo, decimal score, string reason)
+        {
+            new V_ClubCardsTableAdapter().AdjustScore(clubCardNo, billNo, score, reason);
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+
+namespace Obneza.Meal
+{
+    /// <summary>
+    /// A notice to the kitchen print server: which ordered dishes (Ids) of which table session to
+    /// print, and why. sendMsg puts it on the print server's queue (MessageSender).
+    /// </summary>
+    [Serializable]
+    public class FoodPrintNotice
+    {
+        private List<Guid> ids = new List<Guid>();
+
+        public EnumPrintCause PrintCause { get; set; }
+
+        public string OldDiningTableNo { get; set; }
+
+        public Guid ArrangeTableId { get; set; }
+
+        public Guid CurDiningTableId { get; set; }
+
+        public bool IsTransferred { get; set; }
+
+        /// <summary>
+        /// The ordered dishes (Meal_OrderFoods ids) the notice is about.
+        /// </summary>
+        public List<Guid> Ids
+        {
+            get { return ids; }
+        }
+
+        public void sendMsg()
+        {
+            MessageSender.SenderMessage(this);
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using Npgsql;
+
+namespace Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSetTableAdapters
+{
+    public class V_ClubCardsTableAdapter : TableAdapterBase
+    {
+        public CRMBLLDataSet.V_ClubCardsDataTable GetDataByClubCardNo(string clubCardNo)
+        {
+            return GetData<CRMBLLDataSet.V_ClubCardsDataTable>("select * from dbo.V_ClubCards where ClubCardNo = @p0", clubCardNo);
+        }
+
+        public CRMBLLDataSet.V_ClubCardsDataTable GetDataByOwnerId(Guid ownerId)
+        {
+            return GetData<CRMBLLDataSet.V_ClubCardsDataTable>("select * from dbo.V_ClubCards where OwnerId = @p0 order by ClubCardNo", ownerId);
+        }
+
+        public int GetMealClubPriceType(Guid clubCardTypeId)
+        {
+            return Convert.ToInt32(Scalar("select MealClubPriceType from dbo.ClubCardTypes where Id = @p0", clubCardTypeId));
+        }
+
+        /// <summary>
+        /// Changes the card's score and writes the change to ClubCardScoreLogs, in one transaction.
+        /// </summary>
+        public void AdjustScore(string clubCardNo, string billNo, decimal score, string reason)
+        {
+            using (NpgsqlConnection connection = OpenConnection())
+            using (NpgsqlTransaction transaction = connection.BeginTransaction())
+            {
+                object[] values = { clubCardNo, billNo, score, reason };
+                CreateCommand(connection, "update dbo.ClubCards set Score = Score + @p2 where ClubCardNo = @p0", values).ExecuteNonQuery();
+                CreateCommand(connection, "insert into dbo.ClubCardScoreLogs (Id, ClubCardNo, BillNo, Score, Reason, LogTime) values (gen_random_uuid(), @p0, @p1, @p2, @p3, localtimestamp)", values).ExecuteNonQuery();
+                transaction.Commit();
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+
+namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
+{
+    public class Meal_BillsTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// The open (not checked out) bill of the table.
+        /// </summary>
+        public NewMealBusinessDataSet.Meal_BillsDataTable GetDataByDiningTableId(Guid diningTableId)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_BillsDataTable>("select distinct b.* from dbo.Meal_Bills b join dbo.Meal_ArrangedTables a on a.BillId = b.Id where a.DiningTableId = @p0 and not b.IsCheckedOut", diningTableId);
+        }
+
+        /// <summary>
+        /// How many dishes of the bill were taken for member points.
+        /// </summary>
+        public int? CheckFoodExchange(Guid billId)
+        {
+            return Convert.ToInt32(Scalar("select count(*) from dbo.Meal_ScoreExchangeFood where BillId = @p0", billId));
+        }
+
+        /// <summary>
+        /// How many gifts were used on the bill.
+        /// </summary>
+        public int? CheckUseGifts(Guid billId)
+        {
+            return Convert.ToInt32(Scalar("select count(*) from dbo.Meal_GiftsList where UseBillId = @p0 and GiftsStatus = 2", billId));
+        }
+    }
+}
