@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Drawing;
 using Obneza.HsHotelDAL;
 using Obneza.HsHotelDAL.MealDAL;
@@ -40,6 +41,15 @@ namespace Obneza.Common
             return (DateTime)DBHelper.ExecuteQuery("select localtimestamp").Rows[0][0];
         }
 
+        /// <summary>
+        /// The version-licence check (IMS version permits such as "Meal_MealGetGift"). There is no
+        /// licence here, so every permit is refused and the features behind it stay closed.
+        /// </summary>
+        public static bool CheckIMSVersionPermit(string permitCode)
+        {
+            return false;
+        }
+
         private static HotelBaseInfoDataSet.HotelBaseInfoRow hotelBaseInfo;
 
         /// <summary>
@@ -75,6 +85,15 @@ namespace Obneza.Common
         {
             get { return Obneza.Meal.MealEnvironment.GetParamValue("HelperCloudToken"); }
             set { Obneza.Meal.MealEnvironment.SetParamValue("HelperCloudToken", value); }
+        }
+
+        /// <summary>
+        /// The kitchen print server's host (appSettings "PrintServer" in the program's .config);
+        /// empty when there is none.
+        /// </summary>
+        public static string PrintServer
+        {
+            get { return ConfigurationManager.AppSettings["PrintServer"] ?? string.Empty; }
         }
     }
 }

@@ -7,10 +7,7 @@ namespace Obneza.HsHotelDAL.HotelBaseInfoDataSetTableAdapters
             return GetData<HotelBaseInfoDataSet.PaymentMethodsDataTable>("select * from dbo.PaymentMethods order by PaymentMethodNo");
         }
     }
-}
 
-namespace Obneza.HsHotelDAL.HotelBaseInfoDataSetTableAdapters
-{
     public class HotelBaseInfoTableAdapter : TableAdapterBase
     {
         public HotelBaseInfoDataSet.HotelBaseInfoDataTable GetData()

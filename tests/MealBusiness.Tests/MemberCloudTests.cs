@@ -112,7 +112,7 @@ namespace MealBusiness.Tests
                     + "values ('{0}', '{1}', '8002', '8002', '王五', '13900000009', 2, {2}, 45, 10, 1)", Guid.NewGuid(), table, amount));
             }
             NewMealBusinessDataSet.Meal_ArrangedTablesDataTable tables = new NewMealBusinessDataSet.Meal_ArrangedTablesDataTable();
-            tables.AddMeal_ArrangedTablesRow(table, bill, table);
+            tables.AddMeal_ArrangedTablesRow(table, bill, table, Guid.NewGuid(), DateTime.Now);
             WeiShengHuoInterface wsh = new WeiShengHuoInterface { ArrDT = tables };
             wsh.IniCardInfo(bill);
             wsh.ComputeWhyPayAmount();

@@ -118,4 +118,12 @@ namespace Obneza.HsHotelDAL.MealDAL.MealKitchenDataSetTableAdapters
             return GetData<MealKitchenDataSet.V_Chef4FoodsDataTable>("select * from dbo.V_Chef4Foods order by EmployeeNo, FoodNo");
         }
     }
+
+    public class KitchenFoodsLogsTableAdapter : TableAdapterBase
+    {
+        public int Update(MealKitchenDataSet.KitchenFoodsLogsRow row)
+        {
+            return Update(row.Table, "KitchenFoodsLogs");
+        }
+    }
 }
