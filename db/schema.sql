@@ -32,7 +32,8 @@ create table dbo.Meal_Bills (
     Id uuid primary key default gen_random_uuid(),
     BusinessDate date not null,
     IsCheckedOut boolean not null default false,
-    PayDatetime timestamp
+    PayDatetime timestamp,
+    CustomerId uuid
 );
 
 create table dbo.Meal_PaymentList (
@@ -182,3 +183,245 @@ create table dbo.Meal_TakeAwayPlatTypes (
     PlatTypeNo varchar(20) not null,
     PlatTypeName varchar(50) not null
 );
+
+-- Dining tables of an area; LevelType 0 hall table, 1 private room (EnumDiningTableLevelType).
+create table dbo.DiningTables (
+    Id uuid primary key,
+    DiningTableNo varchar(20) not null,
+    DiningTableName varchar(50) not null,
+    DiningAreaId uuid not null references dbo.DiningAreas (Id),
+    LevelType smallint not null default 0
+);
+
+-- A table's arrangement in a business period: Status as EnumDiningTableStatus (4 reserved, 2 dining, ...);
+-- AssociatedOrderId is the reservation it was arranged for.
+create table dbo.Meal_ArrangedTables (
+    Id uuid primary key,
+    DiningTableId uuid not null references dbo.DiningTables (Id),
+    AssociatedOrderId uuid,
+    BillId uuid,
+    Status smallint not null,
+    BusinessDate date not null,
+    BusinessHourId int not null,
+    ArrangeDatetime timestamp not null,
+    NumberOfAdults int not null default 0,
+    OperatorId uuid
+);
+
+create table dbo.Meal_OrderFoods (
+    Id uuid primary key,
+    CaptainsOrderId uuid not null,
+    FoodId uuid not null,
+    Quantity numeric(18, 2) not null,
+    Price numeric(18, 2) not null
+);
+
+-- CRM: companies, customers, and the temporary customers that reservations create.
+create table dbo.Companies (
+    Id uuid primary key,
+    CompanyNo varchar(20) not null,
+    CompanyName varchar(100) not null,
+    Spell varchar(20),
+    Tel varchar(30),
+    Fax varchar(30),
+    Address varchar(200),
+    HasContract boolean not null default false,
+    Comment varchar(500)
+);
+
+create table dbo.Customers (
+    Id uuid primary key,
+    No varchar(20) not null,
+    CustomerName varchar(50) not null,
+    Mobile varchar(30),
+    Telephone varchar(30),
+    Comment varchar(500)
+);
+
+create table dbo.TempCustomers (
+    Id uuid primary key,
+    No varchar(20) not null,
+    CustomerName varchar(50) not null,
+    Spell varchar(20),
+    Sex varchar(10),
+    PHS varchar(30),
+    Mobile varchar(30),
+    Telephone varchar(30),
+    OtherTel varchar(30),
+    HasContract boolean not null default false,
+    EnableTick boolean not null default false,
+    IDNo varchar(30),
+    IsInActive boolean not null default false,
+    SalesManageId uuid,
+    Comment varchar(500),
+    CompanyId uuid references dbo.Companies (Id)
+);
+
+-- Customers and temporary customers by phone, for a reservation or a queue ticket.
+create view dbo.V_ReservedCustomers as
+select Id, No, CustomerName, Mobile, Telephone from dbo.Customers
+union all
+select Id, No, CustomerName, Mobile, Telephone from dbo.TempCustomers;
+
+-- Reservations (Status as EnumReservedStatus); each reserved table is a Meal_ArrangedTables row.
+create table dbo.ReservedOrders (
+    Id uuid primary key,
+    CustomerId uuid not null,
+    CustomerName varchar(50),
+    CustomerSex varchar(10),
+    Telephone varchar(30),
+    CompanyId uuid,
+    CompanyName varchar(100),
+    SalesPersonId uuid,
+    Status smallint not null,
+    BusinessDate date not null,
+    BusinessHourId int not null,
+    ArriveDatetime timestamp not null,
+    ResvervedDatetime timestamp not null,
+    NumberOfAdults int not null default 0,
+    Deposit numeric(18, 2),
+    DepositPaymentMethodId int references dbo.PaymentMethods (Id),
+    Comment varchar(500),
+    OperatorId uuid
+);
+
+create view dbo.V_ReservedOrders as
+select o.Id, o.CustomerId, o.CustomerName, o.CustomerSex, o.Telephone, o.CompanyId, o.CompanyName,
+       o.SalesPersonId, s.EmployeeName as SalesPersonName, o.Status, o.BusinessDate, o.BusinessHourId,
+       h.BusinessHourName, o.ArriveDatetime, o.ResvervedDatetime, o.NumberOfAdults, o.Deposit, o.Comment,
+       o.OperatorId, p.EmployeeName as OperatorName
+from dbo.ReservedOrders o
+left join dbo.Employees s on s.Id = o.SalesPersonId
+left join dbo.Employees p on p.Id = o.OperatorId
+left join dbo.BussinessHours h on h.Id = o.BusinessHourId;
+
+create view dbo.V_ReservedDiningTables as
+select a.Id as ArrangedId, o.Id as OrderId, a.DiningTableId, t.DiningTableNo, t.DiningTableName, t.DiningAreaId,
+       t.LevelType, a.Status as TableStatus,
+       case a.Status when 1 then '空闲' when 2 then '就餐' when 4 then '预订' when 8 then '结账' else '锁台' end as TableStatusDescription,
+       o.Status, a.BusinessDate, a.BusinessHourId, o.NumberOfAdults,
+       trim(coalesce(o.CustomerName, '') || ' ' || coalesce(o.CompanyName, '')) as CustomerAndCompany,
+       o.Telephone, o.ArriveDatetime, o.ResvervedDatetime, o.Comment, o.SalesPersonName, o.OperatorName, o.Deposit
+from dbo.Meal_ArrangedTables a
+join dbo.V_ReservedOrders o on o.Id = a.AssociatedOrderId
+join dbo.DiningTables t on t.Id = a.DiningTableId;
+
+-- Dishes ordered with a reservation (DiningTableId null: for the whole order) and its notes.
+create table dbo.Reserved_OrderFoods (
+    Id uuid primary key,
+    ReservedOrderId uuid not null references dbo.ReservedOrders (Id) on delete cascade,
+    DiningTableId uuid,
+    FoodId uuid not null,
+    Quantity numeric(18, 2) not null,
+    Price numeric(18, 2) not null
+);
+
+create table dbo.ReserverOrderFoodComment (
+    Id uuid primary key,
+    ReservedOrderId uuid not null references dbo.ReservedOrders (Id) on delete cascade,
+    Comment varchar(500) not null
+);
+
+-- Bookings taken on third-party platforms, kept for their business date.
+create table dbo.Meal_ThirdPartyReservationOrder (
+    Id uuid primary key,
+    ThirdPartyOrderNo varchar(50) not null,
+    ReservedOrderId uuid,
+    ArrangedTableId uuid,
+    BusinessDate date not null,
+    BusinessHourId int not null
+);
+
+-- Incoming phone calls.
+create table dbo.Meal_TelephoneCall (
+    Id uuid primary key,
+    Telephone varchar(30) not null,
+    CallTime timestamp not null,
+    IsReply boolean not null default false,
+    CustomerId uuid
+);
+
+-- Booking requests from the chat app (MySQLreservedId: the cloud's id); RequestStatus 1 requested,
+-- 2 booked, 4 cancel requested.
+create table dbo.Meal_WXReservationFoods (
+    Id uuid primary key,
+    MySQLreservedId int not null,
+    CustomerId uuid not null,
+    ReservedOrderId uuid,
+    RequestStatus smallint not null,
+    RequestTime timestamp not null,
+    ArriveDatetime timestamp,
+    NumberOfAdults int not null default 0,
+    Comment varchar(500)
+);
+
+-- The wait list: ticket types by party size, tickets (WaitStatus 1 waiting, 2 seated, 4 cancelled
+-- in the app, 16 cancelled), the tables of each type and tables held for a called party.
+create table dbo.Wait_WaitTableType (
+    Id uuid primary key,
+    No varchar(20) not null,
+    Name varchar(50) not null,
+    prefix varchar(10) not null default '',
+    MinPeopleNumber int not null,
+    MaxPeopleNumber int not null,
+    IsStop boolean not null default false
+);
+
+create table dbo.Wait_WaitDetails (
+    id uuid primary key,
+    BuessinessDate date not null,
+    BusinessHourNo varchar(20),
+    WaitTableTypeID uuid not null,
+    WaitNumber varchar(20) not null,
+    RandN varchar(10),
+    PeopleNumber int not null,
+    Mobile varchar(30),
+    CustomerId uuid,
+    WaitSource int not null,
+    WaitStatus int not null,
+    CallTimes int not null default 0,
+    FristCallTime timestamp,
+    IsNeedCallSound boolean not null default false,
+    IsNeedCallPrint boolean not null default false,
+    IsNeedOpenTablePrint boolean not null default false,
+    ISSendMessage boolean not null default false,
+    IsCreateMessage boolean not null default false,
+    OccurTime timestamp not null
+);
+
+create view dbo.Wait_V_WaitView as
+select d.id, d.BuessinessDate, d.WaitTableTypeID, t.No as WaitTypeNo, d.WaitNumber, d.WaitStatus, d.OccurTime
+from dbo.Wait_WaitDetails d join dbo.Wait_WaitTableType t on t.Id = d.WaitTableTypeID;
+
+create table dbo.Wait_WaitTableTypeIncludeTable (
+    Id uuid primary key,
+    WaitTableTypeId uuid not null references dbo.Wait_WaitTableType (Id) on delete cascade,
+    DiningTableId uuid not null references dbo.DiningTables (Id) on delete cascade
+);
+
+create view dbo.Wait_V_TableTypeIncludeTable as
+select i.Id, i.WaitTableTypeId, i.DiningTableId, t.DiningTableNo, t.DiningTableName
+from dbo.Wait_WaitTableTypeIncludeTable i join dbo.DiningTables t on t.Id = i.DiningTableId;
+
+create table dbo.Wait_WaitTableTypeSetting (
+    Id uuid primary key,
+    WaitTableTypeId uuid not null references dbo.Wait_WaitTableType (Id) on delete cascade,
+    DiningTableId uuid not null references dbo.DiningTables (Id) on delete cascade
+);
+
+create table dbo.Wait_WaitOccupyTable (
+    Id uuid primary key,
+    WaitDetailId uuid not null,
+    DiningTableId uuid not null,
+    OccupyTime timestamp not null
+);
+
+-- Hours in which the chat app takes queue tickets.
+create table dbo.Wait_WXTakeWaitBussinessHour (
+    Id uuid primary key,
+    BeginTime varchar(8) not null,
+    EndTime varchar(8) not null
+);
+
+create view dbo.Meal_V_AllCustomerConsume as
+select Id as BillId, CustomerId, BusinessDate from dbo.Meal_Bills where CustomerId is not null;

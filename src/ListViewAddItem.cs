@@ -513,8 +513,8 @@ namespace Obneza.Meal
             imageindex = 0;
 
             // Image indices follow a fixed layout in the image list. 0–3 are the hall idle,
-            // reserved, uncleaned and dining images, and 4–7 are the same for VIP rooms. The list
-            // from TableStatusView must keep this order.
+            // dining, uncleaned and reserved images, and 4–7 are the same for VIP rooms, in the
+            // order TableStatusView adds them.
             if (leveltype == EnumDiningTableLevelType.VIP房)
             {
                 switch (tablestatus)
@@ -523,10 +523,10 @@ namespace Obneza.Meal
                         imageindex = 4;
                         break;
                     case EnumDiningTableStatus.预订:
-                        imageindex = 5;
+                        imageindex = 7;
                         break;
                     case EnumDiningTableStatus.用餐:
-                        imageindex = 7;
+                        imageindex = 5;
                         break;
                     case EnumDiningTableStatus.未打扫:
                         imageindex = 6;
@@ -543,10 +543,10 @@ namespace Obneza.Meal
                         imageindex = 0;
                         break;
                     case EnumDiningTableStatus.预订:
-                        imageindex = 1;
+                        imageindex = 3;
                         break;
                     case EnumDiningTableStatus.用餐:
-                        imageindex = 3;
+                        imageindex = 1;
                         break;
                     case EnumDiningTableStatus.未打扫:
                         imageindex = 2;

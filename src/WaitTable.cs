@@ -125,7 +125,7 @@ namespace Obneza.Meal
             string currentDate = time.Date.Year + "-" + time.Date.Month + "-" + time.Day;
 
             //营业时段
-            MealBusinessBaseInfoDataSet.BussinessHoursDataTable businessTimeTable = (new BLL.MealBusinessBaseInfo.BusinessHours()).GetBusinessHours(true);
+            MealBusinessBaseInfoDataSet.BussinessHoursDataTable businessTimeTable = (new BusinessHours()).GetBusinessHours(true);
 
             // With a single period, that row is always the current period, even when the server
             // time is outside its hours. Only its begin time is read, and the end time is ignored.

@@ -1,5 +1,5 @@
 using System;
-using Obneza.HsHotelDAL.MealDAL.WeixinReserved;
+using static Obneza.HsHotelDAL.MealDAL.WeixinReserved;
 
 namespace Obneza.Meal
 {

@@ -77,6 +77,19 @@ namespace Obneza.HsHotelDAL
         }
 
         /// <summary>
+        /// Runs one statement inside the caller's transaction; values bind as @p0, @p1, ...
+        /// </summary>
+        public static int Execute(NpgsqlTransaction transaction, string sql, params object[] values)
+        {
+            NpgsqlCommand command = new NpgsqlCommand(sql, transaction.Connection, transaction);
+            for (int i = 0; i < values.Length; i++)
+            {
+                command.Parameters.AddWithValue("p" + i, values[i] ?? DBNull.Value);
+            }
+            return command.ExecuteNonQuery();
+        }
+
+        /// <summary>
         /// Writes the added, changed and deleted rows of the table back to dbo.tableName by its
         /// primary key.
         /// </summary>

@@ -1,0 +1,59 @@
+using System;
+
+namespace Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters
+{
+    public class CompaniesTableAdapter : TableAdapterBase
+    {
+        public int Update(CustomersRelationsDataSet.CompaniesDataTable table)
+        {
+            return Update(table, "Companies");
+        }
+
+        public string GetNextNo(string current)
+        {
+            return NextNo("Companies", "CompanyNo", current);
+        }
+    }
+
+    public class TempCustomersTableAdapter : TableAdapterBase
+    {
+        public CustomersRelationsDataSet.TempCustomersDataTable GetDataById(Guid id)
+        {
+            return GetData<CustomersRelationsDataSet.TempCustomersDataTable>("select * from dbo.TempCustomers where Id = @p0", id);
+        }
+
+        public int Update(CustomersRelationsDataSet.TempCustomersDataTable table)
+        {
+            return Update(table, "TempCustomers");
+        }
+
+        public string GetNextNo(string current)
+        {
+            return NextNo("TempCustomers", "No", current);
+        }
+    }
+
+    public class CustomersTableAdapter : TableAdapterBase
+    {
+        public CustomersRelationsDataSet.CustomersDataTable GetDataById(Guid id)
+        {
+            return GetData<CustomersRelationsDataSet.CustomersDataTable>("select * from dbo.Customers where Id = @p0", id);
+        }
+
+        public int UpdateComment(string comment, Guid id)
+        {
+            return Execute("update dbo.Customers set Comment = @p0 where Id = @p1", comment, id);
+        }
+    }
+
+    public class V_ReservedCustomersTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// Customers, then temporary customers, whose mobile or telephone is the number.
+        /// </summary>
+        public CustomersRelationsDataSet.V_ReservedCustomersDataTable GetDataByTelephone(string telephone)
+        {
+            return GetData<CustomersRelationsDataSet.V_ReservedCustomersDataTable>("select * from dbo.V_ReservedCustomers where Mobile = @p0 or Telephone = @p0", telephone);
+        }
+    }
+}
