@@ -35,28 +35,6 @@ namespace Obneza.CRM
         }
     }
 
-    public class Customer
-    {
-        /// <summary>
-        /// The customer among the inactive ones (isInActive true) or the active ones; null when
-        /// there is none.
-        /// </summary>
-        public CustomersRelationsDataSet.CustomersRow GetACustomer(Guid customerId, bool isInActive)
-        {
-            CustomersRelationsDataSet.CustomersDataTable customers = new Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters.CustomersTableAdapter().GetDataById(customerId, isInActive);
-            return customers.Count > 0 ? customers[0] : null;
-        }
-    }
-
-    public class Company
-    {
-        public CustomersRelationsDataSet.CompaniesRow GetACompany(Guid companyId)
-        {
-            CustomersRelationsDataSet.CompaniesDataTable companies = new Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters.CompaniesTableAdapter().GetDataById(companyId);
-            return companies.Count > 0 ? companies[0] : null;
-        }
-    }
-
     public class ScoreAdjustment
     {
         /// <summary>

@@ -78,6 +78,19 @@ namespace Obneza.HsHotelDAL
         }
 
         /// <summary>
+        /// Runs one statement inside the caller's transaction; values bind as @p0, @p1, ...
+        /// </summary>
+        public static int Execute(NpgsqlTransaction transaction, string sql, params object[] values)
+        {
+            NpgsqlCommand command = new NpgsqlCommand(sql, transaction.Connection, transaction);
+            for (int i = 0; i < values.Length; i++)
+            {
+                command.Parameters.AddWithValue("p" + i, values[i] ?? DBNull.Value);
+            }
+            return command.ExecuteNonQuery();
+        }
+
+        /// <summary>
         /// Writes the added, changed and deleted rows of the table back to dbo.tableName by its
         /// primary key.
         /// </summary>
@@ -115,6 +128,24 @@ namespace Obneza.HsHotelDAL
             string number = current.Substring(digits);
             long next = (number.Length == 0 ? 0 : long.Parse(number)) + 1;
             return current.Substring(0, digits) + next.ToString().PadLeft(number.Length, '0');
+        }
+
+        /// <summary>
+        /// The same on the caller's connection, inside its transaction or, when that is null, in
+        /// one of its own.
+        /// </summary>
+        public static int Update(DataTable table, string tableName, NpgsqlConnection connection, NpgsqlTransaction transaction)
+        {
+            if (transaction != null)
+            {
+                return Update(table, tableName, transaction);
+            }
+            using (NpgsqlTransaction own = connection.BeginTransaction())
+            {
+                int count = Update(table, tableName, own);
+                own.Commit();
+                return count;
+            }
         }
 
         /// <summary>

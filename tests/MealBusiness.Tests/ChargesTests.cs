@@ -167,7 +167,7 @@ namespace MealBusiness.Tests
         private static Guid Customer(string name, Guid? company)
         {
             Guid id = Guid.NewGuid();
-            Sql("insert into dbo.Customers values ('{0}', '{1}', {2}, false)", id, name, company == null ? "null" : "'" + company + "'");
+            Sql("insert into dbo.Customers (Id, CustomerName, CompanyId, IsInActive, No) values ('{0}', '{1}', {2}, false, '')", id, name, company == null ? "null" : "'" + company + "'");
             return id;
         }
 
@@ -188,7 +188,7 @@ namespace MealBusiness.Tests
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
             Guid type = Guid.NewGuid(), company = Guid.NewGuid();
             Sql("insert into dbo.ClubCardTypes (Id, ClubCardTypeName) values ('{0}', '金卡')", type);
-            Sql("insert into dbo.Companies values ('{0}', '某公司')", company);
+            Sql("insert into dbo.Companies (Id, CompanyName, CompanyNo) values ('{0}', '某公司', '')", company);
             Guid owner = Customer("张三", company), other = Customer("李四", null);
             CRMBLLDataSet.V_ClubCardsRow first = Card("A" + tag, type, owner), second = Card("B" + tag, type, owner), othersCard = Card("C" + tag, type, other);
 
