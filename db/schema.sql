@@ -32,7 +32,17 @@ create table dbo.Meal_Bills (
     Id uuid primary key default gen_random_uuid(),
     BusinessDate date not null,
     IsCheckedOut boolean not null default false,
-    PayDatetime timestamp
+    PayDatetime timestamp,
+    No varchar(30),
+    BusinessHourId int,
+    OperatorId uuid,
+    VolumeOfConsumption numeric(18, 2) not null default 0,
+    DiscountCategory smallint not null default 0,
+    DiscountValue numeric(18, 2) not null default 0,
+    GratisValue numeric(18, 2) not null default 0,
+    DerateValue numeric(18, 2) not null default 0,
+    Oddment numeric(18, 2) not null default 0,
+    PayAmount numeric(18, 2) not null default 0
 );
 
 create table dbo.Meal_PaymentList (
@@ -289,3 +299,109 @@ select b.Id, b.No, b.CustomerNo, b.CustomerName, b.ClubCardNo, b.Tel, b.BoxNo, b
 from dbo.Meal_RegisterBill b
 join dbo.Meal_RegisterBillDetails d on d.BillId = b.Id
 left join dbo.Employees e on e.Id = b.EmployeeId;
+
+-- A table's session (one arranged table) on a bill, with its guests.
+create table dbo.Meal_ArrangedTables (
+    Id uuid primary key,
+    BillId uuid not null references dbo.Meal_Bills (Id),
+    DiningTableId uuid,
+    NumberOfAdults int not null default 0,
+    ArrangeDatetime timestamp not null default localtimestamp
+);
+
+-- The dishes of an order slip (Meal_CaptainsOrders); Dues4Food is the line's amount.
+create table dbo.Meal_OrderFoods (
+    Id uuid primary key,
+    CaptainsOrderId uuid not null references dbo.Meal_CaptainsOrders (Id),
+    FoodId uuid,
+    Quantity numeric(18, 2) not null default 0,
+    Price numeric(18, 2) not null default 0,
+    Dues4Food numeric(18, 2) not null default 0,
+    IsConsignment boolean not null default false
+);
+
+-- The report functions (DS4LocalReport): the bills settled with a business date from $1 to $2
+-- whose business period number, operator number and bill number are LIKE $3, $4, $5 ('%' for all).
+create function dbo.ufnReportCenter_Bills(timestamp, timestamp, varchar, varchar, varchar)
+returns setof dbo.Meal_Bills language sql stable as $$
+    select b.* from dbo.Meal_Bills b
+    left join dbo.BussinessHours h on h.Id = b.BusinessHourId
+    left join dbo.Employees e on e.Id = b.OperatorId
+    where b.IsCheckedOut and b.BusinessDate between $1 and $2
+      and coalesce(h.BusinessHourNo, '') like $3 and coalesce(e.EmployeeNo, '') like $4 and coalesce(b.No, '') like $5
+$$;
+
+-- The day's sundry totals by name; 会员折扣 is the discount of member-card bills (category 1).
+create function dbo.ufnReportCenter_SundryCollections(timestamp, timestamp, varchar, varchar, varchar)
+returns table (SundryName varchar, Volumes numeric) language sql stable as $$
+    with b as (select * from dbo.ufnReportCenter_Bills($1, $2, $3, $4, $5)),
+    t as (select coalesce(sum(VolumeOfConsumption), 0) as charge,
+                 (select coalesce(sum(a.NumberOfAdults), 0) from dbo.Meal_ArrangedTables a where a.BillId in (select Id from b)) as guests,
+                 coalesce(sum(DerateValue), 0) as derate,
+                 coalesce(sum(case when DiscountCategory = 1 then DiscountValue else 0 end), 0) as club,
+                 coalesce(sum(case when DiscountCategory <> 1 then DiscountValue else 0 end), 0) as approved,
+                 coalesce(sum(GratisValue), 0) as gratis,
+                 coalesce(sum(Oddment), 0) as oddment
+          from b)
+    select x.name::varchar, x.volume from t, lateral (values ('消费总额', t.charge), ('就餐人数', t.guests), ('减免', t.derate),
+        ('会员折扣', t.club), ('批准折扣', t.approved), ('赠送', t.gratis), ('抹零', t.oddment),
+        ('人均消费', case when t.guests = 0 then 0 else round(t.charge / t.guests, 2) end)) as x(name, volume)
+$$;
+
+-- The payments by method, then their 合计 (null when there is none).
+create function dbo.ufnReportCenter_PaymentCollections(timestamp, timestamp, varchar, varchar, varchar)
+returns table (PaymentMethodName varchar, PayAmount numeric) language sql stable as $$
+    select PaymentMethodName, PayAmount from (
+        select m.PaymentMethodNo, m.PaymentMethodName, sum(p.PayAmount) as PayAmount
+        from dbo.ufnReportCenter_Bills($1, $2, $3, $4, $5) b
+        join dbo.Meal_PaymentList p on p.BillId = b.Id
+        join dbo.PaymentMethods m on m.Id = p.PaymentMethodId
+        group by m.PaymentMethodNo, m.PaymentMethodName
+        order by m.PaymentMethodNo) x
+    union all
+    select '合计', sum(p.PayAmount)
+    from dbo.ufnReportCenter_Bills($1, $2, $3, $4, $5) b join dbo.Meal_PaymentList p on p.BillId = b.Id
+$$;
+
+-- The deposited guests' goods (consignment dishes) sold, by dish.
+create function dbo.ufnReportCenter_ConsignmentFoodSaleCollections(timestamp, timestamp, varchar, varchar, varchar)
+returns table (FoodId uuid, FoodDues numeric) language sql stable as $$
+    select f.FoodId, sum(f.Dues4Food)
+    from dbo.ufnReportCenter_Bills($1, $2, $3, $4, $5) b
+    join dbo.Meal_ArrangedTables a on a.BillId = b.Id
+    join dbo.Meal_CaptainsOrders c on c.ArrangedTableId = a.Id
+    join dbo.Meal_OrderFoods f on f.CaptainsOrderId = c.Id
+    where f.IsConsignment
+    group by f.FoodId
+$$;
+
+-- Statistic 't' ($3): a row per period of the business date written as $4 ('YMD' a day, 'YM' a
+-- month, 'Y' a year): the tables served and the amount of the dishes returned (return slips);
+-- $5, $6 the business period and operator numbers.
+create function dbo.ufnBusinessReport(timestamp, timestamp, varchar, varchar, varchar, varchar)
+returns table (Period varchar, CountOfTables int, ReturnSaleFoodsCharge numeric) language sql stable as $$
+    select to_char(b.BusinessDate, case $4 when 'Y' then 'YYYY' when 'YM' then 'YYYY-MM' else 'YYYY-MM-DD' end)::varchar,
+           count(a.Id)::int,
+           coalesce(sum((select sum(abs(f.Dues4Food)) from dbo.Meal_CaptainsOrders c
+                         join dbo.CaptainsOrders o on o.Id = c.CaptainsOrderId
+                         join dbo.Meal_OrderFoods f on f.CaptainsOrderId = c.Id
+                         where c.ArrangedTableId = a.Id and o.IsReturnSales)), 0)
+    from dbo.ufnReportCenter_Bills($1, $2, $5, $6, '%') b
+    join dbo.Meal_ArrangedTables a on a.BillId = b.Id
+    where $3 = 't'
+    group by 1
+    order by 1
+$$;
+
+-- SQL Server joins text with +, as the report templates' given SQL does ('使用' + couponsname).
+create operator dbo.+ (leftarg = text, rightarg = text, function = pg_catalog.textcat);
+
+-- Report templates kept in the database (GRReportDesign): a slip's template by its name and
+-- system, as the template store saved it (serialized), in place of the file of that name.
+create table dbo.BillsRL (
+    Id uuid primary key default gen_random_uuid(),
+    BillName varchar(100) not null,
+    SystemName varchar(20) not null,
+    BillData bytea,
+    unique (BillName, SystemName)
+);

@@ -207,5 +207,18 @@ namespace Obneza.Meal
             get { return GetParamValue("ElectronicScaleWeiShu"); }
             set { SetParamValue("ElectronicScaleWeiShu", value); }
         }
+
+        /// <summary>
+        /// The seconds a report query may run (the report functions); 50 when unset.
+        /// </summary>
+        public static int ReportCommandTimeout
+        {
+            get
+            {
+                int timeout;
+                return int.TryParse(GetParamValue("ReportCommandTimeout"), out timeout) ? timeout : 50;
+            }
+            set { SetParamValue("ReportCommandTimeout", value.ToString()); }
+        }
     }
 }

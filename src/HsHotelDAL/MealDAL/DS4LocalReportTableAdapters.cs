@@ -1,0 +1,79 @@
+using System;
+
+namespace Obneza.HsHotelDAL.MealDAL.DS4LocalReportTableAdapters
+{
+    // The report functions (db/schema.sql) read the bills settled with a business date from
+    // beginDate to endDate; "%" passes every value of a filter (LIKE).
+
+    public class ufnReportCenter_SundryCollectionsTableAdapter : TableAdapterBase
+    {
+        public ufnReportCenter_SundryCollectionsTableAdapter()
+        {
+        }
+
+        public ufnReportCenter_SundryCollectionsTableAdapter(int commandTimeout)
+        {
+            CommandTimeout = commandTimeout;
+        }
+
+        public DS4LocalReport.ufnReportCenter_SundryCollectionsDataTable GetData(DateTime beginDate, DateTime endDate, string businessHourNo, string operatorNo, string billNo)
+        {
+            return GetData<DS4LocalReport.ufnReportCenter_SundryCollectionsDataTable>("select * from dbo.ufnReportCenter_SundryCollections(@p0, @p1, @p2, @p3, @p4)", beginDate, endDate, businessHourNo, operatorNo, billNo);
+        }
+    }
+
+    public class ufnReportCenter_PaymentCollectionsTableAdapter : TableAdapterBase
+    {
+        public ufnReportCenter_PaymentCollectionsTableAdapter()
+        {
+        }
+
+        public ufnReportCenter_PaymentCollectionsTableAdapter(int commandTimeout)
+        {
+            CommandTimeout = commandTimeout;
+        }
+
+        public DS4LocalReport.ufnReportCenter_PaymentCollectionsDataTable GetData(DateTime beginDate, DateTime endDate, string businessHourNo, string operatorNo, string billNo)
+        {
+            return GetData<DS4LocalReport.ufnReportCenter_PaymentCollectionsDataTable>("select * from dbo.ufnReportCenter_PaymentCollections(@p0, @p1, @p2, @p3, @p4)", beginDate, endDate, businessHourNo, operatorNo, billNo);
+        }
+    }
+
+    public class ufnReportCenter_ConsignmentFoodSaleCollectionsTableAdapter : TableAdapterBase
+    {
+        public ufnReportCenter_ConsignmentFoodSaleCollectionsTableAdapter()
+        {
+        }
+
+        public ufnReportCenter_ConsignmentFoodSaleCollectionsTableAdapter(int commandTimeout)
+        {
+            CommandTimeout = commandTimeout;
+        }
+
+        public DS4LocalReport.ufnReportCenter_ConsignmentFoodSaleCollectionsDataTable GetData(DateTime beginDate, DateTime endDate, string businessHourNo, string operatorNo, string billNo)
+        {
+            return GetData<DS4LocalReport.ufnReportCenter_ConsignmentFoodSaleCollectionsDataTable>("select * from dbo.ufnReportCenter_ConsignmentFoodSaleCollections(@p0, @p1, @p2, @p3, @p4)", beginDate, endDate, businessHourNo, operatorNo, billNo);
+        }
+    }
+
+    public class ufnBusinessReportTableAdapter : TableAdapterBase
+    {
+        public ufnBusinessReportTableAdapter()
+        {
+        }
+
+        public ufnBusinessReportTableAdapter(int commandTimeout)
+        {
+            CommandTimeout = commandTimeout;
+        }
+
+        /// <summary>
+        /// statType "t" gives a row per period of the business date written as dateFormat
+        /// ("YMD" a day, "YM" a month, "Y" a year).
+        /// </summary>
+        public DS4LocalReport.ufnBusinessReportDataTable GetData(DateTime beginDate, DateTime endDate, string statType, string dateFormat, string businessHourNo, string operatorNo)
+        {
+            return GetData<DS4LocalReport.ufnBusinessReportDataTable>("select * from dbo.ufnBusinessReport(@p0, @p1, @p2, @p3, @p4, @p5)", beginDate, endDate, statType, dateFormat, businessHourNo, operatorNo);
+        }
+    }
+}
