@@ -7,7 +7,7 @@ namespace Obneza.Meal
     /// Shows a page of the member cloud, such as the one that opens a member's card (WhyOpenCard):
     /// the address is the cloud's path of that name, with the store and the mobile number.
     /// </summary>
-    public class FrmShowWebForm : Form
+    public partial class FrmShowWebForm : Form
     {
         private readonly WebBrowser browser = new WebBrowser();
         private readonly string address;

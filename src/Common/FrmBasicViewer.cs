@@ -1,35 +1,47 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
+using Microsoft.Reporting.WinForms;
 
 namespace Obneza.Common
 {
     /// <summary>
-    /// The report viewer's window: the report's parameters and data. Rendering the .rdlc report
-    /// and printing it belong to the report viewer, which is not in the build yet; PrintViews
-    /// keeps what it is given and shows the window.
+    /// The report viewer window: rvPrint shows a local report (.rdlc) with the parameters added by
+    /// AddRepParameter and one table of rows. Forms that show a report of their own derive from it.
     /// </summary>
     public class FrmBasicViewer : Form
     {
-        public Dictionary<string, string> RepParameters { get; } = new Dictionary<string, string>();
+        protected ReportViewer rvPrint;
+        private readonly List<ReportParameter> parameters = new List<ReportParameter>();
 
-        public string ReportPath { get; private set; }
-
-        public DataTable ReportData { get; private set; }
-
-        public string DataSourceName { get; private set; }
+        public FrmBasicViewer()
+        {
+            rvPrint = new ReportViewer();
+            rvPrint.Name = "rvPrint";
+            rvPrint.Dock = DockStyle.Fill;
+            Controls.Add(rvPrint);
+            ClientSize = new System.Drawing.Size(800, 600);
+            StartPosition = FormStartPosition.CenterScreen;
+            ColorPlan.SetFrmColor(this);
+        }
 
         public void AddRepParameter(string name, string value)
         {
-            RepParameters[name] = value;
+            parameters.Add(new ReportParameter(name, value));
         }
 
-        public void PrintViews(string reportPath, string title, DataTable data, string dataSourceName)
+        /// <summary>
+        /// Shows the report reportName (a path under the program's folder) titled title, with the
+        /// rows of table as its data source dataSourceName; the viewer prints it.
+        /// </summary>
+        public void PrintViews(string reportName, string title, DataTable table, string dataSourceName)
         {
-            ReportPath = reportPath;
             Text = title;
-            ReportData = data;
-            DataSourceName = dataSourceName;
+            rvPrint.LocalReport.ReportPath = Application.StartupPath + "\\" + reportName;
+            rvPrint.LocalReport.DataSources.Clear();
+            rvPrint.LocalReport.DataSources.Add(new ReportDataSource(dataSourceName, table));
+            rvPrint.LocalReport.SetParameters(parameters);
+            rvPrint.RefreshReport();
             ShowDialog();
         }
     }

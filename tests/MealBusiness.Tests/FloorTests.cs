@@ -147,7 +147,7 @@ namespace MealBusiness.Tests
         public void SlipTypesAreNumberedSavedAndDeleted()
         {
             CaptainsOrder slips = new CaptainsOrder();
-            MealBusinessBaseInfoDataSet.CaptainsOrdersDataTable table = slips.GetCaptainsOrders();
+            MealBusinessBaseInfoDataSet.CaptainsOrdersDataTable table = new MealBusinessBaseInfoDataSet.CaptainsOrdersDataTable();
             string no = string.Empty, error;
             foreach (string name in new[] { "点菜单", "赠送单", "退菜单" })
             {
@@ -156,12 +156,14 @@ namespace MealBusiness.Tests
                 no = string.Empty;
                 slips.Update(table);
             }
+            Assert.Equal(int.Parse(table[0].CaptainsOrderNo) + 2, int.Parse(table[2].CaptainsOrderNo));
             MealBusinessBaseInfoDataSet.CaptainsOrdersRow gratis = slips.GetACaptainsOrder(table[1].CaptainsOrderNo);
             Assert.Equal("赠送单", gratis.CaptainsOrderName);
             Assert.Equal(EnumCaptainsOrder.L, slips.GetCaptainsOrderType(gratis.Id));
             Assert.Equal(EnumCaptainsOrder.F, slips.GetCaptainsOrderType(table[2].Id));
             Assert.Null(slips.GetCaptainsOrderType(table[0].Id));
-            Assert.Single(slips.GetCaptainsOrders(true));
+            Assert.NotNull(slips.GetCaptainsOrders(true).FindById(table[2].Id));
+            Assert.Null(slips.GetCaptainsOrders(true).FindById(table[0].Id));
 
             table[0].CaptainsOrderName = "普通点菜单";
             slips.Update(table);
@@ -169,8 +171,8 @@ namespace MealBusiness.Tests
             foreach (MealBusinessBaseInfoDataSet.CaptainsOrdersRow row in table)
             {
                 Assert.Equal(1, slips.DeleteCaptainsOrder(row.Id));
+                Assert.Null(slips.GetACaptainsOrder(row.Id));
             }
-            Assert.Empty(slips.GetCaptainsOrders());
         }
 
         [Fact]

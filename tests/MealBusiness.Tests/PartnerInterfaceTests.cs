@@ -153,7 +153,9 @@ namespace MealBusiness.Tests
                 "insert into dbo.PaymentMethods (PaymentMethodNo, PaymentMethodName) values ('X13', '现金')",
                 string.Format("insert into dbo.Meal_Bills (Id, BusinessDate, IsCheckedOut) values ('{0}', '2024-05-06', true)", bill),
                 string.Format("insert into dbo.Meal_PaymentList (BillId, PaymentMethodId, PayAmount) select '{0}', Id, 40 from dbo.PaymentMethods where PaymentMethodNo = 'X13'", bill),
-                "insert into dbo.CompaniesLog (CompaniesId, No, CompanyName) values (gen_random_uuid(), 'K01', '华星公司')");
+                "insert into dbo.CompaniesLog (CompaniesId, No, CompanyName) values (gen_random_uuid(), 'K01', '华星公司')",
+                // No order in the last minute: the upload runs only when the tables are quiet.
+                "update dbo.Meal_CaptainsOrders set OrderDatetime = OrderDatetime - interval '1 day' where OrderDatetime > localtimestamp - interval '2 minutes'");
             Obneza.Meal.UploadCRMForYDL upload = new Obneza.Meal.UploadCRMForYDL();
             upload.CreateUpLoadData(new DateTime(2024, 5, 6, 14, 35, 0));
             Assert.Equal("40.00", Sql("select Amount from dbo.PaymentCollection where BusinessDate = '2024-05-06' and PaymentName = '现金'"));
