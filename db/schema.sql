@@ -289,3 +289,118 @@ select b.Id, b.No, b.CustomerNo, b.CustomerName, b.ClubCardNo, b.Tel, b.BoxNo, b
 from dbo.Meal_RegisterBill b
 join dbo.Meal_RegisterBillDetails d on d.BillId = b.Id
 left join dbo.Employees e on e.Id = b.EmployeeId;
+
+-- Staff: inactive employees, departments (BusinessType is the module, an EnumDepartmentBusinessType
+-- name), their types and the fingerprint templates that frmCardLogin identifies.
+alter table dbo.Employees add column if not exists IsInActive boolean not null default false;
+
+create table if not exists dbo.DepartmentTypes (
+    Id uuid primary key,
+    DepartmentTypeName varchar(50) not null
+);
+
+create table if not exists dbo.Departments (
+    Id uuid primary key,
+    DepartmentNo varchar(20) not null,
+    DepartmentName varchar(50) not null,
+    Spell varchar(20) not null default '',
+    DepartmentTypeId uuid,
+    BusinessType varchar(50) not null default '',
+    IsKitchen boolean not null default false,
+    IsBar boolean not null default false
+);
+
+create view dbo.V_Departments4Report as
+select d.Id, d.DepartmentNo, d.DepartmentName, d.DepartmentTypeId, t.DepartmentTypeName, d.BusinessType as ModuleCode
+from dbo.Departments d left join dbo.DepartmentTypes t on t.Id = d.DepartmentTypeId;
+
+create table dbo.FingerPrint (
+    FigerPrintId serial primary key,
+    EmployeeId uuid not null references dbo.Employees (Id) on delete cascade,
+    FingerPrintTempOne text not null,
+    FingerPrintTempTwo text not null,
+    FingerPrintTempThree text not null
+);
+
+-- Permissions: the actions (a tree per OperateModule, ControlName the code's key) and those each
+-- employee holds, with the employee's own limit or switch in Comment.
+create table dbo.Actions (
+    Id uuid primary key,
+    ActionName varchar(50) not null,
+    ControlName varchar(50) not null,
+    OperateModule varchar(50) not null,
+    PriorLevelId uuid references dbo.Actions (Id)
+);
+
+create table dbo.EmployeeActions (
+    EmployeeNo varchar(20) not null,
+    ActionId uuid not null references dbo.Actions (Id) on delete cascade,
+    Comment varchar(100),
+    primary key (EmployeeNo, ActionId)
+);
+
+-- Dish types (IsServing: service items rather than dishes) an employee may give away.
+create table if not exists dbo.FoodTypes (
+    Id uuid primary key,
+    FoodTypeNo varchar(20) not null,
+    FoodTypeName varchar(50) not null
+);
+alter table dbo.FoodTypes add column if not exists IsServing boolean not null default false;
+
+create table dbo.GiftFoodType4Employees (
+    Id uuid primary key,
+    EmployeeId uuid not null,
+    EmployeeNo varchar(20) not null,
+    FoodTypeId uuid not null,
+    FoodTypeName varchar(50) not null
+);
+
+create table if not exists dbo.FoodDiscounts (
+    Id uuid primary key,
+    FoodDiscountNo varchar(20) not null,
+    FoodDiscountName varchar(50) not null
+);
+alter table dbo.FoodDiscounts add column if not exists IsDiscountUnconstrained boolean not null default false;
+
+-- Club cards as the CRM centre keeps them; Status '2' issued, '4' stopped.
+create table if not exists dbo.ClubCards (
+    Id uuid primary key
+);
+alter table dbo.ClubCards add column if not exists No varchar(30) not null default '';
+alter table dbo.ClubCards add column if not exists Status varchar(2) not null default '1';
+alter table dbo.ClubCards add column if not exists ValidDate timestamp not null default localtimestamp;
+alter table dbo.ClubCards add column if not exists Balance numeric(18, 2) not null default 0;
+
+create view dbo.V_ClubCards as
+select Id, No, Status, ValidDate, Balance from dbo.ClubCards;
+
+-- Payment methods: the pinyin code and the switch-off flag.
+alter table dbo.PaymentMethods add column if not exists Spell varchar(20) not null default '';
+alter table dbo.PaymentMethods add column if not exists IsInActive boolean not null default false;
+
+-- Dining tables and their table cards (Meal_DiningTableCards.Id is the table's Id); the view lists
+-- every table with its card ('' for none).
+create table if not exists dbo.DiningTables (
+    Id uuid primary key,
+    No varchar(20) not null,
+    DiningTableName varchar(50) not null,
+    DiningAreaId uuid
+);
+
+create table dbo.Meal_DiningTableCards (
+    Id uuid primary key,
+    CardNo varchar(50) not null,
+    CardPWD varchar(50) not null default ''
+);
+
+create view dbo.View_DiningTableCards as
+select t.Id, t.No, t.DiningTableName, a.DiningAreaName, coalesce(c.CardNo, '') as CardNo, coalesce(c.CardPWD, '') as CardPWD
+from dbo.DiningTables t
+left join dbo.DiningAreas a on a.Id = t.DiningAreaId
+left join dbo.Meal_DiningTableCards c on c.Id = t.Id;
+
+-- Handheld terminals (the number without its ":port") and the waiter logged in on each.
+create table dbo.Meal_TerminalEmployee (
+    TerminalNo varchar(50) primary key,
+    EmployeeId uuid
+);

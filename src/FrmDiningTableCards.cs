@@ -41,7 +41,7 @@ namespace Obneza.Meal
         private TerminalEmployeeDataSet.View_DiningTableCardsDataTable
             mDtCardDT = new Obneza.HsHotelDAL.MealDAL.TerminalEmployeeDataSet.View_DiningTableCardsDataTable();
 
-        private TerminalEmployeeDataSetTableAdapters.View_DiningTableCardsTableAdapter
+        private Obneza.HsHotelDAL.MealDAL.TerminalEmployeeDataSetTableAdapters.View_DiningTableCardsTableAdapter
             mDtCardTA = new Obneza.HsHotelDAL.MealDAL.TerminalEmployeeDataSetTableAdapters.View_DiningTableCardsTableAdapter();
 
 

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Obneza.Common;
+using Obneza.Empowerment;
 using Obneza.Generic;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.SystemConfiguration;
@@ -35,7 +36,14 @@ namespace Obneza.Meal
             controls.DropDownItems.Add("软键盘1024", null, (sender, e) => ShowKeyboard(new MealSoftKeyboard1024()));
             ToolStripMenuItem devices = new ToolStripMenuItem("设备");
             devices.DropDownItems.Add("电子秤称重", null, (sender, e) => ElectronicScale(WeighedDish()).ShowDialog(this));
-            menu.Items.AddRange(new ToolStripItem[] { system, interfaces, controls, devices });
+            ToolStripMenuItem settings = new ToolStripMenuItem("设置");
+            settings.DropDownItems.Add("系统设置", null, (sender, e) => Settings().Show(this));
+            settings.DropDownItems.Add("权限设置", null, (sender, e) => Empowerment().Show(this));
+            settings.DropDownItems.Add("台位卡设置", null, (sender, e) => new FrmDiningTableCards().ShowDialog(this));
+            settings.DropDownItems.Add("允许赠送菜类", null, (sender, e) => new FrmSetGiftsFoodTypes { EmployeeInfo = HsHotelEnvironment.CurrentOperator, IsPermitGiftAllFoodType = false }.ShowDialog(this));
+            settings.DropDownItems.Add("刷卡登录", null, (sender, e) => new frmCardLogin().ShowDialog(this));
+            controls.DropDownItems.Add("退菜行", null, (sender, e) => ShowReturnDish(new UserControlReturnDish { RowNumber = "1", FoodNo = "0001", FoodName = "退菜菜品", FoodQuantity = 3, Specification = "份" }));
+            menu.Items.AddRange(new ToolStripItem[] { system, interfaces, controls, devices, settings });
             MainMenuStrip = menu;
             Controls.Add(menu);
         }
@@ -55,6 +63,44 @@ namespace Obneza.Meal
             keyboard.TheParentForm = host;
             host.Controls.Add(keyboard);
             host.Controls.Add(input);
+            host.Show(this);
+            return host;
+        }
+
+        /// <summary>
+        /// The settings window with its pages.
+        /// </summary>
+        public FrmTabPages Settings()
+        {
+            FrmTabPages window = new FrmTabPages("系统设置");
+            window.Load += delegate
+            {
+                window.AddPage("基础资料", new TabPageMealSettings());
+                window.AddPage("套餐与费用", new TabPageMealSettings2());
+                window.AddPage("接口", new TabPageMealPDASettings());
+                window.AddPage("营业部门", new TabPageDepartmentSettings());
+            };
+            return window;
+        }
+
+        /// <summary>
+        /// The permissions window: the kitchen and wait-list permissions of the employee picked.
+        /// </summary>
+        public FrmEmpowerPages Empowerment()
+        {
+            return new FrmEmpowerPages(new[] { "厨房权限", "等位权限" }, () => new TabPageMealKitchenEmpower(), () => new TabPageMeal4WaitEmpower());
+        }
+
+        /// <summary>
+        /// A window with one line of the dish-return dialog (that dialog is not in the build: the
+        /// menu shows a stand-in dish of 3 portions).
+        /// </summary>
+        public Form ShowReturnDish(UserControlReturnDish line)
+        {
+            Form host = new Form();
+            host.Text = "退菜";
+            host.ClientSize = new System.Drawing.Size(line.Width + 50, line.Height);
+            host.Controls.Add(line);
             host.Show(this);
             return host;
         }

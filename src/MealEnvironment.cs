@@ -62,7 +62,7 @@ namespace Obneza.Meal
         /// <summary>
         /// An unset parameter reads as an empty string.
         /// </summary>
-        private static string GetParamValue(string paramCode)
+        internal static string GetParamValue(string paramCode)
         {
             if (settings == null)
             {
@@ -72,7 +72,7 @@ namespace Obneza.Meal
             return row == null || row.IsParamValueNull() ? string.Empty : row.ParamValue;
         }
 
-        private static void SetParamValue(string paramCode, string paramValue)
+        internal static void SetParamValue(string paramCode, string paramValue)
         {
             if (settings == null)
             {
@@ -206,6 +206,227 @@ namespace Obneza.Meal
         {
             get { return GetParamValue("ElectronicScaleWeiShu"); }
             set { SetParamValue("ElectronicScaleWeiShu", value); }
+        }
+    
+        /// <summary>
+        /// A copy of the settings for a settings page to edit; UpdateMealEnvironmentSettings
+        /// writes it back.
+        /// </summary>
+        public static CommonActionDataSet.Meal_EnvironmentSettingsDataTable GetMealEnvironmentSettings()
+        {
+            return new Meal_EnvironmentSettingsTableAdapter().GetData();
+        }
+
+        /// <summary>
+        /// Writes the page's changed rows and reads the settings afresh.
+        /// </summary>
+        public static void UpdateMealEnvironmentSettings(CommonActionDataSet.Meal_EnvironmentSettingsDataTable table)
+        {
+            new Meal_EnvironmentSettingsTableAdapter().Update(table);
+            Load();
+        }
+
+        private static decimal GetDecimalValue(string paramCode)
+        {
+            decimal value;
+            return decimal.TryParse(GetParamValue(paramCode), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out value) ? value : 0;
+        }
+
+        /// <summary>
+        /// An unset or unknown name reads as the enum's first member.
+        /// </summary>
+        private static T GetEnumValue<T>(string paramCode) where T : struct
+        {
+            T value;
+            return Enum.TryParse(GetParamValue(paramCode), out value) ? value : default(T);
+        }
+
+        /// <summary>
+        /// Money as printed on slips: two decimals.
+        /// </summary>
+        public static string GetDecString(decimal value)
+        {
+            return value.ToString("0.00");
+        }
+
+        public static bool SubmitByMyself
+        {
+            get { return GetParamValue("SubmitByMyself") == bool.TrueString; }
+            set { SetParamValue("SubmitByMyself", value.ToString()); }
+        }
+
+        public static bool ShowIsOwnDrinks
+        {
+            get { return GetParamValue("ShowIsOwnDrinks") == bool.TrueString; }
+            set { SetParamValue("ShowIsOwnDrinks", value.ToString()); }
+        }
+
+        public static bool IsUseClubPrice
+        {
+            get { return GetParamValue("IsUseClubPrice") == bool.TrueString; }
+            set { SetParamValue("IsUseClubPrice", value.ToString()); }
+        }
+
+        public static bool UseScoreExchangeFood
+        {
+            get { return GetParamValue("UseScoreExchangeFood") == bool.TrueString; }
+            set { SetParamValue("UseScoreExchangeFood", value.ToString()); }
+        }
+
+        public static bool UseScoreCompensate
+        {
+            get { return GetParamValue("UseScoreCompensate") == bool.TrueString; }
+            set { SetParamValue("UseScoreCompensate", value.ToString()); }
+        }
+
+        public static bool IsControlSuitProfitRate
+        {
+            get { return GetParamValue("IsControlSuitProfitRate") == bool.TrueString; }
+            set { SetParamValue("IsControlSuitProfitRate", value.ToString()); }
+        }
+
+        public static bool IsControlTatolPrice
+        {
+            get { return GetParamValue("IsControlTatolPrice") == bool.TrueString; }
+            set { SetParamValue("IsControlTatolPrice", value.ToString()); }
+        }
+
+        public static bool ControlDailyBusinessReport
+        {
+            get { return GetParamValue("ControlDailyBusinessReport") == bool.TrueString; }
+            set { SetParamValue("ControlDailyBusinessReport", value.ToString()); }
+        }
+
+        public static bool IsUseFJ
+        {
+            get { return GetParamValue("IsUseFJ") == bool.TrueString; }
+            set { SetParamValue("IsUseFJ", value.ToString()); }
+        }
+
+        public static bool IsUseFw
+        {
+            get { return GetParamValue("IsUseFw") == bool.TrueString; }
+            set { SetParamValue("IsUseFw", value.ToString()); }
+        }
+
+        public static bool IsUseZD
+        {
+            get { return GetParamValue("IsUseZD") == bool.TrueString; }
+            set { SetParamValue("IsUseZD", value.ToString()); }
+        }
+
+        public static bool IsChangeTableRemainConsume
+        {
+            get { return GetParamValue("IsChangeTableRemainConsume") == bool.TrueString; }
+            set { SetParamValue("IsChangeTableRemainConsume", value.ToString()); }
+        }
+
+        public static bool IsLowerPayByOffer
+        {
+            get { return GetParamValue("IsLowerPayByOffer") == bool.TrueString; }
+            set { SetParamValue("IsLowerPayByOffer", value.ToString()); }
+        }
+
+        public static bool IsLowerPayByDiscount
+        {
+            get { return GetParamValue("IsLowerPayByDiscount") == bool.TrueString; }
+            set { SetParamValue("IsLowerPayByDiscount", value.ToString()); }
+        }
+
+        public static bool IsUseSpiritInterFace
+        {
+            get { return GetParamValue("IsUseSpiritInterFace") == bool.TrueString; }
+            set { SetParamValue("IsUseSpiritInterFace", value.ToString()); }
+        }
+
+        public static bool IsYipanTransCardNo
+        {
+            get { return GetParamValue("IsYipanTransCardNo") == bool.TrueString; }
+            set { SetParamValue("IsYipanTransCardNo", value.ToString()); }
+        }
+
+        public static bool IsUseICCardEmpower
+        {
+            get { return GetParamValue("IsUseICCardEmpower") == bool.TrueString; }
+            set { SetParamValue("IsUseICCardEmpower", value.ToString()); }
+        }
+
+        public static bool IsUseFingerPrintEmpower
+        {
+            get { return GetParamValue("IsUseFingerPrintEmpower") == bool.TrueString; }
+            set { SetParamValue("IsUseFingerPrintEmpower", value.ToString()); }
+        }
+
+        public static int SerialNoReturnCount
+        {
+            get { int value; return int.TryParse(GetParamValue("SerialNoReturnCount"), out value) ? value : 0; }
+            set { SetParamValue("SerialNoReturnCount", value.ToString()); }
+        }
+
+        public static int BillSerialNoConut
+        {
+            get { int value; return int.TryParse(GetParamValue("BillSerialNoConut"), out value) ? value : 0; }
+            set { SetParamValue("BillSerialNoConut", value.ToString()); }
+        }
+
+        public static int ScoreCompensateRate
+        {
+            get { int value; return int.TryParse(GetParamValue("ScoreCompensateRate"), out value) ? value : 0; }
+            set { SetParamValue("ScoreCompensateRate", value.ToString()); }
+        }
+
+        public static decimal SuitProfitRateLowerLimit
+        {
+            get { return GetDecimalValue("SuitProfitRateLowerLimit"); }
+            set { SetParamValue("SuitProfitRateLowerLimit", value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
+        }
+
+        public static decimal SuitProfitRateLimit
+        {
+            get { return GetDecimalValue("SuitProfitRateLimit"); }
+            set { SetParamValue("SuitProfitRateLimit", value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
+        }
+
+        public static decimal TotalPriceRange
+        {
+            get { return GetDecimalValue("TotalPriceRange"); }
+            set { SetParamValue("TotalPriceRange", value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
+        }
+
+        public static EnumSerialNoReturnType SerialNoReturnType
+        {
+            get { return GetEnumValue<EnumSerialNoReturnType>("SerialNoReturnType"); }
+            set { SetParamValue("SerialNoReturnType", value.ToString()); }
+        }
+
+        public static EnumDateFormat DateFormat
+        {
+            get { return GetEnumValue<EnumDateFormat>("DateFormat"); }
+            set { SetParamValue("DateFormat", value.ToString()); }
+        }
+
+        public static EnumMealOtherInterface MealInterface
+        {
+            get { return GetEnumValue<EnumMealOtherInterface>("MealInterface"); }
+            set { SetParamValue("MealInterface", value.ToString()); }
+        }
+
+        public static EnumMealFinanceInterface MealFinanceInterface
+        {
+            get { return GetEnumValue<EnumMealFinanceInterface>("MealFinanceInterface"); }
+            set { SetParamValue("MealFinanceInterface", value.ToString()); }
+        }
+
+        public static EnumMealOtherManufacturerInterface MealOtherManufacturer
+        {
+            get { return GetEnumValue<EnumMealOtherManufacturerInterface>("MealOtherManufacturer"); }
+            set { SetParamValue("MealOtherManufacturer", value.ToString()); }
+        }
+
+        public static EnumOrderFoodControls OrderFoodControls
+        {
+            get { return GetEnumValue<EnumOrderFoodControls>("OrderFoodControls"); }
+            set { SetParamValue("OrderFoodControls", value.ToString()); }
         }
     }
 }

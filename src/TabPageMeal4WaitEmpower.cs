@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Obneza.Generic;
 using Obneza.Empowerment;
-using Obneza.HsHotelDAL.EmpowermentDataSet;
+using static Obneza.HsHotelDAL.EmpowermentDataSet;
 using System.Collections.Generic;
 
 namespace Obneza.Meal

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Obneza.HsHotelDAL.MealDAL;
-using Obneza.HsHotelDAL.MealDAL.MealDataSetTableAdapters;
 
 using Obneza.Generic;
 using System.Data;
@@ -10,7 +9,6 @@ using System.Windows.Forms;
 
 using Newtonsoft.Json;
 using System.Xml;
-using ThoughtWorks.QRCode.Codec;
 using Obneza.Common;
 using Obneza.HsHotelDAL.MealDAL.TerminalEmployeeDataSetTableAdapters;
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using libzkfpcsharp;
 
-using Obneza.HsHotelDAL.QueryDataDAL;
 using Obneza.HsHotelDAL.MealDAL;
 
 using Obneza.Common;

@@ -39,5 +39,86 @@ namespace Obneza.Common
         {
             return (DateTime)DBHelper.ExecuteQuery("select localtimestamp").Rows[0][0];
         }
+
+        /// <summary>
+        /// The Alipay (支付宝) payment address, the setting of that name.
+        /// </summary>
+        public static string ZHFBServerAddress
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("ZHFBServerAddress"); }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("ZHFBServerAddress", value); }
+        }
+
+        /// <summary>
+        /// The merchant number at Alipay.
+        /// </summary>
+        public static string ZHFBCustomers
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("ZHFBCustomers"); }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("ZHFBCustomers", value); }
+        }
+
+        /// <summary>
+        /// The WeChat Pay (微信支付) payment address.
+        /// </summary>
+        public static string WXZFServerAddress
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("WXZFServerAddress"); }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("WXZFServerAddress", value); }
+        }
+
+        /// <summary>
+        /// The merchant number at WeChat Pay.
+        /// </summary>
+        public static string WXZFCustomers
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("WXZFCustomers"); }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("WXZFCustomers", value); }
+        }
+
+        /// <summary>
+        /// The version of the payment calls: "V2", else V1.
+        /// </summary>
+        public static string ZFVersion
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("ZFVersion"); }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("ZFVersion", value); }
+        }
+
+        /// <summary>
+        /// The IC-card reader model (for example "USB-RF").
+        /// </summary>
+        public static string IcCardReader
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("IcCardReader"); }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("IcCardReader", value); }
+        }
+
+        /// <summary>
+        /// "1" when the card number is written in the card's data rather than read from its serial.
+        /// </summary>
+        public static string DataWriteInICCard
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("DataWriteInICCard"); }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("DataWriteInICCard", value); }
+        }
+
+        /// <summary>
+        /// The installation's place in a chain: the setting ChainType, UnDefined when unset.
+        /// </summary>
+        public static EnumChainType ChainType
+        {
+            get { EnumChainType value; return Enum.TryParse(Obneza.Meal.MealEnvironment.GetParamValue("ChainType"), out value) ? value : EnumChainType.UnDefined; }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("ChainType", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The product's edition: the setting ProductionType, Meal when unset.
+        /// </summary>
+        public static EnumProductionType ProductionType
+        {
+            get { EnumProductionType value; return Enum.TryParse(Obneza.Meal.MealEnvironment.GetParamValue("ProductionType"), out value) ? value : EnumProductionType.Meal; }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("ProductionType", value.ToString()); }
+        }
     }
 }

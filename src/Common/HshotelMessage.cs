@@ -30,6 +30,11 @@ namespace Obneza.Generic
             return MessageBox.Show(message, "提示", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
         }
 
+        public static void ReadFaltMessage(string message)
+        {
+            MessageBox.Show(message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
         public static void SaveFaltMessage(string message)
         {
             MessageBox.Show("保存失败，" + message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);

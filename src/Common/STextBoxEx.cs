@@ -15,6 +15,14 @@ namespace Obneza.Generic
 
         public Color Getfocusbackcolor { get; set; }
 
+        /// <summary>
+        /// Lets the box take numbers only (NumeralTextBox).
+        /// </summary>
+        public void Numeralization()
+        {
+            NumeralTextBox.Numeralization(this);
+        }
+
         protected override void OnEnter(EventArgs e)
         {
             leaveBackColor = BackColor;

@@ -1,10 +1,78 @@
 namespace Obneza.HsHotelDAL.EmployeeDataSetTableAdapters
 {
-    public class EmployeesTableAdapter : TableAdapterBase
+    public partial class EmployeesTableAdapter : TableAdapterBase
     {
         public EmployeeDataSet.EmployeesDataTable GetDataByEmployeeNo(string employeeNo)
         {
             return GetData<EmployeeDataSet.EmployeesDataTable>("select * from dbo.Employees where EmployeeNo = @p0", employeeNo);
+        }
+    }
+}
+
+namespace Obneza.HsHotelDAL.EmployeeDataSetTableAdapters
+{
+    public partial class EmployeesTableAdapter
+    {
+        public EmployeeDataSet.EmployeesDataTable GetData(bool isContainInActive)
+        {
+            return GetData<EmployeeDataSet.EmployeesDataTable>("select Id, EmployeeNo, EmployeeName, Password from dbo.Employees where @p0 or not IsInActive order by EmployeeNo", isContainInActive);
+        }
+    }
+
+    public class DepartmentsTableAdapter : TableAdapterBase
+    {
+        public EmployeeDataSet.DepartmentsDataTable GetDataByBusinessType(string businessType)
+        {
+            return GetData<EmployeeDataSet.DepartmentsDataTable>("select Id, DepartmentNo, DepartmentName, Spell, DepartmentTypeId, IsKitchen, IsBar "
+                + "from dbo.Departments where BusinessType = @p0 order by DepartmentNo", businessType);
+        }
+
+        /// <summary>
+        /// Writes the changed rows back (departments are added and removed elsewhere).
+        /// </summary>
+        public int Update(EmployeeDataSet.DepartmentsDataTable table)
+        {
+            int count = 0;
+            foreach (EmployeeDataSet.DepartmentsRow row in table)
+            {
+                if (row.RowState == System.Data.DataRowState.Modified)
+                {
+                    count += Execute("update dbo.Departments set DepartmentNo = @p0, DepartmentName = @p1, Spell = @p2, DepartmentTypeId = @p3, IsKitchen = @p4, IsBar = @p5 where Id = @p6",
+                        row.DepartmentNo, row.DepartmentName, row.Spell, row.IsDepartmentTypeIdNull() ? (object)null : row.DepartmentTypeId, row.IsKitchen, row.IsBar, row.Id);
+                }
+            }
+            table.AcceptChanges();
+            return count;
+        }
+
+        public int DeleteById(System.Guid id)
+        {
+            return Execute("delete from dbo.Departments where Id = @p0", id);
+        }
+    }
+
+    public class DepartmentTypesTableAdapter : TableAdapterBase
+    {
+        public EmployeeDataSet.DepartmentTypesDataTable GetData()
+        {
+            return GetData<EmployeeDataSet.DepartmentTypesDataTable>("select * from dbo.DepartmentTypes order by DepartmentTypeName");
+        }
+    }
+
+    public class Departments4ReportTableAdapter : TableAdapterBase
+    {
+        public EmployeeDataSet.Departments4ReportDataTable GetDataByModuleCode(string moduleCode)
+        {
+            return GetData<EmployeeDataSet.Departments4ReportDataTable>("select * from dbo.V_Departments4Report where ModuleCode = @p0 order by DepartmentNo", moduleCode);
+        }
+    }
+
+    public class FingerPrintTableAdapter : TableAdapterBase
+    {
+        public EmployeeDataSet.FingerPrintDataTable GetData()
+        {
+            return GetData<EmployeeDataSet.FingerPrintDataTable>("select f.FigerPrintId, e.EmployeeNo, e.EmployeeName, f.FingerPrintTempOne, f.FingerPrintTempTwo, f.FingerPrintTempThree "
+                + "from dbo.FingerPrint f join dbo.Employees e on e.Id = f.EmployeeId");
         }
     }
 }

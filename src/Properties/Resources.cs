@@ -47,5 +47,7 @@ namespace Obneza.Meal.Properties
         internal static Bitmap F大厅就餐01 { get { return Blank(); } }
 
         internal static Bitmap F包间就餐02 { get { return Blank(); } }
+
+        internal static Bitmap return_40_695652173913px_1157313_easyicon_net { get { return Blank(); } }
     }
 }

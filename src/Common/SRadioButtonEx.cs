@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace Obneza.Generic
+{
+    public class SRadioButtonEx : RadioButton
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Obneza.Empowerment
+{
+    /// <summary>
+    /// The actions the code names through this enum (an action's ControlName is the member's name).
+    /// The first commit casts the values 31 and 32 (MealEmpowerment) without naming them; their
+    /// names are not known here, so they read as "31" and "32".
+    /// </summary>
+    public enum EnumEmpowerment
+    {
+    }
+}
