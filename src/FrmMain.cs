@@ -38,6 +38,7 @@ namespace Obneza.Meal
             devices.DropDownItems.Add("电子秤称重", null, (sender, e) => ElectronicScale(WeighedDish()).ShowDialog(this));
             ToolStripMenuItem settings = new ToolStripMenuItem("设置");
             settings.DropDownItems.Add("系统设置", null, (sender, e) => Settings().Show(this));
+            settings.DropDownItems.Add("基本信息", null, (sender, e) => BasicInfo().Show(this));
             settings.DropDownItems.Add("权限设置", null, (sender, e) => Empowerment().Show(this));
             settings.DropDownItems.Add("台位卡设置", null, (sender, e) => new FrmDiningTableCards().ShowDialog(this));
             settings.DropDownItems.Add("允许赠送菜类", null, (sender, e) => new FrmSetGiftsFoodTypes { EmployeeInfo = HsHotelEnvironment.CurrentOperator, IsPermitGiftAllFoodType = false }.ShowDialog(this));
@@ -80,6 +81,17 @@ namespace Obneza.Meal
                 window.AddPage("接口", new TabPageMealPDASettings());
                 window.AddPage("营业部门", new TabPageDepartmentSettings());
             };
+            return window;
+        }
+
+        /// <summary>
+        /// The basic-information window: there the interface page shows the accounting package's
+        /// interface (and saving closes it).
+        /// </summary>
+        public FrmTabPages BasicInfo()
+        {
+            FrmTabPages window = new FrmTabPages("基本信息");
+            window.Load += delegate { window.AddPage("财务接口", new TabPageMealPDASettings()); };
             return window;
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -18,6 +19,35 @@ namespace Obneza.Generic
         {
             get { return DefaultCellStyle.SelectionBackColor; }
             set { DefaultCellStyle.SelectionBackColor = value; }
+        }
+
+        private BindingSource boundSource;
+
+        /// <summary>
+        /// Binds the columns again when the grid's BindingSource gets another list (the designers
+        /// bind to a DataTable type and the form sets the table later): Mono's grid binds its
+        /// columns only when its own DataSource is set.
+        /// </summary>
+        protected override void OnDataSourceChanged(EventArgs e)
+        {
+            base.OnDataSourceChanged(e);
+            if (boundSource != null && boundSource != DataSource)
+            {
+                boundSource.DataSourceChanged -= BoundSourceChanged;
+                boundSource = null;
+            }
+            if (boundSource == null && DataSource is BindingSource)
+            {
+                boundSource = (BindingSource)DataSource;
+                boundSource.DataSourceChanged += BoundSourceChanged;
+            }
+        }
+
+        private void BoundSourceChanged(object sender, EventArgs e)
+        {
+            BindingSource source = boundSource;
+            DataSource = null;
+            DataSource = source;
         }
 
         protected override void OnRowPostPaint(DataGridViewRowPostPaintEventArgs e)

@@ -127,7 +127,7 @@ namespace Obneza.Empowerment
         /// </summary>
         private void tsvEmpower_AfterCheck(object sender, TreeViewEventArgs e)
         {
-            if (checking || e.Action == TreeViewAction.Unknown)
+            if (checking)
             {
                 return;
             }
