@@ -14,3 +14,11 @@ insert into dbo.Meal_EnvironmentSettings (ParamCode, ParamValue) values
     ('WhyOpenCard', 'api-app/v1/card/open');
 -- The hotel PMS interface's version (Eissoft.EisVersion), 1 unless set otherwise.
 insert into dbo.IBelleZaSettings (SettingKey, SettingValue) values ('EisVersion', '1');
+
+-- The checkout and bill-number options that the basic settings page (TabPageMealSettings) shows and saves.
+insert into dbo.Meal_EnvironmentSettings (ParamCode, ParamValue) values
+    ('OddmentSetting', 'Remain'), ('IsEnableCheckoutHavingUnsubmittedFoods', 'False'), ('PrintBillWhenCheckout', 'False'),
+    ('AskPrintBillWhenCheck', 'False'), ('IsHoldCheckoutSettings', 'False'), ('IsClearupTableAfterCheckout', 'False'),
+    ('IsMultipleFoodPrice', 'False'), ('IsNeedWaiter', 'False'), ('IsConsignmentNotInsertSCM', 'False'),
+    ('IsUseOpenTableDeposit', 'False'), ('PartPayPrint', 'False'), ('IsContainBarSerialNumber', 'False'),
+    ('SerialNoReturnCount', '2'), ('SerialNoReturnType', 'Date'), ('DateFormat', 'YearMonthDay'), ('BillSerialNoConut', '4');

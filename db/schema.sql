@@ -484,11 +484,13 @@ create table dbo.ClubCardTypes (
 
 create table dbo.ClubCards (
     Id uuid primary key,
-    ClubCardNo varchar(50) not null,
+    ClubCardNo varchar(50),
     ClubCardTypeId uuid references dbo.ClubCardTypes (Id),
     OwnerId uuid,
     Balance numeric(18, 2) not null default 0,
-    Score numeric(18, 2) not null default 0
+    Score numeric(18, 2) not null default 0,
+    Status varchar(2) not null default '1',
+    ValidDate timestamp not null default localtimestamp
 );
 
 -- Group-buy coupons; ItemType is EnumMealGroupon (0 cash coupon, 1 set-meal coupon).
@@ -1708,7 +1710,7 @@ create table dbo.UseClubCards (
 );
 
 create view dbo.V_ClubCards as
-select c.Id as ClubCardId, c.ClubCardNo, c.ClubCardTypeId, c.OwnerId, c.Balance, c.Score, t.IsSaving, t.IsScore
+select c.Id as ClubCardId, c.ClubCardNo, c.ClubCardTypeId, c.OwnerId, c.Balance, c.Score, t.IsSaving, t.IsScore, c.Status, c.ValidDate
 from dbo.ClubCards c join dbo.ClubCardTypes t on t.Id = c.ClubCardTypeId;
 
 create table dbo.ClubCardScoreLogs (
@@ -1747,9 +1749,9 @@ create table dbo.Companies (
 -- Dining tables of an area; LevelType 0 hall table, 1 private room (EnumDiningTableLevelType).
 create table dbo.DiningTables (
     Id uuid primary key,
-    DiningTableNo varchar(20) not null,
+    DiningTableNo varchar(20),
     DiningTableName varchar(50) not null,
-    DiningAreaId uuid not null references dbo.DiningAreas (Id),
+    DiningAreaId uuid references dbo.DiningAreas (Id),
     LevelType smallint not null default 0
 );
 
@@ -2028,4 +2030,86 @@ create table dbo.BillsRL (
     SystemName varchar(20) not null,
     BillData bytea,
     unique (BillName, SystemName)
+);
+
+
+-- Staff: inactive employees, departments (BusinessType is the module, an EnumDepartmentBusinessType
+-- name), their types and the fingerprint templates that frmCardLogin identifies.
+alter table dbo.Employees add column if not exists IsInActive boolean not null default false;
+
+create table if not exists dbo.DepartmentTypes (
+    Id uuid primary key,
+    DepartmentTypeName varchar(50) not null
+);
+
+create table if not exists dbo.Departments (
+    Id uuid primary key,
+    DepartmentNo varchar(20) not null,
+    DepartmentName varchar(50) not null,
+    Spell varchar(20) not null default '',
+    DepartmentTypeId uuid,
+    BusinessType varchar(50) not null default '',
+    IsKitchen boolean not null default false,
+    IsBar boolean not null default false
+);
+
+create view dbo.V_Departments4Report as
+select d.Id, d.DepartmentNo, d.DepartmentName, d.DepartmentTypeId, t.DepartmentTypeName, d.BusinessType as ModuleCode
+from dbo.Departments d left join dbo.DepartmentTypes t on t.Id = d.DepartmentTypeId;
+
+create table dbo.FingerPrint (
+    FigerPrintId serial primary key,
+    EmployeeId uuid not null references dbo.Employees (Id) on delete cascade,
+    FingerPrintTempOne text not null,
+    FingerPrintTempTwo text not null,
+    FingerPrintTempThree text not null
+);
+
+-- Permissions: the actions (a tree per OperateModule, ControlName the code's key) and those each
+-- employee holds, with the employee's own limit or switch in Comment.
+create table dbo.Actions (
+    Id uuid primary key,
+    ActionName varchar(50) not null,
+    ControlName varchar(50) not null,
+    OperateModule varchar(50) not null,
+    PriorLevelId uuid references dbo.Actions (Id)
+);
+
+create table dbo.EmployeeActions (
+    EmployeeNo varchar(20) not null,
+    ActionId uuid not null references dbo.Actions (Id) on delete cascade,
+    Comment varchar(100),
+    primary key (EmployeeNo, ActionId)
+);
+alter table dbo.FoodTypes add column if not exists IsServing boolean not null default false;
+
+create table dbo.GiftFoodType4Employees (
+    Id uuid primary key,
+    EmployeeId uuid not null,
+    EmployeeNo varchar(20) not null,
+    FoodTypeId uuid not null,
+    FoodTypeName varchar(50) not null
+);
+alter table dbo.FoodDiscounts add column if not exists IsDiscountUnconstrained boolean not null default false;
+
+-- Payment methods: the pinyin code and the switch-off flag.
+alter table dbo.PaymentMethods add column if not exists Spell varchar(20) not null default '';
+alter table dbo.PaymentMethods add column if not exists IsInActive boolean not null default false;
+
+create table dbo.Meal_DiningTableCards (
+    Id uuid primary key,
+    CardNo varchar(50) not null,
+    CardPWD varchar(50) not null default ''
+);
+
+create view dbo.View_DiningTableCards as
+select t.Id, t.DiningTableNo as No, t.DiningTableName, a.DiningAreaName, coalesce(c.CardNo, '') as CardNo, coalesce(c.CardPWD, '') as CardPWD
+from dbo.DiningTables t
+left join dbo.DiningAreas a on a.Id = t.DiningAreaId
+left join dbo.Meal_DiningTableCards c on c.Id = t.Id;
+
+-- Handheld terminals (the number without its ":port") and the waiter logged in on each.
+create table dbo.Meal_TerminalEmployee (
+    TerminalNo varchar(50) primary key,
+    EmployeeId uuid
 );

@@ -38,5 +38,13 @@ namespace Obneza.Meal
             table.AcceptChanges();
             return table;
         }
+
+        /// <summary>
+        /// The dish types (isServing false) or the service items (true).
+        /// </summary>
+        public FoodDataSet.FoodTypesDataTable GetFoodTypes(bool isServing)
+        {
+            return new FoodTypesTableAdapter().GetDataByIsServing(isServing);
+        }
     }
 }

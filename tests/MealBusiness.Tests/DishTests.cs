@@ -21,7 +21,7 @@ namespace MealBusiness.Tests
         {
             FoodTypesTableAdapter adapter = new FoodTypesTableAdapter();
             FoodDataSet.FoodTypesDataTable types = new FoodDataSet.FoodTypesDataTable();
-            FoodDataSet.FoodTypesRow row = types.AddFoodTypesRow(Guid.NewGuid(), adapter.GetNextNo(""), name, true);
+            FoodDataSet.FoodTypesRow row = types.AddFoodTypesRow(Guid.NewGuid(), adapter.GetNextNo(""), name, true, false);
             adapter.Update(types);
             return row;
         }

@@ -34,5 +34,10 @@ namespace Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSetTableAdapters
                 transaction.Commit();
             }
         }
+
+        public CRMBLLDataSet.V_ClubCardsDataTable GetDataByNo(string no)
+        {
+            return GetData<CRMBLLDataSet.V_ClubCardsDataTable>("select * from dbo.V_ClubCards where No = @p0", no);
+        }
     }
 }

@@ -32,6 +32,11 @@ namespace Obneza.HsHotelDAL.MealDAL.FoodDataSetTableAdapters
         {
             return NextNo("FoodTypes", "FoodTypeNo", current);
         }
+
+        public FoodDataSet.FoodTypesDataTable GetDataByIsServing(bool isServing)
+        {
+            return GetData<FoodDataSet.FoodTypesDataTable>("select * from dbo.FoodTypes where IsServing = @p0 order by FoodTypeNo", isServing);
+        }
     }
 
     public class FoodsTableAdapter : TableAdapterBase
