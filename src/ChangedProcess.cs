@@ -78,7 +78,7 @@ namespace Obneza.Meal
             WeixinReservation weReservation = new WeixinReservation();
             int Id = weReservation.MaxId("Foods")??0;
 
-            var dtFiles = DBHelper.ExecuteQuery(string.Format("select * from V_Foods_ImageChangedLogs where Id <={0}",Id.ToString()));
+            var dtFiles = DBHelper.ExecuteQuery(string.Format("select * from V_Foods_ImageChangedLogs where Id <{0}",Id.ToString()));
             string param = GetPostData();
 
             foreach (DataRow row in dtFiles.Rows)
