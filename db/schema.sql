@@ -2113,3 +2113,121 @@ create table dbo.Meal_TerminalEmployee (
     TerminalNo varchar(50) primary key,
     EmployeeId uuid
 );
+
+-- The accounting package's export (GJP): the income, stock and club-card items (DataItemType an
+-- EnumGJPDataType name) and the customers, material classes, departments and suppliers (Type an
+-- EnumGJPDetailTypecs name) mapped to the package's accounts; Direction 'd' debit, 'l' credit.
+create table dbo.GJPInterfaceSet (
+    Id uuid primary key,
+    DataItem varchar(100) not null,
+    DataItemType varchar(20) not null,
+    GJPUserCode varchar(50) not null,
+    GJPName varchar(100) not null,
+    Direction varchar(1) not null
+);
+
+create table dbo.GJPInterfaceSetDetail (
+    Id uuid primary key,
+    PreUserCode varchar(50) not null default '',
+    Type varchar(20) not null,
+    No varchar(30) not null,
+    Name varchar(100) not null,
+    GJPUserCode varchar(50) not null,
+    GJPName varchar(100) not null default '',
+    Direction varchar(1) not null
+);
+
+-- A dish type's department (its kitchen); the customers who may sign bills.
+alter table dbo.FoodTypes add column if not exists DepartmentId uuid;
+alter table dbo.Customers add column if not exists EnableTick boolean not null default false;
+
+-- The stock module's suppliers and bills: BillType an EnumStockBillType value, Status '000'
+-- entered or '001' audited; a bill's cost is the sum of its lines.
+create table if not exists dbo.Suppliers (
+    Id uuid primary key,
+    SupplierNo varchar(20) not null,
+    SupplierName varchar(100) not null
+);
+
+create table dbo.StockBills (
+    Id uuid primary key,
+    BillNo varchar(30) not null,
+    BillType int not null,
+    BillDate timestamp not null,
+    AuditDate timestamp,
+    Status varchar(3) not null default '000',
+    StockId uuid,
+    DeptStockId uuid,
+    SupplierId uuid,
+    OperatorId uuid not null,
+    Handler uuid
+);
+
+create table dbo.StockBillDetails (
+    Id uuid primary key,
+    StockBillId uuid not null references dbo.StockBills (Id) on delete cascade,
+    MaterialId uuid not null,
+    Quantity numeric(18, 3) not null default 0,
+    Amount numeric(18, 2) not null default 0
+);
+
+create view dbo.V_StockBills as
+select b.*, coalesce((select sum(d.Amount) from dbo.StockBillDetails d where d.StockBillId = b.Id), 0) as SumCost
+from dbo.StockBills b;
+
+-- The day-end close (MealEnvironment.DayMove): the business dates closed, and the history tables
+-- that the settled bills of a closed date go to with their table sessions, slips, dishes and
+-- payments (each history table gets the columns of its current table when a close starts).
+create table dbo.Meal_DayMoves (
+    BusinessDate date primary key,
+    MoveTime timestamp not null
+);
+create table if not exists dbo.Meal_History_ArrangedTables (like dbo.Meal_ArrangedTables including all);
+create table if not exists dbo.Meal_History_CaptainsOrders (like dbo.Meal_CaptainsOrders including all);
+create table if not exists dbo.Meal_History_OrderFoods (like dbo.Meal_OrderFoods including all);
+create table if not exists dbo.Meal_History_PaymentList (like dbo.Meal_PaymentList including all);
+
+-- The businesses' income types: a business is a department type, its income types the dish types
+-- of its departments.
+create view dbo.V_AllBusinessChageTypes as
+select t.DepartmentTypeName as DepartmentName, f.FoodTypeName as ChargeTypeName
+from dbo.FoodTypes f
+join dbo.Departments d on d.Id = f.DepartmentId
+join dbo.DepartmentTypes t on t.Id = d.DepartmentTypeId;
+
+-- The day's business report: the dishes of the bills settled with business date $1 (current or
+-- closed) by business and income type, then their payments by method under '结算方式'.
+create function dbo.ufnDailyBusinessReport(timestamp)
+returns table (DepartmentTypeName varchar, ChargeTypeName varchar, sumAmountToday numeric) language sql stable as $$
+    with b as (select Id from dbo.Meal_Bills where IsCheckedOut and BusinessDate = $1::date
+               union all select Id from dbo.Meal_History_Bills where IsCheckedOut and BusinessDate = $1::date),
+    a as (select Id from dbo.Meal_ArrangedTables where BillId in (select Id from b)
+          union all select Id from dbo.Meal_History_ArrangedTables where BillId in (select Id from b)),
+    f as (select FoodTypeId, Dues4Food from dbo.Meal_OrderFoods where ArrangedTableId in (select Id from a)
+          union all select FoodTypeId, Dues4Food from dbo.Meal_History_OrderFoods where ArrangedTableId in (select Id from a)),
+    p as (select PaymentMethodId, PayAmount from dbo.Meal_PaymentList where BillId in (select Id from b)
+          union all select PaymentMethodId, PayAmount from dbo.Meal_History_PaymentList where BillId in (select Id from b))
+    select t.DepartmentTypeName::varchar, ft.FoodTypeName::varchar, sum(f.Dues4Food)
+    from f join dbo.FoodTypes ft on ft.Id = f.FoodTypeId
+    join dbo.Departments d on d.Id = ft.DepartmentId
+    join dbo.DepartmentTypes t on t.Id = d.DepartmentTypeId
+    group by 1, 2
+    union all
+    select '结算方式', m.PaymentMethodName::varchar, sum(p.PayAmount)
+    from p join dbo.PaymentMethods m on m.Id = p.PaymentMethodId
+    group by 2
+$$;
+
+-- The settled bills' sign-bill payments (method 签单) with the bill's customer, else its company.
+create view dbo.V_ConsumeByOnTick as
+select b.Id as BillId, b.BusinessDate, coalesce(h.BusinessHourNo, '') as BusinessHourNo, coalesce(e.EmployeeNo, '') as OperatorNo,
+       coalesce(b.No, '') as BillNo, coalesce(c.CustomerName, o.CompanyName, '') as CustomerName, sum(p.PayAmount) as OnTickAmount
+from dbo.Meal_Bills b
+join dbo.Meal_PaymentList p on p.BillId = b.Id
+join dbo.PaymentMethods m on m.Id = p.PaymentMethodId and m.PaymentMethodName = '签单'
+left join dbo.BussinessHours h on h.Id = b.BusinessHourId
+left join dbo.Employees e on e.Id = b.OperatorId
+left join dbo.Customers c on c.Id = b.CustomerId
+left join dbo.Companies o on o.Id = b.CompanyId
+where b.IsCheckedOut
+group by b.Id, h.BusinessHourNo, e.EmployeeNo, c.CustomerName, o.CompanyName;

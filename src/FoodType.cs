@@ -9,6 +9,11 @@ namespace Obneza.Meal
     /// </summary>
     public class FoodType
     {
+        public FoodDataSet.FoodTypesDataTable GetFoodTypes()
+        {
+            return new FoodTypesTableAdapter().GetData();
+        }
+
         public FoodDataSet.FoodTypesRow GetAFoodType(Guid foodTypeId)
         {
             FoodDataSet.FoodTypesDataTable table = new FoodTypesTableAdapter().GetDataById(foodTypeId);

@@ -55,6 +55,8 @@ namespace Obneza.Meal
             settings.DropDownItems.Add("允许赠送菜类", null, (sender, e) => new FrmSetGiftsFoodTypes { EmployeeInfo = HsHotelEnvironment.CurrentOperator, IsPermitGiftAllFoodType = false }.ShowDialog(this));
             settings.DropDownItems.Add("刷卡登录", null, (sender, e) => new frmCardLogin().ShowDialog(this));
             controls.DropDownItems.Add("退菜行", null, (sender, e) => ShowReturnDish(new UserControlReturnDish { RowNumber = "1", FoodNo = "0001", FoodName = "退菜菜品", FoodQuantity = 3, Specification = "份" }));
+            // The bill panel of the reversal history (FrmReversesDetails fills it; shown empty here).
+            controls.DropDownItems.Add("结账单面板", null, (sender, e) => { Form host = new Form { Text = "结账单", ClientSize = new System.Drawing.Size(438, 650) }; host.Controls.Add(new UserDataWindowTree()); host.Show(this); });
             menu.Items.AddRange(new ToolStripItem[] { system, interfaces, controls, foods, devices, settings });
             MainMenuStrip = menu;
             Controls.Add(menu);

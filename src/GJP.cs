@@ -545,7 +545,7 @@ namespace Obneza.Meal
             content.Append(CreateClubCardTxt(dt));
             try
             {
-                CommonMethod.WriteFile(desktop, content.ToString());
+                Obneza.Common.CommonMethod.WriteFile(desktop, content.ToString());
                 this.i = 0;
             }
             catch (Exception ex)

@@ -54,6 +54,83 @@ namespace Obneza.Meal
             set { businessHour = value; }
         }
 
+        /// <summary>
+        /// The days whose settled bills stay in the current tables after their day: the day-end
+        /// close moves those of BusinessDate − MealRemainDays − 1 and before (the setting
+        /// MealRemainDays; 0 when unset).
+        /// </summary>
+        public static int MealRemainDays
+        {
+            get { int days; return int.TryParse(GetParamValue("MealRemainDays"), out days) ? days : 0; }
+            set { SetParamValue("MealRemainDays", value.ToString()); }
+        }
+
+        private static DateTime? runTime;
+
+        /// <summary>
+        /// When this station's day-end close first looked (server time): it waits five minutes
+        /// after it before it closes a day (AutomaticCarryOver.CheckCanCarryOver).
+        /// </summary>
+        public static DateTime RunTime
+        {
+            get
+            {
+                if (runTime == null)
+                {
+                    runTime = Obneza.Common.HsHotelEnvironment.GetServerDatetime();
+                }
+                return runTime.Value;
+            }
+            set { runTime = value; }
+        }
+
+        /// <summary>
+        /// Whether the day-end close may run: -1 when no business period is set (no business date
+        /// can be told), 1 while a bill of a day to close (GetMinBusinessDate to businessDate −
+        /// MealRemainDays − 1) is not settled, else 0.
+        /// </summary>
+        public static int CheckCanDayMove(DateTime businessDate)
+        {
+            if (new BusinessHours().GetBusinessHours(true).Count == 0)
+            {
+                return -1;
+            }
+            return new DayMoveTableAdapter().GetOpenBillsCount(GetMinBusinessDate(businessDate), businessDate.Date.AddDays(-MealRemainDays - 1)) > 0 ? 1 : 0;
+        }
+
+        /// <summary>
+        /// The first business date not closed yet.
+        /// </summary>
+        public static DateTime GetMinBusinessDate(DateTime businessDate)
+        {
+            return new DayMoveTableAdapter().GetMinBusinessDate(businessDate);
+        }
+
+        private static System.Collections.Generic.Dictionary<string, string[]> dayMoveTables;
+
+        /// <summary>
+        /// Readies the history tables Meal_History_X for the close (each gets the columns of its
+        /// current table Meal_X that it lacks) and keeps the list of the tables to move.
+        /// </summary>
+        public static void PrestrainDayMoveData()
+        {
+            dayMoveTables = new DayMoveTableAdapter().PrepareHistoryTables();
+        }
+
+        /// <summary>
+        /// Closes the business date: its settled bills, with their table sessions, ordered dishes
+        /// and payments, move to the history tables where they exist, and the next day becomes
+        /// the first one not closed.
+        /// </summary>
+        public static void DayMove(DateTime businessDate)
+        {
+            if (dayMoveTables == null)
+            {
+                PrestrainDayMoveData();
+            }
+            new DayMoveTableAdapter().DayMove(businessDate, dayMoveTables);
+        }
+
         public static void Load()
         {
             settings = new Meal_EnvironmentSettingsTableAdapter().GetData();

@@ -9,6 +9,11 @@ namespace Obneza.CRM
     /// </summary>
     public class Customer
     {
+        public CustomersRelationsDataSet.CustomersDataTable GetCustomers()
+        {
+            return new CustomersTableAdapter().GetData();
+        }
+
         public CustomersRelationsDataSet.CustomersRow GetACustomer(Guid id)
         {
             CustomersRelationsDataSet.CustomersDataTable table = new CustomersTableAdapter().GetDataById(id);

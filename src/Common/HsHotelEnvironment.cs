@@ -79,6 +79,35 @@ namespace Obneza.Common
         }
 
         /// <summary>
+        /// The accounting export writes sign bills by trading partner (the setting IsCustomer4sign).
+        /// </summary>
+        public static bool IsCustomer4sign
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("IsCustomer4sign") == bool.TrueString; }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("IsCustomer4sign", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The accounting export posts stock bills to each department's own account (the setting
+        /// IsDept4Dept).
+        /// </summary>
+        public static bool IsDept4Dept
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("IsDept4Dept") == bool.TrueString; }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("IsDept4Dept", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The accounting export posts what is owed to each supplier's own account (the setting
+        /// IsSupplier4Dues).
+        /// </summary>
+        public static bool IsSupplier4Dues
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("IsSupplier4Dues") == bool.TrueString; }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("IsSupplier4Dues", value.ToString()); }
+        }
+
+        /// <summary>
         /// What the data-transfer helper program last reported, as "name;time".
         /// </summary>
         public static string HelperCloudToken

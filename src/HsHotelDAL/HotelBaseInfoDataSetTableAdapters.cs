@@ -53,4 +53,15 @@ namespace Obneza.HsHotelDAL.HotelBaseInfoDataSetTableAdapters
             return GetData<HotelBaseInfoDataSet.HotelBaseInfoDataTable>("select * from dbo.HotelBaseInfo");
         }
     }
+
+    /// <summary>
+    /// The income types of each business (a department type).
+    /// </summary>
+    public class V_AllBusinessChageTypesTableAdapter : TableAdapterBase
+    {
+        public HotelBaseInfoDataSet.V_AllBusinessChageTypesDataTable GetData()
+        {
+            return GetData<HotelBaseInfoDataSet.V_AllBusinessChageTypesDataTable>("select * from dbo.V_AllBusinessChageTypes order by DepartmentName, ChargeTypeName");
+        }
+    }
 }

@@ -17,6 +17,11 @@ namespace Obneza.Stock
             return table.Count == 0 ? null : table[0];
         }
 
+        public MaterialDataSet.MaterialsDataTable GetMaterials()
+        {
+            return new MaterialsTableAdapter().GetData();
+        }
+
         /// <summary>
         /// Text filters are LIKE patterns ("%" for any); a null flag is not applied.
         /// </summary>

@@ -8,6 +8,11 @@ namespace Obneza.Stock
     /// </summary>
     public class MaterialClass
     {
+        public MaterialDataSet.MaterialClassesDataTable GetMaterialClasses()
+        {
+            return new MaterialClassesTableAdapter().GetData();
+        }
+
         /// <summary>
         /// Number, name and spelling are LIKE patterns.
         /// </summary>

@@ -21,7 +21,13 @@ namespace MealBusiness.Tests
         {
             FoodTypesTableAdapter adapter = new FoodTypesTableAdapter();
             FoodDataSet.FoodTypesDataTable types = new FoodDataSet.FoodTypesDataTable();
-            FoodDataSet.FoodTypesRow row = types.AddFoodTypesRow(Guid.NewGuid(), adapter.GetNextNo(""), name, true, false);
+            FoodDataSet.FoodTypesRow row = types.NewFoodTypesRow();
+            row.Id = Guid.NewGuid();
+            row.FoodTypeNo = adapter.GetNextNo("");
+            row.FoodTypeName = name;
+            row.EnableAddToSuit = true;
+            row.IsServing = false;
+            types.AddFoodTypesRow(row);
             adapter.Update(types);
             return row;
         }

@@ -4,6 +4,14 @@ namespace Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters
 {
     public class CustomersTableAdapter : TableAdapterBase
     {
+        /// <summary>
+        /// Every customer by number; CustomerNo is their number (No).
+        /// </summary>
+        public CustomersRelationsDataSet.CustomersDataTable GetData()
+        {
+            return GetData<CustomersRelationsDataSet.CustomersDataTable>("select *, No as CustomerNo from dbo.Customers order by No");
+        }
+
         public CustomersRelationsDataSet.CustomersDataTable GetDataById(Guid id, bool isInActive)
         {
             return GetData<CustomersRelationsDataSet.CustomersDataTable>("select * from dbo.Customers where Id = @p0 and IsInActive = @p1", id, isInActive);

@@ -76,4 +76,16 @@ namespace Obneza.HsHotelDAL.MealDAL.DS4LocalReportTableAdapters
             return GetData<DS4LocalReport.ufnBusinessReportDataTable>("select * from dbo.ufnBusinessReport(@p0, @p1, @p2, @p3, @p4, @p5)", beginDate, endDate, statType, dateFormat, businessHourNo, operatorNo);
         }
     }
+
+    /// <summary>
+    /// The settled bills' sign-bill payments (method 签单), with the bill's customer or company.
+    /// </summary>
+    public class V_ConsumeByOnTickTableAdapter : TableAdapterBase
+    {
+        public DS4LocalReport.V_ConsumeByOnTickDataTable GetData(DateTime beginDate, DateTime endDate, string businessHourNo, string operatorNo, string billNo)
+        {
+            return GetData<DS4LocalReport.V_ConsumeByOnTickDataTable>("select * from dbo.V_ConsumeByOnTick where BusinessDate between @p0 and @p1 "
+                + "and BusinessHourNo like @p2 and OperatorNo like @p3 and BillNo like @p4 order by CustomerName", beginDate, endDate, businessHourNo, operatorNo, billNo);
+        }
+    }
 }

@@ -2,6 +2,11 @@ namespace Obneza.HsHotelDAL.StockDAL.MaterialDataSetTableAdapters
 {
     public class MaterialsTableAdapter : TableAdapterBase
     {
+        public MaterialDataSet.MaterialsDataTable GetData()
+        {
+            return GetData<MaterialDataSet.MaterialsDataTable>("select * from dbo.Materials order by No");
+        }
+
         public MaterialDataSet.MaterialsDataTable GetDataByNo(string no)
         {
             return GetData<MaterialDataSet.MaterialsDataTable>("select * from dbo.Materials where No = @p0", no);
@@ -27,6 +32,11 @@ namespace Obneza.HsHotelDAL.StockDAL.MaterialDataSetTableAdapters
 
     public class MaterialClassesTableAdapter : TableAdapterBase
     {
+        public MaterialDataSet.MaterialClassesDataTable GetData()
+        {
+            return GetData<MaterialDataSet.MaterialClassesDataTable>("select * from dbo.MaterialClasses order by No");
+        }
+
         public MaterialDataSet.MaterialClassesDataTable Query(string no, string materialClassName, string spell)
         {
             return GetData<MaterialDataSet.MaterialClassesDataTable>("select * from dbo.MaterialClasses where No like @p0 and MaterialClassName like @p1 and Spell like @p2 order by No",
