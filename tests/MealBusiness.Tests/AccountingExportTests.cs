@@ -86,6 +86,10 @@ namespace MealBusiness.Tests
             string file = Path.Combine(Directory.GetDirectories(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), "*管家婆接口数据")[0], "19980615.txt");
             string[] lines = File.ReadAllLines(file);
             File.Delete(file);
+            if (Directory.GetFileSystemEntries(Path.GetDirectoryName(file)).Length == 0)
+            {
+                Directory.Delete(Path.GetDirectoryName(file));
+            }
             Assert.Equal("凭证输出,V350,财贸IIJJ,,2010", lines[0]);
             Assert.Equal(7, lines.Length);
             Assert.All(new[]

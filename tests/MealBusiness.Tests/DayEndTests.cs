@@ -70,7 +70,13 @@ namespace MealBusiness.Tests
                 // Three days stay open: with business date the 10th, the last to close is the 6th.
                 MealEnvironment.BusinessDate = new DateTime(1999, 3, 10);
                 MealEnvironment.MealRemainDays = 3;
+                // Not within five minutes of the station's start, nor while a bill of a day to close is open.
+                MealEnvironment.RunTime = start;
+                Assert.Equal(2, first.CheckCanCarryOver());
                 MealEnvironment.RunTime = start.AddHours(-1);
+                Sql("update dbo.Meal_Bills set IsCheckedOut = false where Id = '{0}'", bills[1]);
+                Assert.Equal(1, first.CheckCanCarryOver());
+                Sql("update dbo.Meal_Bills set IsCheckedOut = true where Id = '{0}'", bills[1]);
                 Assert.Equal(0, first.CheckCanCarryOver());
                 Assert.Equal(new DateTime(1999, 3, 5), first.GetCarryOverMinDate());
                 Assert.Equal(new DateTime(1999, 3, 6), first.GetCarryOverMaxDate());
