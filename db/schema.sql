@@ -2113,3 +2113,432 @@ create table dbo.Meal_TerminalEmployee (
     TerminalNo varchar(50) primary key,
     EmployeeId uuid
 );
+
+-- ============================================================================================
+-- Checkout (NewCheckOut): the columns the bill, its table sessions, slips and dishes carry at
+-- checkout, the payment split and the payments made, and what a settlement writes.
+-- ============================================================================================
+alter table dbo.Meal_Bills add column if not exists ConsumeValue numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists ConsumeDiscountValue numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists ConsumeClubDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists FoodClubDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists PricePromotionDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists ProductionAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists SuitDisAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists ScoreCompensateAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists ScoreExchangeFoodAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists DiscountApproverId uuid;
+alter table dbo.Meal_Bills add column if not exists DerateApproverId uuid;
+alter table dbo.Meal_Bills add column if not exists DerationId int;
+alter table dbo.Meal_Bills add column if not exists DiscountPromotionId uuid;
+alter table dbo.Meal_Bills add column if not exists SalesManageId uuid;
+alter table dbo.Meal_Bills add column if not exists MealCustomerName varchar(100);
+alter table dbo.Meal_Bills add column if not exists MealCompanyName varchar(100);
+alter table dbo.Meal_Bills add column if not exists IsOwnDrinks boolean not null default false;
+alter table dbo.Meal_Bills add column if not exists IsPartPay boolean not null default false;
+alter table dbo.Meal_Bills add column if not exists CashierCounterNo varchar(20);
+
+alter table dbo.Meal_ArrangedTables add column if not exists No varchar(30);
+alter table dbo.Meal_ArrangedTables add column if not exists Comment varchar(500) not null default '';
+alter table dbo.Meal_ArrangedTables add column if not exists WaiterId uuid;
+-- The session of the table a combined table's bill is kept with (its own Id when alone).
+alter table dbo.Meal_ArrangedTables add column if not exists PrimaryArrangedTableId uuid;
+
+alter table dbo.Meal_OrderFoods add column if not exists Charge4Food numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists Discount int not null default 100;
+alter table dbo.Meal_OrderFoods add column if not exists ClubPriceDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists SuitPriceDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists PricePromotionDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists PricePromotionId uuid;
+alter table dbo.Meal_OrderFoods add column if not exists ProductionAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists Commission numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists ConsumptionRatio numeric(18, 4) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists CountUnitQuantity numeric(18, 3) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists ApplicablePriceSpec int not null default 1;
+alter table dbo.Meal_OrderFoods add column if not exists SortFlag int not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists SequenceNo int not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists Specification varchar(20) not null default '';
+alter table dbo.Meal_OrderFoods add column if not exists SpecificationNo varchar(10) not null default '0';
+alter table dbo.Meal_OrderFoods add column if not exists Comment varchar(200);
+alter table dbo.Meal_OrderFoods add column if not exists ReactOnId uuid;
+alter table dbo.Meal_OrderFoods add column if not exists OrdererId uuid;
+alter table dbo.Meal_OrderFoods add column if not exists OperatorId uuid;
+alter table dbo.Meal_OrderFoods add column if not exists OrderDatetime timestamp not null default localtimestamp;
+alter table dbo.Meal_OrderFoods add column if not exists SubmitDatetime timestamp;
+alter table dbo.Meal_OrderFoods add column if not exists IsDeleted boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsDisplay boolean not null default true;
+alter table dbo.Meal_OrderFoods add column if not exists IsGifts boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsGroupBuyFood boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsHurried boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsPrinted boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsProduction boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsPromotion boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsReturnSale boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsScoreExchange boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsServed boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsServing boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsSetOfValueProduction boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsSingleDiscount boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists SingleDiscountApproverId uuid;
+alter table dbo.Meal_OrderFoods add column if not exists IsSuit boolean not null default false;
+
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists NumberOfGuests int not null default 0;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists Discount int not null default 100;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists ClubPriceDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists SuitPriceDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists PricePromotionDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists PricePromotionId uuid;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists IsPromotion boolean not null default false;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists IsScoreExchange boolean not null default false;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists IsGroupBuySuit boolean not null default false;
+
+-- A bill's payments: the split held for checkout (not IsPayed) and the payments made (IsPayed:
+-- part payments, room charges and, at settlement, the split itself).
+alter table dbo.Meal_PaymentList add column if not exists ArrangedTableId uuid;
+alter table dbo.Meal_PaymentList add column if not exists CardNo varchar(50);
+alter table dbo.Meal_PaymentList add column if not exists PaymentSN varchar(100);
+alter table dbo.Meal_PaymentList add column if not exists IsPayed boolean not null default false;
+alter table dbo.Meal_PaymentList add column if not exists PayDateTime timestamp;
+alter table dbo.Meal_PaymentList add column if not exists OperatorId uuid;
+
+-- The printed kitchen line of each dish submitted at checkout.
+alter table dbo.Meal_FoodsPrintInfo add column if not exists ArrangedTableId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists DiningTableId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists DiningTableNo varchar(20);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists DiningTableName varchar(50);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists NumberOfPerson int not null default 0;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists MealCaptainsOrderId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists CaptainsOrderId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists CaptainsOrderName varchar(50);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists FoodId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists FoodNo varchar(20);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists FoodName varchar(100);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists FoodTypeId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists FoodTypeNo varchar(20);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists FoodTypeName varchar(50);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Specification varchar(20);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Price numeric(18, 2) not null default 0;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Quantity numeric(18, 3) not null default 0;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists OrderFoodCategory smallint not null default 1;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists IsHurried boolean not null default false;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists IsServing boolean not null default false;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists IsServed boolean not null default false;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists IsReturnSale boolean not null default false;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists OrdererId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists OrdererNo varchar(20);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists OrdererName varchar(50);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists ProductMethods4Food varchar(500);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists AvoidCertains4Food varchar(500);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Tastes4Food varchar(500);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Comment4Food varchar(1000);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists AvoidCertains4Table varchar(500);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Tastes4Table varchar(500);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Comment4Table varchar(100);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists JobIdentity varchar(50);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists JobStatus varchar(50);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists IsTransferred boolean not null default false;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists IsCompleted boolean not null default false;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists OrderFormId int not null default 0;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists PrintedPageNumber int not null default 0;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists PageNumber int not null default 0;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists ReceivedTime timestamp;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists transfertime timestamp;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists CompletedTime timestamp;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists ReceivedJobPrinter varchar(100);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists ExecuteJobPrinter varchar(100);
+alter table dbo.Meal_FoodsPrintInfo add column if not exists SerialNo varchar(20);
+
+-- A kitchen notice is a serialised FoodPrintNotice: longer than a short text.
+alter table dbo.Production_Messages alter column FpMessage type text;
+
+alter table dbo.Suits add column if not exists MaxFoodsTotal numeric(18, 2) not null default 0;
+alter table dbo.ClubCards add column if not exists SalesManageId uuid;
+alter table dbo.ClubCardTypes add column if not exists ScoreRuleId uuid;
+
+-- Member cards with their owner's and his company's names.
+create or replace view dbo.V_ClubCards as
+select c.Id as ClubCardId, c.ClubCardNo, c.ClubCardTypeId, c.OwnerId, c.Balance, c.Score, t.IsSaving, t.IsScore, c.Status, c.ValidDate,
+       u.CustomerName, m.CompanyName, c.SalesManageId
+from dbo.ClubCards c join dbo.ClubCardTypes t on t.Id = c.ClubCardTypeId
+left join dbo.Customers u on u.Id = c.OwnerId
+left join dbo.Companies m on m.Id = u.CompanyId;
+
+-- Score rules of card types: by payment method (a rate for each method) or by what was consumed
+-- (a rate for each dish type or charge item, of the amount due or of the amount charged).
+create table dbo.ScoreRules (
+    Id uuid primary key,
+    ScoreRuleName varchar(50) not null,
+    IsByPaymentMethod boolean not null default false,
+    IsUseDiscountValue boolean not null default false
+);
+
+create table dbo.ScoreRuleSettings (
+    Id uuid primary key,
+    ScoreRuleId uuid not null references dbo.ScoreRules (Id) on delete cascade,
+    PaymentMethodId int,
+    ConsumeTypeId uuid,
+    ScoreRate numeric(18, 4) not null default 0
+);
+
+-- Dish special prices of a time promotion (its dates are those of the promotion).
+create table dbo.Meal_PromotionFoods (
+    Id uuid primary key,
+    Promotion4DiscountsId uuid not null references dbo.Meal_Promotion4Discounts (Id) on delete cascade,
+    FoodId uuid not null,
+    Price numeric(18, 2) not null
+);
+
+-- The parent dish types the bill sums by (PrinterDisPlayParentFoodType).
+create table dbo.OP_ParentFoodType (
+    Id uuid primary key,
+    PraentName varchar(50) not null,
+    SortNo int not null default 0
+);
+
+create table dbo.OP_ParentFoodType4FoodType (
+    ParentFoodTypeId uuid not null references dbo.OP_ParentFoodType (Id) on delete cascade,
+    FoodTypeId uuid not null,
+    primary key (ParentFoodTypeId, FoodTypeId)
+);
+
+-- The table session's tastes and avoidances, its serial number, and the bill's serial number
+-- of the deposit-card log.
+create table dbo.Meal_Tastes (
+    Id uuid primary key,
+    ArrangedTableId uuid not null,
+    TasteId int not null
+);
+
+create table dbo.Meal_AvoidCertains (
+    Id uuid primary key,
+    ArrangedTableId uuid not null,
+    AvoidCertainId int not null
+);
+
+create table dbo.Meal_SerialNo (
+    Id uuid primary key,
+    ArrangedTableId uuid not null,
+    SerialNo varchar(20) not null
+);
+
+create table dbo.Meal_BalanceSerialNo (
+    Id uuid primary key,
+    BillId uuid not null,
+    SerialNo varchar(20) not null
+);
+
+create table dbo.Meal_BillRemarks (
+    Id uuid primary key,
+    BIllId uuid not null,
+    BillRemark varchar(500)
+);
+
+-- Member prices asked for on a bill without a member card (the dish, its specification and price).
+create table dbo.Meal_WhyClubPrice (
+    Id uuid primary key,
+    BillId uuid not null,
+    FoodId uuid not null,
+    SpecificationNo varchar(10) not null default '0',
+    IsSuit boolean not null default false,
+    Price numeric(18, 2) not null default 0
+);
+
+-- Cooking methods ordered with a dish, and what they add.
+create table dbo.Meal_OrderFoodProductionMethods (
+    Id uuid primary key,
+    OrderFoodId uuid not null,
+    OrderId uuid,
+    ProductionMethodName varchar(50) not null,
+    Spell varchar(20),
+    IncreaseTypes int not null default 0,
+    ProcessCharge numeric(18, 2) not null default 0,
+    Percentage numeric(18, 2) not null default 0,
+    ProductionQuantity numeric(18, 3) not null default 1,
+    ProductionAmount numeric(18, 2) not null default 0,
+    OrderDatetime timestamp not null default localtimestamp,
+    IsReturnSale boolean not null default false,
+    IsBack boolean not null default false
+);
+
+-- Group-buy coupons used on a table session or on a set meal.
+create table dbo.Meal_UseGroupBuyCoupons (
+    Id uuid primary key,
+    ArrangedTableId uuid,
+    CaptainsOrders4SuitId uuid,
+    GroupBuyId uuid not null,
+    No varchar(20) not null default '',
+    GroupBuyingName varchar(100) not null default '',
+    PlatFormsName varchar(50),
+    ItemType int not null default 0,
+    CouponValue numeric(18, 2) not null default 0,
+    BalanceAmount numeric(18, 2) not null default 0,
+    CouponQuantity numeric(18, 2) not null default 1,
+    CouponCode varchar(100),
+    IsSelfSign boolean not null default false,
+    IsCheckedout boolean not null default false,
+    IsReturnSale boolean not null default false,
+    OperatorId uuid,
+    OperateDatetime timestamp
+);
+
+-- Points taken as cash on a bill.
+create table dbo.Meal_ScoreCompensate (
+    Id uuid primary key,
+    BillId uuid not null,
+    ClubCardId uuid not null,
+    Scores int not null,
+    CompensateAmount numeric(18, 2) not null,
+    OperatorId uuid not null,
+    OperateTime timestamp not null
+);
+
+-- Deposits (open-table deposits) taken into the bill.
+create table dbo.Meal_BillUseDeposit (
+    Id uuid primary key,
+    BillId uuid not null,
+    DepositId uuid,
+    UseAmount numeric(18, 2) not null default 0
+);
+
+-- Mobile-wallet payments (Alipay, WeChat, scan codes) of a table session: Status 0 created,
+-- 100 paid, negative failed.
+create table dbo.Meal_AliPayLogs (
+    Id uuid primary key default gen_random_uuid(),
+    ArrangedTableId uuid not null,
+    BillId uuid,
+    BillNo varchar(64) not null default '',
+    MealBillNo varchar(30),
+    SerialNo varchar(20),
+    PaymentMethodId int not null default 0,
+    PayType varchar(20),
+    PayAmount numeric(18, 2) not null default 0,
+    BuyerPayAmount numeric(18, 2) not null default 0,
+    ReceiptAmount numeric(18, 2) not null default 0,
+    PointAmount numeric(18, 2) not null default 0,
+    SellerDiscount numeric(18, 2) not null default 0,
+    PlatformDiscount numeric(18, 2) not null default 0,
+    PayText text,
+    TelCreateNo varchar(64),
+    Status int not null default 0,
+    IsUpdate boolean not null default false,
+    OperatorId uuid,
+    OperateDatetime timestamp not null default localtimestamp,
+    AliPayDateTime timestamp,
+    DiningTableId uuid,
+    DiningTableNo varchar(20),
+    DiningTableName varchar(50),
+    ArrangedDateTime timestamp,
+    VolumeOfConsumption numeric(18, 2) not null default 0,
+    WaiterId uuid
+);
+
+-- The scan-pay platform's payment methods (by their name) and the table sessions it serves.
+create table dbo.Meal_MKPaymentList (
+    Id uuid primary key,
+    PayMentNo varchar(20) not null,
+    PaymentMethodName varchar(50) not null
+);
+
+create table dbo.Meal_MKArrangedTables (
+    Id uuid primary key,
+    ArrangedTableId uuid not null
+);
+
+-- What a bill (or part of it) charged to a hotel room or group account: the posting the hotel's
+-- front office takes in.
+create table dbo.Meal_HotelCharges (
+    Id uuid primary key,
+    BillId uuid not null,
+    RoomNo varchar(20),
+    RegistrationGuestId uuid,
+    MasterFolioId uuid,
+    ChargeReceiptNo varchar(50),
+    ChargeId int,
+    Amount numeric(18, 2) not null,
+    Description varchar(200),
+    IsGroup boolean not null default false,
+    GuestName varchar(100),
+    OperatorId uuid,
+    ChargeDatetime timestamp not null
+);
+
+create function dbo.ufnGetHotelChargePayments(varchar)
+returns table (RoomNo varchar, GuestName varchar, IsGroup boolean) language sql stable as $$
+    select RoomNo, GuestName, IsGroup from dbo.Meal_HotelCharges where BillId::text = $1 order by ChargeDatetime
+$$;
+
+-- The history tables (a settled bill moved there at the day's end) have the live tables' columns.
+create table if not exists dbo.Meal_History_ArrangedTables (like dbo.Meal_ArrangedTables);
+create table if not exists dbo.Meal_History_CaptainsOrders (like dbo.Meal_CaptainsOrders);
+create table if not exists dbo.Meal_History_CaptainsOrders4Suits (like dbo.Meal_CaptainsOrders4Suits);
+create table if not exists dbo.Meal_History_OrderFoods (like dbo.Meal_OrderFoods);
+create table if not exists dbo.Meal_History_PaymentList (like dbo.Meal_PaymentList);
+create table if not exists dbo.Meal_History_SerialNo (like dbo.Meal_SerialNo);
+create table if not exists dbo.Meal_History_BalanceSerialNo (like dbo.Meal_BalanceSerialNo);
+create table if not exists dbo.Meal_History_OrderFoodProductionMethods (like dbo.Meal_OrderFoodProductionMethods);
+create table if not exists dbo.Meal_History_AliPayLogs (like dbo.Meal_AliPayLogs);
+do $$
+declare c record;
+begin
+    for c in select column_name, format_type(a.atttypid, a.atttypmod) as type
+             from information_schema.columns i join pg_attribute a on a.attrelid = 'dbo.meal_bills'::regclass and a.attname = i.column_name
+             where i.table_schema = 'dbo' and i.table_name = 'meal_bills' loop
+        execute format('alter table dbo.Meal_History_Bills add column if not exists %I %s', c.column_name, c.type);
+    end loop;
+end $$;
+
+-- The operation log (OperateLog): who did what, in which module.
+create table dbo.OperateLogs (
+    Id uuid primary key,
+    EmployeeNo varchar(20),
+    ModuleName varchar(50) not null,
+    OperateName varchar(50) not null,
+    OperateMessage text,
+    ComputerName varchar(100),
+    OperateTime timestamp not null
+);
+
+-- A settled bill reopened (MealBusiness.ReverseABill): why, and by whom.
+create table dbo.Meal_ReverseBills (
+    Id uuid primary key,
+    BillId uuid not null,
+    ReverseReason varchar(200),
+    OperatorId uuid,
+    ReverseDatetime timestamp not null
+);
+
+-- The ordering platforms' order numbers that came to a table session.
+create table dbo.Meal_MobileOrederIdList (
+    Id uuid primary key,
+    ArrangedTableId uuid not null,
+    OrderId varchar(64) not null
+);
+
+-- Each printing of a settled bill.
+create table dbo.Meal_BillPrintLogs (
+    Id uuid primary key,
+    BillId uuid not null,
+    PrintDatetime timestamp not null,
+    OperatorId uuid
+);
+
+-- The waivers and discounts of the settled bills from $1 to $2, by approver ($3, its Id as text),
+-- business period and operator numbers ($4, $5) and, for discounts, category ($6); LIKE, '%' for all.
+create function dbo.ufnDerateReport(timestamp, timestamp, varchar, varchar, varchar)
+returns table (BillId uuid, No varchar, BusinessDate date, DerateValue numeric) language sql stable as $$
+    select b.Id, b.No, b.BusinessDate, b.DerateValue from dbo.ufnReportCenter_Bills($1, $2, $4, $5, '%') b
+    where b.DerateValue <> 0 and coalesce(b.DerateApproverId::text, '') like $3
+$$;
+
+create function dbo.ufnDiscountReport(timestamp, timestamp, varchar, varchar, varchar, varchar)
+returns table (BillId uuid, No varchar, BusinessDate date, DiscountValue numeric) language sql stable as $$
+    select b.Id, b.No, b.BusinessDate, b.DiscountValue from dbo.ufnReportCenter_Bills($1, $2, $4, $5, '%') b
+    where b.DiscountValue <> 0 and coalesce(b.DiscountApproverId::text, '') like $3 and b.DiscountCategory::text like $6
+$$;
+
+-- Bills with the table of their primary table session.
+create view dbo.V_Bills as
+select b.*, a.DiningTableId, t.DiningTableNo, t.DiningTableName
+from dbo.Meal_Bills b
+join dbo.Meal_ArrangedTables a on a.BillId = b.Id and a.Id = coalesce(a.PrimaryArrangedTableId, a.Id)
+left join dbo.DiningTables t on t.Id = a.DiningTableId;

@@ -34,5 +34,18 @@ namespace Obneza.Meal
         {
             MessageSender.SenderMessage(this);
         }
+
+        /// <summary>
+        /// The notice as text for Production_Messages.FpMessage: as the binary formatter writes it
+        /// (the queue's form), in Base64.
+        /// </summary>
+        public string GetSerializeMessage()
+        {
+            using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
+            {
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, this);
+                return Convert.ToBase64String(stream.ToArray());
+            }
+        }
     }
 }

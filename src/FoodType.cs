@@ -9,6 +9,15 @@ namespace Obneza.Meal
     /// </summary>
     public class FoodType
     {
+        /// <summary>
+        /// What a discount scheme sets a rate for: the dish types and the charge items (fw, fj,
+        /// zd, ct ...), these with their number and name as FoodTypeNo and FoodTypeName.
+        /// </summary>
+        public FoodDataSet.FoodTypesDataTable QueryDiscountType()
+        {
+            return new FoodTypesTableAdapter().GetDiscountTypes();
+        }
+
         public FoodDataSet.FoodTypesRow GetAFoodType(Guid foodTypeId)
         {
             FoodDataSet.FoodTypesDataTable table = new FoodTypesTableAdapter().GetDataById(foodTypeId);

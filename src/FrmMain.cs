@@ -154,7 +154,15 @@ namespace Obneza.Meal
             {
                 if (Array.IndexOf(new[] { "克", "两", "斤", "千克" }, food.Specification) >= 0)
                 {
-                    return new NewMealBusinessDataSet.FoodsDataTable().AddFoodsRow(food.FoodName, food.Price, food.Specification);
+                    NewMealBusinessDataSet.FoodsDataTable dishes = new NewMealBusinessDataSet.FoodsDataTable();
+                    NewMealBusinessDataSet.FoodsRow dish = dishes.NewFoodsRow();
+                    dish.Id = food.Id;
+                    dish.FoodTypeId = food.FoodTypeId;
+                    dish.FoodName = food.FoodName;
+                    dish.Price = food.Price;
+                    dish.Specification = food.Specification;
+                    dishes.AddFoodsRow(dish);
+                    return dish;
                 }
             }
             return null;

@@ -624,5 +624,286 @@ namespace Obneza.Meal
             get { return GetEnumValue<EnumOrderFoodControls>("OrderFoodControls"); }
             set { SetParamValue("OrderFoodControls", value.ToString()); }
         }
+
+        // The checkout's settings (NewCheckOut, GrReport4CheckOut, JKCloudClass).
+
+        /// <summary>
+        /// A bill may be settled with dishes not yet submitted to the kitchen; they are submitted at checkout (TabPageMealSettings).
+        /// </summary>
+        public static bool IsEnableCheckoutHavingUnsubmittedFoods
+        {
+            get { return GetParamValue("IsEnableCheckoutHavingUnsubmittedFoods") == bool.TrueString; }
+            set { SetParamValue("IsEnableCheckoutHavingUnsubmittedFoods", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The checkout screen keeps a held bill's payments and discounts (TabPageMealSettings).
+        /// </summary>
+        public static bool IsHoldCheckoutSettings
+        {
+            get { return GetParamValue("IsHoldCheckoutSettings") == bool.TrueString; }
+            set { SetParamValue("IsHoldCheckoutSettings", value.ToString()); }
+        }
+
+        /// <summary>
+        /// A settled table is free at once; otherwise it waits to be cleared (TabPageMealSettings).
+        /// </summary>
+        public static bool IsClearupTableAfterCheckout
+        {
+            get { return GetParamValue("IsClearupTableAfterCheckout") == bool.TrueString; }
+            set { SetParamValue("IsClearupTableAfterCheckout", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Fast-food mode: no submit rule at checkout, and a settled table is always free.
+        /// </summary>
+        public static bool IsFastFood
+        {
+            get { return GetParamValue("IsFastFood") == bool.TrueString; }
+            set { SetParamValue("IsFastFood", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Every dish must be submitted before the bill is opened for checkout.
+        /// </summary>
+        public static bool IsSaveFoodsMustSubmit
+        {
+            get { return GetParamValue("IsSaveFoodsMustSubmit") == bool.TrueString; }
+            set { SetParamValue("IsSaveFoodsMustSubmit", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Dishes sold by weight must have their weight entered before checkout.
+        /// </summary>
+        public static bool IsPayCheckWeigh
+        {
+            get { return GetParamValue("IsPayCheckWeigh") == bool.TrueString; }
+            set { SetParamValue("IsPayCheckWeigh", value.ToString()); }
+        }
+
+        /// <summary>
+        /// A member card pays at most its balance at the centre less the card cost.
+        /// </summary>
+        public static bool IsFoodDuesLimitCardMoney
+        {
+            get { return GetParamValue("IsFoodDuesLimitCardMoney") == bool.TrueString; }
+            set { SetParamValue("IsFoodDuesLimitCardMoney", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Handheld terminals may not settle bills.
+        /// </summary>
+        public static bool IsPdaUnCheckOut
+        {
+            get { return GetParamValue("IsPdaUnCheckOut") == bool.TrueString; }
+            set { SetParamValue("IsPdaUnCheckOut", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The DingYun ticket interface is in use.
+        /// </summary>
+        public static bool IsUseDingYunInterfase
+        {
+            get { return GetParamValue("IsUseDingYunInterfase") == bool.TrueString; }
+            set { SetParamValue("IsUseDingYunInterfase", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The member service (微生活) is in use at checkout.
+        /// </summary>
+        public static bool IsUseWshInterface
+        {
+            get { return GetParamValue("IsUseWshInterface") == bool.TrueString; }
+            set { SetParamValue("IsUseWshInterface", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The waiter app (锦康) is in use.
+        /// </summary>
+        public static bool IsUseJKCloud
+        {
+            get { return GetParamValue("IsUseJKCloud") == bool.TrueString; }
+            set { SetParamValue("IsUseJKCloud", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Set meals are split into their dishes for the bill's figures.
+        /// </summary>
+        public static bool IsUseSuitDeal
+        {
+            get { return GetParamValue("IsUseSuitDeal") == bool.TrueString; }
+            set { SetParamValue("IsUseSuitDeal", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Mobile orders are paid before they reach the table; their payments come with the bill.
+        /// </summary>
+        public static bool MKOrderAfterPayment
+        {
+            get { return GetParamValue("MKOrderAfterPayment") == bool.TrueString; }
+            set { SetParamValue("MKOrderAfterPayment", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The checkout bill marks discounted dishes with 折.
+        /// </summary>
+        public static bool MarkDiscountFoodForPayBill
+        {
+            get { return GetParamValue("MarkDiscountFoodForPayBill") == bool.TrueString; }
+            set { SetParamValue("MarkDiscountFoodForPayBill", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The checkout bill shows the member price of each dish.
+        /// </summary>
+        public static bool PayBillDisplayClubPrice
+        {
+            get { return GetParamValue("PayBillDisplayClubPrice") == bool.TrueString; }
+            set { SetParamValue("PayBillDisplayClubPrice", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Bills print a set meal's name before its dishes.
+        /// </summary>
+        public static bool PrintSuitNameForBills
+        {
+            get { return GetParamValue("PrintSuitNameForBills") == bool.TrueString; }
+            set { SetParamValue("PrintSuitNameForBills", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Bills sum the dishes by their parent dish type.
+        /// </summary>
+        public static bool PrinterDisPlayParentFoodType
+        {
+            get { return GetParamValue("PrinterDisPlayParentFoodType") == bool.TrueString; }
+            set { SetParamValue("PrinterDisPlayParentFoodType", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Bills show a set meal's dishes at their share of the set price.
+        /// </summary>
+        public static bool IsBillDisplaySuitFoodAllotPrice
+        {
+            get { return GetParamValue("IsBillDisplaySuitFoodAllotPrice") == bool.TrueString; }
+            set { SetParamValue("IsBillDisplaySuitFoodAllotPrice", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Which price the checkout bill shows as member price: "无", "单价2" to "单价5".
+        /// </summary>
+        public static string PayBillDisplayWhichOneClubPrice
+        {
+            get { return GetParamValue("PayBillDisplayWhichOneClubPrice"); }
+            set { SetParamValue("PayBillDisplayWhichOneClubPrice", value); }
+        }
+
+        /// <summary>
+        /// The welcome line of the checkout bill.
+        /// </summary>
+        public static string PayBillDisplayWelcomeSign
+        {
+            get { return GetParamValue("PayBillDisplayWelcomeSign"); }
+            set { SetParamValue("PayBillDisplayWelcomeSign", value); }
+        }
+
+        /// <summary>
+        /// The welcome line of the pre-checkout bill.
+        /// </summary>
+        public static string PrintBillDisplayWelcomeSign
+        {
+            get { return GetParamValue("PrintBillDisplayWelcomeSign"); }
+            set { SetParamValue("PrintBillDisplayWelcomeSign", value); }
+        }
+
+        /// <summary>
+        /// The software vendor line of the checkout bill.
+        /// </summary>
+        public static string PayBillDisplaySoftwareVendors
+        {
+            get { return GetParamValue("PayBillDisplaySoftwareVendors"); }
+            set { SetParamValue("PayBillDisplaySoftwareVendors", value); }
+        }
+
+        /// <summary>
+        /// A customer code that turns on its own behaviour ("MJFD").
+        /// </summary>
+        public static string SpecialCustomer
+        {
+            get { return GetParamValue("SpecialCustomer"); }
+            set { SetParamValue("SpecialCustomer", value); }
+        }
+
+        /// <summary>
+        /// What a member card costs, kept back from its balance when it pays (IsFoodDuesLimitCardMoney).
+        /// </summary>
+        public static decimal CardCost
+        {
+            get { decimal value; return decimal.TryParse(GetParamValue("CardCost"), out value) ? value : 0; }
+            set { SetParamValue("CardCost", value.ToString()); }
+        }
+
+        public static EnumOddmentSetting OddmentSetting
+        {
+            get { return GetEnumValue<EnumOddmentSetting>("OddmentSetting"); }
+            set { SetParamValue("OddmentSetting", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The last business date handed to the finance system (yyyy-MM-dd); empty when none is.
+        /// </summary>
+        public static string BusinessDateLock
+        {
+            get { return GetParamValue("BusinessDateLock"); }
+            set { SetParamValue("BusinessDateLock", value); }
+        }
+
+        /// <summary>
+        /// The date's data are in the finance system (on or before BusinessDateLock) and may not change.
+        /// </summary>
+        public static bool IsBusinessDateLock(DateTime date)
+        {
+            DateTime locked;
+            return DateTime.TryParse(BusinessDateLock, out locked) && date.Date <= locked.Date;
+        }
+
+        /// <summary>
+        /// The first day of the business date's month.
+        /// </summary>
+        public static DateTime StartMonth
+        {
+            get { return new DateTime(BusinessDate.Year, BusinessDate.Month, 1); }
+        }
+
+        /// <summary>
+        /// The last day of the business date's month.
+        /// </summary>
+        public static DateTime EndMonth
+        {
+            get { return StartMonth.AddMonths(1).AddDays(-1); }
+        }
+
+        private static AreasManageDataSet.CashierCountersRow cashierCounter;
+
+        /// <summary>
+        /// The cashier counter this computer is: by default the one of its addresses.
+        /// </summary>
+        public static AreasManageDataSet.CashierCountersRow atCashierCounter
+        {
+            get
+            {
+                if (cashierCounter == null)
+                {
+                    System.Collections.Generic.List<string> addresses = new System.Collections.Generic.List<string>();
+                    foreach (System.Net.IPAddress address in System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName()))
+                    {
+                        addresses.Add(address.ToString());
+                    }
+                    cashierCounter = new CashierCounter().GetCashierCounter(addresses.ToArray());
+                }
+                return cashierCounter;
+            }
+            set { cashierCounter = value; }
+        }
     }
 }

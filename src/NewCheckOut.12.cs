@@ -8,8 +8,6 @@ using System.Messaging;
 using System.Media;
 
 using Obneza.HsHotelDAL.MealDAL;
-using Obneza.HsHotelDAL.HotelBaseInfoDAL;
-using Obneza.HsHotelDAL.POSPriceManageDAL;
 using Obneza.Generic;
 using Obneza.HsHotelDAL.CRMDAL;
 

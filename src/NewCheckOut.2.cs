@@ -3,27 +3,14 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using Obneza.Empowerment.DAL;
-using Obneza.Empowerment.IDAL;
-using Obneza.Empowerment.BLL;
-using CRMBLL = Obneza.CRM.BLL;
-using CRMDAL = Obneza.CRM.DAL;
 
-using Obneza.Empowerment.BLL.Common;
 using Obneza.Generic;
 using Obneza.HsHotelDAL;
-using Obneza.HsHotelDAL.CommonDAL;
 using Obneza.HsHotelDAL.CRMDAL;
-using Obneza.WshBLL;
-using Obneza.HsHotelDAL.MealBusinessLimit;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.MealIDAL;
-using Obneza.Meal.BLL.CommonBLL;
-using Obneza.StockBLL;
-using Obneza.StockDAL;
+using MealBusinessBaseInfoDataSetTableAdapters = Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters;
 using System.Runtime.InteropServices;
-using IC.HS3000.Model;
-using DataAccess = Obneza.HsHotelDAL.CommonDAL.DataAccess;
 using ListViewItem = System.Windows.Forms.ListViewItem;
 namespace Obneza.Meal
 {

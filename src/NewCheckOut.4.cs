@@ -7,23 +7,12 @@ using Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters;
 using ThoughtWorks.QRCode.Codec;
 using System.Data.OleDb;
-using Microsoft.Office.Interop.Excel;
-using Obneza.Printer;
-using Obneza.HsHotelDAL.CommonBLLDataSetTableAdapters;
 using WshBLL;
-using Obneza.HsHotelDAL.EmpowermentDAL.FinancialAffairsDataSetTableAdapters;
-using Obneza.HsHotelDAL.EmpowermentDAL.FinancialAffairsDataSet;
 using Newtonsoft.Json;
 using System.Messaging;
 using Obneza.HsHotelDAL.CRMDAL;
 using Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSetTableAdapters;
-using Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSet;
-using Obneza.HsHotelDAL.HotelDAL.V_HsHotelDataSetTableAdapters;
-using Obneza.Printer.Model;
-using Obneza.HsHotelDAL.CustomerRelationshipManagement.XCXServiceDataSetTableAdapters;
-using HBCustomerBLL;
-using Obneza.HsHotelDAL.CustomerRelationshipManagement.XCXServiceDAL;
-using Obneza.HsHotelDAL.CustomerRelationshipManagement.XCXServiceDAL.XCXServiceDataSetTableAdapters;
+using static Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSet;
 
 namespace Obneza.Meal
 {

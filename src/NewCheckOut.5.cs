@@ -4,15 +4,8 @@ using Obneza.Generic;
 using System.Data;
 using System.Windows.Forms;
 using Obneza.Common;
-using Obneza.Common.DBUtility;
 using Obneza.HsHotelDAL;
 using MealBusinessDataSet = Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet;
-using HsHotelDAL.ArrangementDataSetTableAdapters;
-using Obneza.Common.DBUtility.DataException;
-using Obneza.CRMDAL;
-using Obneza.HsSubsidiaryDAL;
-using MealIDAL;
-using Obneza.DataWindow;
 namespace Obneza.Meal
 {
     /// <summary>

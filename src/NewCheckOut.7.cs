@@ -3,34 +3,19 @@ using System.Collections.Generic;
 using System.Data;
 using Obneza.Generic;
 using System.Drawing.Printing;
-using Obneza.HsHotel.TypedEnvironment;
 using Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.ArrUnRelatedDataSetTableAdapters;
 using Obneza.Common;
-using Obneza.HsHotel.BLLInterfaces;
-using Obneza.MealBLLDataAccess;
-using Obneza.Meal.PromotionProcess.Mao;
 using System.Data.SqlClient;
-using Obneza.Meal.QueueWorkBR;
-using Obneza.Framework;
-using Obneza.HsHotelDAL.MealDAL.MealPublicDataSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL.PromotionDataSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL.WeiShengHuoDataSetTableAdapters;
-using Obneza.Meal.WeiXinFurInterface.MallInterface;
 using Obneza.CRM;
-using Obneza.Meal.WeiXinFurInterface.Entity;
-using Obneza.Meal.WeiXinFurInterface.RestClient;
-using Obneza.Meal.ThirdIDCard;
-using Obneza.Meal.Promotion.GroupBuy;
 using Obneza.HsHotelDAL;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.CRMDAL;
 using System.Linq;
 using Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters;
 using Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.TicketDataSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL.ChargeItemsDataSetTableAdapters;
-using Obneza.CRM.VipLetter;
 namespace Obneza.Meal
 {
     public partial class NewCheckOut

@@ -1,9 +1,6 @@
 using System;
 using System.Data;
 using Obneza.Generic;
-using Obneza.Meal.UI;
-using Obneza.HotelUI.CustomerUI;
-using Obneza.Meal.UI.MealPOS;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.HotelBaseInfoDataSetTableAdapters;
 using System.Linq;
@@ -12,8 +9,6 @@ using System.Messaging;
 using Obneza.Common;
 using Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters;
 using Obneza.HsHotelDAL;
-using Rebate.ViPSystem;
-using Rebate;
 using System.Drawing.Imaging;
 
 using System.Security.Cryptography;
@@ -21,16 +16,7 @@ using System.Security.Cryptography;
 
 
 using System.ServiceProcess;
-using BLL;
-using DataWindow;
-using HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters;
-using HsHotelDAL.HotelBaseInfoDataSetTableAdapters;
-using HsHotelDAL.MealDAL;
-using StockBLL;
-using HsHotelDAL.MealDAL.FoodsCostCartsDataSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL.PromotionDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.CustomerRelationshipManagementTableAdapters;
-using HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
 namespace Obneza.Meal
 {
     public partial class NewCheckOut
@@ -324,7 +310,7 @@ namespace Obneza.Meal
                 clubpricetype = clubcardtype.GetMealClubPriceType(mbillRow.ClubCardTypeId);
             }
  
-            PromotionDataSet.OP_Gifts4FoodDetailsDataTable PromotionFoodsDt = this.MealPromotionClass.PromotionFoodsDT;
+            PromotionDataSet.OP_Gifts4FoodDetailsDataTable PromotionFoodsDt = MealPromotionClass.PromotionFoodsDT;
             // With no promotion foods, every earlier promotion discount is undone and the charge
             // is recomputed.
             if (PromotionFoodsDt.Rows.Count < 1)
@@ -411,7 +397,7 @@ namespace Obneza.Meal
                 // balance of 80 against a request of 120 pays 80.
                 if (modifiedPayment.Id == 5)
                 {
-                    if (this.MealPromotionClass.PrimiryCardRow != null)
+                    if (MealPromotionClass.PrimiryCardRow != null)
                     {
                         DataRow[] cashrows = PayListDT.Select("PaymentMethodId=" + 1);
 

@@ -1,21 +1,12 @@
 using System;
 using System.Data;
-using Obneza.HsHotelDAL.HsHotelDAL;
 using Obneza.HsHotelDAL;
-using Obneza.HsHotelDAL.HsHotelDalTableAdapters;
-using Obneza.HsHotelDAL.BOHDalTableAdapters;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
-using Obneza.HsHotelDAL.FoodBaseInfoDataSetTableAdapters;
 using Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters;
 using Obneza.HsHotelDAL.CRMDAL;
 using Obneza.HsHotelDAL.EmployeeDataSetTableAdapters;
-using Obneza.StockDAL;
-using Obneza.StockDAL.StockDataTableAdapters;
-using Obneza.StockDAL.PosStockDataSetTableAdapters;
-using Obneza.Meal.BillWS;
-using Obneza.CommonDAL;
 namespace Obneza.Meal
 {
     public partial class NewCheckOut

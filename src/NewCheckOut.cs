@@ -2,14 +2,9 @@ using System;
 using System.IO.Ports;
 using System.Windows.Forms;
 using Obneza.HsHotelDAL.MealDAL;
-using Obneza.Printer;
-using Obneza.CommonTool;
-using Obneza.CommonBLL;
 using Obneza.HsHotelDAL;
 using Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters;
 using Obneza.HsHotelDAL.CRMDAL;
-using Obneza.HsHotelDAL.PromotionsDataSetTableAdapters;
-using HsHotelMealClassLibrary;
 
 namespace Obneza.Meal
 {

@@ -23,5 +23,13 @@ namespace Obneza.Meal
         {
             Write(title, subject + message);
         }
+
+        /// <summary>
+        /// A line of the mobile-payment log (MobilePayment<date>.txt): the step and what came of it.
+        /// </summary>
+        public static void WriteMobilePayment(string subject, string message)
+        {
+            Write("MobilePayment", subject + "：" + message);
+        }
     }
 }

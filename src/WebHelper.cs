@@ -60,6 +60,24 @@ namespace Obneza.Meal
             return Post(url, "application/json", Encoding.UTF8.GetBytes(json));
         }
 
+        /// <summary>
+        /// The payments the scan-pay platform took for the order (the table session's number);
+        /// null when the cloud was not reached.
+        /// </summary>
+        public static System.Collections.Generic.List<PayListDetail> GetPayInfoByBillId(string billNo)
+        {
+            try
+            {
+                string reply = Post(MealEnvironment.WeixinCloudUrl + "api-app/v1/pay/list", "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes("bill_no=" + Uri.EscapeDataString(billNo ?? string.Empty)));
+                JToken data = JObject.Parse(reply)["data"];
+                return data == null ? new System.Collections.Generic.List<PayListDetail>() : data.ToObject<System.Collections.Generic.List<PayListDetail>>();
+            }
+            catch (WebException)
+            {
+                return null;
+            }
+        }
+
         private static string Post(string url, string contentType, byte[] body)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);

@@ -1,6 +1,7 @@
 using System;
 using Obneza.HsHotelDAL.CRMDAL;
 using Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSetTableAdapters;
+using Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters;
 
 namespace Obneza.CRM
 {
@@ -18,6 +19,14 @@ namespace Obneza.CRM
             return cards.Count > 0 ? cards[0] : null;
         }
 
+        /// <summary>
+        /// The card with that number; null when there is none.
+        /// </summary>
+        public CRMBLLDataSet.V_ClubCardsRow GetAClubCard(string clubCardNo)
+        {
+            return GetAClubCardFromCenter(clubCardNo);
+        }
+
         public CRMBLLDataSet.V_ClubCardsDataTable GetClubCardsByOwnerId(Guid ownerId)
         {
             return new V_ClubCardsTableAdapter().GetDataByOwnerId(ownerId);
@@ -26,6 +35,20 @@ namespace Obneza.CRM
 
     public class ClubCardType
     {
+        public CustomersRelationsDataSet.ClubCardTypesDataTable GetClubCardTypes()
+        {
+            return new ClubCardTypesTableAdapter().GetData();
+        }
+
+        /// <summary>
+        /// The card type; null when there is none.
+        /// </summary>
+        public CustomersRelationsDataSet.ClubCardTypesRow GetAClubCardType(Guid clubCardTypeId)
+        {
+            CustomersRelationsDataSet.ClubCardTypesDataTable types = new ClubCardTypesTableAdapter().GetDataById(clubCardTypeId);
+            return types.Count > 0 ? types[0] : null;
+        }
+
         /// <summary>
         /// The member price (CommonEnumerator.PriceType) the card type gives at the restaurant.
         /// </summary>

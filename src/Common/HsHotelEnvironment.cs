@@ -50,6 +50,34 @@ namespace Obneza.Common
             return false;
         }
 
+        private static System.Collections.Generic.Dictionary<string, string> permit;
+        private static string permitEmployeeNo;
+
+        /// <summary>
+        /// The current operator's permits: the ControlName of each action granted, with its
+        /// comment (a limit, where the action has one). Read again when the operator changes.
+        /// </summary>
+        public static System.Collections.Generic.Dictionary<string, string> Permit
+        {
+            get
+            {
+                string employeeNo = CurrentOperator == null ? string.Empty : CurrentOperator.EmployeeNo;
+                if (permit == null || permitEmployeeNo != employeeNo)
+                {
+                    permit = new System.Collections.Generic.Dictionary<string, string>();
+                    if (CurrentOperator != null)
+                    {
+                        foreach (EmpowermentDataSet.ActionsRow row in new Obneza.Empowerment.Empower().GetActions(employeeNo))
+                        {
+                            permit[row.ControlName] = row.IsCommentNull() ? string.Empty : row.Comment;
+                        }
+                    }
+                    permitEmployeeNo = employeeNo;
+                }
+                return permit;
+            }
+        }
+
         private static HotelBaseInfoDataSet.HotelBaseInfoRow hotelBaseInfo;
 
         /// <summary>

@@ -24,3 +24,15 @@ namespace Obneza.HsHotelDAL.CommonActionDataSetTableAdapters
         }
     }
 }
+
+namespace Obneza.HsHotelDAL.CommonActionDataSetTableAdapters
+{
+    public class OperateLogsTableAdapter : TableAdapterBase
+    {
+        public int Insert(string employeeNo, string moduleName, string operateName, string operateMessage, string computerName)
+        {
+            return Execute("insert into dbo.OperateLogs (Id, EmployeeNo, ModuleName, OperateName, OperateMessage, ComputerName, OperateTime) "
+                + "values (gen_random_uuid(), @p0, @p1, @p2, @p3, @p4, localtimestamp)", employeeNo, moduleName, operateName, operateMessage, computerName);
+        }
+    }
+}

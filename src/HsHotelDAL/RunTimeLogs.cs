@@ -9,5 +9,13 @@ namespace Obneza.HsHotelDAL
         {
             Obneza.Meal.CheckRuntimesLog.RunLog(filesuffix, functionName, mComment);
         }
+
+        /// <summary>
+        /// The same, from the checkout's timing lines; isError marks a line about a failure.
+        /// </summary>
+        public static void RunTimeLog(string filesuffix, string functionName, string mComment, bool isError)
+        {
+            RunLog(filesuffix, functionName, (isError ? "错误：" : string.Empty) + mComment);
+        }
     }
 }

@@ -136,7 +136,14 @@ namespace MealBusiness.Tests
                 MealEnvironment.ElectronicScaleCom = scale.ProgramPort;
                 MealEnvironment.ElectronicScaleType = "舜华";
                 MealEnvironment.ElectronicScaleWeiShu = "3";
-                NewMealBusinessDataSet.FoodsRow dish = new NewMealBusinessDataSet.FoodsDataTable().AddFoodsRow("清蒸鲈鱼", 30m, "斤");
+                NewMealBusinessDataSet.FoodsDataTable dishes = new NewMealBusinessDataSet.FoodsDataTable();
+                NewMealBusinessDataSet.FoodsRow dish = dishes.NewFoodsRow();
+                dish.Id = Guid.NewGuid();
+                dish.FoodTypeId = Guid.NewGuid();
+                dish.FoodName = "清蒸鲈鱼";
+                dish.Price = 30m;
+                dish.Specification = "斤";
+                dishes.AddFoodsRow(dish);
                 FrmElectronicScale form = Ui.Open(main.ElectronicScale(dish));
                 Assert.Equal("/斤", Ui.Text(form, "lbFoodUnit"));
                 Assert.Equal("30.00", Ui.Text(form, "lbFoodPrice"));

@@ -131,7 +131,15 @@ namespace MealBusiness.Tests
             Suit suits = new Suit();
             string no = string.Empty, error;
             Assert.True(suits.GetCurrentNo(ref no, out error));
-            MealBusinessBaseInfoDataSet.SuitsRow set = new MealBusinessBaseInfoDataSet.SuitsDataTable().AddSuitsRow(Guid.NewGuid(), no, "商务套餐", 1, 11m, false);
+            MealBusinessBaseInfoDataSet.SuitsDataTable sets = new MealBusinessBaseInfoDataSet.SuitsDataTable();
+            MealBusinessBaseInfoDataSet.SuitsRow set = sets.NewSuitsRow();
+            set.Id = Guid.NewGuid();
+            set.SuitNo = no;
+            set.SuitName = "商务套餐";
+            set.NumberOfGuests = 1;
+            set.Price = 11m;
+            set.IsInActive = false;
+            sets.AddSuitsRow(set);
             MealBusinessBaseInfoDataSet.V_SuitDetailsDataTable details = new MealBusinessBaseInfoDataSet.V_SuitDetailsDataTable();
             details.AddV_SuitDetailsRow(Guid.NewGuid(), Guid.Empty, soup.Id, soup.FoodNo, soup.FoodName, 9m, 1m, "份", 0, true, 1);
             details.AddV_SuitDetailsRow(Guid.NewGuid(), Guid.Empty, rice.Id, rice.FoodNo, rice.FoodName, 2m, 1m, "份", 0, true, 2);

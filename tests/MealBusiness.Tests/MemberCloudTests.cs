@@ -112,7 +112,13 @@ namespace MealBusiness.Tests
                     + "values ('{0}', '{1}', '8002', '8002', '王五', '13900000009', 2, {2}, 45, 10, 1)", Guid.NewGuid(), table, amount));
             }
             NewMealBusinessDataSet.Meal_ArrangedTablesDataTable tables = new NewMealBusinessDataSet.Meal_ArrangedTablesDataTable();
-            tables.AddMeal_ArrangedTablesRow(table, bill, table, Guid.NewGuid(), DateTime.Now);
+            NewMealBusinessDataSet.Meal_ArrangedTablesRow arranged = tables.NewMeal_ArrangedTablesRow();
+            arranged.Id = table;
+            arranged.BillId = bill;
+            arranged.PrimaryArrangedTableId = table;
+            arranged.DiningTableId = Guid.NewGuid();
+            arranged.ArrangeDatetime = DateTime.Now;
+            tables.AddMeal_ArrangedTablesRow(arranged);
             WeiShengHuoInterface wsh = new WeiShengHuoInterface { ArrDT = tables };
             wsh.IniCardInfo(bill);
             wsh.ComputeWhyPayAmount();

@@ -35,6 +35,27 @@ namespace Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSetTableAdapters
             }
         }
 
+        /// <summary>
+        /// Puts a card payment of the bill back on the card and writes it to the card's saving
+        /// log, in one transaction; the number of cards changed.
+        /// </summary>
+        public int RefundPayment(string clubCardNo, string billNo, decimal amount, Guid operatorId)
+        {
+            using (NpgsqlConnection connection = OpenConnection())
+            using (NpgsqlTransaction transaction = connection.BeginTransaction())
+            {
+                object[] values = { clubCardNo, billNo, amount, operatorId };
+                int count = CreateCommand(connection, "update dbo.ClubCards set Balance = Balance + @p2 where ClubCardNo = @p0", values).ExecuteNonQuery();
+                if (count > 0)
+                {
+                    CreateCommand(connection, "insert into dbo.CRM_ClubCardSavingLogs (Id, ClubCardNo, OccurDateTime, AdjustmentValue, Balance, PayAmount, ConsumeNo, OperatorId, Comment) "
+                        + "select gen_random_uuid(), ClubCardNo, localtimestamp, @p2, Balance, -@p2, @p1, @p3, '餐饮退款' from dbo.ClubCards where ClubCardNo = @p0", values).ExecuteNonQuery();
+                }
+                transaction.Commit();
+                return count;
+            }
+        }
+
         public CRMBLLDataSet.V_ClubCardsDataTable GetDataByNo(string no)
         {
             return GetData<CRMBLLDataSet.V_ClubCardsDataTable>("select * from dbo.V_ClubCards where No = @p0", no);

@@ -67,3 +67,19 @@ namespace Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters
         }
     }
 }
+
+namespace Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters
+{
+    public class ClubCardTypesTableAdapter : TableAdapterBase
+    {
+        public CustomersRelationsDataSet.ClubCardTypesDataTable GetData()
+        {
+            return GetData<CustomersRelationsDataSet.ClubCardTypesDataTable>("select * from dbo.ClubCardTypes order by ClubCardTypeNo");
+        }
+
+        public CustomersRelationsDataSet.ClubCardTypesDataTable GetDataById(Guid id)
+        {
+            return GetData<CustomersRelationsDataSet.ClubCardTypesDataTable>("select * from dbo.ClubCardTypes where Id = @p0", id);
+        }
+    }
+}

@@ -95,3 +95,14 @@ namespace Obneza.HsHotelDAL.MealDAL.AreasManageDataSetTableAdapters
         }
     }
 }
+
+namespace Obneza.HsHotelDAL.MealDAL.AreasManageDataSetTableAdapters
+{
+    public class DiningTablesTableAdapter : TableAdapterBase
+    {
+        public AreasManageDataSet.DiningTablesDataTable GetData()
+        {
+            return GetData<AreasManageDataSet.DiningTablesDataTable>("select * from dbo.DiningTables order by DiningTableNo");
+        }
+    }
+}

@@ -77,3 +77,29 @@ namespace Obneza.HsHotelDAL.MealDAL.DS4LocalReportTableAdapters
         }
     }
 }
+
+namespace Obneza.HsHotelDAL.MealDAL.DS4LocalReportTableAdapters
+{
+    /// <summary>
+    /// The settled bills of the business dates given with a waiver, by approver (its Id as text),
+    /// business period and operator number (LIKE, '%' for all).
+    /// </summary>
+    public class ufnDerateReportTableAdapter : TableAdapterBase
+    {
+        public DS4LocalReport.ufnDerateReportDataTable GetData(DateTime beginDate, DateTime endDate, string approverId, string businessHourNo, string operatorNo)
+        {
+            return GetData<DS4LocalReport.ufnDerateReportDataTable>("select * from dbo.ufnDerateReport(@p0, @p1, @p2, @p3, @p4)", beginDate, endDate, approverId, businessHourNo, operatorNo);
+        }
+    }
+
+    /// <summary>
+    /// The same for discounts, also by discount category ('%' for all).
+    /// </summary>
+    public class ufnDiscountReportTableAdapter : TableAdapterBase
+    {
+        public DS4LocalReport.ufnDiscountReportDataTable GetData(DateTime beginDate, DateTime endDate, string approverId, string businessHourNo, string operatorNo, string discountCategory)
+        {
+            return GetData<DS4LocalReport.ufnDiscountReportDataTable>("select * from dbo.ufnDiscountReport(@p0, @p1, @p2, @p3, @p4, @p5)", beginDate, endDate, approverId, businessHourNo, operatorNo, discountCategory);
+        }
+    }
+}

@@ -9,5 +9,23 @@ namespace Obneza.HsHotelDAL.MealDAL
             /// </summary>
             public FoodDiscountSettingDataTable FoodDiscountSetting { get; set; }
         }
+
+        public partial class OP_ParentFoodTypeDataTable
+        {
+            /// <summary>
+            /// The parent type the dish type is under; null when it is under none.
+            /// </summary>
+            public OP_ParentFoodTypeRow GetRowByFoodTypeId(System.Guid foodTypeId)
+            {
+                foreach (OP_ParentFoodTypeRow row in this)
+                {
+                    if (!row.IsFoodTypeIdNull() && row.FoodTypeId == foodTypeId)
+                    {
+                        return row;
+                    }
+                }
+                return null;
+            }
+        }
     }
 }

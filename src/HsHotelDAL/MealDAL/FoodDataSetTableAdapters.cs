@@ -4,6 +4,12 @@ namespace Obneza.HsHotelDAL.MealDAL.FoodDataSetTableAdapters
 {
     public class FoodTypesTableAdapter : TableAdapterBase
     {
+        public FoodDataSet.FoodTypesDataTable GetDiscountTypes()
+        {
+            return GetData<FoodDataSet.FoodTypesDataTable>("select Id, FoodTypeNo, FoodTypeName, EnableAddToSuit, IsServing from dbo.FoodTypes "
+                + "union all select Id, No, ChargeItemsName, false, false from dbo.ChargeItems order by 2");
+        }
+
         public FoodDataSet.FoodTypesDataTable GetData()
         {
             return GetData<FoodDataSet.FoodTypesDataTable>("select * from dbo.FoodTypes order by FoodTypeNo");
@@ -413,6 +419,17 @@ namespace Obneza.HsHotelDAL.MealDAL.FoodDataSetTableAdapters
 
     public class FoodDiscountSettingTableAdapter : TableAdapterBase
     {
+        /// <summary>
+        /// The dish-type discounts of the time promotions running on the date given; a
+        /// promotion's Id stands as FoodDiscountId.
+        /// </summary>
+        public FoodDataSet.FoodDiscountSettingDataTable GetPromotionDiscount(DateTime time)
+        {
+            return GetData<FoodDataSet.FoodDiscountSettingDataTable>("select d.Id, d.Promotion4DiscountsId as FoodDiscountId, d.FoodTypeId, d.Discount "
+                + "from dbo.Meal_PromotionDetails4Discounts d join dbo.Meal_Promotion4Discounts p on p.Id = d.Promotion4DiscountsId "
+                + "where not p.IsInActive and @p0::date between p.BeginDate and p.EndDate order by p.BeginDate", time);
+        }
+
         public FoodDataSet.FoodDiscountSettingDataTable GetDiscountSettingByDiscountId(Guid foodDiscountId)
         {
             return GetData<FoodDataSet.FoodDiscountSettingDataTable>("select * from dbo.FoodDiscountSetting where FoodDiscountId = @p0", foodDiscountId);
@@ -471,6 +488,18 @@ namespace Obneza.HsHotelDAL.MealDAL.FoodDataSetTableAdapters
         public int Update(FoodDataSet.Meal_GroupBuyCouponsDataTable table)
         {
             return Update(table, "Meal_GroupBuyCoupons");
+        }
+    }
+}
+
+namespace Obneza.HsHotelDAL.MealDAL.FoodDataSetTableAdapters
+{
+    public class OP_ParentFoodTypeTableAdapter : TableAdapterBase
+    {
+        public FoodDataSet.OP_ParentFoodTypeDataTable GetDataByDisplay()
+        {
+            return GetData<FoodDataSet.OP_ParentFoodTypeDataTable>("select p.*, t.FoodTypeId from dbo.OP_ParentFoodType p "
+                + "left join dbo.OP_ParentFoodType4FoodType t on t.ParentFoodTypeId = p.Id order by p.SortNo, p.PraentName");
         }
     }
 }

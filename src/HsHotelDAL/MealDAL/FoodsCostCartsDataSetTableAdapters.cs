@@ -30,6 +30,16 @@ namespace Obneza.HsHotelDAL.MealDAL.FoodsCostCartsDataSetTableAdapters
 
     public class V_FoodsCostCartsTableAdapter : TableAdapterBase
     {
+        /// <summary>
+        /// The cost cards of the business type given as text, each with the cost of its dish
+        /// (FoodsExpandAttribute.CostPrice) as FoodsCostCart.
+        /// </summary>
+        public FoodsCostCartsDataSet.V_FoodsCostCartsDataTable QueryFoodsCostCarts(string businessType)
+        {
+            return GetData<FoodsCostCartsDataSet.V_FoodsCostCartsDataTable>("select c.*, coalesce(x.CostPrice, 0) as FoodsCostCart from dbo.V_FoodsCostCarts c "
+                + "left join dbo.FoodsExpandAttribute x on x.FoodId = c.FoodId where coalesce(c.BusinessType, 0)::text = @p0 order by c.FoodNo", businessType);
+        }
+
         public FoodsCostCartsDataSet.V_FoodsCostCartsDataTable GetDataByBusinessType(int businessType)
         {
             return GetData<FoodsCostCartsDataSet.V_FoodsCostCartsDataTable>("select * from dbo.V_FoodsCostCarts where coalesce(BusinessType, 0) = @p0 order by FoodNo", businessType);

@@ -8,3 +8,17 @@ namespace Obneza.HsHotelDAL.MealDAL.MKTakeAwayDataSetTableAdapters
         }
     }
 }
+
+namespace Obneza.HsHotelDAL.MealDAL.MKTakeAwayDataSetTableAdapters
+{
+    /// <summary>
+    /// The ordering platforms' order numbers that came to a table session.
+    /// </summary>
+    public class Meal_MobileOrederIdListTableAdapter : TableAdapterBase
+    {
+        public MKTakeAwayDataSet.Meal_MobileOrederIdListDataTable GetDataByArrangedTableId(System.Guid arrangedTableId)
+        {
+            return GetData<MKTakeAwayDataSet.Meal_MobileOrederIdListDataTable>("select * from dbo.Meal_MobileOrederIdList where ArrangedTableId = @p0", arrangedTableId);
+        }
+    }
+}

@@ -230,6 +230,11 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters
 
     public class SuitsTableAdapter : TableAdapterBase
     {
+        public MealBusinessBaseInfoDataSet.SuitsDataTable GetSuitsByIsInActive(bool isInActive)
+        {
+            return GetDataByIsInActive(isInActive);
+        }
+
         public MealBusinessBaseInfoDataSet.SuitsDataTable GetData()
         {
             return GetData<MealBusinessBaseInfoDataSet.SuitsDataTable>("select * from dbo.Suits order by SuitNo");
@@ -267,6 +272,11 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters
 
     public class SuitDetailsTableAdapter : TableAdapterBase
     {
+        public MealBusinessBaseInfoDataSet.SuitDetailsDataTable GetData()
+        {
+            return GetData<MealBusinessBaseInfoDataSet.SuitDetailsDataTable>("select * from dbo.SuitDetails order by SuitId, SortOrder");
+        }
+
         public MealBusinessBaseInfoDataSet.SuitDetailsDataTable GetDataBySuitId(Guid suitId)
         {
             return GetData<MealBusinessBaseInfoDataSet.SuitDetailsDataTable>("select * from dbo.SuitDetails where SuitId = @p0 order by SortOrder", suitId);

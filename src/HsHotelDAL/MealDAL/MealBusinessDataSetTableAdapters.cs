@@ -91,3 +91,70 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters
         }
     }
 }
+
+namespace Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters
+{
+    /// <summary>
+    /// The amount of each table session of a bill (its dishes' dues, set-meal dishes counted in
+    /// their set meal's price).
+    /// </summary>
+    public class CombinedTablesAmountTableAdapter : TableAdapterBase
+    {
+        public MealBusinessDataSet.CombinedTablesAmountDataTable GetData(Guid billId)
+        {
+            return GetData<MealBusinessDataSet.CombinedTablesAmountDataTable>("select a.Id as ArrangedTableId, a.DiningTableId, t.DiningTableNo, t.DiningTableName, "
+                + "coalesce((select sum(o.Dues4Food) from dbo.Meal_OrderFoods o where o.ArrangedTableId = a.Id and not o.IsSuitDetail), 0) "
+                + "+ coalesce((select sum(s.Price4Suit * s.Quantity) from dbo.Meal_CaptainsOrders4Suits s join dbo.Meal_CaptainsOrders c on c.Id = s.CaptainsOrderId where c.ArrangedTableId = a.Id), 0) as Amount "
+                + "from dbo.Meal_ArrangedTables a left join dbo.DiningTables t on t.Id = a.DiningTableId where a.BillId = @p0 order by a.ArrangeDatetime", billId);
+        }
+    }
+
+    /// <summary>
+    /// Member prices: the dish price column (Price2 to Price5) the card type gives
+    /// (ClubCardTypes.MealClubPriceType, CommonEnumerator.PriceType); set meals have one price only.
+    /// </summary>
+    public class ClubPriceFoodsTableAdapter : TableAdapterBase
+    {
+        public MealBusinessDataSet.ClubPriceFoodsDataTable GetDataByClubCardTypeId(Guid clubCardTypeId)
+        {
+            return GetData<MealBusinessDataSet.ClubPriceFoodsDataTable>("select f.Id as foodid, 0 as SpecificationNo, case t.MealClubPriceType when 1 then f.Price2 "
+                + "when 2 then f.Price3 when 3 then f.Price4 when 4 then f.Price5 end as Price from dbo.Foods f, dbo.ClubCardTypes t "
+                + "where t.Id = @p0 and t.MealClubPriceType between 1 and 4 and not f.IsInActive", clubCardTypeId);
+        }
+
+        public MealBusinessDataSet.ClubPriceFoodsDataTable GetSuitsByClubCardTypeId(Guid clubCardTypeId)
+        {
+            return new MealBusinessDataSet.ClubPriceFoodsDataTable();
+        }
+    }
+
+    public class Meal_BillsTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// The bill's table sessions whose table is charged by time (a charge item of fashion 3).
+        /// </summary>
+        public int QueryTimeTableCount(Guid billId)
+        {
+            return Convert.ToInt32(Scalar("select count(*) from dbo.Meal_ArrangedTables a where a.BillId = @p0 and exists "
+                + "(select 1 from dbo.DiningTablesChargeItems c where c.DiningTableId = a.DiningTableId and c.ChargeFashion = 3)", billId));
+        }
+
+        /// <summary>
+        /// Of those, the sessions whose timing has not been stopped.
+        /// </summary>
+        public int QueryNoStopTimeTableCount(Guid billId)
+        {
+            return Convert.ToInt32(Scalar("select count(*) from dbo.Meal_ArrangedTables a where a.BillId = @p0 and exists "
+                + "(select 1 from dbo.DiningTablesChargeItems c where c.DiningTableId = a.DiningTableId and c.ChargeFashion = 3) "
+                + "and not exists (select 1 from dbo.ArrangedTableState s where s.ArrangedTableId = a.Id and s.IsLastState and s.IsStopTime)", billId));
+        }
+
+        /// <summary>
+        /// How often the bill was printed as settled.
+        /// </summary>
+        public int GetPayBillPrintCount(Guid billId)
+        {
+            return Convert.ToInt32(Scalar("select count(*) from dbo.Meal_BillPrintLogs where BillId = @p0", billId));
+        }
+    }
+}

@@ -30,6 +30,14 @@ namespace Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters
     public class PrintTaskTableAdapter : TableAdapterBase
     {
         /// <summary>
+        /// Drops the printer's tasks not yet printed.
+        /// </summary>
+        public int ClearUnPrintTasks(string printerName)
+        {
+            return Execute("delete from dbo.PrintTask where ExecuteJobPrinter = @p0 and not IsComplete", printerName);
+        }
+
+        /// <summary>
         /// The task's rows, first the original, then its reprints.
         /// </summary>
         public ProductionDataSet.PrintTaskDataTable GetDataByTaskId(Guid taskId)
@@ -320,6 +328,14 @@ namespace Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters
 
     public class Production_PrinterGroupsTableAdapter : TableAdapterBase
     {
+        /// <summary>
+        /// The groups, as GetData (the group-settings page's name).
+        /// </summary>
+        public ProductionDataSet.Production_PrinterGroupsDataTable GetNewData()
+        {
+            return GetData();
+        }
+
         public ProductionDataSet.Production_PrinterGroupsDataTable GetData()
         {
             return GetData<ProductionDataSet.Production_PrinterGroupsDataTable>("select * from dbo.Production_PrinterGroups order by PrinterGroupNo");
@@ -338,6 +354,11 @@ namespace Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters
 
     public class Production_PrinterGroupDetailsTableAdapter : TableAdapterBase
     {
+        public ProductionDataSet.Production_PrinterGroupDetailsDataTable GetNewDataByGroupId(Guid printerGroupId)
+        {
+            return GetDataByGroupId(printerGroupId);
+        }
+
         public ProductionDataSet.Production_PrinterGroupDetailsDataTable GetDataByGroupId(Guid printerGroupId)
         {
             return GetData<ProductionDataSet.Production_PrinterGroupDetailsDataTable>("select * from dbo.Production_PrinterGroupDetails where PrinterGroupId = @p0 order by PrinterName", printerGroupId);
