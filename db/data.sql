@@ -22,3 +22,9 @@ insert into dbo.Meal_EnvironmentSettings (ParamCode, ParamValue) values
     ('IsMultipleFoodPrice', 'False'), ('IsNeedWaiter', 'False'), ('IsConsignmentNotInsertSCM', 'False'),
     ('IsUseOpenTableDeposit', 'False'), ('PartPayPrint', 'False'), ('IsContainBarSerialNumber', 'False'),
     ('SerialNoReturnCount', '2'), ('SerialNoReturnType', 'Date'), ('DateFormat', 'YearMonthDay'), ('BillSerialNoConut', '4');
+
+-- The payment methods the checkout knows by their Id (NewCheckOut: 1 cash, 2 treat, 3 voucher,
+-- 4 charged to an account, 5 member card).
+insert into dbo.PaymentMethods (Id, PaymentMethodNo, PaymentMethodName) values
+    (1, '01', '现金'), (2, '02', '招待'), (3, '03', '代金券'), (4, '04', '挂账'), (5, '05', '会员卡');
+select setval(pg_get_serial_sequence('dbo.paymentmethods', 'id'), 5);

@@ -2159,8 +2159,8 @@ alter table dbo.Meal_OrderFoods add column if not exists SortFlag int not null d
 alter table dbo.Meal_OrderFoods add column if not exists SequenceNo int not null default 0;
 alter table dbo.Meal_OrderFoods add column if not exists Specification varchar(20) not null default '';
 alter table dbo.Meal_OrderFoods add column if not exists SpecificationNo varchar(10) not null default '0';
-alter table dbo.Meal_OrderFoods add column if not exists Comment varchar(200);
-alter table dbo.Meal_OrderFoods add column if not exists ReactOnId uuid;
+alter table dbo.Meal_OrderFoods add column if not exists Comment varchar(200) not null default '';
+alter table dbo.Meal_OrderFoods add column if not exists ReactOnId uuid not null default '00000000-0000-0000-0000-000000000000';
 alter table dbo.Meal_OrderFoods add column if not exists OrdererId uuid;
 alter table dbo.Meal_OrderFoods add column if not exists OperatorId uuid;
 alter table dbo.Meal_OrderFoods add column if not exists OrderDatetime timestamp not null default localtimestamp;
@@ -2202,6 +2202,7 @@ alter table dbo.Meal_PaymentList add column if not exists PayDateTime timestamp;
 alter table dbo.Meal_PaymentList add column if not exists OperatorId uuid;
 
 -- The printed kitchen line of each dish submitted at checkout.
+alter table dbo.Meal_FoodsPrintInfo alter column Id set default gen_random_uuid();
 alter table dbo.Meal_FoodsPrintInfo add column if not exists ArrangedTableId uuid;
 alter table dbo.Meal_FoodsPrintInfo add column if not exists DiningTableId uuid;
 alter table dbo.Meal_FoodsPrintInfo add column if not exists DiningTableNo varchar(20);
@@ -2328,8 +2329,7 @@ create table dbo.Meal_BalanceSerialNo (
 );
 
 create table dbo.Meal_BillRemarks (
-    Id uuid primary key,
-    BIllId uuid not null,
+    BIllId uuid primary key,
     BillRemark varchar(500)
 );
 
@@ -2347,7 +2347,7 @@ create table dbo.Meal_WhyClubPrice (
 create table dbo.Meal_OrderFoodProductionMethods (
     Id uuid primary key,
     OrderFoodId uuid not null,
-    OrderId uuid,
+    OrderId uuid not null,
     ProductionMethodName varchar(50) not null,
     Spell varchar(20),
     IncreaseTypes int not null default 0,
@@ -2403,7 +2403,7 @@ create table dbo.Meal_BillUseDeposit (
 -- Mobile-wallet payments (Alipay, WeChat, scan codes) of a table session: Status 0 created,
 -- 100 paid, negative failed.
 create table dbo.Meal_AliPayLogs (
-    Id uuid primary key default gen_random_uuid(),
+    Id serial primary key,
     ArrangedTableId uuid not null,
     BillId uuid,
     BillNo varchar(64) not null default '',
