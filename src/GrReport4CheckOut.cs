@@ -298,6 +298,12 @@ namespace Obneza.Meal
         GridppReport mReport = new GridppReportClass();
         HotelBaseInfoDataSet.PaymentMethodsDataTable mPaymentMethodsTable = new HotelBaseInfoDataSet.PaymentMethodsDataTable();
 
+        public GrReport4CheckOut()
+        {
+            mReport.Initialize += new _IGridppReportEvents_InitializeEventHandler(ReportInitialize);
+            mReport.FetchRecord += new _IGridppReportEvents_FetchRecordEventHandler(ReportFetchRecord);
+        }
+
         /// <summary>
         /// PayedList的数据集
         /// </summary>

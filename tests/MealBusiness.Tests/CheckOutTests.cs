@@ -391,6 +391,122 @@ namespace MealBusiness.Tests
         }
 
         /// <summary>
+        /// A table's bill of 88 settled with a member card (20), a sign-bill (10) and cash (58).
+        /// </summary>
+        private static Sitting SettledBill(out Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSet.V_ClubCardsRow card)
+        {
+            MealEnvironment.atCashierCounter = Counter();
+            int sign = Convert.ToInt32(Value("select Id from dbo.PaymentMethods where PaymentMethodName = '签单'")
+                ?? Value("insert into dbo.PaymentMethods (PaymentMethodNo, PaymentMethodName) values ('{0}', '签单') returning Id", "Q" + Tag()));
+            NewCheckOut checkout = Checkout();
+            Sitting s = Open(checkout);
+            Order(s, Food(s, "宫保鸡丁", 38m), 38m, 2);
+            Order(s, Food(s, "米饭", 3m), 3m, 4);
+            List<string> messages;
+            OpenBill(s, checkout, out messages);
+            Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSet.V_ClubCardsRow payer = Card(0, 30m);
+            card = payer;
+            checkout.ClubCardRow = payer;
+            Obneza.Meal.MealPromotionClass.AddAPayCard(payer);
+            checkout.CalcPayValue(Method(checkout, 5), 20m);
+            // The card's payment detail, as the card-payment dialog sets it.
+            Obneza.Meal.MealPromotionClass.UseClubCardsList.Cast<PromotionDataSet.UseClubCardsRow>().Single(c => c.ClubCardNo == payer.ClubCardNo).UseBalance = 20m;
+            checkout.CalcPayValue(Method(checkout, sign), 10m);
+            Settle(checkout);
+            return s;
+        }
+
+        [Fact]
+        public void ASettledBillReloadsForReprintAndKeepsItsRemark()
+        {
+            Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSet.V_ClubCardsRow card;
+            Sitting s = SettledBill(out card);
+            NewCheckOut reprint = Checkout();
+            reprint.GetPayedBillInfo(s.Bill);
+            Assert.False(reprint.IsHistoryBill);
+            Assert.True(reprint.BillRow.IsCheckedOut);
+            Assert.Equal(new[] { 88m, 88m, 0m }, new[] { reprint.VolumeOfConsumption, reprint.PaiedAmount, reprint.PayAmount });
+            Assert.Equal(new[] { "1:58.00", "5:20.00" }, reprint.PayedListDT.Cast<NewMealBusinessDataSet.PayedListRow>().Where(p => p.PaymentMethodId <= 5)
+                .Select(p => p.PaymentMethodId + ":" + p.PayAmount.ToString("0.00")));
+            Assert.Equal(card.ClubCardNo, reprint.PayedListDT.Cast<NewMealBusinessDataSet.PayedListRow>().Single(p => p.PaymentMethodId == 5).CardNo);
+            Assert.Equal(2, reprint.DispayOrderFoodsDT.Count);
+            Assert.Equal(10m, Convert.ToDecimal(Value("select Balance from dbo.ClubCards where ClubCardNo = '{0}'", card.ClubCardNo)));
+
+            Assert.Equal(string.Empty, reprint.BillRemark);
+            reprint.UpdateBillRemark(s.Bill, "发票已开");
+            reprint.UpdateBillRemark(s.Bill, "发票已开，抬头东方公司");
+            NewCheckOut again = Checkout();
+            again.GetPayedBillInfo(s.Bill);
+            Assert.Equal("发票已开，抬头东方公司", again.BillRemark);
+        }
+
+        [Fact]
+        public void TheWaiterAppSettlesATableFromItsPaymentText()
+        {
+            MealEnvironment.atCashierCounter = Counter();
+            foreach (string name in new[] { "微卡券", "微支付" })
+            {
+                Sql("insert into dbo.PaymentMethods (PaymentMethodNo, PaymentMethodName) select '{0}', '{1}' where not exists (select 1 from dbo.PaymentMethods where PaymentMethodName = '{1}')", "W" + Tag(), name);
+            }
+            NewCheckOut checkout = Checkout();
+            Sitting s = Open(checkout);
+            Order(s, Food(s, "宫保鸡丁", 38m), 38m, 2);
+            Order(s, Food(s, "米饭", 3m), 3m, 4);
+            MealEnvironment.IsUseJKCloud = true;
+            try
+            {
+                JKCloudClass jk = new JKCloudClass { PaymentMethodsDT = new PaymentMethod().GetPaymentMethods() };
+                jk.CheckJKSettings();
+                jk.JkPayBill(s.TableNo + ";21,30;22,50");
+                Assert.False(Convert.ToBoolean(Value("select IsCheckedOut from dbo.Meal_Bills where Id = '{0}'", s.Bill)));
+                jk.JkPayBill(s.TableNo + ";21,30;22,58;");
+            }
+            finally
+            {
+                MealEnvironment.IsUseJKCloud = false;
+            }
+            Assert.True(Convert.ToBoolean(Value("select IsCheckedOut from dbo.Meal_Bills where Id = '{0}'", s.Bill)));
+            DataTable paid = DBHelper.ExecuteQuery(string.Format("select m.PaymentMethodName, p.PayAmount from dbo.Meal_PaymentList p join dbo.PaymentMethods m on m.Id = p.PaymentMethodId "
+                + "where p.BillId = '{0}' and p.IsPayed order by p.PayAmount", s.Bill));
+            Assert.Equal(new[] { "微卡券:30.00", "微支付:58.00" }, paid.Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1]));
+        }
+
+        [Fact]
+        public void TheCheckoutBillFooterListsPaymentsChangeCardAndSignBillForEachPaperAndTheQRCodeReadsBack()
+        {
+            Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSet.V_ClubCardsRow card;
+            Sitting s = SettledBill(out card);
+            NewCheckOut reprint = Checkout();
+            reprint.GetPayedBillInfo(s.Bill);
+            Dictionary<string, string> payments = new Dictionary<string, string>();
+            foreach (string paper in new[] { "结账单58.grf", "结账单76.grf", "结账单120.grf" })
+            {
+                GrReport4CheckOut report = new GrReport4CheckOut
+                {
+                    PaymentMethodsTable = reprint.PaymentMethodsDT, DTTemporaryPayList = reprint.PayedListDT, OrderFoodDT = reprint.DispayOrderFoodsDT,
+                    UseClubCardsList = Obneza.Meal.MealPromotionClass.UseClubCardsList, IsPayOk = true, PrintType = "Pay", ReportLocalName = paper,
+                    BillNo = reprint.BillRow.No, BillId = s.Bill, Total = 88m, FoodDues = 0m, Receipts = 88m, FoodCharge = 100m, ZeroMoney = 42m,
+                    SignBillCustomer = "东方公司", SignBillPerson = "李四"
+                };
+                report.Report.LoadFromFile(paper);
+                report.Report.Print(false);
+                payments[paper] = report.Report.ParameterByName("付款明细").AsString;
+                Assert.Equal("收款:100.00  找零:42.00", report.Report.ParameterByName("现金找零").AsString);
+                Assert.Equal("卡号:" + card.ClubCardNo + " 余额:10.00\r\n积分:0.00", report.Report.ParameterByName("会员卡信息").AsString);
+                Assert.Equal(paper == "结账单120.grf" ? "签单客户:东方公司 签单人:__________" : "签单客户:东方公司 \r\n签单人:__________",
+                    report.Report.ParameterByName("签单消费").AsString);
+            }
+            Assert.Equal("现金:58.00  会员卡:20.00\r\n签单:10.00  ", payments["结账单58.grf"]);
+            Assert.Equal(payments["结账单58.grf"], payments["结账单76.grf"]);
+            Assert.Equal("现金:58.00  会员卡:20.00  签单:10.00  ", payments["结账单120.grf"]);
+
+            GrReport4CheckOut qr = new GrReport4CheckOut { AlipayString = "https://qr.alipay.example/bax0" + s.Bill.ToString("N") };
+            qr.CreateAlipayCode();
+            ZXing.Result read = new ZXing.BarcodeReader().Decode(qr.AlipayCode);
+            Assert.Equal(qr.AlipayString, read.Text);
+        }
+
+        /// <summary>
         /// A member card with that balance, of a new type giving the price of that type
         /// (CommonEnumerator.PriceType: 1 is the dish's Price2).
         /// </summary>

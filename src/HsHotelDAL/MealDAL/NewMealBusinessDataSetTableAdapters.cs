@@ -203,12 +203,12 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
     {
         public NewMealBusinessDataSet.PayedListDataTable GetData(Guid billId)
         {
-            return GetData<NewMealBusinessDataSet.PayedListDataTable>("select * from dbo.Meal_PaymentList where BillId = @p0 and IsPayed order by PayDateTime", billId);
+            return GetData<NewMealBusinessDataSet.PayedListDataTable>("select * from dbo.Meal_PaymentList where BillId = @p0 and IsPayed order by PayDateTime, PaymentMethodId", billId);
         }
 
         public NewMealBusinessDataSet.PayedListDataTable GetHistoryData(Guid billId)
         {
-            return GetData<NewMealBusinessDataSet.PayedListDataTable>("select * from dbo.Meal_History_PaymentList where BillId = @p0 and IsPayed order by PayDateTime", billId);
+            return GetData<NewMealBusinessDataSet.PayedListDataTable>("select * from dbo.Meal_History_PaymentList where BillId = @p0 and IsPayed order by PayDateTime, PaymentMethodId", billId);
         }
 
         public NewMealBusinessDataSet.PayedListDataTable GetPayedById(Guid id)
