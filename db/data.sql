@@ -26,5 +26,7 @@ insert into dbo.Meal_EnvironmentSettings (ParamCode, ParamValue) values
 -- The payment methods the checkout knows by their Id (NewCheckOut: 1 cash, 2 treat, 3 voucher,
 -- 4 charged to an account, 5 member card).
 insert into dbo.PaymentMethods (Id, PaymentMethodNo, PaymentMethodName) values
-    (1, '01', '现金'), (2, '02', '招待'), (3, '03', '代金券'), (4, '04', '挂账'), (5, '05', '会员卡');
+    (1, '91', '现金'), (2, '92', '招待'), (3, '93', '代金券'), (4, '94', '挂账'), (5, '95', '会员卡');
 select setval(pg_get_serial_sequence('dbo.paymentmethods', 'id'), 5);
+-- The wallet-payment gateway (MobilePayments, AliPayClass): the local stand-in server.
+insert into dbo.Meal_EnvironmentSettings (ParamCode, ParamValue) values ('ZHFBServerAddress', 'http://127.0.0.1:18765/zhfb/');

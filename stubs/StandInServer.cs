@@ -1,6 +1,7 @@
 // Stand-in for the outside web services the program calls: the member service (its signed XML
 // address and the JSON API of WshClass), the chat-app member cloud (WXMessage, the member lookup
-// and registration, the payment-status check, the bill and log uploads), the cloud ordering
+// and registration, the payment-status check, the bill and log uploads), the wallet-payment
+// gateway (ZHFBServerAddress: QR orders, paying by pay code, payment status), the cloud ordering
 // service (changed data, dish images, reservation replies; reached through the proxy setting of
 // the .config) and the ERP upload address. One HttpListener on 127.0.0.1, on the port of the URL
 // settings; it does the work of the called endpoints on its own store, kept in memory.
@@ -198,6 +199,10 @@ namespace Stubs
             if (parts.Length == 2 && parts[0] == "wsh")
             {
                 return MemberServiceJson(parts[1], JObject.Parse(request.Body));
+            }
+            if (parts.Length >= 2 && parts[0] == "zhfb")
+            {
+                return Gateway(string.Join("/", parts, 1, parts.Length - 1), JObject.Parse(request.Body));
             }
             if (parts.Length == 3 && parts[0] == "wsh")
             {
@@ -399,6 +404,33 @@ namespace Stubs
         private static string Json(int code, string message, JToken data)
         {
             return new JObject { ["errcode"] = code, ["errmsg"] = message, ["data"] = data }.ToString();
+        }
+
+        /// <summary>
+        /// The wallet-payment gateway (ZHFBServerAddress): a QR payment order, paying with the
+        /// buyer's pay code and asking how a payment stands. A payment is paid only once the
+        /// test's own call puts its order number in PaidBills; until then it waits for the buyer.
+        /// </summary>
+        private string Gateway(string action, JObject request)
+        {
+            string no = (string)request["out_trade_no"] ?? "";
+            decimal amount;
+            bool paid = PaidBills.TryGetValue(no, out amount);
+            switch (action)
+            {
+                case "precreate":
+                    return new JObject { ["qr_code"] = "https://qr.alipay.example/" + no, ["msg"] = "成功" }.ToString();
+                case "pay/alipay":
+                case "pay/wxpay":
+                    return new JObject { ["msg"] = paid ? "成功" : "等待用户输入支付密码" }.ToString();
+                case "query":
+                    return paid
+                        ? new JObject { ["status"] = 100, ["receipt_amount"] = amount, ["buyer_pay_amount"] = amount, ["point_amount"] = 0, ["seller_discount"] = 0,
+                            ["platform_discount"] = 0, ["buyer_code"] = (string)request["auth_code"] }.ToString()
+                        : new JObject { ["status"] = 0 }.ToString();
+                default:
+                    return null;
+            }
         }
 
         /// <summary>The payment-status check: details only for the bills set paid.</summary>

@@ -36,6 +36,16 @@ namespace MealBusiness.Tests
             return Guid.NewGuid().ToString("N").Substring(0, 6);
         }
 
+        private static readonly Random random = new Random();
+
+        /// <summary>
+        /// A payment method's number: digits, as the settings page counts on.
+        /// </summary>
+        private static string MethodNo()
+        {
+            return random.Next(1000, 9999).ToString();
+        }
+
         private static EmployeeDataSet.EmployeesRow Operator()
         {
             EmployeeDataSet.EmployeesRow employee = null;
@@ -55,11 +65,12 @@ namespace MealBusiness.Tests
 
         /// <summary>
         /// A checkout with its caches loaded and the payment methods read (as the checkout screen
-        /// does), the ordinary ("01") and set-meal ("06") orders there.
+        /// does), the ordinary ("01") and set-meal ("06") orders there, and no fraction dropped.
         /// </summary>
         private static NewCheckOut Checkout()
         {
             Operator();
+            MealEnvironment.OddmentSetting = EnumOddmentSetting.Remain;
             foreach (string no in new[] { "01", "06" })
             {
                 Sql("insert into dbo.CaptainsOrders (Id, CaptainsOrderNo, CaptainsOrderName) select '{0}', '{1}', '{2}' where not exists (select 1 from dbo.CaptainsOrders where CaptainsOrderNo = '{1}')",
@@ -365,7 +376,7 @@ namespace MealBusiness.Tests
 
                 // Part of another bill charged to a room: its line is written and the bill, all
                 // paid, then settles with nothing more to pay.
-                int room = Convert.ToInt32(Value("insert into dbo.PaymentMethods (PaymentMethodNo, PaymentMethodName) values ('{0}', '挂房账') returning Id", "H" + Tag()));
+                int room = Convert.ToInt32(Value("insert into dbo.PaymentMethods (PaymentMethodNo, PaymentMethodName) values ('{0}', '挂房账') returning Id", MethodNo()));
                 checkout = Checkout();
                 s = Open(checkout);
                 Order(s, Food(s, "宫保鸡丁", 38m), 38m, 2);
@@ -397,7 +408,7 @@ namespace MealBusiness.Tests
         {
             MealEnvironment.atCashierCounter = Counter();
             int sign = Convert.ToInt32(Value("select Id from dbo.PaymentMethods where PaymentMethodName = '签单'")
-                ?? Value("insert into dbo.PaymentMethods (PaymentMethodNo, PaymentMethodName) values ('{0}', '签单') returning Id", "Q" + Tag()));
+                ?? Value("insert into dbo.PaymentMethods (PaymentMethodNo, PaymentMethodName) values ('{0}', '签单') returning Id", MethodNo()));
             NewCheckOut checkout = Checkout();
             Sitting s = Open(checkout);
             Order(s, Food(s, "宫保鸡丁", 38m), 38m, 2);
@@ -446,7 +457,7 @@ namespace MealBusiness.Tests
             MealEnvironment.atCashierCounter = Counter();
             foreach (string name in new[] { "微卡券", "微支付" })
             {
-                Sql("insert into dbo.PaymentMethods (PaymentMethodNo, PaymentMethodName) select '{0}', '{1}' where not exists (select 1 from dbo.PaymentMethods where PaymentMethodName = '{1}')", "W" + Tag(), name);
+                Sql("insert into dbo.PaymentMethods (PaymentMethodNo, PaymentMethodName) select '{0}', '{1}' where not exists (select 1 from dbo.PaymentMethods where PaymentMethodName = '{1}')", MethodNo(), name);
             }
             NewCheckOut checkout = Checkout();
             Sitting s = Open(checkout);
@@ -504,6 +515,49 @@ namespace MealBusiness.Tests
             qr.CreateAlipayCode();
             ZXing.Result read = new ZXing.BarcodeReader().Decode(qr.AlipayCode);
             Assert.Equal(qr.AlipayString, read.Text);
+        }
+
+        [Fact]
+        public void AWalletPaymentWaitsForTheBuyerUntilTheGatewayHasItPaid()
+        {
+            Stubs.StandInServer server = MemberCloudTests.Server;
+            string address = HsHotelEnvironment.ZHFBServerAddress, merchant = HsHotelEnvironment.ZHFBCustomers;
+            HsHotelEnvironment.ZHFBServerAddress = new Uri(new Uri(MealEnvironment.WeixinCloudUrl), "zhfb/").ToString();
+            HsHotelEnvironment.ZHFBCustomers = "2088000000000001";
+            try
+            {
+                foreach (string name in new[] { "微信刷卡", "支付宝刷卡" })
+                {
+                    Sql("insert into dbo.PaymentMethods (PaymentMethodNo, PaymentMethodName) select '{0}', '{1}' where not exists (select 1 from dbo.PaymentMethods where PaymentMethodName = '{1}')", MethodNo(), name);
+                }
+                NewCheckOut checkout = Checkout();
+                Sitting s = Open(checkout);
+                Order(s, Food(s, "宫保鸡丁", 38m), 38m, 2);
+                List<string> messages;
+                OpenBill(s, checkout, out messages);
+
+                string no;
+                Assert.Equal(1, checkout.MobileCardPay("微信刷卡", 30m, "134567890123456789", out no));
+                NewMealBusinessDataSet.Meal_AliPayLogsRow payment = new Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters.Meal_AliPayLogsTableAdapter().GetDataByBillNo(no)[0];
+                string text;
+                Assert.Equal(0, checkout.CheckMobilePaymentStatus(payment, out text));
+                Assert.Equal("交易创建,等待顾客付款", text);
+                lock (server)
+                {
+                    server.PaidBills[no] = 30m;
+                }
+                Assert.Equal(100, checkout.CheckMobilePaymentStatus(payment, out text));
+                Assert.Equal("交易支付成功", text);
+                Assert.Equal(new object[] { 100, 30m }, DBHelper.ExecuteQuery(string.Format("select Status, ReceiptAmount from dbo.Meal_AliPayLogs where BillNo = '{0}'", no)).Rows[0].ItemArray);
+
+                // A QR order: the text of its code comes from the gateway.
+                Assert.StartsWith("https://qr.alipay.example/", checkout.CreatAliPayInfo("支付宝", 46m));
+            }
+            finally
+            {
+                HsHotelEnvironment.ZHFBServerAddress = address;
+                HsHotelEnvironment.ZHFBCustomers = merchant;
+            }
         }
 
         /// <summary>
