@@ -51,5 +51,14 @@ namespace Obneza.Meal
         {
             return new FoodTypesTableAdapter().GetDataByIsServing(isServing);
         }
+
+        /// <summary>
+        /// What a discount scheme sets a rate for: the dish types and the charge items (fw, fj,
+        /// zd, ct ...), these with their number and name as FoodTypeNo and FoodTypeName.
+        /// </summary>
+        public FoodDataSet.FoodTypesDataTable QueryDiscountType()
+        {
+            return new FoodTypesTableAdapter().GetDiscountTypes();
+        }
     }
 }
