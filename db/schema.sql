@@ -194,7 +194,7 @@ create table dbo.DiningLock (
 );
 
 create table dbo.Meal_TakeAwayPlatTypes (
-    Id uuid primary key,
+    Id int primary key,
     PlatTypeNo varchar(20) not null,
     PlatTypeName varchar(50) not null
 );
@@ -400,7 +400,7 @@ create table dbo.ProductionMethods (
     IncreaseTypes int not null default 0,
     ProcessCharge numeric(18, 2) not null default 0,
     Percentage numeric(18, 2) not null default 0,
-    QuantityIncrease boolean not null default false
+    QuantityIncrease int not null default 0
 );
 
 create table dbo.ProductionMethods4Food (
@@ -2113,3 +2113,343 @@ create table dbo.Meal_TerminalEmployee (
     TerminalNo varchar(50) primary key,
     EmployeeId uuid
 );
+
+-- The ordering engine (NewMealBusiness): the bill of a table, its slips, ordered dishes, set
+-- meals, cooking methods, table tastes, kitchen messages and print details, and what the
+-- handheld terminals and the takeaway-platform receiver book with it.
+alter table dbo.Production_Messages alter column FpMessage type text;
+alter table dbo.ProductionMethods add column if not exists Spell varchar(20) not null default '';
+alter table dbo.Tastes add column if not exists Spell varchar(20) not null default '';
+alter table dbo.AvoidCertainFoods add column if not exists Spell varchar(20) not null default '';
+-- Staff: Comment and IdentityCard carry the gift limits in memory (NewMealBusiness.IniMealBusiness);
+-- EmployeesExpand holds the staff card numbers.
+alter table dbo.Employees add column if not exists Comment varchar(200);
+alter table dbo.Employees add column if not exists IdentityCard varchar(50);
+create table if not exists dbo.EmployeesExpand (Id uuid primary key);
+alter table dbo.EmployeesExpand add column if not exists EmployeeCardNo varchar(50);
+-- Points a dish, a size or a set meal costs when taken for a member card's points.
+alter table dbo.Foods add column if not exists Scores int not null default 0;
+alter table dbo.FoodMultiSpecification add column if not exists Scores int not null default 0;
+alter table dbo.Suits add column if not exists SuitNameEng varchar(100);
+alter table dbo.Suits add column if not exists SuitNameOther varchar(100);
+alter table dbo.Suits add column if not exists Spell varchar(20) not null default '';
+alter table dbo.Suits add column if not exists Price4OneGuest numeric(18, 2) not null default 0;
+alter table dbo.Suits add column if not exists Price2 numeric(18, 2) not null default 0;
+alter table dbo.Suits add column if not exists Price3 numeric(18, 2) not null default 0;
+alter table dbo.Suits add column if not exists Price4 numeric(18, 2) not null default 0;
+alter table dbo.Suits add column if not exists Price5 numeric(18, 2) not null default 0;
+alter table dbo.Suits add column if not exists Description varchar(500);
+alter table dbo.Suits add column if not exists IsDisableDiscount boolean not null default false;
+alter table dbo.Suits add column if not exists IsNeedSubmit boolean not null default true;
+alter table dbo.Suits add column if not exists OnTouchScreen boolean not null default true;
+alter table dbo.Suits add column if not exists IsFixed boolean not null default false;
+alter table dbo.Suits add column if not exists FoodsTotal numeric(18, 2) not null default 0;
+alter table dbo.Suits add column if not exists MaxFoodsTotal numeric(18, 2) not null default 0;
+alter table dbo.Suits add column if not exists Scores int not null default 0;
+alter table dbo.Meal_TakeAwayPlatTypes add column if not exists TakeAwayPaltName varchar(50) not null default '';
+
+-- The bill: SaleType 10 and DiscountCategory 16 mark a takeaway platform's bill.
+alter table dbo.Meal_Bills add column if not exists SaleType int not null default 0;
+alter table dbo.Meal_Bills add column if not exists TakeAwayPlatTypeId int;
+alter table dbo.Meal_Bills add column if not exists PricePromotionDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists Charge4Room numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists ChargeLimit numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists ServiceCharge numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists OvertimePremium numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists IsInvoiced boolean not null default false;
+alter table dbo.Meal_Bills add column if not exists IsCloseOut boolean not null default false;
+alter table dbo.Meal_Bills add column if not exists PrintedTimes int not null default 0;
+alter table dbo.Meal_Bills add column if not exists IsOwnDrinks boolean not null default false;
+alter table dbo.Meal_Bills add column if not exists ConsumeValue numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists ConsumeDiscountValue numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists IsPartPay boolean not null default false;
+alter table dbo.Meal_Bills add column if not exists FoodClubDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists ConsumeClubDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists ScoreCompensateAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists ScoreExchangeFoodAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists InvoiceAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists SuitDisAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_Bills add column if not exists MealCompanyName varchar(100);
+alter table dbo.Meal_Bills add column if not exists MealCustomerName varchar(100);
+
+-- A table session: the bill's first session (PrimaryArrangedTableId = its own Id when not given)
+-- and the sessions of tables joined to it.
+alter table dbo.Meal_ArrangedTables add column if not exists PrimaryArrangedTableId uuid;
+alter table dbo.Meal_ArrangedTables add column if not exists No varchar(30);
+alter table dbo.Meal_ArrangedTables add column if not exists NumberOfChildren int not null default 0;
+alter table dbo.Meal_ArrangedTables add column if not exists WaiterId uuid;
+alter table dbo.Meal_ArrangedTables add column if not exists Comment varchar(200) not null default '';
+create or replace function dbo.ufnArrangedTablePrimary() returns trigger language plpgsql as $$
+begin
+    new.PrimaryArrangedTableId := coalesce(new.PrimaryArrangedTableId, new.Id);
+    return new;
+end $$;
+create trigger ArrangedTablePrimary before insert on dbo.Meal_ArrangedTables
+    for each row execute function dbo.ufnArrangedTablePrimary();
+
+-- An ordered dish as the bill shows it (name, price, quantity, state); CaptainsOrderId is its slip
+-- (Meal_CaptainsOrders), ReactOnId the dish a return row takes back.
+alter table dbo.Meal_OrderFoods add column if not exists SequenceNo int not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists FoodTypeName varchar(50) not null default '';
+alter table dbo.Meal_OrderFoods add column if not exists FoodNo varchar(20) not null default '';
+alter table dbo.Meal_OrderFoods add column if not exists FoodName varchar(100) not null default '';
+alter table dbo.Meal_OrderFoods add column if not exists Spell varchar(20) not null default '';
+alter table dbo.Meal_OrderFoods add column if not exists Specification varchar(20) not null default '';
+alter table dbo.Meal_OrderFoods add column if not exists SpecificationNo varchar(10) not null default '0';
+alter table dbo.Meal_OrderFoods add column if not exists ApplicablePriceSpec smallint not null default 1;
+alter table dbo.Meal_OrderFoods add column if not exists Commission numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists CountUnitQuantity numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists IsDeleted boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsReturnSale boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists ReturnReasonId int;
+alter table dbo.Meal_OrderFoods add column if not exists ApproverId uuid;
+alter table dbo.Meal_OrderFoods add column if not exists ReactOnId uuid;
+alter table dbo.Meal_OrderFoods add column if not exists Comment varchar(200) not null default '';
+alter table dbo.Meal_OrderFoods add column if not exists Discount numeric(18, 2) not null default 100;
+alter table dbo.Meal_OrderFoods add column if not exists IsSingleDiscount boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists Charge4Food numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists OrderDatetime timestamp not null default localtimestamp;
+alter table dbo.Meal_OrderFoods add column if not exists IsServing boolean not null default true;
+alter table dbo.Meal_OrderFoods add column if not exists SubmitDatetime timestamp;
+alter table dbo.Meal_OrderFoods add column if not exists IsPrinted boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsHurried boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsServed boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists OrdererId uuid;
+alter table dbo.Meal_OrderFoods add column if not exists OperatorId uuid;
+alter table dbo.Meal_OrderFoods add column if not exists ConsumptionRatio numeric(18, 4) not null default 1;
+alter table dbo.Meal_OrderFoods add column if not exists ClubPriceDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists IsScoreExchange boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsPromotion boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists PricePromotionDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists PricePromotionId uuid;
+alter table dbo.Meal_OrderFoods add column if not exists SuitPriceDis numeric(18, 4) not null default 0;
+alter table dbo.Meal_OrderFoods add column if not exists IsGroupBuyFood boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists IsGifts boolean not null default false;
+alter table dbo.Meal_OrderFoods add column if not exists GiftsId uuid;
+alter table dbo.Meal_OrderFoods add column if not exists IsSendKitChen boolean not null default true;
+
+-- A set meal ordered on a slip: its price type, discount and savings.
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists NumberOfGuests int not null default 1;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists PriceType smallint not null default 0;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists Discount numeric(18, 2) not null default 100;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists ClubPriceDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists IsScoreExchange boolean not null default false;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists IsPromotion boolean not null default false;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists PricePromotionDis numeric(18, 2) not null default 0;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists PricePromotionId uuid;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists IsGroupBuySuit boolean not null default false;
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists SuitPriceDis numeric(18, 4) not null default 0;
+
+-- The tastes and foods to avoid asked for the whole table.
+create table if not exists dbo.Meal_AvoidCertains (Id uuid primary key);
+alter table dbo.Meal_AvoidCertains add column if not exists ArrangedTableId uuid;
+alter table dbo.Meal_AvoidCertains add column if not exists AvoidCertainId int not null default 0;
+create table if not exists dbo.Meal_Tastes (Id uuid primary key);
+alter table dbo.Meal_Tastes add column if not exists ArrangedTableId uuid;
+alter table dbo.Meal_Tastes add column if not exists TasteId int not null default 0;
+
+-- The cooking methods, tastes (ItemType 1) and foods to avoid (2) asked for an ordered dish.
+create table if not exists dbo.Meal_OrderFoodProductionMethods (Id integer generated by default as identity primary key);
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists BillId uuid;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists OrderFoodId uuid;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists ProductionMethodId int not null default 0;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists ProductionNo varchar(20) not null default '';
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists ProductionMethodName varchar(50) not null default '';
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists Spell varchar(20) not null default '';
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists ProcessCharge numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists IncreaseTypes int not null default 0;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists QuantityIncrease int not null default 0;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists Percentage numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists ProductionQuantity numeric(18, 2) not null default 1;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists ProductionAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists DisplayNo int not null default 0;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists OrderDatetime timestamp;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists OrderId uuid;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists IsReturnSale boolean not null default false;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists IsBack boolean not null default false;
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists ItemType int not null default 0;
+
+-- Points exchanges: who exchanged, when, and the card's number.
+alter table dbo.Meal_ScoreExchangeFood add column if not exists OperatorId uuid;
+alter table dbo.Meal_ScoreExchangeFood add column if not exists OperatTime timestamp;
+alter table dbo.Meal_ScoreExchangeFood add column if not exists ClubCardNo varchar(50) not null default '';
+alter table dbo.Meal_ScoreExchangeFood add column if not exists StrComment varchar(200) not null default '';
+
+-- The operation log (OperateLog, and the ordering engine's log saved with each bill).
+create table if not exists dbo.OperateLogs (Id uuid primary key default gen_random_uuid());
+alter table dbo.OperateLogs add column if not exists OperateDatetime timestamp not null default localtimestamp;
+alter table dbo.OperateLogs add column if not exists OperateModule varchar(50) not null default '';
+alter table dbo.OperateLogs add column if not exists Operator varchar(20) not null default '';
+alter table dbo.OperateLogs add column if not exists ClientComputer varchar(100) not null default '';
+alter table dbo.OperateLogs add column if not exists ClientIP varchar(50) not null default '';
+alter table dbo.OperateLogs add column if not exists Tag varchar(50) not null default '';
+alter table dbo.OperateLogs add column if not exists Thread varchar(50) not null default '';
+alter table dbo.OperateLogs add column if not exists OperateLevel varchar(10) not null default '';
+alter table dbo.OperateLogs add column if not exists Description text not null default '';
+
+-- What the kitchen slip of a submitted dish prints.
+alter table dbo.Meal_FoodsPrintInfo alter column Id set default gen_random_uuid();
+alter table dbo.Meal_FoodsPrintInfo add column if not exists FoodTypeId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists FoodTypeNo varchar(20) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists FoodTypeName varchar(50) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists FoodId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists FoodNo varchar(20) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists FoodName varchar(100) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Specification varchar(20) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Price numeric(18, 2) not null default 0;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Quantity numeric(18, 2) not null default 0;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists OrderFoodCategory smallint not null default 1;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists IsServing boolean not null default true;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists IsHurried boolean not null default false;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists IsServed boolean not null default false;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists IsReturnSale boolean not null default false;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists OrdererId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists OrdererNo varchar(20) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists OrdererName varchar(50) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists ProductMethods4Food varchar(200) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists AvoidCertains4Food varchar(200) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Tastes4Food varchar(200) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Comment4Food varchar(500) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists AvoidCertains4Table varchar(200) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Tastes4Table varchar(200) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists Comment4Table varchar(100) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists ArrangedTableId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists NumberOfPerson int not null default 0;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists DiningTableId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists DiningTableNo varchar(20) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists DiningTableName varchar(50) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists MealCaptainsOrderId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists CaptainsOrderId uuid;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists CaptainsOrderName varchar(50) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists JobIdentity varchar(100) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists JobStatus varchar(100) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists IsTransferred boolean not null default false;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists IsCompleted boolean not null default false;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists OrderFormId int not null default 0;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists PrintedPageNumber int not null default 0;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists PageNumber int not null default 0;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists ReceivedTime timestamp;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists transfertime timestamp;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists CompletedTime timestamp;
+alter table dbo.Meal_FoodsPrintInfo add column if not exists ReceivedJobPrinter varchar(100) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists ExecuteJobPrinter varchar(100) not null default '';
+alter table dbo.Meal_FoodsPrintInfo add column if not exists SerialNo varchar(50) not null default '';
+
+-- The chat-app payment serial number of a table session.
+create table if not exists dbo.Meal_SerialNo (Id uuid primary key default gen_random_uuid());
+alter table dbo.Meal_SerialNo add column if not exists ArrangedTableId uuid;
+alter table dbo.Meal_SerialNo add column if not exists SerialNo varchar(50) not null default '';
+
+-- Group-buy coupons used for set meals.
+create table if not exists dbo.Meal_UseGroupBuyCoupons (Id uuid primary key);
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists CaptainsOrders4SuitId uuid;
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists GroupBuyId uuid;
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists No varchar(20) not null default '';
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists GroupBuyingName varchar(100) not null default '';
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists PlatFormsName varchar(50) not null default '';
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists ItemType int not null default 0;
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists CouponValue numeric(18, 2) not null default 0;
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists BalanceAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists CouponQuantity int not null default 1;
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists CouponCode varchar(50) not null default '';
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists OperateDatetime timestamp;
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists OperatorId uuid;
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists IsSelfSign boolean not null default false;
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists IsReturnSale boolean not null default false;
+alter table dbo.Meal_UseGroupBuyCoupons add column if not exists IsCheckedout boolean not null default false;
+
+-- Mobile payments of a bill (chat app, Alipay, takeaway platforms); Status 100: paid.
+create table if not exists dbo.Meal_AliPayLogs (Id uuid primary key default gen_random_uuid());
+alter table dbo.Meal_AliPayLogs add column if not exists ArrangedTableId uuid;
+alter table dbo.Meal_AliPayLogs add column if not exists BillId uuid;
+alter table dbo.Meal_AliPayLogs add column if not exists BillNo varchar(100) not null default '';
+alter table dbo.Meal_AliPayLogs add column if not exists AliPayDateTime timestamp;
+alter table dbo.Meal_AliPayLogs add column if not exists PayAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_AliPayLogs add column if not exists PayText varchar(500) not null default '';
+alter table dbo.Meal_AliPayLogs add column if not exists Status int not null default 0;
+alter table dbo.Meal_AliPayLogs add column if not exists OperatorId uuid;
+alter table dbo.Meal_AliPayLogs add column if not exists OperateDatetime timestamp;
+alter table dbo.Meal_AliPayLogs add column if not exists DiningTableId uuid;
+alter table dbo.Meal_AliPayLogs add column if not exists DiningTableNo varchar(20) not null default '';
+alter table dbo.Meal_AliPayLogs add column if not exists DiningTableName varchar(50) not null default '';
+alter table dbo.Meal_AliPayLogs add column if not exists ArrangedDateTime timestamp;
+alter table dbo.Meal_AliPayLogs add column if not exists VolumeOfConsumption numeric(18, 2) not null default 0;
+alter table dbo.Meal_AliPayLogs add column if not exists SerialNo varchar(50) not null default '';
+alter table dbo.Meal_AliPayLogs add column if not exists MealBillNo varchar(50) not null default '';
+alter table dbo.Meal_AliPayLogs add column if not exists IsPhonePay boolean not null default false;
+alter table dbo.Meal_AliPayLogs add column if not exists WaiterId uuid;
+alter table dbo.Meal_AliPayLogs add column if not exists PayType varchar(20) not null default '';
+alter table dbo.Meal_AliPayLogs add column if not exists PaymentMethodId int not null default 0;
+alter table dbo.Meal_AliPayLogs add column if not exists ReceiptAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_AliPayLogs add column if not exists BuyerPayAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_AliPayLogs add column if not exists PointAmount numeric(18, 2) not null default 0;
+alter table dbo.Meal_AliPayLogs add column if not exists SellerDiscount numeric(18, 2) not null default 0;
+alter table dbo.Meal_AliPayLogs add column if not exists PlatformDiscount numeric(18, 2) not null default 0;
+alter table dbo.Meal_AliPayLogs add column if not exists TelCreateNo varchar(50) not null default '';
+
+-- A takeaway platform's payments, member-card payments and order ids, saved with its bill.
+alter table dbo.Meal_PaymentList add column if not exists OperatorId uuid;
+alter table dbo.Meal_PaymentList add column if not exists PayDateTime timestamp;
+alter table dbo.Meal_PaymentList add column if not exists CardNo varchar(50) not null default '';
+alter table dbo.Meal_PaymentList add column if not exists IsPayed boolean not null default true;
+alter table dbo.Meal_PaymentList add column if not exists ArrangedTableId uuid;
+alter table dbo.Meal_WhyCardPayMents add column if not exists OperatorId uuid;
+alter table dbo.Meal_WhyUseCoupons add column if not exists WhyPayNo varchar(50);
+create table if not exists dbo.Meal_MobileOrederIdList (Id uuid primary key default gen_random_uuid());
+alter table dbo.Meal_MobileOrederIdList add column if not exists ArrangedTableId uuid;
+alter table dbo.Meal_MobileOrederIdList add column if not exists OrderId varchar(100) not null default '';
+
+-- The kitchen's list of submitted dishes (KitchenFoods): SaveBill adds the dishes it submits and
+-- counts their returns (ReturnQuantity).
+create table if not exists dbo.KitchenFoods (Id uuid primary key);
+alter table dbo.KitchenFoods add column if not exists OrderFoodId uuid;
+alter table dbo.KitchenFoods add column if not exists FoodId uuid;
+alter table dbo.KitchenFoods add column if not exists ArrangeTableId uuid;
+alter table dbo.KitchenFoods add column if not exists ArrangeDatetime timestamp;
+alter table dbo.KitchenFoods add column if not exists DiningTableId uuid;
+alter table dbo.KitchenFoods add column if not exists DiningTableNo varchar(20) not null default '';
+alter table dbo.KitchenFoods add column if not exists DiningTableName varchar(50) not null default '';
+alter table dbo.KitchenFoods add column if not exists OrderQuantity numeric(18, 2) not null default 0;
+alter table dbo.KitchenFoods add column if not exists ReturnQuantity numeric(18, 2) not null default 0;
+alter table dbo.KitchenFoods add column if not exists KitQuantity numeric(18, 2) not null default 0;
+alter table dbo.KitchenFoods add column if not exists IsComplete boolean not null default false;
+alter table dbo.KitchenFoods add column if not exists IsHurried boolean not null default false;
+alter table dbo.KitchenFoods add column if not exists BusinessDate date;
+alter table dbo.KitchenFoods add column if not exists BusinessHourId int;
+
+-- The limits an employee holds (EmployeeActions by the action's ControlName).
+create view dbo.Empowerment_Actions as
+select e.EmployeeNo, e.ActionId, a.ControlName, a.ActionName, e.Comment
+from dbo.EmployeeActions e join dbo.Actions a on a.Id = e.ActionId;
+
+-- The dishes given free (OrderFoodCategory 2), with their bill, table and approver.
+create view dbo.V_GratisOrderFoods as
+select o.Id, b.Id as BillId, b.No as BillNo, b.BusinessDate, t.DiningTableNo, t.DiningTableName, o.FoodNo, o.FoodName,
+       o.Quantity, o.Price, o.Dues4Food, coalesce(ap.EmployeeNo, '') as ApproverNo, coalesce(ap.EmployeeName, '') as ApproverName,
+       coalesce(od.EmployeeNo, '') as OrdererNo, coalesce(od.EmployeeName, '') as OrdererName
+from dbo.Meal_OrderFoods o
+join dbo.Meal_CaptainsOrders c on c.Id = o.CaptainsOrderId
+join dbo.Meal_ArrangedTables a on a.Id = c.ArrangedTableId
+join dbo.Meal_Bills b on b.Id = a.BillId
+left join dbo.DiningTables t on t.Id = a.DiningTableId
+left join dbo.Employees ap on ap.Id = o.ApproverId
+left join dbo.Employees od on od.Id = o.OrdererId
+where o.OrderFoodCategory = 2;
+
+-- A member card with its customer and company (for a chat-app order's bill).
+create view dbo.ClubCardInfo as
+select c.Id as ClubCardId, c.ClubCardNo, c.ClubCardTypeId, cu.Id as CustomerId, cu.CustomerName, co.Id as CompanyId, co.CompanyName
+from dbo.ClubCards c
+left join dbo.Customers cu on cu.Id = c.OwnerId
+left join dbo.Companies co on co.Id = cu.CompanyId;
+
+create or replace view dbo.V_ClubCards as
+select c.Id as ClubCardId, c.ClubCardNo, c.ClubCardTypeId, c.OwnerId, c.Balance, c.Score, t.IsSaving, t.IsScore, c.Status, c.ValidDate,
+       (select cu.CustomerName from dbo.Customers cu where cu.Id = c.OwnerId) as CustomerName
+from dbo.ClubCards c join dbo.ClubCardTypes t on t.Id = c.ClubCardTypeId;
+
+-- A cost card's cost: the dish's cost price (FoodsExpandAttribute).
+create or replace view dbo.V_FoodsCostCarts as
+select c.Id, c.FoodId, f.FoodNo, f.FoodName, f.Specification, c.appoint, c.QualityStandards, c.Step, c.BusinessType,
+       coalesce((select x.CostPrice from dbo.FoodsExpandAttribute x where x.FoodId = c.FoodId limit 1), 0) as FoodsCostCart
+from dbo.FoodsCostCarts c join dbo.Foods f on f.Id = c.FoodId;

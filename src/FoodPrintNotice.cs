@@ -23,11 +23,34 @@ namespace Obneza.Meal
         public bool IsTransferred { get; set; }
 
         /// <summary>
+        /// The takeaway platform of the order (Meal_TakeAwayPlatTypes.Id), 0 for a table's order.
+        /// </summary>
+        public int PlatTypeId { get; set; }
+
+        /// <summary>
+        /// A platform order's name and the kitchen slip's extra title and comment lines.
+        /// </summary>
+        public string TakeAwayPlatBillName { get; set; }
+
+        public string AddTitleString { get; set; }
+
+        public string AddCommentString { get; set; }
+
+        /// <summary>
         /// The ordered dishes (Meal_OrderFoods ids) the notice is about.
         /// </summary>
         public List<Guid> Ids
         {
             get { return ids; }
+        }
+
+        /// <summary>
+        /// The notice as the text kept in Production_Messages.FpMessage for the print server
+        /// (JSON).
+        /// </summary>
+        public string GetSerializeMessage()
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(this);
         }
 
         public void sendMsg()

@@ -154,7 +154,7 @@ namespace Obneza.Meal
             {
                 if (Array.IndexOf(new[] { "克", "两", "斤", "千克" }, food.Specification) >= 0)
                 {
-                    return new NewMealBusinessDataSet.FoodsDataTable().AddFoodsRow(food.FoodName, food.Price, food.Specification);
+                    return new Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters.FoodsTableAdapter().GetAfood(food.Id)[0];
                 }
             }
             return null;

@@ -624,5 +624,208 @@ namespace Obneza.Meal
             get { return GetEnumValue<EnumOrderFoodControls>("OrderFoodControls"); }
             set { SetParamValue("OrderFoodControls", value.ToString()); }
         }
+
+        /// <summary>
+        /// Fast-food mode: dishes are paid as they are ordered.
+        /// </summary>
+        public static bool IsFastFood
+        {
+            get { return GetParamValue("IsFastFood") == bool.TrueString; }
+            set { SetParamValue("IsFastFood", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Unsubmitted dishes may not stay on a table that is closed (NewMealBusiness.SaveBill asks to delete them).
+        /// </summary>
+        public static bool IsSaveFoodsMustSubmit
+        {
+            get { return GetParamValue("IsSaveFoodsMustSubmit") == bool.TrueString; }
+            set { SetParamValue("IsSaveFoodsMustSubmit", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The handheld terminal checks bills out as well as ordering.
+        /// </summary>
+        public static bool CheckOutByPDA
+        {
+            get { return GetParamValue("CheckOutByPDA") == bool.TrueString; }
+            set { SetParamValue("CheckOutByPDA", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The menu of a cashier counter is only the dish types linked to it.
+        /// </summary>
+        public static bool IsCashierCounter4FoodTypes
+        {
+            get { return GetParamValue("IsCashierCounter4FoodTypes") == bool.TrueString; }
+            set { SetParamValue("IsCashierCounter4FoodTypes", value.ToString()); }
+        }
+
+        /// <summary>
+        /// A set meal's dishes multiply with the number of sets ordered, whatever their details say.
+        /// </summary>
+        public static bool IsAddFoodQtyBySuitQty
+        {
+            get { return GetParamValue("IsAddFoodQtyBySuitQty") == bool.TrueString; }
+            set { SetParamValue("IsAddFoodQtyBySuitQty", value.ToString()); }
+        }
+
+        /// <summary>
+        /// A set meal's dishes keep their own price and the set's saving is kept as SuitPriceDis.
+        /// </summary>
+        public static bool IsUseSuitDeal
+        {
+            get { return GetParamValue("IsUseSuitDeal") == bool.TrueString; }
+            set { SetParamValue("IsUseSuitDeal", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Dishes ordered on a member card's bill may not exceed the card's balance (less CardCost).
+        /// </summary>
+        public static bool IsFoodDuesLimitCardMoney
+        {
+            get { return GetParamValue("IsFoodDuesLimitCardMoney") == bool.TrueString; }
+            set { SetParamValue("IsFoodDuesLimitCardMoney", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Opening a table orders the dishes of Meal_OpenTableRequiredFoods.
+        /// </summary>
+        public static bool IsOpenTableRequiredFoods
+        {
+            get { return GetParamValue("IsOpenTableRequiredFoods") == bool.TrueString; }
+            set { SetParamValue("IsOpenTableRequiredFoods", value.ToString()); }
+        }
+
+        /// <summary>
+        /// On the handheld terminal a set meal's quantity is taken from its zero-priced dish.
+        /// </summary>
+        public static bool IsPdaSuitQuantity
+        {
+            get { return GetParamValue("IsPdaSuitQuantity") == bool.TrueString; }
+            set { SetParamValue("IsPdaSuitQuantity", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Kitchen slips print a set meal's dishes under their own names (no "(套)" mark).
+        /// </summary>
+        public static bool PrintSuitNameForBills
+        {
+            get { return GetParamValue("PrintSuitNameForBills") == bool.TrueString; }
+            set { SetParamValue("PrintSuitNameForBills", value.ToString()); }
+        }
+
+        /// <summary>
+        /// A table's chat-app order paid in full closes its bill.
+        /// </summary>
+        public static bool GoodEsayOrderTSAutoCloseBill
+        {
+            get { return GetParamValue("GoodEsayOrderTSAutoCloseBill") == bool.TrueString; }
+            set { SetParamValue("GoodEsayOrderTSAutoCloseBill", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The table (its Id) that takeaway-platform orders are booked on.
+        /// </summary>
+        public static string TakeAwayDiningTableId
+        {
+            get { return GetParamValue("TakeAwayDiningTableId"); }
+            set { SetParamValue("TakeAwayDiningTableId", value); }
+        }
+
+        /// <summary>
+        /// The dish (its Id) a platform order's unknown dish is booked as.
+        /// </summary>
+        public static string TakeAwayTmpFoodId
+        {
+            get { return GetParamValue("TakeAwayTmpFoodId"); }
+            set { SetParamValue("TakeAwayTmpFoodId", value); }
+        }
+
+        /// <summary>
+        /// The dishes (their Ids) a platform order's packing and delivery fees are booked as.
+        /// </summary>
+        public static string Pack4FoodId
+        {
+            get { return GetParamValue("Pack4FoodId"); }
+            set { SetParamValue("Pack4FoodId", value); }
+        }
+
+
+        public static string Delivery4FoodId
+        {
+            get { return GetParamValue("Delivery4FoodId"); }
+            set { SetParamValue("Delivery4FoodId", value); }
+        }
+
+        /// <summary>
+        /// The customer code of this installation (a forced table unlock skips the network check for "MJFD").
+        /// </summary>
+        public static string SpecialCustomer
+        {
+            get { return GetParamValue("SpecialCustomer"); }
+            set { SetParamValue("SpecialCustomer", value); }
+        }
+
+        /// <summary>
+        /// The part of a member card's balance that dishes may not use (IsFoodDuesLimitCardMoney).
+        /// </summary>
+        public static decimal CardCost
+        {
+            get { return GetDecimalValue("CardCost"); }
+            set { SetParamValue("CardCost", value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
+        }
+
+        /// <summary>
+        /// The first and last day of the business date's month (the period of monthly limits).
+        /// </summary>
+        public static DateTime StartMonth
+        {
+            get { return new DateTime(BusinessDate.Year, BusinessDate.Month, 1); }
+        }
+
+        public static DateTime EndMonth
+        {
+            get { return StartMonth.AddMonths(1).AddDays(-1); }
+        }
+
+        private static bool isCashierCounterFound;
+
+        private static AreasManageDataSet.CashierCountersRow cashierCounter;
+
+        /// <summary>
+        /// The cashier counter this computer is (found by its IP addresses); null when none is.
+        /// </summary>
+        public static AreasManageDataSet.CashierCountersRow atCashierCounter
+        {
+            get
+            {
+                if (!isCashierCounterFound)
+                {
+                    System.Collections.Generic.List<string> addresses = new System.Collections.Generic.List<string>();
+                    foreach (System.Net.IPAddress address in Obneza.Common.HsHotelEnvironment.ClientMachine.AddressList)
+                    {
+                        addresses.Add(address.ToString());
+                    }
+                    cashierCounter = new CashierCounter().GetCashierCounter(addresses.ToArray());
+                    isCashierCounterFound = true;
+                }
+                return cashierCounter;
+            }
+            set
+            {
+                cashierCounter = value;
+                isCashierCounterFound = true;
+            }
+        }
+
+        /// <summary>
+        /// The business date and period a moment falls in.
+        /// </summary>
+        public static void GetADatetimeBusinessDateAndHours(DateTime moment, out DateTime businessDate, out MealBusinessBaseInfoDataSet.BussinessHoursRow businessHour)
+        {
+            businessDate = moment;
+            new BusinessHours().GetBusinessDateAndHours(ref businessDate, out businessHour);
+        }
     }
 }

@@ -5,10 +5,7 @@ using Obneza.Generic;
 using Obneza.HsHotelDAL.CommonActionDataSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.MealDAL.AreasManageDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.BaseInfoManageDataSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters;
-using Obneza.MealBLLDataAccess;
-using Obneza.MealIDAL;
 
 namespace Obneza.Meal
 {

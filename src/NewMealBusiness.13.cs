@@ -14,7 +14,7 @@ namespace Obneza.Meal
     /// <summary>
     /// 餐饮业务逻辑
     /// </summary>
-    public class NewMealBusiness
+    public partial class NewMealBusiness
     {
         #region 表适配器
         /// <summary>

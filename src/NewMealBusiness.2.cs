@@ -7,15 +7,7 @@ using Obneza.Common;
 using Obneza.Generic;
 using Microsoft.Reporting.WinForms;
 using Obneza.HsHotelDAL;
-using Obneza.HsHotelDAL.EmpowermentDAL;
-using Obneza.HsHotelDAL.CommonDAL;
 using Obneza.HsHotelDAL.MealDAL;
-using Obneza.HsHotelDAL.VIPCardDAL;
-using Obneza.HsHotelBLL.CommonBLL;
-using Obneza.HsHotelBLL.EmpowermentBLL;
-using Obneza.HsHotelBLL.MealBLL;
-using Obneza.HsHotelBLL.HotelUserBLL;
-using Obneza.HsHotelBLL.HotelInventoryBLL;
 using OrderFoodsRow = Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.OrderFoodsRow;
 using OrderFoodsDataTable = Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.OrderFoodsDataTable;
 using FoodsDataTable = Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.FoodsDataTable;
@@ -187,7 +179,7 @@ namespace Obneza.Meal
                     isDel = HshotelMessage.DeleteQueryMessage("菜例 " + foodNames + "已经在基本信息中被删除，本台位也需要删除这些菜例，是否继续？");
                     if (isDel)
                     {
-                        MealKitchenDataSetTableAdapters.KitchenFoodsTableAdapter kitOfTa = new Obneza.HsHotelDAL.MealDAL.MealKitchenDataSetTableAdapters.KitchenFoodsTableAdapter();
+                        HsHotelDAL.MealDAL.MealKitchenDataSetTableAdapters.KitchenFoodsTableAdapter kitOfTa = new Obneza.HsHotelDAL.MealDAL.MealKitchenDataSetTableAdapters.KitchenFoodsTableAdapter();
                         try
                         {
                             foreach (Guid ofID in notExitFoodIds)

@@ -6,18 +6,13 @@ using System.Messaging;
 
 using Obneza.Common;
 using Obneza.HsHotelDAL;
-using Obneza.HsHotelDAL.MealBLLDataAccess;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.MealIDAL;
-using Obneza.HsHotelDAL.CommonBLLDataAccess;
-using CommonBLL.BLL;
-using EmpowermentBLL.BLL;
 using Obneza.Generic;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
 
-using Obneza.Meal.ENUM;
 
 
 namespace Obneza.Meal
@@ -723,7 +718,7 @@ namespace Obneza.Meal
                         decimal mUsedAmount = 0;
                         if (mRestAmount > 0)
                         {
-                            DS4LocalReportTableAdapters.V_GratisOrderFoodsTableAdapter tagratAdapter = new Obneza.HsHotelDAL.MealDAL.DS4LocalReportTableAdapters.V_GratisOrderFoodsTableAdapter();
+                            HsHotelDAL.MealDAL.DS4LocalReportTableAdapters.V_GratisOrderFoodsTableAdapter tagratAdapter = new Obneza.HsHotelDAL.MealDAL.DS4LocalReportTableAdapters.V_GratisOrderFoodsTableAdapter();
                             // The amount already given this month is the sum of Dues4Food over
                             // this approver's gratis rows in the month range. Example: a limit of
                             // 500, 460 already given and a 50.00 dish means 510 > 500, so the gift

@@ -3,33 +3,11 @@ using System.Windows.Forms;
 using Obneza.Common;
 using Obneza.Generic;
 using Obneza.HsHotelDAL.MealDAL;
-using Obneza.HsHotelDAL.HsHotelDAL;
-using Obneza.Meal.HsHotelDAL;
-using Obneza.HsHotelDAL.CommonDAL;
-using Obneza.HsHotelDAL.HotelDAL;
 using System.Data;
-using Obneza.Meal.MealDAL.MealDxfTableAdapters;
-using Obneza.Meal.MealDAL;
-using Obneza.HsHotelDAL.EmpowermentDAL;
 using System.Messaging;
-using Obneza.Common.HsHotelDAL.CommonDAL.HsPermissionRemote;
 using Obneza.HsHotelDAL;
-using com.ddbuy.data;
-using Obneza.Meal.HotelDAL;
-using Obneza.Meal.HsHotelDAL.Obneza.Meal.HsHotelDAL;
-using Obneza.Meal.HsHotelDAL.Obneza.Meal.HotelDAL;
-using Obneza.HsHotelDAL.HotelDAL;
-using Obneza.Meal.Common.BLL;
-using Obneza.HsHotelDAL.CRM;
-using com.ddbuy.util.json;
 using Obneza.Meal;
-using Obneza.HsHotelDAL.CommonIDAL;
-using StockBLL;
-using MealIDAL;
-using DataWindow.Remote;
-using Obneza.Meal.HsHotelDAL.StockBLL;
 using System.ServiceProcess;
-using Obneza.Meal.StockDAL.StockDxfTableAdapters;
 namespace Obneza.Meal
 
 {

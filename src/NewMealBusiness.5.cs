@@ -6,17 +6,6 @@ using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
 using System.Transactions;
 using Obneza.HsHotelDAL;
-using Obneza.HsHotelDAL.MealDAL.DataSetInfoTrace;
-using Obneza.HsHotelDAL.MealDAL.DataSetInfoTraceTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.AccountsInfoDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.LoseReportsListDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.CardManageDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.CAManageDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.PrintManageDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.DiscountManageDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.TableStateDefineDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.TableMgrDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.IncomeDataSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL.FoodsCostCartsDataSetTableAdapters;
 
 namespace Obneza.Meal

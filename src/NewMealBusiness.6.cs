@@ -6,7 +6,6 @@ using Obneza.Generic;
 using Obneza.Common;
 using Obneza.Meal;
 using Obneza.HsHotelDAL;
-using Obneza.HsHotelDAL.SystemSetDAL;
 using Obneza.HsHotelDAL.MealDAL;
 namespace Obneza.Meal
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 using Obneza.Generic;
 using Obneza.Common;
-using Obneza.IDAL.Common;
 
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
 using Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
-using Obneza.Meal.Bll;
 using Obneza.HsHotelDAL;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.Common;

@@ -1,51 +1,19 @@
 using System;
 using Obneza.HsHotelDAL.MealDAL;
+using MealDAL = Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL;
-using Obneza.DataWindow;
 
 using Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
-using Obneza.Meal.POS;
 using Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters;
 using System.Data;
 using System.Text.RegularExpressions;
 using Obneza.Common;
-using Obneza.Meal.Utilities;
 using System.Windows.Forms;
 
 namespace Obneza.Meal
 {
     public partial class NewMealBusiness
     {
-        private MealDAL.MealBusinessBaseInfoDataSet.CaptainsOrdersRow mOrderCaptainRow = null;
-        public MealDAL.MealBusinessBaseInfoDataSet.TastesDataTable mTasteTable = null;
-        public MealDAL.MealBusinessBaseInfoDataSet.AvoidCertainFoodsDataTable mAvoidTable = null;
-        private FoodDataSet.ProductionMethodsDataTable mProductionMethodsDT;
-        private MealBusinessBaseInfoDataSet.ReturnSalesDataTable mReturnSalesTable;
-        public EmployeeDataSet.EmployeesRow mOrderEmRow = null;
-        public MealDAL.NewMealBusinessDataSet.Meal_ArrangedTablesRow mPrimaryArr = null;
-        public AreasManageDataSet.DiningTablesRow tableRow = null;
-
-        private bool isReturnSuit = false;//表示正在退套餐
-
-        private MealDAL.NewMealBusinessDataSet.FoodsDataTable foodDT;
-        public EmployeeDataSet.EmployeesDataTable emDT;
-        private MealBusiness mealbusiness;
-        private MealDAL.NewMealBusinessDataSet.Meal_Meal_CaptainsOrdersDataTable capDT;
-        private MealDAL.NewMealBusinessDataSet.Meal_Meal_CaptainsOrders4SuitsDataTable cap4suitDT;
-        private MealDAL.NewMealBusinessDataSet.OrderFoodsDataTable orderFoodsDT;
-        private MealDAL.NewMealBusinessDataSet.OrderFoodsDataTable dispayOrderFoodsDT;
-        private MealDAL.NewMealBusinessDataSet.Meal_AvoidCertainsDataTable avoidDT;
-        private MealDAL.NewMealBusinessDataSet.Meal_TastesDataTable tastDT;
-        private MealDAL.NewMealBusinessDataSet.Meal_OrderFoodProductionMethodsDataTable ofProductionDT;
-        private MealDAL.NewMealBusinessDataSet.Meal_FoodsPrintInfoDataTable mFoodsPrintDT;
-        public MealDAL.NewMealBusinessDataSet.Meal_OrderFoodProductionMethodsDataTable OneFoodProductionDT { get; set; }
-
-        private Guid mOrderCaptionId = Guid.Empty;
-        private string mTableTastString;
-        private string mTableAvoidString;
-        private EmployeeDataSet.EmployeesRow mOperRow = null;
-        private string mSerialno;
-        private string mTableComment;
 
 
         #region 菜单打印

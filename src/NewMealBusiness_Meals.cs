@@ -8,12 +8,7 @@ using Obneza.HsHotelDAL;
 using System.Transactions;
 using Obneza.Generic;
 using Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters;
-using Obneza.Common.Meal;
 using Obneza.Common;
-using Obneza.Meal.CommonClasses;
-using Obneza.HsHotelDAL.MealDAL.MealTableDataSetTableAdapters;
-using Obneza.Common.SalesChannel;
-using Obneza.Common.CRM;
 using Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
 
 namespace Obneza.Meal

@@ -22,6 +22,10 @@ namespace Obneza.Meal
                     return;
                 }
                 HsHotelEnvironment.CurrentOperator = login.Employee;
+                foreach (Obneza.HsHotelDAL.EmpowermentDataSet.ActionsRow action in new Obneza.Empowerment.Empower().GetActions(login.Employee.EmployeeNo))
+                {
+                    HsHotelEnvironment.Permit[action.ControlName] = action.IsCommentNull() ? string.Empty : action.Comment;
+                }
             }
             MealEnvironment.Load();
             Application.Run(new FrmMain());

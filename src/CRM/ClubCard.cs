@@ -18,6 +18,15 @@ namespace Obneza.CRM
             return cards.Count > 0 ? cards[0] : null;
         }
 
+        /// <summary>
+        /// The card with that id, or null.
+        /// </summary>
+        public CRMBLLDataSet.V_ClubCardsRow GetClubCardById(Guid clubCardId)
+        {
+            CRMBLLDataSet.V_ClubCardsDataTable cards = new V_ClubCardsTableAdapter().GetDataByClubCardId(clubCardId);
+            return cards.Count > 0 ? cards[0] : null;
+        }
+
         public CRMBLLDataSet.V_ClubCardsDataTable GetClubCardsByOwnerId(Guid ownerId)
         {
             return new V_ClubCardsTableAdapter().GetDataByOwnerId(ownerId);

@@ -11,5 +11,12 @@ namespace Obneza.Common
         public static void SetFrmColor(Form form)
         {
         }
+
+        /// <summary>
+        /// The plan's gradient for a panel; the default plan keeps the designer's colours.
+        /// </summary>
+        public static void SetColor4Gradient(Control control)
+        {
+        }
     }
 }

@@ -12,5 +12,30 @@ namespace Obneza.Common
         {
             return new EmployeesTableAdapter().GetData(isContainInActive);
         }
+
+        /// <summary>
+        /// The employees in service.
+        /// </summary>
+        public EmployeeDataSet.EmployeesDataTable GetEmployees()
+        {
+            return GetEmployees(false);
+        }
+
+        /// <summary>
+        /// The employees' further details (their staff card numbers).
+        /// </summary>
+        public EmployeeDataSet.EmployeesExpandDataTable GetEmployeesExpands()
+        {
+            return new EmployeesExpandTableAdapter().GetData();
+        }
+
+        /// <summary>
+        /// The employee when the (encrypted) password is theirs, else null.
+        /// </summary>
+        public EmployeeDataSet.EmployeesRow GetAnEmployee(System.Guid employeeId, string password)
+        {
+            EmployeeDataSet.EmployeesDataTable employees = new EmployeesTableAdapter().GetDataByIdAndPassword(employeeId, password);
+            return employees.Count > 0 ? employees[0] : null;
+        }
     }
 }

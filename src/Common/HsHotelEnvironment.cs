@@ -18,7 +18,55 @@ namespace Obneza.Common
         /// </summary>
         public static readonly string ColorPlan = "默认";
 
+        public static Color Color1;
+
         public static Color Color3;
+
+        /// <summary>
+        /// The operator's permissions: the ControlName of each action they hold (EmployeeActions)
+        /// and its Comment (the operator's limit or switch). Set at login.
+        /// </summary>
+        public static System.Collections.Generic.IDictionary<string, string> Permit = new System.Collections.Generic.Dictionary<string, string>();
+
+        /// <summary>
+        /// This computer (its host name) and its IP address.
+        /// </summary>
+        private static System.Net.IPHostEntry clientMachine;
+
+        public static System.Net.IPHostEntry ClientMachine
+        {
+            get
+            {
+                if (clientMachine == null)
+                {
+                    try
+                    {
+                        clientMachine = System.Net.Dns.GetHostEntry(System.Net.Dns.GetHostName());
+                    }
+                    catch (System.Net.Sockets.SocketException)
+                    {
+                        // A host name that does not resolve: the name only.
+                        clientMachine = new System.Net.IPHostEntry { HostName = System.Net.Dns.GetHostName(), AddressList = new System.Net.IPAddress[0] };
+                    }
+                }
+                return clientMachine;
+            }
+        }
+
+        public static string ClientIp
+        {
+            get
+            {
+                foreach (System.Net.IPAddress address in ClientMachine.AddressList)
+                {
+                    if (address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+                    {
+                        return address.ToString();
+                    }
+                }
+                return string.Empty;
+            }
+        }
 
         public static string ClientComputerName
         {

@@ -5,5 +5,15 @@ namespace Obneza.Common
     /// </summary>
     public class OperateLog
     {
+        /// <summary>
+        /// Writes one entry: the module, what was done (its tag) and the text, with the
+        /// operator and this computer.
+        /// </summary>
+        public void Log(string operateModule, string tag, string description)
+        {
+            new Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters.OperateLogsTableAdapter().Insert(operateModule,
+                HsHotelEnvironment.CurrentOperator == null ? string.Empty : HsHotelEnvironment.CurrentOperator.EmployeeNo,
+                HsHotelEnvironment.ClientComputerName, HsHotelEnvironment.ClientIp, tag, description);
+        }
     }
 }

@@ -43,6 +43,14 @@ namespace Obneza.Empowerment
             dt.AcceptChanges();
         }
 
+        /// <summary>
+        /// The dish types every employee may give away.
+        /// </summary>
+        public EmpowermentDataSet.GiftFoodType4EmployeesDataTable GetAllGiftFoodType()
+        {
+            return new GiftFoodType4EmployeesTableAdapter().GetData();
+        }
+
         public EmpowermentDataSet.GiftFoodType4EmployeesDataTable GetGiftFoodTypeByEmployeeId(Guid employeeId)
         {
             return new GiftFoodType4EmployeesTableAdapter().GetDataByEmployeeId(employeeId);

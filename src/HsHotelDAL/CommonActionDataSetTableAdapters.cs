@@ -24,3 +24,24 @@ namespace Obneza.HsHotelDAL.CommonActionDataSetTableAdapters
         }
     }
 }
+
+namespace Obneza.HsHotelDAL.CommonActionDataSetTableAdapters
+{
+    public class CommonTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// The next number of the table (column No, unless columnName names another) that starts
+        /// with prefix and has the length given: the highest one plus one ("2024010500007" follows
+        /// "2024010500006"), the first one being prefix and 1. key gets the prefix.
+        /// </summary>
+        public static void GetCurrentNo(string prefix, string tableName, string columnName, byte length, ref string currentNo, ref string key)
+        {
+            string column = string.IsNullOrEmpty(columnName) ? "No" : columnName;
+            object highest = new CommonTableAdapter().Scalar("select max(" + column + ") from " + tableName + " where " + column + " like @p0 and length(" + column + ") = @p1",
+                prefix + "%", (int)length);
+            long next = highest == null ? 1 : long.Parse(((string)highest).Substring(prefix.Length)) + 1;
+            currentNo = prefix + next.ToString().PadLeft(length - prefix.Length, '0');
+            key = prefix;
+        }
+    }
+}

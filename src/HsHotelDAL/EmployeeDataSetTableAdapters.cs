@@ -6,6 +6,19 @@ namespace Obneza.HsHotelDAL.EmployeeDataSetTableAdapters
         {
             return GetData<EmployeeDataSet.EmployeesDataTable>("select * from dbo.Employees where EmployeeNo = @p0", employeeNo);
         }
+
+        public EmployeeDataSet.EmployeesDataTable GetDataByIdAndPassword(System.Guid id, string password)
+        {
+            return GetData<EmployeeDataSet.EmployeesDataTable>("select * from dbo.Employees where Id = @p0 and Password = @p1", id, password);
+        }
+    }
+
+    public class EmployeesExpandTableAdapter : TableAdapterBase
+    {
+        public EmployeeDataSet.EmployeesExpandDataTable GetData()
+        {
+            return GetData<EmployeeDataSet.EmployeesExpandDataTable>("select * from dbo.EmployeesExpand");
+        }
     }
 }
 

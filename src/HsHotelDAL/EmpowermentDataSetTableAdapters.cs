@@ -59,6 +59,11 @@ namespace Obneza.HsHotelDAL.EmpowermentDataSetTableAdapters
 
     public class GiftFoodType4EmployeesTableAdapter : TableAdapterBase
     {
+        public EmpowermentDataSet.GiftFoodType4EmployeesDataTable GetData()
+        {
+            return GetData<EmpowermentDataSet.GiftFoodType4EmployeesDataTable>("select * from dbo.GiftFoodType4Employees");
+        }
+
         public EmpowermentDataSet.GiftFoodType4EmployeesDataTable GetDataByEmployeeId(Guid employeeId)
         {
             return GetData<EmpowermentDataSet.GiftFoodType4EmployeesDataTable>("select * from dbo.GiftFoodType4Employees where EmployeeId = @p0", employeeId);

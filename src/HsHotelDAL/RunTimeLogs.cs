@@ -9,5 +9,13 @@ namespace Obneza.HsHotelDAL
         {
             Obneza.Meal.CheckRuntimesLog.RunLog(filesuffix, functionName, mComment);
         }
+
+        /// <summary>
+        /// The time a step took, in the same log as CheckRuntimesLog.RunTimeLog.
+        /// </summary>
+        public static void RunTimeLog(string filesuffix, string functionName, string mComment, bool isFirst)
+        {
+            Obneza.Meal.CheckRuntimesLog.RunTimeLog(functionName + mComment, isFirst);
+        }
     }
 }

@@ -49,5 +49,11 @@ namespace Obneza.Meal.Properties
         internal static Bitmap F包间就餐02 { get { return Blank(); } }
 
         internal static Bitmap return_40_695652173913px_1157313_easyicon_net { get { return Blank(); } }
+
+        internal static Bitmap keyboard_72px_1200378_easyicon_net { get { return new Bitmap(72, 72); } }
+
+        internal static Bitmap arrow_thick_thin_up_73_282442748092px_1189150_easyicon_net { get { return new Bitmap(73, 73); } }
+
+        internal static Bitmap h70_left { get { return new Bitmap(70, 70); } }
     }
 }

@@ -43,7 +43,13 @@ namespace MealBusiness.Tests
         public void SoftKeyboardsTypeIntoTheirTextBox()
         {
             EmployeeDataSet.EmployeesDataTable employees = new EmployeeDataSet.EmployeesDataTable();
-            HsHotelEnvironment.CurrentOperator = employees.AddEmployeesRow(Guid.NewGuid(), "001", "测试", "");
+            EmployeeDataSet.EmployeesRow tester = employees.NewEmployeesRow();
+            tester.Id = Guid.NewGuid();
+            tester.EmployeeNo = "001";
+            tester.EmployeeName = "测试";
+            tester.Password = "";
+            employees.AddEmployeesRow(tester);
+            HsHotelEnvironment.CurrentOperator = tester;
             using (FrmMain main = Ui.Open(new FrmMain()))
             {
                 foreach (MealSoftKeybord keyboard in new[] { new MealSoftKeybord(), new MealSoftKeyboard1024() })

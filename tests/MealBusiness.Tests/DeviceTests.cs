@@ -127,7 +127,13 @@ namespace MealBusiness.Tests
         public void ElectronicScaleWeighsADishSoldByWeightLessThePlate()
         {
             EmployeeDataSet.EmployeesDataTable employees = new EmployeeDataSet.EmployeesDataTable();
-            HsHotelEnvironment.CurrentOperator = employees.AddEmployeesRow(Guid.NewGuid(), "001", "测试", "");
+            EmployeeDataSet.EmployeesRow tester = employees.NewEmployeesRow();
+            tester.Id = Guid.NewGuid();
+            tester.EmployeeNo = "001";
+            tester.EmployeeName = "测试";
+            tester.Password = "";
+            employees.AddEmployeesRow(tester);
+            HsHotelEnvironment.CurrentOperator = tester;
             Database.Run(TableAdapterBase.ConnectionString, "delete from dbo.Meal_ElectronicScalePlate",
                 "insert into dbo.Meal_ElectronicScalePlate values ('" + Guid.NewGuid() + "', '小碗', 0.25), ('" + Guid.NewGuid() + "', '大盘', 0.5)");
             using (SerialPair scale = new SerialPair(9600))
@@ -136,7 +142,13 @@ namespace MealBusiness.Tests
                 MealEnvironment.ElectronicScaleCom = scale.ProgramPort;
                 MealEnvironment.ElectronicScaleType = "舜华";
                 MealEnvironment.ElectronicScaleWeiShu = "3";
-                NewMealBusinessDataSet.FoodsRow dish = new NewMealBusinessDataSet.FoodsDataTable().AddFoodsRow("清蒸鲈鱼", 30m, "斤");
+                NewMealBusinessDataSet.FoodsDataTable dishes = new NewMealBusinessDataSet.FoodsDataTable();
+                NewMealBusinessDataSet.FoodsRow dish = dishes.NewFoodsRow();
+                dish.Id = Guid.NewGuid();
+                dish.FoodName = "清蒸鲈鱼";
+                dish.Price = 30m;
+                dish.Specification = "斤";
+                dishes.AddFoodsRow(dish);
                 FrmElectronicScale form = Ui.Open(main.ElectronicScale(dish));
                 Assert.Equal("/斤", Ui.Text(form, "lbFoodUnit"));
                 Assert.Equal("30.00", Ui.Text(form, "lbFoodPrice"));

@@ -115,7 +115,14 @@ namespace MealBusiness.Tests
 
         private static EmployeeDataSet.EmployeesRow Operator(string no)
         {
-            return new EmployeeDataSet.EmployeesDataTable().AddEmployeesRow(Guid.NewGuid(), no, "员工" + no, "");
+            EmployeeDataSet.EmployeesDataTable employees = new EmployeeDataSet.EmployeesDataTable();
+            EmployeeDataSet.EmployeesRow employee = employees.NewEmployeesRow();
+            employee.Id = Guid.NewGuid();
+            employee.EmployeeNo = no;
+            employee.EmployeeName = "员工" + no;
+            employee.Password = "";
+            employees.AddEmployeesRow(employee);
+            return employee;
         }
 
         [Fact]

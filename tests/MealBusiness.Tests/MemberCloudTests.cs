@@ -112,7 +112,13 @@ namespace MealBusiness.Tests
                     + "values ('{0}', '{1}', '8002', '8002', '王五', '13900000009', 2, {2}, 45, 10, 1)", Guid.NewGuid(), table, amount));
             }
             NewMealBusinessDataSet.Meal_ArrangedTablesDataTable tables = new NewMealBusinessDataSet.Meal_ArrangedTablesDataTable();
-            tables.AddMeal_ArrangedTablesRow(table, bill, table, Guid.NewGuid(), DateTime.Now);
+            NewMealBusinessDataSet.Meal_ArrangedTablesRow session = tables.NewMeal_ArrangedTablesRow();
+            session.Id = table;
+            session.BillId = bill;
+            session.PrimaryArrangedTableId = table;
+            session.DiningTableId = Guid.NewGuid();
+            session.ArrangeDatetime = DateTime.Now;
+            tables.AddMeal_ArrangedTablesRow(session);
             WeiShengHuoInterface wsh = new WeiShengHuoInterface { ArrDT = tables };
             wsh.IniCardInfo(bill);
             wsh.ComputeWhyPayAmount();

@@ -10,6 +10,11 @@ namespace Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSetTableAdapters
             return GetData<CRMBLLDataSet.V_ClubCardsDataTable>("select * from dbo.V_ClubCards where ClubCardNo = @p0", clubCardNo);
         }
 
+        public CRMBLLDataSet.V_ClubCardsDataTable GetDataByClubCardId(Guid clubCardId)
+        {
+            return GetData<CRMBLLDataSet.V_ClubCardsDataTable>("select * from dbo.V_ClubCards where ClubCardId = @p0", clubCardId);
+        }
+
         public CRMBLLDataSet.V_ClubCardsDataTable GetDataByOwnerId(Guid ownerId)
         {
             return GetData<CRMBLLDataSet.V_ClubCardsDataTable>("select * from dbo.V_ClubCards where OwnerId = @p0 order by ClubCardNo", ownerId);

@@ -94,4 +94,12 @@ namespace Obneza.HsHotelDAL.MealDAL.AreasManageDataSetTableAdapters
             return NextNo("CashierCounters", "CashierCounterNo", current);
         }
     }
+
+    public class DiningTablesTableAdapter : TableAdapterBase
+    {
+        public AreasManageDataSet.DiningTablesDataTable GetData()
+        {
+            return GetData<AreasManageDataSet.DiningTablesDataTable>("select * from dbo.DiningTables order by DiningTableNo");
+        }
+    }
 }

@@ -76,4 +76,18 @@ namespace Obneza.HsHotelDAL.MealDAL.DS4LocalReportTableAdapters
             return GetData<DS4LocalReport.ufnBusinessReportDataTable>("select * from dbo.ufnBusinessReport(@p0, @p1, @p2, @p3, @p4, @p5)", beginDate, endDate, statType, dateFormat, businessHourNo, operatorNo);
         }
     }
+
+    public class V_GratisOrderFoodsTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// The dishes given free on the bills of the business dates from beginDate to endDate.
+        /// </summary>
+        public DS4LocalReport.V_GratisOrderFoodsDataTable GetData(DateTime beginDate, DateTime endDate, string billNo, string diningTableNo, string foodNo,
+            string approverNo, string ordererNo)
+        {
+            return GetData<DS4LocalReport.V_GratisOrderFoodsDataTable>("select * from dbo.V_GratisOrderFoods where BusinessDate between @p0 and @p1 and BillNo like @p2 "
+                + "and coalesce(DiningTableNo, '') like @p3 and FoodNo like @p4 and ApproverNo like @p5 and OrdererNo like @p6",
+                beginDate.Date, endDate.Date, billNo, diningTableNo, foodNo, approverNo, ordererNo);
+        }
+    }
 }

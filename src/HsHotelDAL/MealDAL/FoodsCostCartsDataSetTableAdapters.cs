@@ -34,6 +34,14 @@ namespace Obneza.HsHotelDAL.MealDAL.FoodsCostCartsDataSetTableAdapters
         {
             return GetData<FoodsCostCartsDataSet.V_FoodsCostCartsDataTable>("select * from dbo.V_FoodsCostCarts where coalesce(BusinessType, 0) = @p0 order by FoodNo", businessType);
         }
+
+        /// <summary>
+        /// The same for the business type given as text.
+        /// </summary>
+        public FoodsCostCartsDataSet.V_FoodsCostCartsDataTable QueryFoodsCostCarts(string businessType)
+        {
+            return GetDataByBusinessType(int.Parse(businessType));
+        }
     }
 
     public class V_FoodsCostCartsDetailsTableAdapter : TableAdapterBase

@@ -6,5 +6,10 @@ namespace Obneza.HsHotelDAL.MealDAL.MKTakeAwayDataSetTableAdapters
         {
             return GetData<MKTakeAwayDataSet.Meal_TakeAwayPlatTypesDataTable>("select * from dbo.Meal_TakeAwayPlatTypes order by PlatTypeNo");
         }
+
+        public MKTakeAwayDataSet.Meal_TakeAwayPlatTypesDataTable GetAllTakeAwayPlatTypes()
+        {
+            return GetData<MKTakeAwayDataSet.Meal_TakeAwayPlatTypesDataTable>("select * from dbo.Meal_TakeAwayPlatTypes order by Id");
+        }
     }
 }

@@ -235,6 +235,11 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters
             return GetData<MealBusinessBaseInfoDataSet.SuitsDataTable>("select * from dbo.Suits order by SuitNo");
         }
 
+        public MealBusinessBaseInfoDataSet.SuitsDataTable GetSuitsByIsInActive(bool isInActive)
+        {
+            return GetDataByIsInActive(isInActive);
+        }
+
         public MealBusinessBaseInfoDataSet.SuitsDataTable GetDataByIsInActive(bool isInActive)
         {
             return GetData<MealBusinessBaseInfoDataSet.SuitsDataTable>("select * from dbo.Suits where IsInActive = @p0 order by SuitNo", isInActive);
@@ -267,6 +272,11 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters
 
     public class SuitDetailsTableAdapter : TableAdapterBase
     {
+        public MealBusinessBaseInfoDataSet.SuitDetailsDataTable GetData()
+        {
+            return GetData<MealBusinessBaseInfoDataSet.SuitDetailsDataTable>("select * from dbo.SuitDetails order by SuitId, SortOrder");
+        }
+
         public MealBusinessBaseInfoDataSet.SuitDetailsDataTable GetDataBySuitId(Guid suitId)
         {
             return GetData<MealBusinessBaseInfoDataSet.SuitDetailsDataTable>("select * from dbo.SuitDetails where SuitId = @p0 order by SortOrder", suitId);

@@ -126,4 +126,19 @@ namespace Obneza.HsHotelDAL.MealDAL.MealKitchenDataSetTableAdapters
             return Update(row.Table, "KitchenFoodsLogs");
         }
     }
+
+    public class Meal_KitchenCompleteFoodsTableAdapter : TableAdapterBase
+    {
+    }
+
+    public partial class KitchenFoodsTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// Takes the ordered dish off the kitchen's list.
+        /// </summary>
+        public int DeleteByOrderFoodId(Guid orderFoodId)
+        {
+            return Execute("delete from dbo.KitchenFoods where OrderFoodId = @p0", orderFoodId);
+        }
+    }
 }

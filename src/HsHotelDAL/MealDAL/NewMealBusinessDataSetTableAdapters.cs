@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using Npgsql;
 
 namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
 {
@@ -15,6 +18,55 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
         public NewMealBusinessDataSet.Meal_ArrangedTablesDataTable GetHistoryDataByBillid(Guid billId)
         {
             return GetData<NewMealBusinessDataSet.Meal_ArrangedTablesDataTable>("select * from dbo.Meal_History_ArrangedTables where BillId = @p0", billId);
+        }
+
+        /// <summary>
+        /// Opens the table: a new bill (numbered by business date) and its first table session
+        /// (Status 2, dining), in one transaction; refused while the table has a bill open.
+        /// Returns the session. The last flag is given false by every caller and changes nothing.
+        /// </summary>
+        public NewMealBusinessDataSet.Meal_ArrangedTablesDataTable NewOpenTable(Guid diningTableId, int numberOfAdults, int numberOfChildren, int businessHourId,
+            DateTime businessDate, Guid? waiterId, Guid operatorId, Guid? associatedOrderId, int takeAwayPlatTypeId, string comment, bool isCombined)
+        {
+            Guid id = Guid.NewGuid();
+            using (NpgsqlConnection connection = OpenConnection())
+            using (NpgsqlTransaction transaction = connection.BeginTransaction())
+            {
+                object[] table = { diningTableId };
+                if (Convert.ToInt64(CreateCommand(connection, "select count(*) from dbo.Meal_ArrangedTables a join dbo.Meal_Bills b on b.Id = a.BillId "
+                    + "where a.DiningTableId = @p0 and not b.IsCheckedOut", table).ExecuteScalar()) > 0)
+                {
+                    throw new Exception("台位已开台，不能再开台。");
+                }
+                string no = string.Empty, key = string.Empty;
+                CommonActionDataSetTableAdapters.CommonTableAdapter.GetCurrentNo(businessDate.ToString("yyyyMMdd"), "dbo.Meal_ArrangedTables", string.Empty, 13, ref no, ref key);
+                object[] values = { id, no, businessDate.Date, businessHourId, operatorId, takeAwayPlatTypeId, diningTableId, numberOfAdults, numberOfChildren, waiterId,
+                    associatedOrderId, comment ?? string.Empty };
+                CreateCommand(connection, "insert into dbo.Meal_Bills (Id, No, BusinessDate, BusinessHourId, OperatorId, TakeAwayPlatTypeId, DiscountCategory, IsCheckedOut) "
+                    + "values (@p0, @p1, @p2, @p3, @p4, @p5, 0, false)", values).ExecuteNonQuery();
+                CreateCommand(connection, "insert into dbo.Meal_ArrangedTables (Id, BillId, PrimaryArrangedTableId, DiningTableId, ArrangeDatetime, No, NumberOfAdults, "
+                    + "NumberOfChildren, Status, BusinessDate, BusinessHourId, WaiterId, OperatorId, AssociatedOrderId, Comment) "
+                    + "values (@p0, @p0, @p0, @p6, localtimestamp, @p1, @p7, @p8, 2, @p2, @p3, @p9, @p4, @p10, @p11)", values).ExecuteNonQuery();
+                transaction.Commit();
+            }
+            return GetData<NewMealBusinessDataSet.Meal_ArrangedTablesDataTable>("select * from dbo.Meal_ArrangedTables where Id = @p0", id);
+        }
+
+        /// <summary>
+        /// The table's session of that status (4: reserved) on a bill still open.
+        /// </summary>
+        public NewMealBusinessDataSet.Meal_ArrangedTablesDataTable GetAArrangedTablesByTable(Guid diningTableId, byte status)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_ArrangedTablesDataTable>("select a.* from dbo.Meal_ArrangedTables a join dbo.Meal_Bills b on b.Id = a.BillId "
+                + "where a.DiningTableId = @p0 and a.Status = @p1 and not b.IsCheckedOut", diningTableId, (short)status);
+        }
+
+        /// <summary>
+        /// The table sessions with that number (a booking's or a bill's).
+        /// </summary>
+        public NewMealBusinessDataSet.Meal_ArrangedTablesDataTable GetBillIdByNo(string no)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_ArrangedTablesDataTable>("select * from dbo.Meal_ArrangedTables where No = @p0 and BillId is not null", no);
         }
     }
 
@@ -42,6 +94,555 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
         public int? CheckUseGifts(Guid billId)
         {
             return Convert.ToInt32(Scalar("select count(*) from dbo.Meal_GiftsList where UseBillId = @p0 and GiftsStatus = 2", billId));
+        }
+
+        public NewMealBusinessDataSet.Meal_BillsDataTable GetDataByBillId(Guid billId)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_BillsDataTable>("select * from dbo.Meal_Bills where Id = @p0", billId);
+        }
+
+        public NewMealBusinessDataSet.Meal_BillsDataTable GetBillbyNo(string no)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_BillsDataTable>("select * from dbo.Meal_Bills where No = @p0", no);
+        }
+
+        /// <summary>
+        /// Whether the employee holds the action (1) or not (0).
+        /// </summary>
+        public int? CheckEmPower(string controlName, string employeeNo)
+        {
+            return Convert.ToInt32(Scalar("select count(*) from dbo.EmployeeActions e join dbo.Actions a on a.Id = e.ActionId where a.ControlName = @p0 and e.EmployeeNo = @p1",
+                controlName, employeeNo));
+        }
+
+        /// <summary>
+        /// What the open bills on the member card have ordered (free dishes left out); null when
+        /// nothing.
+        /// </summary>
+        public decimal? GetCardOrderFoodSum(string clubCardNo)
+        {
+            return (decimal?)Scalar("select sum(o.Dues4Food) from dbo.Meal_OrderFoods o join dbo.Meal_CaptainsOrders c on c.Id = o.CaptainsOrderId "
+                + "join dbo.Meal_ArrangedTables a on a.Id = c.ArrangedTableId join dbo.Meal_Bills b on b.Id = a.BillId "
+                + "where b.ClubCardNo = @p0 and not b.IsCheckedOut and o.OrderFoodCategory <> 2", clubCardNo);
+        }
+
+        public int UpdateTakeAwayPlatTypeId(int? takeAwayPlatTypeId, Guid billId)
+        {
+            return Execute("update dbo.Meal_Bills set TakeAwayPlatTypeId = @p0 where Id = @p1", takeAwayPlatTypeId, billId);
+        }
+
+        public int Update(NewMealBusinessDataSet.Meal_BillsDataTable table)
+        {
+            return Update(table, "Meal_Bills");
+        }
+
+        /// <summary>
+        /// Whether the dish can be returned in that quantity: "1" when it can, else why not (it
+        /// is gone, not on the table's open bill, or less of it is left).
+        /// </summary>
+        public string CheckFoodCanReturn(Guid orderFoodId, Guid diningTableId, decimal returnQuantity)
+        {
+            NewMealBusinessDataSet.OrderFoodsDataTable food = new OrderFoodsTableAdapter().GetDataByOrderFoodId(orderFoodId);
+            if (food.Rows.Count == 0)
+            {
+                return "菜例已被删除";
+            }
+            if (Convert.ToInt64(Scalar("select count(*) from dbo.Meal_CaptainsOrders c join dbo.Meal_ArrangedTables a on a.Id = c.ArrangedTableId "
+                + "join dbo.Meal_Bills b on b.Id = a.BillId where c.Id = @p0 and a.DiningTableId = @p1 and not b.IsCheckedOut", food[0].CaptainsOrderId, diningTableId)) == 0)
+            {
+                return "菜例不在本台位的账单中";
+            }
+            decimal left = food[0].Quantity + Convert.ToDecimal(Scalar("select coalesce(sum(Quantity), 0) from dbo.Meal_OrderFoods where ReactOnId = @p0 and IsReturnSale and Id <> @p0", orderFoodId));
+            if (returnQuantity > left)
+            {
+                return "可退数量只有" + left.ToString("0.##");
+            }
+            return "1";
+        }
+
+        /// <summary>
+        /// Moves a quantity of the ordered dish to the open bill of another table, on a new slip
+        /// of the same kind there: the whole dish, or a copy with that quantity (the dish keeps
+        /// the rest). A submitted dish is announced to the kitchen (ChangedTable). One
+        /// transaction.
+        /// </summary>
+        public void Meal_TransferOrderFood(Guid orderFoodId, Guid fromDiningTableId, Guid toDiningTableId, Guid operatorId, decimal quantity)
+        {
+            using (NpgsqlConnection connection = OpenConnection())
+            using (NpgsqlTransaction transaction = connection.BeginTransaction())
+            {
+                DataTable target = Query(transaction, "select a.Id, a.BillId from dbo.Meal_ArrangedTables a join dbo.Meal_Bills b on b.Id = a.BillId "
+                    + "where a.DiningTableId = @p0 and not b.IsCheckedOut and a.Id = a.PrimaryArrangedTableId", toDiningTableId);
+                if (target.Rows.Count == 0)
+                {
+                    throw new Exception("转入台位未开台");
+                }
+                Guid arrangedTableId = (Guid)target.Rows[0]["Id"];
+                DataTable food = Query(transaction, "select * from dbo.Meal_OrderFoods where Id = @p0", orderFoodId);
+                if (food.Rows.Count == 0)
+                {
+                    throw new Exception("菜例已被删除");
+                }
+                DataRow row = food.Rows[0];
+                DataTable slip = Query(transaction, "select * from dbo.Meal_CaptainsOrders where Id = @p0", row["CaptainsOrderId"]);
+                Guid slipId = Guid.NewGuid();
+                TableAdapterBase.Execute(transaction, "insert into dbo.Meal_CaptainsOrders (Id, ArrangedTableId, CaptainsOrderId, No, SequenceNo, OrdererId, OperatorId, OrderDatetime) "
+                    + "values (@p0, @p1, @p2, '', '0', @p3, @p4, localtimestamp)", slipId, arrangedTableId, slip.Rows[0]["CaptainsOrderId"], row["OrdererId"], operatorId);
+                Guid movedId = orderFoodId;
+                if (quantity >= (decimal)row["Quantity"])
+                {
+                    TableAdapterBase.Execute(transaction, "update dbo.Meal_OrderFoods set CaptainsOrderId = @p1, ArrangedTableId = @p2 where Id = @p0", orderFoodId, slipId, arrangedTableId);
+                    TableAdapterBase.Execute(transaction, "update dbo.Meal_OrderFoodProductionMethods set BillId = @p1 where OrderFoodId = @p0", orderFoodId, target.Rows[0]["BillId"]);
+                    TableAdapterBase.Execute(transaction, "update dbo.KitchenFoods k set ArrangeTableId = @p1, DiningTableId = t.Id, DiningTableNo = t.DiningTableNo, DiningTableName = t.DiningTableName "
+                        + "from dbo.DiningTables t where k.OrderFoodId = @p0 and t.Id = @p2", orderFoodId, arrangedTableId, toDiningTableId);
+                }
+                else
+                {
+                    decimal price = (decimal)row["Price"], left = (decimal)row["Quantity"] - quantity;
+                    TableAdapterBase.Execute(transaction, "update dbo.Meal_OrderFoods set Quantity = @p1, Dues4Food = @p2, Charge4Food = @p2 where Id = @p0", orderFoodId, left, price * left);
+                    movedId = Guid.NewGuid();
+                    row["Id"] = movedId;
+                    row["ReactOnId"] = movedId;
+                    row["CaptainsOrderId"] = slipId;
+                    row["ArrangedTableId"] = arrangedTableId;
+                    row["Quantity"] = quantity;
+                    row["Dues4Food"] = price * quantity;
+                    row["Charge4Food"] = price * quantity;
+                    food.AcceptChanges();
+                    row.SetAdded();
+                    Save(food, "Meal_OrderFoods", transaction);
+                }
+                if ((bool)row["IsSubmitted"])
+                {
+                    Obneza.Meal.FoodPrintNotice notice = new Obneza.Meal.FoodPrintNotice();
+                    notice.Ids.Add(movedId);
+                    notice.PrintCause = Obneza.Meal.EnumPrintCause.ChangedTable;
+                    notice.ArrangeTableId = arrangedTableId;
+                    notice.CurDiningTableId = toDiningTableId;
+                    notice.OldDiningTableNo = Convert.ToString(Query(transaction, "select DiningTableNo from dbo.DiningTables where Id = @p0", fromDiningTableId).Rows[0][0]);
+                    notice.IsTransferred = true;
+                    TableAdapterBase.Execute(transaction, "insert into dbo.Production_Messages (Id, FpMessage, CreateTime, IsResolved) values (@p0, @p1, localtimestamp, false)",
+                        Guid.NewGuid(), notice.GetSerializeMessage());
+                }
+                transaction.Commit();
+            }
+        }
+
+        /// <summary>
+        /// Saves the table's bill and all that was changed on it, in one transaction: the bill, its
+        /// table sessions, slips, set meals, dishes (then the sold-out counts of their dishes),
+        /// the table's tastes, the kitchen messages, the points exchanges (taking the points off
+        /// the cards, or giving them back for an exchange undone), the kitchen's list of the
+        /// dishes submitted (orderList) and returned (returnList), the operation log, the kitchen
+        /// slips' details, the handheld terminal's print jobs, the mobile payments, the coupons,
+        /// the dishes' cooking methods, and the payments a takeaway-platform order brought
+        /// (EnvironmentClass, emptied once saved). isScoreShowOut marks a bill that is settled as
+        /// it is saved (handheld checkout, shared table, takeaway platform); its payments are
+        /// those the order brought.
+        /// </summary>
+        public void SaveBill(NewMealBusinessDataSet.Meal_BillsDataTable billDT, NewMealBusinessDataSet.Meal_ArrangedTablesDataTable arrDT,
+            NewMealBusinessDataSet.Meal_Meal_CaptainsOrdersDataTable capDT, NewMealBusinessDataSet.Meal_Meal_CaptainsOrders4SuitsDataTable cap4suitDT,
+            NewMealBusinessDataSet.OrderFoodsDataTable orderFoodsDT, NewMealBusinessDataSet.Meal_AvoidCertainsDataTable avoidDT,
+            NewMealBusinessDataSet.Meal_TastesDataTable tastDT, NewMealBusinessDataSet.Production_MessagesDataTable proDT,
+            NewMealBusinessDataSet.Meal_ScoreExchangeFoodDataTable scoreExchangeDT, List<Guid> orderList, List<Guid> returnList,
+            NewMealBusinessDataSet.OperateLogsDataTable operateLogDT, NewMealBusinessDataSet.Meal_FoodsPrintInfoDataTable foodsPrintDT, bool isScoreShowOut,
+            ProductionDataSet.PdaPrintConsumBillDataTable pdaPrintDT, NewMealBusinessDataSet.Meal_AliPayLogsDataTable aliPayLogsDT,
+            NewMealBusinessDataSet.Meal_UseGroupBuyCouponsDataTable useCouponsDT, NewMealBusinessDataSet.Meal_OrderFoodProductionMethodsDataTable productionDT)
+        {
+            Guid billId = billDT[0].Id;
+            using (NpgsqlConnection connection = OpenConnection())
+            using (NpgsqlTransaction transaction = connection.BeginTransaction())
+            {
+                Save(billDT, "Meal_Bills", transaction);
+                Save(arrDT, "Meal_ArrangedTables", transaction);
+                Save(capDT, "Meal_CaptainsOrders", transaction);
+                Save(cap4suitDT, "Meal_CaptainsOrders4Suits", transaction, "Meal_CaptainsOrderId", "CaptainsOrderId");
+                Save(orderFoodsDT, "Meal_OrderFoods", transaction);
+                TableAdapterBase.Execute(transaction, "update dbo.Meal_OrderFoods o set ArrangedTableId = c.ArrangedTableId from dbo.Meal_CaptainsOrders c, dbo.Meal_ArrangedTables a "
+                    + "where c.Id = o.CaptainsOrderId and a.Id = c.ArrangedTableId and a.BillId = @p0 and o.ArrangedTableId is distinct from c.ArrangedTableId", billId);
+                TableAdapterBase.Execute(transaction, "update dbo.EstimateFoods e set SaleQuantity = (select coalesce(sum(o.Quantity), 0) from dbo.Meal_OrderFoods o "
+                    + "join dbo.Meal_ArrangedTables a on a.Id = o.ArrangedTableId join dbo.Meal_Bills b on b.Id = a.BillId "
+                    + "where o.FoodId = e.FoodId and b.BusinessDate = e.BusinessDate and b.BusinessHourId = e.BusinessHourId) "
+                    + "where e.FoodId in (select o.FoodId from dbo.Meal_OrderFoods o join dbo.Meal_ArrangedTables a on a.Id = o.ArrangedTableId where a.BillId = @p0) "
+                    + "and (e.BusinessDate, e.BusinessHourId) = (select BusinessDate, BusinessHourId from dbo.Meal_Bills where Id = @p0)", billId);
+                Save(avoidDT, "Meal_AvoidCertains", transaction);
+                Save(tastDT, "Meal_Tastes", transaction);
+                Save(proDT, "Production_Messages", transaction, "SendTime", "CreateTime", "IsEnded", "IsResolved");
+                foreach (NewMealBusinessDataSet.Meal_ScoreExchangeFoodRow exchange in scoreExchangeDT)
+                {
+                    if (exchange.RowState == DataRowState.Added)
+                    {
+                        TableAdapterBase.Execute(transaction, "insert into dbo.Meal_ScoreExchangeFood (Id, BillId, ClubCardId, OrderFoodId, Score, OperatorId, OperatTime, ClubCardNo, StrComment) "
+                            + "values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8)", exchange.Id, billId, exchange.ClubcardId, exchange.OrderFoodId, exchange.Scores,
+                            exchange.IsOperatorIdNull() ? (object)null : exchange.OperatorId, exchange.IsOperatTimeNull() ? (object)null : exchange.OperatTime, exchange.clubcardno, exchange.StrComment);
+                        TableAdapterBase.Execute(transaction, "update dbo.ClubCards set Score = Score - @p1 where Id = @p0", exchange.ClubcardId, exchange.Scores);
+                    }
+                    else if (exchange.RowState != DataRowState.Deleted)
+                    {
+                        TableAdapterBase.Execute(transaction, "delete from dbo.Meal_ScoreExchangeFood where Id = @p0", exchange.Id);
+                        TableAdapterBase.Execute(transaction, "update dbo.ClubCards set Score = Score + @p1 where Id = @p0", exchange.ClubcardId, exchange.Scores);
+                    }
+                }
+                if (orderList != null && orderList.Count > 0)
+                {
+                    TableAdapterBase.Execute(transaction, "insert into dbo.KitchenFoods (Id, OrderFoodId, FoodId, ArrangeTableId, ArrangeDatetime, DiningTableId, DiningTableNo, DiningTableName, "
+                        + "OrderQuantity, BusinessDate, BusinessHourId) select gen_random_uuid(), o.Id, o.FoodId, a.Id, a.ArrangeDatetime, t.Id, coalesce(t.DiningTableNo, ''), t.DiningTableName, "
+                        + "o.Quantity, b.BusinessDate, b.BusinessHourId from dbo.Meal_OrderFoods o join dbo.Meal_ArrangedTables a on a.Id = o.ArrangedTableId "
+                        + "join dbo.Meal_Bills b on b.Id = a.BillId join dbo.DiningTables t on t.Id = a.DiningTableId "
+                        + "where o.Id = any(@p0) and not exists (select 1 from dbo.KitchenFoods k where k.OrderFoodId = o.Id)", orderList.ToArray());
+                }
+                if (returnList != null && returnList.Count > 0)
+                {
+                    TableAdapterBase.Execute(transaction, "update dbo.KitchenFoods k set ReturnQuantity = k.ReturnQuantity - o.Quantity from dbo.Meal_OrderFoods o "
+                        + "where o.Id = any(@p0) and k.OrderFoodId = o.ReactOnId", returnList.ToArray());
+                }
+                Save(operateLogDT, "OperateLogs", transaction);
+                Save(foodsPrintDT, "Meal_FoodsPrintInfo", transaction);
+                if (pdaPrintDT != null)
+                {
+                    Save(pdaPrintDT, "PdaPrintConsumBill", transaction);
+                }
+                Save(aliPayLogsDT, "Meal_AliPayLogs", transaction);
+                Save(useCouponsDT, "Meal_UseGroupBuyCoupons", transaction);
+                if (productionDT != null)
+                {
+                    TableAdapterBase.Execute(transaction, "delete from dbo.Meal_OrderFoodProductionMethods where BillId = @p0", billId);
+                    // The bill's methods are written afresh: those of the dishes still on it.
+                    List<Guid> methodFoods = new List<Guid>();
+                    foreach (NewMealBusinessDataSet.Meal_OrderFoodProductionMethodsRow method in productionDT)
+                    {
+                        if (method.RowState == DataRowState.Deleted)
+                        {
+                            continue;
+                        }
+                        NewMealBusinessDataSet.OrderFoodsRow food = orderFoodsDT.FindById(method.OrderFoodId);
+                        bool isOnBill = food != null && food.RowState != DataRowState.Deleted;
+                        if (method.RowState != DataRowState.Added || !isOnBill)
+                        {
+                            method.AcceptChanges();
+                        }
+                        if (isOnBill)
+                        {
+                            if (method.RowState == DataRowState.Unchanged)
+                            {
+                                method.SetAdded();
+                            }
+                            methodFoods.Add(method.OrderFoodId);
+                        }
+                    }
+                    Save(productionDT, "Meal_OrderFoodProductionMethods", transaction, "Id", null);
+                    TableAdapterBase.Execute(transaction, "update dbo.Meal_OrderFoodProductionMethods set BillId = @p0 where BillId is null and OrderFoodId = any(@p1)", billId, methodFoods.ToArray());
+                }
+                Save(Obneza.Meal.EnvironmentClass.PaymentListDT, "Meal_PaymentList", transaction);
+                Save(Obneza.Meal.EnvironmentClass.AliPayLogsDT, "Meal_AliPayLogs", transaction);
+                Save(Obneza.Meal.EnvironmentClass.HocCarPayDT, "Meal_WhyCardPayMents", transaction);
+                Save(Obneza.Meal.EnvironmentClass.HocCardDT, "Meal_WshCards", transaction);
+                Save(Obneza.Meal.EnvironmentClass.HocCouponsDT, "Meal_WhyUseCoupons", transaction);
+                Save(Obneza.Meal.EnvironmentClass.OrderIdDT, "Meal_MobileOrederIdList", transaction);
+                transaction.Commit();
+            }
+            foreach (DataTable table in new DataTable[] { billDT, arrDT, capDT, cap4suitDT, orderFoodsDT, avoidDT, tastDT, proDT, operateLogDT, foodsPrintDT, pdaPrintDT, aliPayLogsDT, useCouponsDT, productionDT })
+            {
+                if (table != null)
+                {
+                    table.AcceptChanges();
+                }
+            }
+            scoreExchangeDT.Clear();
+            foreach (DataTable table in new DataTable[] { Obneza.Meal.EnvironmentClass.PaymentListDT, Obneza.Meal.EnvironmentClass.AliPayLogsDT, Obneza.Meal.EnvironmentClass.HocCarPayDT,
+                Obneza.Meal.EnvironmentClass.HocCardDT, Obneza.Meal.EnvironmentClass.HocCouponsDT, Obneza.Meal.EnvironmentClass.OrderIdDT })
+            {
+                if (table != null)
+                {
+                    table.Clear();
+                }
+            }
+        }
+
+        private static DataTable Query(NpgsqlTransaction transaction, string sql, params object[] values)
+        {
+            NpgsqlCommand command = new NpgsqlCommand(sql, transaction.Connection, transaction);
+            for (int i = 0; i < values.Length; i++)
+            {
+                command.Parameters.AddWithValue("p" + i, values[i] ?? DBNull.Value);
+            }
+            DataTable table = new DataTable();
+            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(command))
+            {
+                adapter.Fill(table);
+            }
+            return table;
+        }
+
+        /// <summary>
+        /// Writes the added, changed and deleted rows of a table to dbo.tableName by their Id, in
+        /// the caller's transaction: every column the database table has (a typed column may be
+        /// named otherwise there: pairs of typed name and database name; a database name of null
+        /// leaves the column out). An added row's empty values are left to the database's
+        /// defaults. The rows keep their state; the caller accepts them once committed.
+        /// </summary>
+        internal static void Save(DataTable table, string tableName, NpgsqlTransaction transaction, params string[] renames)
+        {
+            if (table == null || table.GetChanges() == null)
+            {
+                return;
+            }
+            Dictionary<string, string> names = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            for (int i = 0; i + 1 < renames.Length; i += 2)
+            {
+                names[renames[i]] = renames[i + 1];
+            }
+            HashSet<string> dbColumns = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (DataRow column in Query(transaction, "select column_name from information_schema.columns where table_schema = 'dbo' and table_name = @p0", tableName.ToLowerInvariant()).Rows)
+            {
+                dbColumns.Add((string)column[0]);
+            }
+            List<DataColumn> columns = new List<DataColumn>();
+            List<string> columnNames = new List<string>();
+            HashSet<string> used = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            for (int pass = 0; pass < 2; pass++)
+            {
+                // Renamed columns first, so that they win over a column of the database's name
+                // that a "select *" added to the table.
+                foreach (DataColumn column in table.Columns)
+                {
+                    bool renamed = names.ContainsKey(column.ColumnName);
+                    string name = renamed ? names[column.ColumnName] : column.ColumnName;
+                    if (renamed == (pass == 0) && name != null && dbColumns.Contains(name) && used.Add(name))
+                    {
+                        columns.Add(column);
+                        columnNames.Add(name);
+                    }
+                }
+            }
+            foreach (DataRow row in table.Rows)
+            {
+                List<string> set = new List<string>();
+                List<object> values = new List<object>();
+                switch (row.RowState)
+                {
+                    case DataRowState.Added:
+                        for (int i = 0; i < columns.Count; i++)
+                        {
+                            if (row[columns[i]] != DBNull.Value)
+                            {
+                                set.Add(columnNames[i]);
+                                values.Add(row[columns[i]]);
+                            }
+                        }
+                        string[] parameters = new string[set.Count];
+                        for (int i = 0; i < set.Count; i++)
+                        {
+                            parameters[i] = "@p" + i;
+                        }
+                        TableAdapterBase.Execute(transaction, "insert into dbo." + tableName + " (" + string.Join(", ", set) + ") values (" + string.Join(", ", parameters) + ")", values.ToArray());
+                        break;
+                    case DataRowState.Modified:
+                        for (int i = 0; i < columns.Count; i++)
+                        {
+                            set.Add(columnNames[i] + " = @p" + i);
+                            values.Add(row[columns[i]]);
+                        }
+                        values.Add(row["Id", DataRowVersion.Original]);
+                        TableAdapterBase.Execute(transaction, "update dbo." + tableName + " set " + string.Join(", ", set) + " where Id = @p" + columns.Count, values.ToArray());
+                        break;
+                    case DataRowState.Deleted:
+                        TableAdapterBase.Execute(transaction, "delete from dbo." + tableName + " where Id = @p0", row["Id", DataRowVersion.Original]);
+                        break;
+                }
+            }
+        }
+    }
+
+    public class Meal_Meal_CaptainsOrdersTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// The slips of the bill's table sessions, with the slip kind's name.
+        /// </summary>
+        public NewMealBusinessDataSet.Meal_Meal_CaptainsOrdersDataTable GetDataByBillId(Guid billId)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_Meal_CaptainsOrdersDataTable>("select c.*, t.CaptainsOrderName from dbo.Meal_CaptainsOrders c "
+                + "join dbo.Meal_ArrangedTables a on a.Id = c.ArrangedTableId left join dbo.CaptainsOrders t on t.Id = c.CaptainsOrderId "
+                + "where a.BillId = @p0 order by c.OrderDatetime", billId);
+        }
+    }
+
+    public class OrderFoodsTableAdapter : TableAdapterBase
+    {
+        private const string Select = "select o.*, t.FoodTypeNo from dbo.Meal_OrderFoods o left join dbo.FoodTypes t on t.Id = o.FoodTypeId ";
+
+        /// <summary>
+        /// The dishes ordered on the bill, in order.
+        /// </summary>
+        public NewMealBusinessDataSet.OrderFoodsDataTable GetData(Guid billId)
+        {
+            return GetData<NewMealBusinessDataSet.OrderFoodsDataTable>(Select + "left join dbo.Meal_CaptainsOrders c on c.Id = o.CaptainsOrderId "
+                + "join dbo.Meal_ArrangedTables a on a.Id = coalesce(c.ArrangedTableId, o.ArrangedTableId) where a.BillId = @p0 order by o.OrderDatetime, o.SequenceNo", billId);
+        }
+
+        public NewMealBusinessDataSet.OrderFoodsDataTable GetDataByOrderFoodId(Guid orderFoodId)
+        {
+            return GetData<NewMealBusinessDataSet.OrderFoodsDataTable>(Select + "where o.Id = @p0", orderFoodId);
+        }
+
+        public int Update(NewMealBusinessDataSet.OrderFoodsDataTable table)
+        {
+            return Update(table, "Meal_OrderFoods");
+        }
+    }
+
+    public class Meal_Meal_CaptainsOrders4SuitsTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// The set meals ordered on the bill (Meal_CaptainsOrderId: their slip).
+        /// </summary>
+        public NewMealBusinessDataSet.Meal_Meal_CaptainsOrders4SuitsDataTable GetDataByBillId(Guid billId)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_Meal_CaptainsOrders4SuitsDataTable>("select s.*, s.CaptainsOrderId as Meal_CaptainsOrderId from dbo.Meal_CaptainsOrders4Suits s "
+                + "join dbo.Meal_CaptainsOrders c on c.Id = s.CaptainsOrderId join dbo.Meal_ArrangedTables a on a.Id = c.ArrangedTableId where a.BillId = @p0", billId);
+        }
+
+        public int Update(NewMealBusinessDataSet.Meal_Meal_CaptainsOrders4SuitsDataTable table)
+        {
+            using (NpgsqlConnection connection = OpenConnection())
+            using (NpgsqlTransaction transaction = connection.BeginTransaction())
+            {
+                Meal_BillsTableAdapter.Save(table, "Meal_CaptainsOrders4Suits", transaction, "Meal_CaptainsOrderId", "CaptainsOrderId");
+                transaction.Commit();
+            }
+            int count = table.GetChanges() == null ? 0 : table.GetChanges().Rows.Count;
+            table.AcceptChanges();
+            return count;
+        }
+    }
+
+    public class Meal_AvoidCertainsTableAdapter : TableAdapterBase
+    {
+        public NewMealBusinessDataSet.Meal_AvoidCertainsDataTable GetData(Guid arrangedTableId)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_AvoidCertainsDataTable>("select * from dbo.Meal_AvoidCertains where ArrangedTableId = @p0", arrangedTableId);
+        }
+    }
+
+    public class Meal_TastesTableAdapter : TableAdapterBase
+    {
+        public NewMealBusinessDataSet.Meal_TastesDataTable GetData(Guid arrangedTableId)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_TastesDataTable>("select * from dbo.Meal_Tastes where ArrangedTableId = @p0", arrangedTableId);
+        }
+    }
+
+    public class FoodsTableAdapter : TableAdapterBase
+    {
+        private const string Select = "select f.*, f.FoodNo as No, f.Spell as FoodSpell, f.Price as Price1, '0' as SpecificationNo, t.FoodTypeNo, t.FoodTypeName, t.IsServing "
+            + "from dbo.Foods f join dbo.FoodTypes t on t.Id = f.FoodTypeId ";
+
+        /// <summary>
+        /// The dishes on sale, by number.
+        /// </summary>
+        public NewMealBusinessDataSet.FoodsDataTable GetData()
+        {
+            return GetData<NewMealBusinessDataSet.FoodsDataTable>(Select + "where not f.IsInActive order by f.FoodNo");
+        }
+
+        /// <summary>
+        /// Every dish, those off sale too.
+        /// </summary>
+        public NewMealBusinessDataSet.FoodsDataTable GetAllData()
+        {
+            return GetData<NewMealBusinessDataSet.FoodsDataTable>(Select + "order by f.FoodNo");
+        }
+
+        public NewMealBusinessDataSet.FoodsDataTable GetAfood(Guid foodId)
+        {
+            return GetData<NewMealBusinessDataSet.FoodsDataTable>(Select + "where f.Id = @p0", foodId);
+        }
+    }
+
+    public class FoodTypesTableAdapter : TableAdapterBase
+    {
+        public NewMealBusinessDataSet.FoodTypesDataTable GetData()
+        {
+            return GetData<NewMealBusinessDataSet.FoodTypesDataTable>("select t.*, t.FoodTypeNo as No from dbo.FoodTypes t order by t.FoodTypeNo");
+        }
+
+        /// <summary>
+        /// The dish types of the cashier counter's menu.
+        /// </summary>
+        public NewMealBusinessDataSet.FoodTypesDataTable GetDataByCashierCounterId(Guid cashierCounterId)
+        {
+            return GetData<NewMealBusinessDataSet.FoodTypesDataTable>("select t.*, t.FoodTypeNo as No from dbo.FoodTypes t join dbo.CashierCounterFoodTypes c on c.FoodTypeId = t.Id "
+                + "where c.CashierCounterId = @p0 order by t.FoodTypeNo", cashierCounterId);
+        }
+    }
+
+    public class FoodMultiSpecificationTableAdapter : TableAdapterBase
+    {
+        public NewMealBusinessDataSet.FoodMultiSpecificationDataTable GetData()
+        {
+            return GetData<NewMealBusinessDataSet.FoodMultiSpecificationDataTable>("select m.*, m.SptNo::text as SpecificationNo from dbo.FoodMultiSpecification m order by m.FoodId, m.SptNo");
+        }
+    }
+
+    public class Meal_ScoreExchangeFoodTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// The points exchanges of the ordered dish.
+        /// </summary>
+        public NewMealBusinessDataSet.Meal_ScoreExchangeFoodDataTable GetData(Guid orderFoodId)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_ScoreExchangeFoodDataTable>("select s.*, s.Score::int as Scores from dbo.Meal_ScoreExchangeFood s where s.OrderFoodId = @p0", orderFoodId);
+        }
+    }
+
+    public class Meal_FoodsPrintInfoTableAdapter : TableAdapterBase
+    {
+    }
+
+    public class Meal_SerialNoTableAdapter : TableAdapterBase
+    {
+        public NewMealBusinessDataSet.Meal_SerialNoDataTable GetData(Guid arrangedTableId)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_SerialNoDataTable>("select * from dbo.Meal_SerialNo where ArrangedTableId = @p0", arrangedTableId);
+        }
+    }
+
+    public class Meal_GroupBuyCouponsTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// The set-meal coupons (ItemType 1).
+        /// </summary>
+        public NewMealBusinessDataSet.Meal_GroupBuyCouponsDataTable GetSuitCoupons()
+        {
+            return GetData<NewMealBusinessDataSet.Meal_GroupBuyCouponsDataTable>("select * from dbo.Meal_GroupBuyCoupons where ItemType = 1 order by No");
+        }
+    }
+
+    public class Meal_UseGroupBuyCouponsTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// The coupons used for the set meal (its Meal_CaptainsOrders4Suits Id).
+        /// </summary>
+        public NewMealBusinessDataSet.Meal_UseGroupBuyCouponsDataTable GetDataByCapId(Guid captainsOrders4SuitId)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_UseGroupBuyCouponsDataTable>("select * from dbo.Meal_UseGroupBuyCoupons where CaptainsOrders4SuitId = @p0", captainsOrders4SuitId);
+        }
+    }
+
+    public class Meal_OrderFoodProductionMethodsTableAdapter : TableAdapterBase
+    {
+        public NewMealBusinessDataSet.Meal_OrderFoodProductionMethodsDataTable GetDataByBillId(Guid billId)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_OrderFoodProductionMethodsDataTable>("select * from dbo.Meal_OrderFoodProductionMethods where BillId = @p0 order by OrderFoodId, DisplayNo", billId);
+        }
+    }
+
+    public class OperateLogsTableAdapter : TableAdapterBase
+    {
+        public int Insert(string operateModule, string operatorNo, string clientComputer, string clientIP, string tag, string description)
+        {
+            return Execute("insert into dbo.OperateLogs (OperateModule, Operator, ClientComputer, ClientIP, Tag, Description) values (@p0, @p1, @p2, @p3, @p4, @p5)",
+                operateModule, operatorNo, clientComputer, clientIP, tag, description);
         }
     }
 }

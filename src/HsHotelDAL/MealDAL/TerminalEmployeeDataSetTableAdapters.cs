@@ -81,4 +81,15 @@ namespace Obneza.HsHotelDAL.MealDAL.TerminalEmployeeDataSetTableAdapters
             return Execute("delete from dbo.Meal_DiningTableCards; insert into dbo.Meal_DiningTableCards (Id, CardNo, CardPWD) select Id, DiningTableNo, '' from dbo.DiningTables");
         }
     }
+
+    public class Empowerment_ActionsTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// The employees who hold the action, each with their limit (Comment).
+        /// </summary>
+        public TerminalEmployeeDataSet.Empowerment_ActionsDataTable GetDataByControlName(string controlName)
+        {
+            return GetData<TerminalEmployeeDataSet.Empowerment_ActionsDataTable>("select * from dbo.Empowerment_Actions where ControlName = @p0 order by EmployeeNo", controlName);
+        }
+    }
 }

@@ -85,4 +85,15 @@ namespace Obneza.HsHotelDAL.MealDAL.WeixinReservedTableAdapters
             return value == null ? (int?)null : Convert.ToInt32(value);
         }
     }
+
+    public class ClubCardInfoTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// The member card with its customer and company.
+        /// </summary>
+        public WeixinReserved.ClubCardInfoDataTable GetData(string clubCardNo)
+        {
+            return GetData<WeixinReserved.ClubCardInfoDataTable>("select * from dbo.ClubCardInfo where ClubCardNo = @p0", clubCardNo);
+        }
+    }
 }
