@@ -37,10 +37,10 @@ namespace Obneza.HsHotelDAL.CommonActionDataSetTableAdapters
         public static void GetCurrentNo(string prefix, string tableName, string columnName, byte length, ref string currentNo, ref string key)
         {
             string column = string.IsNullOrEmpty(columnName) ? "No" : columnName;
-            object highest = new CommonTableAdapter().Scalar("select max(" + column + ") from " + tableName + " where " + column + " like @p0 and length(" + column + ") = @p1",
+            CommonTableAdapter adapter = new CommonTableAdapter();
+            string highest = (string)adapter.Scalar("select max(" + column + ") from " + tableName + " where " + column + " like @p0 and length(" + column + ") = @p1",
                 prefix + "%", (int)length);
-            long next = highest == null ? 1 : long.Parse(((string)highest).Substring(prefix.Length)) + 1;
-            currentNo = prefix + next.ToString().PadLeft(length - prefix.Length, '0');
+            currentNo = highest == null ? prefix + "1".PadLeft(length - prefix.Length, '0') : adapter.NextNo(tableName, column, highest);
             key = prefix;
         }
     }

@@ -236,9 +236,9 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
         /// dishes submitted (orderList) and returned (returnList), the operation log, the kitchen
         /// slips' details, the handheld terminal's print jobs, the mobile payments, the coupons,
         /// the dishes' cooking methods, and the payments a takeaway-platform order brought
-        /// (EnvironmentClass, emptied once saved). isScoreShowOut marks a bill that is settled as
-        /// it is saved (handheld checkout, shared table, takeaway platform); its payments are
-        /// those the order brought.
+        /// (EnvironmentClass, emptied once saved). isScoreShowOut (a bill settled as it is saved:
+        /// handheld checkout, shared table, takeaway platform) changes nothing here: such a bill's
+        /// payments are those in EnvironmentClass.
         /// </summary>
         public void SaveBill(NewMealBusinessDataSet.Meal_BillsDataTable billDT, NewMealBusinessDataSet.Meal_ArrangedTablesDataTable arrDT,
             NewMealBusinessDataSet.Meal_Meal_CaptainsOrdersDataTable capDT, NewMealBusinessDataSet.Meal_Meal_CaptainsOrders4SuitsDataTable cap4suitDT,
