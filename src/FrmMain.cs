@@ -156,15 +156,7 @@ namespace Obneza.Meal
             {
                 if (Array.IndexOf(new[] { "克", "两", "斤", "千克" }, food.Specification) >= 0)
                 {
-                    NewMealBusinessDataSet.FoodsDataTable dishes = new NewMealBusinessDataSet.FoodsDataTable();
-                    NewMealBusinessDataSet.FoodsRow dish = dishes.NewFoodsRow();
-                    dish.Id = food.Id;
-                    dish.FoodTypeId = food.FoodTypeId;
-                    dish.FoodName = food.FoodName;
-                    dish.Price = food.Price;
-                    dish.Specification = food.Specification;
-                    dishes.AddFoodsRow(dish);
-                    return dish;
+                    return new Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters.FoodsTableAdapter().GetAfood(food.Id)[0];
                 }
             }
             return null;

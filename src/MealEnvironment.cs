@@ -982,5 +982,103 @@ namespace Obneza.Meal
             }
             set { cashierCounter = value; }
         }
+
+        /// <summary>
+        /// The handheld terminal checks bills out as well as ordering.
+        /// </summary>
+        public static bool CheckOutByPDA
+        {
+            get { return GetParamValue("CheckOutByPDA") == bool.TrueString; }
+            set { SetParamValue("CheckOutByPDA", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The menu of a cashier counter is only the dish types linked to it.
+        /// </summary>
+        public static bool IsCashierCounter4FoodTypes
+        {
+            get { return GetParamValue("IsCashierCounter4FoodTypes") == bool.TrueString; }
+            set { SetParamValue("IsCashierCounter4FoodTypes", value.ToString()); }
+        }
+
+        /// <summary>
+        /// A set meal's dishes multiply with the number of sets ordered, whatever their details say.
+        /// </summary>
+        public static bool IsAddFoodQtyBySuitQty
+        {
+            get { return GetParamValue("IsAddFoodQtyBySuitQty") == bool.TrueString; }
+            set { SetParamValue("IsAddFoodQtyBySuitQty", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Opening a table orders the dishes of Meal_OpenTableRequiredFoods.
+        /// </summary>
+        public static bool IsOpenTableRequiredFoods
+        {
+            get { return GetParamValue("IsOpenTableRequiredFoods") == bool.TrueString; }
+            set { SetParamValue("IsOpenTableRequiredFoods", value.ToString()); }
+        }
+
+        /// <summary>
+        /// On the handheld terminal a set meal's quantity is taken from its zero-priced dish.
+        /// </summary>
+        public static bool IsPdaSuitQuantity
+        {
+            get { return GetParamValue("IsPdaSuitQuantity") == bool.TrueString; }
+            set { SetParamValue("IsPdaSuitQuantity", value.ToString()); }
+        }
+
+        /// <summary>
+        /// A table's chat-app order paid in full closes its bill.
+        /// </summary>
+        public static bool GoodEsayOrderTSAutoCloseBill
+        {
+            get { return GetParamValue("GoodEsayOrderTSAutoCloseBill") == bool.TrueString; }
+            set { SetParamValue("GoodEsayOrderTSAutoCloseBill", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The table (its Id) that takeaway-platform orders are booked on.
+        /// </summary>
+        public static string TakeAwayDiningTableId
+        {
+            get { return GetParamValue("TakeAwayDiningTableId"); }
+            set { SetParamValue("TakeAwayDiningTableId", value); }
+        }
+
+        /// <summary>
+        /// The dish (its Id) a platform order's unknown dish is booked as.
+        /// </summary>
+        public static string TakeAwayTmpFoodId
+        {
+            get { return GetParamValue("TakeAwayTmpFoodId"); }
+            set { SetParamValue("TakeAwayTmpFoodId", value); }
+        }
+
+        /// <summary>
+        /// The dishes (their Ids) a platform order's packing and delivery fees are booked as.
+        /// </summary>
+        public static string Pack4FoodId
+        {
+            get { return GetParamValue("Pack4FoodId"); }
+            set { SetParamValue("Pack4FoodId", value); }
+        }
+
+        public static string Delivery4FoodId
+        {
+            get { return GetParamValue("Delivery4FoodId"); }
+            set { SetParamValue("Delivery4FoodId", value); }
+        }
+
+        private static bool isCashierCounterFound;
+
+        /// <summary>
+        /// The business date and period a moment falls in.
+        /// </summary>
+        public static void GetADatetimeBusinessDateAndHours(DateTime moment, out DateTime businessDate, out MealBusinessBaseInfoDataSet.BussinessHoursRow businessHour)
+        {
+            businessDate = moment;
+            new BusinessHours().GetBusinessDateAndHours(ref businessDate, out businessHour);
+        }
     }
 }

@@ -10,15 +10,6 @@ namespace Obneza.Meal
     }
 
     /// <summary>
-    /// The same categories under the bill printout's names.
-    /// </summary>
-    public enum EnumOrderFoodCategory : byte
-    {
-        Normal = 1,
-        GiftFood = 2
-    }
-
-    /// <summary>
     /// Payment methods the code knows by id (PaymentMethods.Id): 1 cash, 2 treat (招待).
     /// </summary>
     public enum PaymentId

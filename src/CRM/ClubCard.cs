@@ -31,6 +31,15 @@ namespace Obneza.CRM
         {
             return new V_ClubCardsTableAdapter().GetDataByOwnerId(ownerId);
         }
+
+        /// <summary>
+        /// The card with that id, or null.
+        /// </summary>
+        public CRMBLLDataSet.V_ClubCardsRow GetClubCardById(Guid clubCardId)
+        {
+            CRMBLLDataSet.V_ClubCardsDataTable cards = new V_ClubCardsTableAdapter().GetDataByClubCardId(clubCardId);
+            return cards.Count > 0 ? cards[0] : null;
+        }
     }
 
     public class ClubCardType

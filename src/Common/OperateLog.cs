@@ -1,4 +1,4 @@
-using Obneza.HsHotelDAL.CommonActionDataSetTableAdapters;
+using Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
 
 namespace Obneza.Common
 {
@@ -18,7 +18,7 @@ namespace Obneza.Common
 
         public void Log(string employeeNo, string module, string operation, string message)
         {
-            new OperateLogsTableAdapter().Insert(employeeNo, module, operation, message, HsHotelEnvironment.ClientComputerName);
+            new OperateLogsTableAdapter().Insert(module, employeeNo, HsHotelEnvironment.ClientComputerName, HsHotelEnvironment.ClientIp, operation, message);
         }
     }
 }

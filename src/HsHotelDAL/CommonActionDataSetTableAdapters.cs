@@ -27,12 +27,21 @@ namespace Obneza.HsHotelDAL.CommonActionDataSetTableAdapters
 
 namespace Obneza.HsHotelDAL.CommonActionDataSetTableAdapters
 {
-    public class OperateLogsTableAdapter : TableAdapterBase
+    public class CommonTableAdapter : TableAdapterBase
     {
-        public int Insert(string employeeNo, string moduleName, string operateName, string operateMessage, string computerName)
+        /// <summary>
+        /// The next number of the table (column No, unless columnName names another) that starts
+        /// with prefix and has the length given: the highest one plus one ("2024010500007" follows
+        /// "2024010500006"), the first one being prefix and 1. key gets the prefix.
+        /// </summary>
+        public static void GetCurrentNo(string prefix, string tableName, string columnName, byte length, ref string currentNo, ref string key)
         {
-            return Execute("insert into dbo.OperateLogs (Id, EmployeeNo, ModuleName, OperateName, OperateMessage, ComputerName, OperateTime) "
-                + "values (gen_random_uuid(), @p0, @p1, @p2, @p3, @p4, localtimestamp)", employeeNo, moduleName, operateName, operateMessage, computerName);
+            string column = string.IsNullOrEmpty(columnName) ? "No" : columnName;
+            CommonTableAdapter adapter = new CommonTableAdapter();
+            string highest = (string)adapter.Scalar("select max(" + column + ") from " + tableName + " where " + column + " like @p0 and length(" + column + ") = @p1",
+                prefix + "%", (int)length);
+            currentNo = highest == null ? prefix + "1".PadLeft(length - prefix.Length, '0') : adapter.NextNo(tableName, column, highest);
+            key = prefix;
         }
     }
 }

@@ -11,11 +11,11 @@ namespace Obneza.HsHotelDAL
         }
 
         /// <summary>
-        /// The same, from the checkout's timing lines; isError marks a line about a failure.
+        /// The time a step took, in the same log as CheckRuntimesLog.RunTimeLog.
         /// </summary>
-        public static void RunTimeLog(string filesuffix, string functionName, string mComment, bool isError)
+        public static void RunTimeLog(string filesuffix, string functionName, string mComment, bool isFirst)
         {
-            RunLog(filesuffix, functionName, (isError ? "错误：" : string.Empty) + mComment);
+            Obneza.Meal.CheckRuntimesLog.RunTimeLog(functionName + mComment, isFirst);
         }
     }
 }

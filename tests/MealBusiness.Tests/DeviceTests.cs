@@ -127,7 +127,13 @@ namespace MealBusiness.Tests
         public void ElectronicScaleWeighsADishSoldByWeightLessThePlate()
         {
             EmployeeDataSet.EmployeesDataTable employees = new EmployeeDataSet.EmployeesDataTable();
-            HsHotelEnvironment.CurrentOperator = employees.AddEmployeesRow(Guid.NewGuid(), "001", "测试", "");
+            EmployeeDataSet.EmployeesRow tester = employees.NewEmployeesRow();
+            tester.Id = Guid.NewGuid();
+            tester.EmployeeNo = "001";
+            tester.EmployeeName = "测试";
+            tester.Password = "";
+            employees.AddEmployeesRow(tester);
+            HsHotelEnvironment.CurrentOperator = tester;
             Database.Run(TableAdapterBase.ConnectionString, "delete from dbo.Meal_ElectronicScalePlate",
                 "insert into dbo.Meal_ElectronicScalePlate values ('" + Guid.NewGuid() + "', '小碗', 0.25), ('" + Guid.NewGuid() + "', '大盘', 0.5)");
             using (SerialPair scale = new SerialPair(9600))

@@ -94,10 +94,7 @@ namespace Obneza.HsHotelDAL.MealDAL.AreasManageDataSetTableAdapters
             return NextNo("CashierCounters", "CashierCounterNo", current);
         }
     }
-}
 
-namespace Obneza.HsHotelDAL.MealDAL.AreasManageDataSetTableAdapters
-{
     public class DiningTablesTableAdapter : TableAdapterBase
     {
         public AreasManageDataSet.DiningTablesDataTable GetData()

@@ -87,12 +87,12 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
             using (NpgsqlTransaction transaction = connection.BeginTransaction())
             {
                 // The bill is settled as it stands, unless another cashier settled it meanwhile.
-                if (Convert.ToBoolean(Query(transaction, "select IsCheckedOut from dbo.Meal_Bills where Id = @p0 for update", bill.Id)))
+                if (Convert.ToBoolean(QueryScalar(transaction, "select IsCheckedOut from dbo.Meal_Bills where Id = @p0 for update", bill.Id)))
                 {
                     throw new Exception("台位已结账，不能重复结账");
                 }
                 bill.IsCheckedOut = true;
-                bill.PayDatetime = (DateTime)Query(transaction, "select localtimestamp");
+                bill.PayDatetime = (DateTime)QueryScalar(transaction, "select localtimestamp");
                 Update(billDT, "Meal_Bills", transaction);
                 Execute(transaction, "update dbo.Meal_Bills set BusinessDate = @p1, BusinessHourId = @p2, CashierCounterNo = @p3 where Id = @p0",
                     bill.Id, businessDate.Date, businessHour == null ? (object)null : businessHour.Id, cashierCounterNo);
@@ -281,7 +281,7 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
             }
         }
 
-        private static object Query(NpgsqlTransaction transaction, string sql, params object[] values)
+        private static object QueryScalar(NpgsqlTransaction transaction, string sql, params object[] values)
         {
             NpgsqlCommand command = new NpgsqlCommand(sql, transaction.Connection, transaction);
             for (int i = 0; i < values.Length; i++)

@@ -1,3 +1,4 @@
+using System;
 namespace Obneza.HsHotelDAL.MealDAL
 {
     public partial class NewMealBusinessDataSet
@@ -8,6 +9,12 @@ namespace Obneza.HsHotelDAL.MealDAL
             /// The dish's specifications, attached by NewCheckOut.GetFoods.
             /// </summary>
             public FoodMultiSpecificationDataTable MultiSpeci { get; set; }
+
+            /// <summary>
+            /// The cooking methods offered for the dish (ProductionMethods4Food), set when the
+            /// menu is loaded; null when the dish has none.
+            /// </summary>
+            public FoodDataSet.ProductionMethodsDataTable ProductionMethods { get; set; }
         }
 
         public partial class FoodMultiSpecificationDataTable
@@ -49,6 +56,60 @@ namespace Obneza.HsHotelDAL.MealDAL
                 foreach (Meal_MKPaymentListRow row in this)
                 {
                     if (row.PayMentNo == payMentNo)
+                    {
+                        return row;
+                    }
+                }
+                return null;
+            }
+        }
+
+        public partial class FoodsDataTable
+        {
+            /// <summary>
+            /// The dish with this number, or null.
+            /// </summary>
+            public FoodsRow FindByFoodNo(string foodNo)
+            {
+                foreach (FoodsRow row in this)
+                {
+                    if (row.No == foodNo)
+                    {
+                        return row;
+                    }
+                }
+                return null;
+            }
+        }
+
+        public partial class Meal_OrderFoodProductionMethodsDataTable
+        {
+            /// <summary>
+            /// Adds a copy of the row (from any table of this kind) as a new row of this table:
+            /// every value but the Id, which this table numbers itself.
+            /// </summary>
+            public Meal_OrderFoodProductionMethodsRow ImportARow(Meal_OrderFoodProductionMethodsRow row)
+            {
+                Meal_OrderFoodProductionMethodsRow copy = NewMeal_OrderFoodProductionMethodsRow();
+                foreach (System.Data.DataColumn column in Columns)
+                {
+                    if (column != IdColumn && row.Table.Columns.Contains(column.ColumnName))
+                    {
+                        copy[column] = row[column.ColumnName];
+                    }
+                }
+                AddMeal_OrderFoodProductionMethodsRow(copy);
+                return copy;
+            }
+
+            /// <summary>
+            /// The method (taste, food to avoid) of that name, or null.
+            /// </summary>
+            public Meal_OrderFoodProductionMethodsRow FindByProductionName(string productionMethodName)
+            {
+                foreach (Meal_OrderFoodProductionMethodsRow row in this)
+                {
+                    if (row.RowState != System.Data.DataRowState.Deleted && row.ProductionMethodName == productionMethodName)
                     {
                         return row;
                     }
