@@ -2113,3 +2113,421 @@ create table dbo.Meal_TerminalEmployee (
     TerminalNo varchar(50) primary key,
     EmployeeId uuid
 );
+
+-- The table session (Dining, MealBusiness): bills, table sessions, order slips, dishes and
+-- what hangs on them. Columns are added with "if not exists" so that other parts may add the
+-- same ones.
+alter table dbo.Meal_Bills add column if not exists Charge4Room numeric(18, 2) not null default 0,
+    add column if not exists ChargeLimit numeric(18, 2) not null default 0,
+    add column if not exists ConsumeValue numeric(18, 2) not null default 0,
+    add column if not exists ConsumeDiscountValue numeric(18, 2) not null default 0,
+    add column if not exists ConsumeClubDis numeric(18, 2) not null default 0,
+    add column if not exists FoodClubDis numeric(18, 2) not null default 0,
+    add column if not exists PricePromotionDis numeric(18, 2) not null default 0,
+    add column if not exists ScoreExchangeFoodAmount numeric(18, 2) not null default 0,
+    add column if not exists ScoreCompensateAmount numeric(18, 2) not null default 0,
+    add column if not exists DerateApproverId uuid,
+    add column if not exists DerationId int,
+    add column if not exists DiscountApproverId uuid,
+    add column if not exists DiscountPromotionId uuid,
+    add column if not exists InvoiceNo varchar(50),
+    add column if not exists InvoiceAmount numeric(18, 2) not null default 0,
+    add column if not exists IsInvoiced boolean not null default false,
+    add column if not exists IsOwnDrinks boolean not null default false,
+    add column if not exists IsPartPay boolean not null default false,
+    add column if not exists SalesManageId uuid,
+    add column if not exists BalanceSerialNo varchar(30),
+    add column if not exists PrintTimes int not null default 0,
+    add column if not exists PayBillPrintCount int not null default 0,
+    add column if not exists IsCarryover boolean not null default false,
+    add column if not exists Score numeric(18, 2);
+
+-- The payment lines of a bill; IsPartPay marks what was paid before the checkout (part payments
+-- and imported deposits), the rest are the checkout's lines (held ones before it).
+alter table dbo.Meal_PaymentList add column if not exists ArrangedTableId uuid,
+    add column if not exists CardNo varchar(50),
+    add column if not exists IsPartPay boolean not null default false,
+    add column if not exists PayDatetime timestamp,
+    add column if not exists OperatorId uuid;
+
+-- A table session: PrimaryArrangedTableId is the session it is merged into (its own Id when
+-- it is not merged).
+alter table dbo.Meal_ArrangedTables add column if not exists PrimaryArrangedTableId uuid,
+    add column if not exists NumberOfChildren int not null default 0,
+    add column if not exists WaiterId uuid,
+    add column if not exists ServingFoodsSetting smallint,
+    add column if not exists Comment varchar(500);
+
+create or replace function dbo.ufnArrangedTablesPrimary() returns trigger language plpgsql as $$
+begin
+    new.PrimaryArrangedTableId := coalesce(new.PrimaryArrangedTableId, new.Id);
+    return new;
+end $$;
+
+create trigger Meal_ArrangedTables_Primary before insert on dbo.Meal_ArrangedTables
+    for each row execute function dbo.ufnArrangedTablesPrimary();
+
+-- An ordered dish as it was ordered (name, number and size kept); a return is a row of negative
+-- quantity whose ReactOnId is the dish returned.
+alter table dbo.Meal_OrderFoods add column if not exists ApplicablePriceSpec smallint not null default 1,
+    add column if not exists SpecificationNo varchar(10) not null default '0',
+    add column if not exists Specification varchar(20) not null default '',
+    add column if not exists FoodNo varchar(20) not null default '',
+    add column if not exists FoodName varchar(100) not null default '',
+    add column if not exists FoodTypeNo varchar(20),
+    add column if not exists FoodTypeName varchar(50),
+    add column if not exists Charge4Food numeric(18, 2) not null default 0,
+    add column if not exists ClubPriceDis numeric(18, 2) not null default 0,
+    add column if not exists PricePromotionDis numeric(18, 2) not null default 0,
+    add column if not exists PricePromotionId uuid,
+    add column if not exists Commission numeric(18, 2) not null default 0,
+    add column if not exists CountUnitQuantity numeric(18, 2) not null default 0,
+    add column if not exists Discount int not null default 100,
+    add column if not exists Comment varchar(200),
+    add column if not exists IsPrinted boolean not null default false,
+    add column if not exists IsPromotion boolean not null default false,
+    add column if not exists IsReturnSale boolean not null default false,
+    add column if not exists IsScoreExchange boolean not null default false,
+    add column if not exists IsServed boolean not null default false,
+    add column if not exists IsServing boolean not null default false,
+    add column if not exists IsSuit boolean not null default false,
+    add column if not exists OperatorId uuid,
+    add column if not exists OrdererId uuid,
+    add column if not exists ApproverId uuid,
+    add column if not exists OrderDatetime timestamp not null default localtimestamp,
+    add column if not exists ReactOnId uuid,
+    add column if not exists ReturnReasonId int,
+    add column if not exists SequenceNo int not null default 0;
+
+alter table dbo.Meal_CaptainsOrders4Suits add column if not exists ClubPriceDis numeric(18, 2) not null default 0,
+    add column if not exists Discount int,
+    add column if not exists IsPromotion boolean not null default false,
+    add column if not exists IsScoreExchange boolean not null default false,
+    add column if not exists NumberOfGuests int not null default 1,
+    add column if not exists PricePromotionDis numeric(18, 2) not null default 0,
+    add column if not exists PricePromotionId uuid,
+    add column if not exists PriceType smallint not null default 0;
+
+-- Tastes and avoided foods of a table session (OrderFoodId null) or of one dish; the cooking
+-- methods asked for a dish.
+create table if not exists dbo.Meal_Tastes (Id uuid primary key default gen_random_uuid());
+alter table dbo.Meal_Tastes add column if not exists ArrangedTableId uuid,
+    add column if not exists OrderFoodId uuid,
+    add column if not exists TasteId int;
+
+create table if not exists dbo.Meal_AvoidCertains (Id uuid primary key default gen_random_uuid());
+alter table dbo.Meal_AvoidCertains add column if not exists ArrangedTableId uuid,
+    add column if not exists OrderFoodId uuid,
+    add column if not exists AvoidCertainId int;
+
+create table if not exists dbo.Meal_OrderFoodProductionMethods (Id uuid primary key default gen_random_uuid());
+alter table dbo.Meal_OrderFoodProductionMethods add column if not exists OrderFoodId uuid,
+    add column if not exists ProductionMethodId int;
+
+alter table dbo.Tastes add column if not exists Spell varchar(20) not null default '';
+alter table dbo.AvoidCertainFoods add column if not exists Spell varchar(20) not null default '';
+alter table dbo.Suits add column if not exists MaxFoodsTotal numeric(18, 2) not null default 0;
+alter table dbo.Customers add column if not exists SalesManageId uuid;
+alter table dbo.ClubCardTypes add column if not exists ScoreRuleId uuid;
+alter table dbo.ClubCards add column if not exists Password varchar(50) not null default '';
+-- The kitchen (a kitchen department) that makes the dishes of a type.
+alter table dbo.FoodTypes add column if not exists DepartmentId uuid;
+
+create or replace view dbo.V_ClubCards as
+select c.Id as ClubCardId, c.ClubCardNo, c.ClubCardTypeId, c.OwnerId, c.Balance, c.Score, t.IsSaving, t.IsScore, c.Status, c.ValidDate,
+       o.CompanyId, c.Password
+from dbo.ClubCards c join dbo.ClubCardTypes t on t.Id = c.ClubCardTypeId left join dbo.Customers o on o.Id = c.OwnerId;
+
+-- Points rules: a member card type's rule scores a bill by its payment lines or by its dish
+-- types (ScoreRuleSetting, points per unit of money).
+create table if not exists dbo.ScoreRules (Id uuid primary key);
+alter table dbo.ScoreRules add column if not exists ScoreRuleName varchar(50) not null default '',
+    add column if not exists IsByPaymentMethod boolean not null default false,
+    add column if not exists IsUseDiscountValue boolean not null default false;
+
+create table if not exists dbo.ScoreRuleSetting (Id uuid primary key);
+alter table dbo.ScoreRuleSetting add column if not exists ScoreRuleId uuid,
+    add column if not exists ConsumeTypeId uuid,
+    add column if not exists PaymentMethodId int,
+    add column if not exists ScoreRate numeric(18, 4) not null default 0;
+
+-- Linked tables (联台): each group has a row linking the primary table to itself.
+create table if not exists dbo.CombinedTables (Id uuid primary key);
+alter table dbo.CombinedTables add column if not exists PrimaryDiningTableId uuid,
+    add column if not exists CombinedDiningTableId uuid,
+    add column if not exists CombinedDatetime timestamp,
+    add column if not exists BusinessDate date,
+    add column if not exists BusinessHourId int,
+    add column if not exists Status smallint not null default 2;
+
+-- Deposits (押金/订金) taken for a reservation or a table session; BillId once imported into a
+-- bill.
+create table if not exists dbo.MealDeposit (Id uuid primary key);
+alter table dbo.MealDeposit add column if not exists ReservedOrderId uuid,
+    add column if not exists ArrangedTableId uuid,
+    add column if not exists BillId uuid,
+    add column if not exists DepositAmount numeric(18, 2) not null default 0,
+    add column if not exists PaymentMethodId int,
+    add column if not exists OperatorId uuid,
+    add column if not exists DepositDatetime timestamp not null default localtimestamp,
+    add column if not exists Comment varchar(200);
+
+-- Points turned into cash on a bill.
+create table if not exists dbo.ScoreCompensate (Id uuid primary key);
+alter table dbo.ScoreCompensate add column if not exists BillId uuid,
+    add column if not exists ClubCardNo varchar(50),
+    add column if not exists Score numeric(18, 2) not null default 0,
+    add column if not exists Amount numeric(18, 2) not null default 0,
+    add column if not exists OperatorId uuid,
+    add column if not exists OperateDatetime timestamp not null default localtimestamp;
+
+-- Dishes (and set meals) taken for a member card's points, and what a dish costs in points.
+alter table dbo.Foods add column if not exists ExchangeScores int not null default 0;
+alter table dbo.Suits add column if not exists ExchangeScores int not null default 0;
+
+-- Promotion dishes (特价菜): their prices for the price types while the promotion runs.
+create table if not exists dbo.Meal_PromotionFoods (Id uuid primary key);
+alter table dbo.Meal_PromotionFoods add column if not exists PromotionId uuid,
+    add column if not exists FoodId uuid,
+    add column if not exists Price numeric(18, 2) not null default 0,
+    add column if not exists Price2 numeric(18, 2) not null default 0,
+    add column if not exists Price3 numeric(18, 2) not null default 0,
+    add column if not exists Price4 numeric(18, 2) not null default 0,
+    add column if not exists Price5 numeric(18, 2) not null default 0,
+    add column if not exists BeginDatetime timestamp,
+    add column if not exists EndDatetime timestamp,
+    add column if not exists IsInActive boolean not null default false;
+
+create or replace function dbo.Meal_ufnGetPromotionFoods(timestamp)
+returns table (FoodId uuid, PromotionId uuid, Price numeric, Price2 numeric, Price3 numeric, Price4 numeric, Price5 numeric)
+language sql stable as $$
+    select p.FoodId, p.PromotionId, p.Price, p.Price2, p.Price3, p.Price4, p.Price5 from dbo.Meal_PromotionFoods p
+    where not p.IsInActive and $1 >= p.BeginDatetime and $1 < p.EndDatetime
+$$;
+
+-- Reversals of settled bills.
+create table if not exists dbo.Meal_ReversedBills (Id uuid primary key);
+alter table dbo.Meal_ReversedBills add column if not exists BillId uuid,
+    add column if not exists BillNo varchar(30),
+    add column if not exists PayAmount numeric(18, 2) not null default 0,
+    add column if not exists PayDatetime timestamp,
+    add column if not exists ReverseReason varchar(200),
+    add column if not exists OperatorId uuid,
+    add column if not exists ReverseDatetime timestamp not null default localtimestamp;
+
+-- What a bill charged to a hotel room (挂房账) posted to the room's folio.
+create table if not exists dbo.Meal_RoomCharges (Id uuid primary key);
+alter table dbo.Meal_RoomCharges add column if not exists BillId uuid,
+    add column if not exists RoomNo varchar(20),
+    add column if not exists RegistrationGuestId uuid,
+    add column if not exists MasterFolioId uuid,
+    add column if not exists ChargeReceiptNo varchar(30),
+    add column if not exists ChargeId int,
+    add column if not exists Amount numeric(18, 2) not null default 0,
+    add column if not exists Description varchar(200),
+    add column if not exists Reference varchar(200),
+    add column if not exists IsGroup boolean not null default false,
+    add column if not exists IsPartPay boolean not null default false,
+    add column if not exists OperatorId uuid,
+    add column if not exists ChargeDatetime timestamp not null default localtimestamp;
+
+-- The bills between two business dates, settled or not (isCheckOut), of the period, table and
+-- operator numbers LIKE $3, $5, $6.
+create or replace function dbo.GetBills(timestamp, timestamp, varchar, boolean, varchar, varchar)
+returns table (Id uuid, No varchar, BusinessDate date, BusinessHourNo varchar, BusinessHourName varchar, DiningTableNos text, IsCheckedOut boolean,
+    VolumeOfConsumption numeric, DiscountValue numeric, GratisValue numeric, DerateValue numeric, Oddment numeric, PayAmount numeric, PayDatetime timestamp,
+    OperatorNo varchar, OperatorName varchar)
+language sql stable as $$
+    select b.Id, b.No, b.BusinessDate, h.BusinessHourNo, h.BusinessHourName,
+           (select string_agg(t.DiningTableNo, ',' order by t.DiningTableNo) from dbo.Meal_ArrangedTables a join dbo.DiningTables t on t.Id = a.DiningTableId where a.BillId = b.Id),
+           b.IsCheckedOut, b.VolumeOfConsumption, b.DiscountValue, b.GratisValue, b.DerateValue, b.Oddment, b.PayAmount, b.PayDatetime, e.EmployeeNo, e.EmployeeName
+    from dbo.Meal_Bills b left join dbo.BussinessHours h on h.Id = b.BusinessHourId left join dbo.Employees e on e.Id = b.OperatorId
+    where b.BusinessDate between $1 and $2 and b.IsCheckedOut = $4 and coalesce(h.BusinessHourNo, '') like $3 and coalesce(e.EmployeeNo, '') like $6
+      and exists (select 1 from dbo.Meal_ArrangedTables a join dbo.DiningTables t on t.Id = a.DiningTableId where a.BillId = b.Id and t.DiningTableNo like $5)
+    order by b.No
+$$;
+
+-- The derates of the settled bills between two business dates by approver ($3, an Id as text,
+-- LIKE), period number ($4) and bill number ($5).
+create or replace function dbo.ufnDerateReport(timestamp, timestamp, varchar, varchar, varchar)
+returns table (BillId uuid, No varchar, BusinessDate date, DerateValue numeric, ApproverId uuid, ApproverName varchar, DerationName varchar)
+language sql stable as $$
+    select b.Id, b.No, b.BusinessDate, b.DerateValue, b.DerateApproverId, e.EmployeeName, d.DerationName
+    from dbo.Meal_Bills b left join dbo.Employees e on e.Id = b.DerateApproverId left join dbo.Derations d on d.Id = b.DerationId
+    left join dbo.BussinessHours h on h.Id = b.BusinessHourId
+    where b.IsCheckedOut and b.DerateValue <> 0 and b.BusinessDate between $1 and $2 and cast(b.DerateApproverId as text) like $3
+      and coalesce(h.BusinessHourNo, '') like $4 and coalesce(b.No, '') like $5
+$$;
+
+-- The discounts of the settled bills by approver ($3), period ($4), bill ($5) and operator ($6).
+create or replace function dbo.ufnDiscountReport(timestamp, timestamp, varchar, varchar, varchar, varchar)
+returns table (BillId uuid, No varchar, BusinessDate date, DiscountValue numeric, ApproverId uuid, ApproverName varchar)
+language sql stable as $$
+    select b.Id, b.No, b.BusinessDate, b.DiscountValue, b.DiscountApproverId, e.EmployeeName
+    from dbo.Meal_Bills b left join dbo.Employees e on e.Id = b.DiscountApproverId left join dbo.BussinessHours h on h.Id = b.BusinessHourId
+    left join dbo.Employees o on o.Id = b.OperatorId
+    where b.IsCheckedOut and b.DiscountValue <> 0 and b.BusinessDate between $1 and $2 and cast(b.DiscountApproverId as text) like $3
+      and coalesce(h.BusinessHourNo, '') like $4 and coalesce(b.No, '') like $5 and coalesce(o.EmployeeNo, '') like $6
+$$;
+
+-- The dishes given free on settled bills, with who approved them.
+create or replace view dbo.V_GratisOrderFoods as
+select o.Id, b.Id as BillId, b.No, b.BusinessDate, h.BusinessHourNo, o.FoodNo, o.FoodName, o.Quantity, o.Dues4Food,
+       ap.EmployeeNo as ApproverNo, ap.EmployeeName as ApproverName, op.EmployeeNo as OperatorNo
+from dbo.Meal_OrderFoods o join dbo.Meal_ArrangedTables a on a.Id = o.ArrangedTableId join dbo.Meal_Bills b on b.Id = a.BillId
+left join dbo.BussinessHours h on h.Id = b.BusinessHourId left join dbo.Employees ap on ap.Id = o.ApproverId left join dbo.Employees op on op.Id = b.OperatorId
+where b.IsCheckedOut and o.OrderFoodCategory = 2;
+
+-- Dining tables: switched off (IsInActive), seats, room charge; their order on the floor plan.
+alter table dbo.DiningTables add column if not exists IsInActive boolean not null default false,
+    add column if not exists NumberOfSeats int not null default 0,
+    add column if not exists Charge4Room numeric(18, 2) not null default 0,
+    add column if not exists Comment varchar(200);
+
+create table if not exists dbo.Meal_DiningTableSort (Id uuid primary key);
+alter table dbo.Meal_DiningTableSort add column if not exists DiningTableId uuid,
+    add column if not exists SortNo int not null default 0;
+
+create or replace view dbo.V_DiningTables as
+select t.Id, t.DiningTableNo, t.DiningTableName, t.DiningAreaId, ar.DiningAreaNo, ar.DiningAreaName, t.LevelType, t.IsInActive, t.NumberOfSeats,
+       t.Charge4Room, t.Comment, coalesce(so.SortNo, 0) as SortNo, ar.ManageRegionId
+from dbo.DiningTables t left join dbo.DiningAreas ar on ar.Id = t.DiningAreaId left join dbo.Meal_DiningTableSort so on so.DiningTableId = t.Id;
+
+create or replace view dbo.Meal_V_DiningTableSort as
+select coalesce(so.Id, t.Id) as Id, t.Id as DiningTableId, t.DiningTableNo, t.DiningTableName, t.DiningAreaId, ar.DiningAreaName, coalesce(so.SortNo, 0) as SortNo
+from dbo.DiningTables t left join dbo.DiningAreas ar on ar.Id = t.DiningAreaId left join dbo.Meal_DiningTableSort so on so.DiningTableId = t.Id
+where not t.IsInActive;
+
+-- The tables in use with their status in a business date and period (V_DiningTables of the
+-- table session): the status of the table's open or settled session, else reserved when a
+-- reservation holds it in the period, else free (EnumDiningTableStatus).
+create or replace function dbo.ufnV_DiningTables(date, int)
+returns table (Id uuid, DiningTableNo varchar, DiningTableName varchar, DiningAreaId uuid, DiningAreaName varchar, LevelType smallint, TableStatus smallint,
+    NumberOfSeats int, Charge4Room numeric, ArrangedTableId uuid, BillId uuid, NumberOfAdults int, ArrangeDatetime timestamp, SortNo int)
+language sql stable as $$
+    select t.Id, t.DiningTableNo, t.DiningTableName, t.DiningAreaId, ar.DiningAreaName, t.LevelType,
+           cast(coalesce(s.Status, case when exists (select 1 from dbo.Meal_ArrangedTables r where r.DiningTableId = t.Id and r.Status = 4
+               and r.BusinessDate = $1 and r.BusinessHourId = $2) then 4 else 1 end) as smallint),
+           t.NumberOfSeats, t.Charge4Room, s.Id, s.BillId, coalesce(s.NumberOfAdults, 0), s.ArrangeDatetime, coalesce(so.SortNo, 0)
+    from dbo.DiningTables t left join dbo.DiningAreas ar on ar.Id = t.DiningAreaId
+    left join lateral (select a.Id, a.Status, a.BillId, a.NumberOfAdults, a.ArrangeDatetime from dbo.Meal_ArrangedTables a
+                       where a.DiningTableId = t.Id and a.Status in (2, 8) order by a.Status, a.ArrangeDatetime desc limit 1) s on true
+    left join dbo.Meal_DiningTableSort so on so.DiningTableId = t.Id
+    where not t.IsInActive
+$$;
+
+-- The kitchen's rows: one for each dish sent to the kitchen (submitted), with the table it is
+-- for, the kitchen that makes it (its type's DepartmentId), what was returned, and whether it is
+-- hurried, started (IsServing) and done.
+create table if not exists dbo.KitchenFoods (Id uuid primary key);
+alter table dbo.KitchenFoods add column if not exists OrderFoodId uuid,
+    add column if not exists ArrangeTableId uuid,
+    add column if not exists DiningTableId uuid,
+    add column if not exists DiningTableNo varchar(20),
+    add column if not exists DiningTableName varchar(50) not null default '',
+    add column if not exists DiningAreaId uuid,
+    add column if not exists FoodId uuid,
+    add column if not exists FoodNo varchar(20) not null default '',
+    add column if not exists FoodName varchar(100) not null default '',
+    add column if not exists FoodTypeId uuid,
+    add column if not exists FoodTypeName varchar(50) not null default '',
+    add column if not exists Specification varchar(20) not null default '',
+    add column if not exists KitchenSiteId uuid,
+    add column if not exists OrderQuantity numeric(18, 2) not null default 0,
+    add column if not exists ReturnQuantity numeric(18, 2) not null default 0,
+    add column if not exists KitQuantity numeric(18, 2) not null default 0,
+    add column if not exists IsComplete boolean not null default false,
+    add column if not exists CompleteDateTime timestamp,
+    add column if not exists Chef uuid,
+    add column if not exists KitchenWaiter uuid,
+    add column if not exists IsHurried boolean not null default false,
+    add column if not exists IsServing boolean not null default false,
+    add column if not exists BusinessDate date,
+    add column if not exists BusinessHourId int,
+    add column if not exists ArrangeDatetime timestamp,
+    add column if not exists SubmitDatetime timestamp not null default localtimestamp,
+    add column if not exists Comment4Food varchar(500),
+    add column if not exists ChangeTableComment varchar(50),
+    add column if not exists NumberOfPerson int not null default 0,
+    add column if not exists OrderName varchar(50) not null default '';
+
+-- The kitchen's rows with the dish's making time; over time when not done within it.
+create or replace view dbo.V_KitchenFoods as
+select k.*, coalesce(f.ProcessTime, 0) as ProcessTime,
+       (not k.IsComplete and coalesce(f.ProcessTime, 0) > 0 and k.SubmitDatetime + make_interval(mins => f.ProcessTime) < localtimestamp) as IsOverTime
+from dbo.KitchenFoods k left join dbo.Foods f on f.Id = k.FoodId;
+
+-- Each table session's dishes in each kitchen: how many, how many not done.
+create or replace view dbo.V_KitchenDiningTables as
+select k.ArrangeTableId, k.DiningTableId, k.DiningTableNo, k.DiningTableName, k.DiningAreaId, k.KitchenSiteId, k.BusinessDate,
+       cast(count(*) as int) as KitchenFoodsCount, cast(count(*) filter (where not k.IsComplete) as int) as NotCompleteFoodsCount
+from dbo.KitchenFoods k where k.OrderQuantity > k.ReturnQuantity
+group by k.ArrangeTableId, k.DiningTableId, k.DiningTableNo, k.DiningTableName, k.DiningAreaId, k.KitchenSiteId, k.BusinessDate;
+
+-- Dishes marked done at a table by the kitchen in one go.
+create table if not exists dbo.Meal_KitchenCompleteFoods (Id uuid primary key);
+alter table dbo.Meal_KitchenCompleteFoods add column if not exists ArrangedTableId uuid,
+    add column if not exists OrderFoodId uuid,
+    add column if not exists FoodId uuid,
+    add column if not exists FoodName varchar(100) not null default '',
+    add column if not exists Quantity numeric(18, 2) not null default 0,
+    add column if not exists CompleteDatetime timestamp not null default localtimestamp,
+    add column if not exists OperatorId uuid;
+
+-- What a dish printed with (its slip's serial number, category, size and price).
+alter table dbo.Meal_FoodsPrintInfo add column if not exists SerialNo varchar(30),
+    add column if not exists OrderFoodCategory smallint,
+    add column if not exists Specification varchar(20) not null default '',
+    add column if not exists Price numeric(18, 2) not null default 0;
+
+-- The group-buy coupons used on a table session.
+create table if not exists dbo.Meal_GroupBuyCouponsUse (Id uuid primary key);
+alter table dbo.Meal_GroupBuyCouponsUse add column if not exists ArrangedTableId uuid,
+    add column if not exists GroupBuyCouponId uuid,
+    add column if not exists Quantity int not null default 1,
+    add column if not exists UseDatetime timestamp not null default localtimestamp;
+
+-- A printed dish's size, and whether it was a start-serving print (启菜).
+alter table dbo.PrintFoodsList add column if not exists IsServed boolean not null default false,
+    add column if not exists Specification varchar(20) not null default '';
+
+create or replace view dbo.FoodsPrintList as
+select t.TaskId, f.OrderFoodId, f.FoodId, f.FoodNo, f.FoodName, f.FoodTypeName, f.Price, f.Quantity, f.OrderFoodCategory, f.IsServing, f.IsReturnSale, f.IsHurried,
+       f.ArrangedTableId, t.DiningTableId, t.DiningTableNo, t.DiningTableName, f.NumberOfPerson, f.Tastes4Table, f.AvoidCertains4Table, f.Comment4Table, f.Comment4Food,
+       f.ProductMethods4Food, f.OrdererName, f.OrdererNo, f.SerialNo, t.ReceivedJobPrinter, t.ExecuteJobPrinter, t.PrintCause, t.BeginTime,
+       t.TaskId::text as JobIdentity, t.IsSended as IsTransferred, t.IsComplete as IsCompleted, f.IsServed, f.Specification
+from dbo.PrintTask t join dbo.PrintFoodsList f on f.PrintTaskId = t.TaskId;
+
+-- Bills and what hangs on them, as the reports and slips read them (MealReportsDataSet).
+create or replace view dbo.V_Bills as
+select b.Id, b.No, b.BusinessDate, b.BusinessHourId, h.BusinessHourName, b.IsCheckedOut, b.PayDatetime,
+       (select string_agg(t.DiningTableNo, ',' order by a.ArrangeDatetime) from dbo.Meal_ArrangedTables a join dbo.DiningTables t on t.Id = a.DiningTableId where a.BillId = b.Id) as DiningTableNo,
+       (select string_agg(t.DiningTableName, ',' order by a.ArrangeDatetime) from dbo.Meal_ArrangedTables a join dbo.DiningTables t on t.Id = a.DiningTableId where a.BillId = b.Id) as DiningTableName,
+       cast((select coalesce(sum(a.NumberOfAdults + a.NumberOfChildren), 0) from dbo.Meal_ArrangedTables a where a.BillId = b.Id) as int) as NumberOfPersons,
+       b.BalanceSerialNo, coalesce((select min(a.ArrangeDatetime) from dbo.Meal_ArrangedTables a where a.BillId = b.Id), b.PayDatetime, localtimestamp) as ArrangeDatetime,
+       e.EmployeeName as OperatorName, b.CustomerId, c.CustomerName, b.CompanyId, m.CompanyName, b.ClubCardNo,
+       b.VolumeOfConsumption, b.DiscountValue, b.GratisValue, b.DerateValue, b.Oddment, b.PayAmount
+from dbo.Meal_Bills b left join dbo.BussinessHours h on h.Id = b.BusinessHourId left join dbo.Employees e on e.Id = b.OperatorId
+left join dbo.Customers c on c.Id = b.CustomerId left join dbo.Companies m on m.Id = b.CompanyId;
+
+create or replace view dbo.V_OrderFoods as
+select o.Id, a.BillId, o.CaptainsOrderId, o.FoodId, o.FoodNo, o.FoodName, o.Specification, o.Price, o.Quantity, o.Dues4Food, o.Charge4Food, o.Discount,
+       o.OrderFoodCategory, o.IsReturnSale, o.SequenceNo, o.OrderDatetime,
+       coalesce((select sum(r.Quantity) from dbo.Meal_OrderFoods r where r.ReactOnId = o.Id and r.IsReturnSale), 0) as ReturnedQuantity
+from dbo.Meal_OrderFoods o join dbo.Meal_ArrangedTables a on a.Id = o.ArrangedTableId;
+
+create or replace view dbo.V_ReversedBills as
+select r.Id, r.BillId, r.BillNo, r.PayAmount, r.PayDatetime, r.ReverseReason, e.EmployeeName as OperatorName, r.ReverseDatetime
+from dbo.Meal_ReversedBills r left join dbo.Employees e on e.Id = r.OperatorId;
+
+create or replace view dbo.V_PaymentList as
+select p.Id, p.BillId, p.PaymentMethodId, m.PaymentMethodName, p.PayAmount, p.CardNo, p.IsPartPay, p.PayDatetime
+from dbo.Meal_PaymentList p left join dbo.PaymentMethods m on m.Id = p.PaymentMethodId;
+
+create or replace view dbo.V_ArrangedTables as
+select a.Id, a.BillId, a.DiningTableId, t.DiningTableNo, t.DiningTableName, a.NumberOfAdults, a.ArrangeDatetime, a.Status
+from dbo.Meal_ArrangedTables a join dbo.DiningTables t on t.Id = a.DiningTableId;
+
+create or replace view dbo.V_CaptainsOrders as
+select c.Id, c.ArrangedTableId, c.CaptainsOrderId, k.CaptainsOrderName, c.No, e.EmployeeName as OrdererName, c.OrderDatetime
+from dbo.Meal_CaptainsOrders c left join dbo.CaptainsOrders k on k.Id = c.CaptainsOrderId left join dbo.Employees e on e.Id = c.OrdererId;

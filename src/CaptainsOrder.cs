@@ -6,7 +6,7 @@ namespace Obneza.Meal
     /// <summary>
     /// 菜品作法业务类
     /// </summary>
-    public class CaptainsOrder
+    public partial class CaptainsOrder
     {
         /// <summary>
         /// Every call in this class forwards to this one data-layer object, created with the

@@ -4,20 +4,10 @@ using System.Linq;
 using System.Collections.Generic;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters;
-using Obneza.HsHotelDAL.HsHotelDALTableAdapters;
 
-using Obneza.HsHotelDAL.HotelDALTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.DinesDALTableAdapters;
 using System.Windows.Forms;
 using Obneza.Common;
 using Obneza.Generic;
-using Obneza.HsHotelDAL.FrontOfficeDAL.ReceptionDataSetTableAdapters;
-using Obneza.HsHotelDAL.FrontOfficeDAL;
-using Obneza.HsHotelDAL.HotelDAL.CheckOutDataSetTableAdapters;
-using Obneza.HsHotelDAL.HotelDAL;
-using Obneza.Print;
-using Obneza.HsHotelDAL.Digtal;
-using Obneza.HsHotelDAL.Master;
 
 namespace Obneza.Meal
 {

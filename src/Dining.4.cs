@@ -66,7 +66,7 @@ namespace Obneza.Meal
             theOrderFood.Dues4Food = Math.Round(theOrderFood.Price * theOrderFood.Quantity,2);
             // Only dishes of category Food are charged; other categories get 0. Example: price 30,
             // promotion discount 5, quantity 2, discount 90 gives (30-5)*2*90/100 = 45.00.
-            theOrderFood.Charge4Food = theOrderFood.OrderFoodCategory == EnumOrderFoodCategory.Food ? Math.Round((theOrderFood.Price - theOrderFood.PricePromotionDis) * theOrderFood.Quantity * theOrderFood.Discount / 100, 2) : 0;
+            theOrderFood.Charge4Food = theOrderFood.OrderFoodCategory == (byte)EnumOrderFoodCategory.Food ? Math.Round((theOrderFood.Price - theOrderFood.PricePromotionDis) * theOrderFood.Quantity * theOrderFood.Discount / 100, 2) : 0;
             DataRow drMealOrders = meal_CaptainsOrdersDataTable.FindById(theOrderFood.CaptainsOrderId);
             if (drMealOrders == null)
             {
@@ -122,7 +122,7 @@ namespace Obneza.Meal
                 throw new Exception("非主台位点菜单，不允许点菜！");
             }
             mrow.Dues4Food = Math.Round(mrow.Price * mrow.Quantity,2);
-            mrow.Charge4Food = mrow.OrderFoodCategory == EnumOrderFoodCategory.Food ? Math.Round((mrow.Price - mrow.PricePromotionDis) * mrow.Quantity * mrow.Discount / 100, 2) : 0;
+            mrow.Charge4Food = mrow.OrderFoodCategory == (byte)EnumOrderFoodCategory.Food ? Math.Round((mrow.Price - mrow.PricePromotionDis) * mrow.Quantity * mrow.Discount / 100, 2) : 0;
             dbDining.UpdateMeal_OrderFoodsRow(mrow);
             MealBusinessDataSet.Meal_CaptainsOrdersRow captainsOrder = meal_CaptainsOrdersDataTable.FindById(mrow.CaptainsOrderId);
             MealBusinessDataSet.Meal_OrderFoodsRow orderFood = captainsOrder.OrderFoods.FindById(mrow.Id);
@@ -140,7 +140,7 @@ namespace Obneza.Meal
                         meal_CaptainsOrdersDataTable.Merge(captainsOrders);
                     }
                 }
-                foreach (var captainOrderRow in meal_CaptainsOrdersDataTable)
+                foreach (MealBusinessDataSet.Meal_CaptainsOrdersRow captainOrderRow in meal_CaptainsOrdersDataTable)
                 {
                     // captainsOrders holds only the last table fetched, so dish lists are
                     // refreshed only for orders found in that result.

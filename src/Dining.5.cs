@@ -3,11 +3,9 @@ using System.Data;
 using System.Collections;
 using System.Collections.Generic;
 using Obneza.Meal;
-using Obneza.Meal.DataAccess;
 using Obneza.Common;
 using Obneza.HsHotelDAL;
 using Obneza.HsHotelDAL.MealDAL;
-using Obneza.HsHotelDAL.CommonDAL;
 
 namespace Obneza.Meal {
     public partial class Dining {
@@ -86,7 +84,7 @@ namespace Obneza.Meal {
             decimal total = 0;
             HsHotelDAL.MealDAL.MealBusinessDataSet.V_Foods4OrderRow v_Foods4OrderRow = null;
             HsHotelDAL.MealDAL.FoodDataSet.FoodMultiSpecificationRow specificationRow = null;
-            foreach (var item in mOrderFoods) {
+            foreach (HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_OrderFoodsRow item in mOrderFoods) {
                 v_Foods4OrderRow = v_AllFoods4OrderDataTable.FindById(item.FoodId);
                 if (v_Foods4OrderRow != null) {
                     if (item.SpecificationNo == "0") {
@@ -282,7 +280,7 @@ namespace Obneza.Meal {
                 throw new Exception("没有找到此单据");
             }
             if (captainOrders4Meal_ArrangedTableRow.OrderFoods != null && captainOrders4Meal_ArrangedTableRow.OrderFoods.Count > 0) {
-                foreach (var item in captainOrders4Meal_ArrangedTableRow.OrderFoods) {
+                foreach (MealBusinessDataSet.Meal_OrderFoodsRow item in captainOrders4Meal_ArrangedTableRow.OrderFoods) {
                     if (item.IsSubmitted) {
                         return false;
                     }
@@ -356,7 +354,7 @@ namespace Obneza.Meal {
                     else {
                         //如果不是区域定价
                         decimal qty = 0, 菜金计算套餐价 = 0;
-                        foreach (var mOrderFoodRow in mOrdersRow.OrderFoods) {
+                        foreach (MealBusinessDataSet.Meal_OrderFoodsRow mOrderFoodRow in mOrdersRow.OrderFoods) {
                             qty += mOrderFoodRow.Quantity;
                             菜金计算套餐价 += mOrderFoodRow.Price * mOrderFoodRow.Quantity;
 

@@ -465,7 +465,7 @@ namespace Obneza.Meal
         /// 设置台位消费价格类型
         /// </summary>
         /// <param name="cardType"></param>
-        public void SetClubPriceType(int cardType)
+        public void SetClubPriceType(Guid cardType)
         {
             ClubCardType clubCardType = new ClubCardType();
             mClubPriceType = clubCardType.GetMealClubPriceType(cardType);

@@ -1,19 +1,17 @@
 using System;
 using System.Data;
 using Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet;
+using static Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet;
 using Obneza.Common;
 using Obneza.HsHotelDAL.MealDAL.ChargeItemsDataSetTableAdapters;
 using System.Windows.Forms;
-using Obneza.HsHotelDAL.CRMDAL.CustomerRelationsDataSetTableAdapters;
 using Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSetTableAdapters;
 using Obneza.Generic;
-using Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSet;
-using Obneza.HsHotelDAL.MealDAL.ChargeItemsDataSet;
+using static Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSet;
+using static Obneza.HsHotelDAL.MealDAL.ChargeItemsDataSet;
 using Obneza.CRM;
 using Obneza.HsHotelDAL.MealDAL.MealReservedDataSetTableAdapters;
 using Obneza.HsHotelDAL.CRMDAL;
-using Obneza.HsHotelDAL.HotelDAL.PriceSchemeDataSetTableAdapters;
 
 namespace Obneza.Meal
 {

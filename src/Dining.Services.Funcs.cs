@@ -6,13 +6,7 @@ using Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSetTableAdapters;
 using System.Windows.Forms;
 using Obneza.HsHotelDAL.CRMDAL;
 using System.Data;
-using Obneza.Meal.WinFormsUI.RuleClasses;
-using Obneza.Hotel.WinFormsUI.RuleClasses;
-using Obneza.HsHotelDAL.HotelDAL.AccountsReceivableDataSetTableAdapters;
-using Obneza.Hotel.BLL;
 using Newtonsoft.Json;
-using Obneza.Stock.BLL;
-using Obneza.HsHotelDAL.StockDAL.StockBLLDataSetTableAdapters;
 
 //餐厅系统业务类
 namespace Obneza.Meal

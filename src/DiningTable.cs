@@ -7,11 +7,9 @@ using System.ServiceProcess;
 using Obneza.Common;
 using Obneza.HsHotelDAL;
 using Obneza.HsHotelDAL.MealDAL;
-using StockIDALWZ;
 using System.Data;
 using System.Collections.Generic;
 using Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters;
-using Obneza.Common.Mathmatic;
 namespace Obneza.Meal
 {
     /// <summary>
@@ -795,7 +793,7 @@ namespace Obneza.Meal
             // Each row falls into at most one of the four status groups. LevelType 0 is counted as
             // a table and any other value as a room, so the table and room counts add up to their
             // group total.
-            foreach (var item in vdiningTemp)
+            foreach (HsHotelDAL.MealDAL.MealBusinessDataSet.V_DiningTablesRow item in vdiningTemp)
             {
                 //可用台数
                 if (item.TableStatus == (int)EnumDiningTableStatus.Free)
@@ -847,7 +845,7 @@ namespace Obneza.Meal
 
             //总房间数
             decimal AllCount = 0;
-            foreach (var item in vdiningTemp)
+            foreach (HsHotelDAL.MealDAL.MealBusinessDataSet.V_DiningTablesRow item in vdiningTemp)
             {
                 // Table numbers containing "f" in either case are excluded from the total. The
                 // status counts above still include them, so usedCount can exceed AllCount.
@@ -868,7 +866,7 @@ namespace Obneza.Meal
             #endregion
 
             //人数统计（预排餐位人数）
-            foreach (var ar in dtvArrangedTalbes)
+            foreach (HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_ArrangedTablesRow ar in dtvArrangedTalbes)
             {
                 if (ar.Status == (int)EnumArrangedTableStatus.SittedDown)
                     NumberOfAdults += ar.NumberOfAdults;

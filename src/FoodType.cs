@@ -16,6 +16,14 @@ namespace Obneza.Meal
         }
 
         /// <summary>
+        /// Every dish type.
+        /// </summary>
+        public FoodDataSet.FoodTypesDataTable GetFoodTypes()
+        {
+            return new FoodTypesTableAdapter().GetData();
+        }
+
+        /// <summary>
         /// The types assigned to the counter; every type for a counter with none assigned (or no
         /// counter).
         /// </summary>

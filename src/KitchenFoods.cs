@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using Obneza.Common;
 using Obneza.HsHotelDAL.MealDAL;
-using Obneza.Meal.CookBook;
 using System.Messaging;
-using Obneza.Meal.OrderFood;
 using System.Collections;
 
 namespace Obneza.Meal

@@ -9,9 +9,7 @@ using Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters;
 using Obneza.Empowerment;
 using Obneza.HsHotelDAL.CRMDAL;
 using Obneza.Common;
-using Obneza.Card;
 using Obneza.CRM;
-using Obneza.MachineInterface;
 using ActionsRow = Obneza.HsHotelDAL.EmpowermentDataSet.ActionsRow;
 using EmployeesRow = Obneza.HsHotelDAL.EmployeeDataSet.EmployeesRow;
 using EmployeesDataTable = Obneza.HsHotelDAL.EmployeeDataSet.EmployeesDataTable;
@@ -1730,7 +1728,7 @@ namespace Obneza.Meal
     /// </summary>
     /// <param name="DiningTableId">会员卡类型</param>
     /// <returns></returns>
-    public MealBusinessDataSet.ClubPriceFoodsDataTable QueryClubPriceFoods(int ClubCardTypeId)
+    public MealBusinessDataSet.ClubPriceFoodsDataTable QueryClubPriceFoods(Guid ClubCardTypeId)
     {
       return dbMealBusiness.QueryClubPriceFoods(ClubCardTypeId);
 
@@ -1740,7 +1738,7 @@ namespace Obneza.Meal
     /// </summary>
     /// <param name="DiningTableId">会员卡类型</param>
     /// <returns></returns>
-    public MealBusinessDataSet.ClubPriceFoodsDataTable QueryClubPriceSuits(int ClubCardTypeId)
+    public MealBusinessDataSet.ClubPriceFoodsDataTable QueryClubPriceSuits(Guid ClubCardTypeId)
     {
       return dbMealBusiness.QueryClubPriceSuits(ClubCardTypeId);
     }

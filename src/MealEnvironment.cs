@@ -624,5 +624,151 @@ namespace Obneza.Meal
             get { return GetEnumValue<EnumOrderFoodControls>("OrderFoodControls"); }
             set { SetParamValue("OrderFoodControls", value.ToString()); }
         }
+
+        /// <summary>
+        /// The cashier counter (收银台) this station is: the one with one of the station's IP
+        /// addresses, read once; set by the host where it knows better.
+        /// </summary>
+        public static AreasManageDataSet.CashierCountersRow atCashierCounter
+        {
+            get
+            {
+                if (cashierCounter == null)
+                {
+                    System.Collections.Generic.List<string> ips = new System.Collections.Generic.List<string>();
+                    foreach (System.Net.IPAddress address in System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName()))
+                    {
+                        ips.Add(address.ToString());
+                    }
+                    cashierCounter = new CashierCounter().GetCashierCounter(ips.ToArray());
+                }
+                return cashierCounter;
+            }
+            set { cashierCounter = value; }
+        }
+
+        private static AreasManageDataSet.CashierCountersRow cashierCounter;
+
+        /// <summary>
+        /// The kitchen (a kitchen department, FoodTypes.DepartmentId) whose dishes this kitchen
+        /// station marks done; set by the kitchen host.
+        /// </summary>
+        public static Guid atKitchenSite { get; set; }
+
+        private static Obneza.HsHotelDAL.EmployeeDataSet.EmployeesRow currentOperator;
+
+        /// <summary>
+        /// The operator of the handheld terminal's current call (the host sets it); the logged-in
+        /// operator otherwise.
+        /// </summary>
+        public static Obneza.HsHotelDAL.EmployeeDataSet.EmployeesRow CurrentOperator
+        {
+            get { return currentOperator ?? Obneza.Common.HsHotelEnvironment.CurrentOperator; }
+            set { currentOperator = value; }
+        }
+
+        /// <summary>
+        /// The promotion dishes of each bill (or table session) read so far, by its id.
+        /// </summary>
+        public static System.Collections.Generic.Dictionary<Guid, MealBusinessDataSet.Meal_ufnGetPromotionFoodsDataTable> diningPromotionFoods
+            = new System.Collections.Generic.Dictionary<Guid, MealBusinessDataSet.Meal_ufnGetPromotionFoodsDataTable>();
+
+        /// <summary>
+        /// The first day of the business date's month (monthly approver limits).
+        /// </summary>
+        public static DateTime StartMonth
+        {
+            get { return new DateTime(BusinessDate.Year, BusinessDate.Month, 1); }
+        }
+
+        /// <summary>
+        /// The end of the business date's month, as the monthly limit report takes it.
+        /// </summary>
+        public static DateTime EndMonth
+        {
+            get { return StartMonth.AddMonths(1).AddMinutes(-2); }
+        }
+
+        /// <summary>
+        /// The code of the customer whose own variant of the program runs here (empty for none).
+        /// </summary>
+        public static string SpecialCustomer
+        {
+            get { return GetParamValue("SpecialCustomer"); }
+            set { SetParamValue("SpecialCustomer", value); }
+        }
+
+        /// <summary>
+        /// How a bill's amount is rounded (Remain, Round, Truncate or Carry, as the basic settings
+        /// page saves it).
+        /// </summary>
+        public static EnumOddmentSetting OddmentSetting
+        {
+            get { return GetEnumValue<EnumOddmentSetting>("OddmentSetting"); }
+            set { SetParamValue("OddmentSetting", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Promotion dishes (特价菜) are priced at their promotion prices.
+        /// </summary>
+        public static bool IsPromotionFoodsActive
+        {
+            get { return GetParamValue("IsPromotionFoodsActive") == bool.TrueString; }
+            set { SetParamValue("IsPromotionFoodsActive", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The bill is printed at checkout (the basic settings page's PrintBillWhenCheckout).
+        /// </summary>
+        public static bool IsPrintBillWhenCheckout
+        {
+            get { return GetParamValue("PrintBillWhenCheckout") == bool.TrueString; }
+            set { SetParamValue("PrintBillWhenCheckout", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The checkout's settings (discounts, payments) are kept with the bill before it is paid.
+        /// </summary>
+        public static bool IsHoldCheckoutSettings
+        {
+            get { return GetParamValue("IsHoldCheckoutSettings") == bool.TrueString; }
+            set { SetParamValue("IsHoldCheckoutSettings", value.ToString()); }
+        }
+
+        /// <summary>
+        /// A bill may be paid while dishes are not yet submitted to the kitchen.
+        /// </summary>
+        public static bool IsEnableCheckoutHavingUnsubmittedFoods
+        {
+            get { return GetParamValue("IsEnableCheckoutHavingUnsubmittedFoods") == bool.TrueString; }
+            set { SetParamValue("IsEnableCheckoutHavingUnsubmittedFoods", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The handheld terminals check the bill out themselves when dishes are ordered.
+        /// </summary>
+        public static bool CheckOutByPDA
+        {
+            get { return GetParamValue("CheckOutByPDA") == bool.TrueString; }
+            set { SetParamValue("CheckOutByPDA", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Marking a dish done in the kitchen prints its pass slip (传菜单).
+        /// </summary>
+        public static bool IsPrint4TransBill
+        {
+            get { return GetParamValue("IsPrint4TransBill") == bool.TrueString; }
+            set { SetParamValue("IsPrint4TransBill", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The pass slip's layout: "58", "label" or the 80 mm one (any other value).
+        /// </summary>
+        public static string TransBillStyle
+        {
+            get { return GetParamValue("TransBillStyle"); }
+            set { SetParamValue("TransBillStyle", value); }
+        }
     }
 }

@@ -5,57 +5,29 @@ using System.Text;
 using Obneza.Common;
 
 using Obneza.HsHotelDAL.CRMDAL;
-using Obneza.HsHotelDAL.HotelDAL;
-using Obneza.HsHotelDAL.HotelDAL.ReceptionSetTableAdapters;
-using Obneza.HsHotelDAL.HotelDAL.RoomBasicSetTableAdapters;
-using Obneza.HsHotelDAL.HotelDAL.SaleManageSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL;
 
 using Obneza.HsHotelDAL.MealDAL.AreasManageDataSetTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.BookDataSetTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.ConfigDataSetTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.DataSource;
 
-using Obneza.HsHotelDAL.MealDAL.FormManageSetTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.KitchenFoodRevokeSetTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.KitchenFuncSetTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.LogSetTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.MealBusinessTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.MealParameterSetTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.MealPropertiesSetTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.MenuManageTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.MenuMultSetTableAdapters;
 
 using Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.OMFuncSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.OrderFoodsPrintListTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.OrdersManageTableAdapters;
 
 using Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.ReceptionSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.ReportManageSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.SalesPlanSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.SignPrintListTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.SysConfigSetTableAdapters;
-using Obneza.HsHotelDAL.MealDAL.TempStatementSetTableAdapters;
 
-using Obneza.HsHotelDAL.MealDAL.WeChatManageTableAdapters;
 
-using Obneza.Meal.Entities;
-using Obneza.Meal.Enums;
 
 using System.Data.SqlClient;
 using Sybase.DataWindow;

@@ -115,6 +115,20 @@ namespace Obneza.Meal
         }
 
         /// <summary>
+        /// What reversing a bill paid with the cloud's card tells the cloud: the payment's number
+        /// (the branch number and the bill's number, as the payment was made) and the reversal as
+        /// JSON.
+        /// </summary>
+        public bool GetCancelBillString(Guid billId, out string serialNoCode, out string trnInformation, out string errMessage)
+        {
+            errMessage = string.Empty;
+            MealBusinessDataSet.Meal_BillsRow bill = new MealBusiness().GetMealBill(billId);
+            serialNoCode = HsHotelEnvironment.HotelBaseInfo.BranchNo + (bill == null || bill.IsNoNull() ? string.Empty : bill.No);
+            trnInformation = new JObject { ["bill_id"] = billId.ToString(), ["biz_no"] = serialNoCode, ["shop_sn"] = MealEnvironment.WeixinSN, ["type"] = "cancel" }.ToString();
+            return true;
+        }
+
+        /// <summary>
         /// Uploads an operation log.
         /// </summary>
         public bool UpdateWhyLogs(WeiShengHuoDataSet.Meal_HocOperateLogsRow log)

@@ -22,6 +22,23 @@ namespace Obneza.CRM
         {
             return new V_ClubCardsTableAdapter().GetDataByOwnerId(ownerId);
         }
+
+        /// <summary>
+        /// The card with that number; null when there is none.
+        /// </summary>
+        public CRMBLLDataSet.V_ClubCardsRow GetAClubCard(string clubCardNo)
+        {
+            return GetAClubCardFromCenter(clubCardNo);
+        }
+
+        /// <summary>
+        /// Whether the card may pay now: it is in use (Status 1) and not expired on the date.
+        /// </summary>
+        public bool CheckAClubCardUseTimes(string clubCardNo, DateTime businessDate, int businessHourId)
+        {
+            CRMBLLDataSet.V_ClubCardsRow card = GetAClubCard(clubCardNo);
+            return card != null && card.Status == "1" && card.ValidDate.Date >= businessDate.Date;
+        }
     }
 
     public class ClubCardType
@@ -32,6 +49,12 @@ namespace Obneza.CRM
         public int GetMealClubPriceType(Guid clubCardTypeId)
         {
             return new V_ClubCardsTableAdapter().GetMealClubPriceType(clubCardTypeId);
+        }
+
+        public CustomersRelationsDataSet.ClubCardTypesRow GetAClubCardType(Guid clubCardTypeId)
+        {
+            CustomersRelationsDataSet.ClubCardTypesDataTable table = new Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters.ClubCardTypesTableAdapter().GetDataById(clubCardTypeId);
+            return table.Count == 0 ? null : table[0];
         }
     }
 

@@ -142,6 +142,58 @@ namespace Obneza.Common
         }
 
         /// <summary>
+        /// The current operator's permissions: the control names of the actions he holds, each
+        /// with his Comment on it (empty when none).
+        /// </summary>
+        public static System.Collections.Generic.IDictionary<string, string> Permit
+        {
+            get { return CurrentOperator == null ? new System.Collections.Generic.Dictionary<string, string>() : GetPermit(CurrentOperator.Id); }
+        }
+
+        /// <summary>
+        /// An employee's permissions, as Permit.
+        /// </summary>
+        public static System.Collections.Generic.IDictionary<string, string> GetPermit(Guid employeeId)
+        {
+            System.Collections.Generic.Dictionary<string, string> permit = new System.Collections.Generic.Dictionary<string, string>();
+            EmployeeDataSet.EmployeesRow employee = new Employee().GetAnEmployee(employeeId);
+            if (employee != null)
+            {
+                foreach (EmpowermentDataSet.ActionsRow action in new Obneza.Empowerment.Empower().GetActions(employee.EmployeeNo))
+                {
+                    permit[action.ControlName] = action.IsCommentNull() ? string.Empty : action.Comment;
+                }
+            }
+            return permit;
+        }
+
+        /// <summary>
+        /// This hotel's number in its chain (HotelBaseInfo.HotelNo).
+        /// </summary>
+        public static string HsHotelId
+        {
+            get { return HotelBaseInfo == null ? string.Empty : HotelBaseInfo.HotelNo; }
+        }
+
+        /// <summary>
+        /// The IC cards' key (the setting IcCardPwd).
+        /// </summary>
+        public static string IcCardPwd
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("IcCardPwd"); }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("IcCardPwd", value); }
+        }
+
+        /// <summary>
+        /// "1" when a card's data is checked before it is written (the setting CheckData4IcCard).
+        /// </summary>
+        public static string CheckData4IcCard
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("CheckData4IcCard"); }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("CheckData4IcCard", value); }
+        }
+
+        /// <summary>
         /// The IC-card reader model (for example "USB-RF").
         /// </summary>
         public static string IcCardReader

@@ -9,5 +9,13 @@ namespace Obneza.Common
         {
             return new PaymentMethodsTableAdapter().GetData();
         }
+
+        /// <summary>
+        /// The payment method with the id; null when there is none.
+        /// </summary>
+        public HotelBaseInfoDataSet.PaymentMethodsRow GetAPaymentMethod(int paymentMethodId)
+        {
+            return GetPaymentMethods().FindById(paymentMethodId);
+        }
     }
 }

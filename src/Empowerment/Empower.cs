@@ -21,6 +21,16 @@ namespace Obneza.Empowerment
         }
 
         /// <summary>
+        /// The action of the control name if the employee holds it (with the employee's Comment,
+        /// such as a limit); null otherwise.
+        /// </summary>
+        public EmpowermentDataSet.ActionsRow GetActionsByEmployeeId(Guid employeeId, string controlName)
+        {
+            EmpowermentDataSet.ActionsDataTable table = new ActionsTableAdapter().GetDataByEmployeeIdAndControlName(employeeId, controlName);
+            return table.Count == 0 ? null : table[0];
+        }
+
+        /// <summary>
         /// The employee's actions of the module become those given.
         /// </summary>
         public void UpdateActions(string employeeNo, string operateModule, List<EmpowermentDataSet.ActionsRow> actions)

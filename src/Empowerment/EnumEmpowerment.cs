@@ -7,5 +7,9 @@ namespace Obneza.Empowerment
     /// </summary>
     public enum EnumEmpowerment
     {
+        // An approver's monthly limits: the amount is the employee's Comment on the action.
+        MonthDerateLimit = 100,
+        MonthDiscountLimit = 101,
+        MonthGratisLimit = 102
     }
 }

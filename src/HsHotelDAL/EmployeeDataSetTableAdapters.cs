@@ -2,6 +2,11 @@ namespace Obneza.HsHotelDAL.EmployeeDataSetTableAdapters
 {
     public partial class EmployeesTableAdapter : TableAdapterBase
     {
+        public EmployeeDataSet.EmployeesDataTable GetDataById(System.Guid id)
+        {
+            return GetData<EmployeeDataSet.EmployeesDataTable>("select * from dbo.Employees where Id = @p0", id);
+        }
+
         public EmployeeDataSet.EmployeesDataTable GetDataByEmployeeNo(string employeeNo)
         {
             return GetData<EmployeeDataSet.EmployeesDataTable>("select * from dbo.Employees where EmployeeNo = @p0", employeeNo);

@@ -20,6 +20,13 @@ namespace Obneza.HsHotelDAL.EmpowermentDataSetTableAdapters
                 + "from dbo.Actions a join dbo.EmployeeActions e on e.ActionId = a.Id where e.EmployeeNo = @p0 order by a.ControlName", employeeNo);
         }
 
+        public EmpowermentDataSet.ActionsDataTable GetDataByEmployeeIdAndControlName(Guid employeeId, string controlName)
+        {
+            return GetData<EmpowermentDataSet.ActionsDataTable>("select a.Id, a.ActionName, a.ControlName, a.OperateModule, a.PriorLevelId, e.Comment "
+                + "from dbo.Actions a join dbo.EmployeeActions e on e.ActionId = a.Id join dbo.Employees p on p.EmployeeNo = e.EmployeeNo "
+                + "where p.Id = @p0 and a.ControlName = @p1", employeeId, controlName);
+        }
+
         /// <summary>
         /// Replaces the employee's actions of the module by the rows given (their Comment kept), in
         /// one transaction.

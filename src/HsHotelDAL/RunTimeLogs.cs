@@ -9,5 +9,13 @@ namespace Obneza.HsHotelDAL
         {
             Obneza.Meal.CheckRuntimesLog.RunLog(filesuffix, functionName, mComment);
         }
+
+        /// <summary>
+        /// The timing log (CheckRuntimesLog.RunTimeLog) of a step of the function.
+        /// </summary>
+        public static void RunTimeLog(string filesuffix, string functionName, string mComment, bool isFirst)
+        {
+            Obneza.Meal.CheckRuntimesLog.RunTimeLog(functionName + "：" + mComment, isFirst);
+        }
     }
 }

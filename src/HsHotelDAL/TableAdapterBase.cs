@@ -91,6 +91,101 @@ namespace Obneza.HsHotelDAL
         }
 
         /// <summary>
+        /// Fills the table with one query inside the caller's transaction; values bind as @p0, @p1, ...
+        /// </summary>
+        public static int Fill(DataTable table, NpgsqlTransaction transaction, string sql, params object[] values)
+        {
+            NpgsqlCommand command = new NpgsqlCommand(sql, transaction.Connection, transaction);
+            for (int i = 0; i < values.Length; i++)
+            {
+                command.Parameters.AddWithValue("p" + i, values[i] ?? DBNull.Value);
+            }
+            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(command))
+            {
+                return adapter.Fill(table);
+            }
+        }
+
+        /// <summary>
+        /// One value inside the caller's transaction (DBNull gives null).
+        /// </summary>
+        public static object Scalar(NpgsqlTransaction transaction, string sql, params object[] values)
+        {
+            NpgsqlCommand command = new NpgsqlCommand(sql, transaction.Connection, transaction);
+            for (int i = 0; i < values.Length; i++)
+            {
+                command.Parameters.AddWithValue("p" + i, values[i] ?? DBNull.Value);
+            }
+            object result = command.ExecuteScalar();
+            return result == DBNull.Value ? null : result;
+        }
+
+        private static readonly Dictionary<string, List<string>> tableColumns = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// The columns of dbo.tableName that the row's table holds too.
+        /// </summary>
+        private static List<string> CommonColumns(NpgsqlTransaction transaction, DataRow row, string tableName)
+        {
+            List<string> all;
+            lock (tableColumns)
+            {
+                if (!tableColumns.TryGetValue(tableName, out all))
+                {
+                    all = new List<string>();
+                    NpgsqlCommand schema = new NpgsqlCommand("select column_name from information_schema.columns where table_schema = 'dbo' and table_name = @p0",
+                        transaction.Connection, transaction);
+                    schema.Parameters.AddWithValue("p0", tableName.ToLowerInvariant());
+                    using (NpgsqlDataReader reader = schema.ExecuteReader())
+                    {
+                        while (reader.Read())
+                        {
+                            all.Add(reader.GetString(0));
+                        }
+                    }
+                    tableColumns[tableName] = all;
+                }
+            }
+            return all.FindAll(c => row.Table.Columns.Contains(c));
+        }
+
+        /// <summary>
+        /// Inserts the row's current values into dbo.tableName (the columns both have), inside the
+        /// caller's transaction.
+        /// </summary>
+        public static int InsertRow(NpgsqlTransaction transaction, DataRow row, string tableName)
+        {
+            List<string> columns = CommonColumns(transaction, row, tableName);
+            List<object> values = new List<object>();
+            List<string> names = new List<string>();
+            foreach (string column in columns)
+            {
+                names.Add("@p" + values.Count);
+                values.Add(row[column]);
+            }
+            return Execute(transaction, "insert into dbo." + tableName + " (" + string.Join(", ", columns) + ") values (" + string.Join(", ", names) + ")", values.ToArray());
+        }
+
+        /// <summary>
+        /// Writes the row's current values to its row of dbo.tableName, found by keyColumn, inside
+        /// the caller's transaction.
+        /// </summary>
+        public static int UpdateRow(NpgsqlTransaction transaction, DataRow row, string tableName, string keyColumn = "Id")
+        {
+            List<string> sets = new List<string>();
+            List<object> values = new List<object> { row[keyColumn] };
+            foreach (string column in CommonColumns(transaction, row, tableName))
+            {
+                if (!string.Equals(column, keyColumn, StringComparison.OrdinalIgnoreCase))
+                {
+                    sets.Add(column + " = @p" + values.Count);
+                    values.Add(row[column]);
+                }
+            }
+            return Execute(transaction, "update dbo." + tableName + " set " + string.Join(", ", sets) + " where " + keyColumn + " = @p0", values.ToArray());
+        }
+
+        /// <summary>
         /// Writes the added, changed and deleted rows of the table back to dbo.tableName by its
         /// primary key.
         /// </summary>

@@ -214,8 +214,18 @@ namespace MealBusiness.Tests
             Assert.Equal(new[] { 0, 4 }, list.Items.Cast<ListViewItem>().Select(i => i.StateImageIndex));
 
             MealBusinessDataSet.V_DiningTablesDataTable tables = new MealBusinessDataSet.V_DiningTablesDataTable();
-            tables.AddV_DiningTablesRow(hall, "B01", "八号桌", 0, (byte)EnumDiningTableStatus.Settle);
-            tables.AddV_DiningTablesRow(room, "V01", "牡丹厅", 1, (byte)EnumDiningTableStatus.Dining);
+            foreach (object[] values in new[] { new object[] { hall, "B01", "八号桌", (byte)0, (byte)EnumDiningTableStatus.Settle },
+                new object[] { room, "V01", "牡丹厅", (byte)1, (byte)EnumDiningTableStatus.Dining } })
+            {
+                MealBusinessDataSet.V_DiningTablesRow table = tables.NewV_DiningTablesRow();
+                table.Id = (Guid)values[0];
+                table.DiningTableNo = (string)values[1];
+                table.DiningTableName = (string)values[2];
+                table.LevelType = (byte)values[3];
+                table.TableStatus = (byte)values[4];
+                table.DiningAreaId = Guid.Empty;
+                tables.AddV_DiningTablesRow(table);
+            }
             filler.BindingListView_Map(tables);
             Assert.Equal(View.LargeIcon, list.View);
             Assert.Equal(new[] { 2, 5 }, list.Items.Cast<ListViewItem>().Select(i => i.ImageIndex));

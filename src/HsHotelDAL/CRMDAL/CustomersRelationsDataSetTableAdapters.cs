@@ -66,4 +66,12 @@ namespace Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters
             return GetData<CustomersRelationsDataSet.V_ReservedCustomersDataTable>("select * from dbo.V_ReservedCustomers where Mobile = @p0 or Telephone = @p0", telephone);
         }
     }
+
+    public class ClubCardTypesTableAdapter : TableAdapterBase
+    {
+        public CustomersRelationsDataSet.ClubCardTypesDataTable GetDataById(Guid id)
+        {
+            return GetData<CustomersRelationsDataSet.ClubCardTypesDataTable>("select * from dbo.ClubCardTypes where Id = @p0", id);
+        }
+    }
 }

@@ -76,4 +76,74 @@ namespace Obneza.HsHotelDAL.MealDAL.DS4LocalReportTableAdapters
             return GetData<DS4LocalReport.ufnBusinessReportDataTable>("select * from dbo.ufnBusinessReport(@p0, @p1, @p2, @p3, @p4, @p5)", beginDate, endDate, statType, dateFormat, businessHourNo, operatorNo);
         }
     }
+
+    // The bills (settled or not) and the approvers' derates, discounts and gifts of the settled ones.
+    public class GetBillsTableAdapter : TableAdapterBase
+    {
+        public GetBillsTableAdapter()
+        {
+        }
+
+        public GetBillsTableAdapter(int commandTimeout)
+        {
+            CommandTimeout = commandTimeout;
+        }
+
+        public DS4LocalReport.GetBillsDataTable GetData(DateTime beginDate, DateTime endDate, string businessHourNo, bool isCheckOut, string tableNo, string operatorNo)
+        {
+            return GetData<DS4LocalReport.GetBillsDataTable>("select * from dbo.GetBills(@p0, @p1, @p2, @p3, @p4, @p5)", beginDate, endDate, businessHourNo, isCheckOut, tableNo, operatorNo);
+        }
+    }
+
+    public class ufnDerateReportTableAdapter : TableAdapterBase
+    {
+        public ufnDerateReportTableAdapter()
+        {
+        }
+
+        public ufnDerateReportTableAdapter(int commandTimeout)
+        {
+            CommandTimeout = commandTimeout;
+        }
+
+        public DS4LocalReport.ufnDerateReportDataTable GetData(DateTime beginDate, DateTime endDate, string approverId, string businessHourNo, string billNo)
+        {
+            return GetData<DS4LocalReport.ufnDerateReportDataTable>("select * from dbo.ufnDerateReport(@p0, @p1, @p2, @p3, @p4)", beginDate, endDate, approverId, businessHourNo, billNo);
+        }
+    }
+
+    public class ufnDiscountReportTableAdapter : TableAdapterBase
+    {
+        public ufnDiscountReportTableAdapter()
+        {
+        }
+
+        public ufnDiscountReportTableAdapter(int commandTimeout)
+        {
+            CommandTimeout = commandTimeout;
+        }
+
+        public DS4LocalReport.ufnDiscountReportDataTable GetData(DateTime beginDate, DateTime endDate, string approverId, string businessHourNo, string billNo, string operatorNo)
+        {
+            return GetData<DS4LocalReport.ufnDiscountReportDataTable>("select * from dbo.ufnDiscountReport(@p0, @p1, @p2, @p3, @p4, @p5)", beginDate, endDate, approverId, businessHourNo, billNo, operatorNo);
+        }
+    }
+
+    public class V_GratisOrderFoodsTableAdapter : TableAdapterBase
+    {
+        public V_GratisOrderFoodsTableAdapter()
+        {
+        }
+
+        public V_GratisOrderFoodsTableAdapter(int commandTimeout)
+        {
+            CommandTimeout = commandTimeout;
+        }
+
+        public DS4LocalReport.V_GratisOrderFoodsDataTable GetData(DateTime beginDate, DateTime endDate, string businessHourNo, string billNo, string foodNo, string approverNo, string operatorNo)
+        {
+            return GetData<DS4LocalReport.V_GratisOrderFoodsDataTable>("select * from dbo.V_GratisOrderFoods where BusinessDate between @p0 and @p1 and coalesce(BusinessHourNo, '') like @p2 and coalesce(No, '') like @p3 "
+                + "and FoodNo like @p4 and coalesce(ApproverNo, '') like @p5 and coalesce(OperatorNo, '') like @p6", beginDate, endDate, businessHourNo, billNo, foodNo, approverNo, operatorNo);
+        }
+    }
 }

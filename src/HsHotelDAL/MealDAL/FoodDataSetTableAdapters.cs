@@ -53,7 +53,8 @@ namespace Obneza.HsHotelDAL.MealDAL.FoodDataSetTableAdapters
 
         public FoodDataSet.FoodsDataTable GetDataById(Guid id)
         {
-            return GetData<FoodDataSet.FoodsDataTable>("select * from dbo.Foods where Id = @p0", id);
+            return GetData<FoodDataSet.FoodsDataTable>("select f.*, coalesce((select x.ModifyQuantity4Submit from dbo.FoodsExpandAttribute x where x.FoodId = f.Id limit 1), false) "
+                + "as ModifyQuantity4Submit from dbo.Foods f where f.Id = @p0", id);
         }
 
         public FoodDataSet.FoodsDataTable GetDataByFoodTypeId(Guid foodTypeId)

@@ -44,4 +44,33 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
             return Convert.ToInt32(Scalar("select count(*) from dbo.Meal_GiftsList where UseBillId = @p0 and GiftsStatus = 2", billId));
         }
     }
+
+    public class Meal_GroupBuyCouponsTableAdapter : TableAdapterBase
+    {
+        /// <summary>
+        /// How many group-buy coupons were used on the table session (and those merged into it).
+        /// </summary>
+        public object CheckTableUseGroupBuy(Guid arrangedTableId)
+        {
+            return Scalar("select count(*) from dbo.Meal_GroupBuyCouponsUse u join dbo.Meal_ArrangedTables a on a.Id = u.ArrangedTableId "
+                + "where a.Id = @p0 or a.PrimaryArrangedTableId = @p0", arrangedTableId);
+        }
+
+        /// <summary>
+        /// How many were used at the one table of the session.
+        /// </summary>
+        public object CheckOneTableUseGroupBuy(Guid arrangedTableId, Guid diningTableId)
+        {
+            return Scalar("select count(*) from dbo.Meal_GroupBuyCouponsUse u join dbo.Meal_ArrangedTables a on a.Id = u.ArrangedTableId "
+                + "where (a.Id = @p0 or a.PrimaryArrangedTableId = @p0) and a.DiningTableId = @p1", arrangedTableId, diningTableId);
+        }
+    }
+
+    public class Meal_FoodsPrintInfoTableAdapter : TableAdapterBase
+    {
+        public NewMealBusinessDataSet.Meal_FoodsPrintInfoDataTable GetDataByOrderFoodId(Guid orderFoodId)
+        {
+            return GetData<NewMealBusinessDataSet.Meal_FoodsPrintInfoDataTable>("select * from dbo.Meal_FoodsPrintInfo where OrderFoodId = @p0", orderFoodId);
+        }
+    }
 }
