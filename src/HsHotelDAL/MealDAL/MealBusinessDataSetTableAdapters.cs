@@ -4,15 +4,30 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters
 {
     public class Meal_CaptainsOrdersTableAdapter : TableAdapterBase
     {
+        /// <summary>
+        /// The session's slips with those of the sessions merged into it, each with its dishes and
+        /// set meal as they are now.
+        /// </summary>
         public MealBusinessDataSet.Meal_CaptainsOrdersDataTable GetDataByArrangedTableId(Guid arrangedTableId)
         {
-            return GetData<MealBusinessDataSet.Meal_CaptainsOrdersDataTable>("select * from dbo.Meal_CaptainsOrders where ArrangedTableId = @p0 "
-                + "or ArrangedTableId in (select Id from dbo.Meal_ArrangedTables where PrimaryArrangedTableId = @p0) order by OrderDatetime", arrangedTableId);
+            return WithFoods(GetData<MealBusinessDataSet.Meal_CaptainsOrdersDataTable>("select * from dbo.Meal_CaptainsOrders where ArrangedTableId = @p0 "
+                + "or ArrangedTableId in (select Id from dbo.Meal_ArrangedTables where PrimaryArrangedTableId = @p0) order by OrderDatetime", arrangedTableId));
         }
 
         public MealBusinessDataSet.Meal_CaptainsOrdersDataTable GetDataById(Guid id)
         {
-            return GetData<MealBusinessDataSet.Meal_CaptainsOrdersDataTable>("select * from dbo.Meal_CaptainsOrders where Id = @p0", id);
+            return WithFoods(GetData<MealBusinessDataSet.Meal_CaptainsOrdersDataTable>("select * from dbo.Meal_CaptainsOrders where Id = @p0", id));
+        }
+
+        private static MealBusinessDataSet.Meal_CaptainsOrdersDataTable WithFoods(MealBusinessDataSet.Meal_CaptainsOrdersDataTable slips)
+        {
+            foreach (MealBusinessDataSet.Meal_CaptainsOrdersRow slip in slips)
+            {
+                slip.OrderFoods = new Meal_OrderFoodsTableAdapter().GetFoodsByCaptainsOrderId(slip.Id);
+                MealBusinessDataSet.Meal_CaptainsOrders4SuitsDataTable suits = new Meal_CaptainsOrders4SuitsTableAdapter().GetDataByCaptainsOrderId(slip.Id);
+                slip.CaptainsOrders4Suit = suits.Count > 0 ? suits[0] : null;
+            }
+            return slips;
         }
 
         public int CountByOrdererAndSequenceNo(Guid arrangedTableId, Guid ordererId, string sequenceNo)
@@ -538,7 +553,7 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters
             all[0] = businessDate.Date;
             all[1] = businessHourId;
             values.CopyTo(all, 2);
-            return GetData<MealBusinessDataSet.V_DiningTablesDataTable>("select * from dbo.ufnV_DiningTables(@p0, @p1) where " + condition
+            return GetData<MealBusinessDataSet.V_DiningTablesDataTable>("select * from dbo.ufnV_DiningTables(cast(@p0 as date), @p1) where " + condition
                 + " order by case when SortNo = 0 then 1 else 0 end, SortNo, DiningTableNo", all);
         }
     }

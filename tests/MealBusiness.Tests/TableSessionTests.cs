@@ -1,0 +1,507 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using Obneza.Common;
+using Obneza.HsHotelDAL;
+using Obneza.HsHotelDAL.MealDAL;
+using Obneza.Meal;
+using Xunit;
+
+namespace MealBusiness.Tests
+{
+    /// <summary>
+    /// The floor a table-session test works on: its own area, tables, dish type and dishes; the
+    /// slip types, payment methods and operator 001 that every session needs.
+    /// </summary>
+    public class Floor
+    {
+        public Guid Area;
+        public FoodDataSet.FoodTypesRow Type;
+        public List<Guid> Tables = new List<Guid>();
+        public static Guid Normal, Suit, Gratis, Return;
+
+        public static void Sql(string format, params object[] values)
+        {
+            DBHelper.ExecuteNonQuery(string.Format(CultureInfo.InvariantCulture, format, values));
+        }
+
+        public static object Scalar(string format, params object[] values)
+        {
+            System.Data.DataTable table = DBHelper.ExecuteQuery(string.Format(CultureInfo.InvariantCulture, format, values));
+            return table.Rows.Count == 0 ? null : table.Rows[0][0];
+        }
+
+        private static Guid SlipType(string no, string name, bool isGratis, bool isReturn)
+        {
+            Sql("insert into dbo.CaptainsOrders (Id, CaptainsOrderNo, CaptainsOrderName, IsGratis, IsReturnSales) select gen_random_uuid(), '{0}', '{1}', {2}, {3} "
+                + "where not exists (select 1 from dbo.CaptainsOrders where CaptainsOrderNo = '{0}')", no, name, isGratis, isReturn);
+            return (Guid)Scalar("select Id from dbo.CaptainsOrders where CaptainsOrderNo = '{0}'", no);
+        }
+
+        /// <summary>
+        /// An area with the tables, numbered as DiningTable numbers them, and dishes of a new type.
+        /// </summary>
+        public Floor(int tables)
+        {
+            EmployeeDataSet.EmployeesRow employee = null;
+            Assert.True(new Operator().Login("001", "123", ref employee));
+            HsHotelEnvironment.CurrentOperator = employee;
+            MealEnvironment.IsPDA = false;
+            Normal = SlipType("01", "点菜单", false, false);
+            Suit = SlipType("06", "套餐单", false, false);
+            Gratis = SlipType("07", "赠菜单", true, false);
+            Return = SlipType("08", "退菜单", false, true);
+            Sql("insert into dbo.PaymentMethods (Id, PaymentMethodNo, PaymentMethodName) select v.Id, v.No, v.Name from (values (1, '91', '现金'), (3, '93', '挂房账'), "
+                + "(4, '94', '签单'), (5, '95', '贵宾卡')) as v (Id, No, Name) where not exists (select 1 from dbo.PaymentMethods p where p.Id = v.Id)");
+            Sql("select setval(pg_get_serial_sequence('dbo.paymentmethods', 'id'), (select max(Id) from dbo.PaymentMethods))");
+            AreasManageDataSet.CashierCountersDataTable counters = new AreasManageDataSet.CashierCountersDataTable();
+            AreasManageDataSet.CashierCountersRow counter = counters.AddCashierCountersRow(Guid.NewGuid(), "T" + Guid.NewGuid().ToString("N").Substring(0, 6), "台位收银", "10.6.6.6", Guid.Empty);
+            counter.SetManageRegionIdNull();
+            new CashierCounter().Update(counter);
+            MealEnvironment.atCashierCounter = counter;
+
+            string no = string.Empty, error;
+            Assert.True(new DiningArea().GetCurrentNo(ref no, out error));
+            AreasManageDataSet.DiningAreasDataTable areas = new AreasManageDataSet.DiningAreasDataTable();
+            Area = Guid.NewGuid();
+            areas.AddDiningAreasRow(Area, no, "区" + no, Guid.Empty);
+            areas[0].SetManageRegionIdNull();
+            new DiningArea().Update(areas);
+            for (int i = 0; i < tables; i++)
+            {
+                Tables.Add(AddTable(i == tables - 1 ? (byte)EnumDiningTableLevelType.VIP房 : (byte)EnumDiningTableLevelType.大厅));
+            }
+            Type = Dishes.AddType("热菜");
+        }
+
+        public Guid AddTable(byte levelType)
+        {
+            DiningTable diningTable = new DiningTable();
+            string no = string.Empty, error;
+            Assert.True(diningTable.GetCurrentNo(ref no, out error));
+            AreasManageDataSet.DiningTablesDataTable table = new AreasManageDataSet.DiningTablesDataTable();
+            AreasManageDataSet.DiningTablesRow row = table.NewDiningTablesRow();
+            row.Id = Guid.NewGuid();
+            row.DiningTableNo = no;
+            row.DiningTableName = "桌" + no;
+            row.DiningAreaId = Area;
+            row.LevelType = levelType;
+            row.NumberOfSeats = 6;
+            table.AddDiningTablesRow(row);
+            Assert.Equal(1, diningTable.Update(table));
+            return row.Id;
+        }
+
+        public FoodDataSet.FoodsRow Dish(string name, decimal price)
+        {
+            return Dishes.Add(Type, name, price);
+        }
+
+        /// <summary>
+        /// The table opened for the guests, as the front desk opens it.
+        /// </summary>
+        public Dining Open(int table, int guests)
+        {
+            Dining dining = new Dining(Tables[table]);
+            dining.ArrangedTable.NumberOfAdults = guests;
+            dining.OpenTable();
+            return dining;
+        }
+
+        public static EnumDiningTableStatus Status(Guid table)
+        {
+            return (EnumDiningTableStatus)new DiningTable().GetAV_DiningTable(table).TableStatus;
+        }
+
+        /// <summary>
+        /// The kitchen notices on the print server's queue for the table, in the order sent.
+        /// </summary>
+        public static List<FoodPrintNotice> Notices(Guid table)
+        {
+            string queue = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MessageQueues", "127.0.0.1", "private$", "FoodsPrintQueue");
+            List<FoodPrintNotice> notices = new List<FoodPrintNotice>();
+            if (Directory.Exists(queue))
+            {
+                foreach (string file in Directory.GetFiles(queue, "*.msg").OrderBy(f => f, StringComparer.Ordinal))
+                {
+                    using (FileStream stream = File.OpenRead(file))
+                    {
+                        FoodPrintNotice notice = (FoodPrintNotice)new BinaryFormatter().Deserialize(stream);
+                        if (notice.CurDiningTableId == table)
+                        {
+                            notices.Add(notice);
+                        }
+                    }
+                }
+            }
+            return notices;
+        }
+
+        /// <summary>
+        /// An employee with the password 123 (an approver).
+        /// </summary>
+        public static EmployeeDataSet.EmployeesRow Employee(string name)
+        {
+            Guid id = Guid.NewGuid();
+            Sql("insert into dbo.Employees (Id, EmployeeNo, EmployeeName, Password) values ('{0}', '{1}', '{2}', '{3}')", id, "E" + id.ToString("N").Substring(0, 8), name,
+                HotelPassword.EncryptPasswordDES("123"));
+            return new Employee().GetAnEmployee(id);
+        }
+    }
+
+    /// <summary>
+    /// A table session (Dining) from opening to checkout, through the front desk's classes.
+    /// </summary>
+    [Collection("Database")]
+    public class TableSessionTests
+    {
+        [Fact]
+        public void ATableOpensForItsGuestsAndAReservedTableBringsTheReservationsDishes()
+        {
+            Floor floor = new Floor(2);
+            Dining dining = floor.Open(0, 4);
+
+            Assert.Equal(EnumDiningTableStatus.Dining, Floor.Status(floor.Tables[0]));
+            Assert.Equal(4, Convert.ToInt32(Floor.Scalar("select NumberOfAdults from dbo.Meal_ArrangedTables where DiningTableId = '{0}' and Status = 2", floor.Tables[0])));
+            Assert.False((bool)Floor.Scalar("select IsCheckedOut from dbo.Meal_Bills where Id = '{0}'", dining.ArrangedTable.BillId));
+            Assert.Equal(dining.Meal_BillId, dining.ArrangedTable.BillId);
+
+            FoodDataSet.FoodsRow duck = floor.Dish("烤鸭", 88m);
+            Guid order = Guid.NewGuid();
+            Floor.Sql("insert into dbo.ReservedOrders (Id, CustomerId, CustomerName, Status, BusinessDate, BusinessHourId, ArriveDatetime, ResvervedDatetime, NumberOfAdults) "
+                + "values ('{0}', gen_random_uuid(), '王先生', {1}, '{2:yyyy-MM-dd}', {3}, localtimestamp, localtimestamp, 6)", order, (int)EnumReservedStatus.Booked,
+                MealEnvironment.BusinessDate, MealEnvironment.BusinessHour.Id);
+            Floor.Sql("insert into dbo.Meal_ArrangedTables (Id, DiningTableId, AssociatedOrderId, Status, BusinessDate, BusinessHourId, ArrangeDatetime, NumberOfAdults) "
+                + "values (gen_random_uuid(), '{0}', '{1}', 4, '{2:yyyy-MM-dd}', {3}, localtimestamp, 6)", floor.Tables[1], order, MealEnvironment.BusinessDate, MealEnvironment.BusinessHour.Id);
+            Floor.Sql("insert into dbo.Reserved_OrderFoods (Id, ReservedOrderId, DiningTableId, FoodId, Quantity, Price) values (gen_random_uuid(), '{0}', '{1}', '{2}', 1, 88)",
+                order, floor.Tables[1], duck.Id);
+            Assert.Equal(EnumDiningTableStatus.Reserved, Floor.Status(floor.Tables[1]));
+
+            Dining reserved = new Dining(floor.Tables[1]);
+            Assert.Equal(string.Empty, reserved.ResevedOpenTable(order, floor.Tables[1], 6, null, false));
+            Dining opened = new Dining(floor.Tables[1]);
+            Assert.Equal(EnumDiningTableStatus.Dining, (EnumDiningTableStatus)opened.V_DiningTable.TableStatus);
+            Assert.Equal(new[] { "烤鸭" }, opened.OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Select(f => f.FoodName));
+            Assert.Equal((byte)EnumReservedStatus.OPEN, new ReservedOrder().GetAReservedOrderById(order).Status);
+        }
+
+        [Fact]
+        public void TheTablesTastesAvoidedFoodsCommentAndServingModeAreStored()
+        {
+            Floor floor = new Floor(1);
+            Dining dining = floor.Open(0, 2);
+            int taste = 600 + new Random().Next(100000), avoid = taste;
+            Floor.Sql("insert into dbo.Tastes (Id, TasteNo, TasteName) values ({0}, 'T{0}', '少盐'); insert into dbo.AvoidCertainFoods (Id, AvoidCertainFoodNo, AvoidCertainFoodName) values ({0}, 'A{0}', '香菜')", taste);
+            MealBusinessBaseInfoDataSet.TastesRow tasteRow = new Taste().GetTasteById(taste);
+            MealBusinessBaseInfoDataSet.AvoidCertainFoodsRow avoidRow = new AvoidCertainFood().GetAvoidCertainFoods().FindById(avoid);
+
+            dining.SetDiningSetting(EnumServingSetting.Caption, new[] { tasteRow }, new[] { avoidRow }, "过敏体质");
+
+            MealBusinessDataSet.Meal_ArrangedTablesRow stored = new Obneza.Meal.MealBusiness().GetAMeal_ArrangedTable(floor.Tables[0]);
+            Assert.Equal("过敏体质", stored.Comment);
+            Assert.Equal((byte)EnumServingSetting.Caption, stored.ServingFoodsSetting);
+            Assert.Equal(new[] { taste }, stored.TasteList.Cast<MealBusinessDataSet.Meal_TastesRow>().Select(t => t.TasteId));
+            Assert.Equal(new[] { avoid }, stored.AvoidCertainList.Cast<MealBusinessDataSet.Meal_AvoidCertainsRow>().Select(a => a.AvoidCertainId));
+
+            DiningTableRequirementInfo requirement = new Obneza.Meal.MealBusiness().QueryDiningRequirement(dining.V_DiningTable.DiningTableNo);
+            Assert.Equal((int)EnumServingFoodsSetting.Order, requirement.ServingSetting);
+            Assert.Equal("过敏体质", requirement.Comment);
+            Assert.Equal(new[] { "少盐", "香菜" }, requirement.RequirementList.Select(r => r.RequirementName));
+        }
+
+        [Fact]
+        public void DishesAreOrderedChangedDeletedAndASetMealsPriceIsSpreadOverItsDishes()
+        {
+            Floor floor = new Floor(1);
+            FoodDataSet.FoodsRow fish = floor.Dish("清蒸鱼", 68m), greens = floor.Dish("炒时蔬", 18m), soup = floor.Dish("例汤", 12m), rice = floor.Dish("米饭", 2m);
+            Dining dining = floor.Open(0, 4);
+            MealBusinessDataSet.Meal_CaptainsOrdersRow slip = dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id);
+
+            MealBusinessDataSet.Meal_OrderFoodsRow fishRow = dining.OrderAFood(slip.Id, fish.Id, 1, fish.Price, 1, new MealBusinessBaseInfoDataSet.TastesRow[0],
+                new MealBusinessBaseInfoDataSet.AvoidCertainFoodsRow[0], new FoodDataSet.ProductionMethodsRow[0], string.Empty, true, HsHotelEnvironment.CurrentOperator.Id);
+            dining.OrderAFood(slip.Id, greens.Id, 1, greens.Price, 2, new MealBusinessBaseInfoDataSet.TastesRow[0],
+                new MealBusinessBaseInfoDataSet.AvoidCertainFoodsRow[0], new FoodDataSet.ProductionMethodsRow[0], "少油", true, HsHotelEnvironment.CurrentOperator.Id);
+            Assert.Equal(68m + 36m, dining.VolumeOfConsumption);
+
+            MealBusinessDataSet.Meal_OrderFoodsRow changed = dining.CaptainsOrders.FindById(slip.Id).OrderFoods.FindById(fishRow.Id);
+            changed.Quantity = 2;
+            dining.UpdateMeal_OrderFoodsRow(changed);
+            Assert.Equal(136m, (decimal)Floor.Scalar("select Dues4Food from dbo.Meal_OrderFoods where Id = '{0}'", fishRow.Id));
+            dining.DeleteAFood(dining.CaptainsOrders.FindById(slip.Id).OrderFoods.FindById(fishRow.Id));
+            Assert.Equal(new[] { "炒时蔬" }, dining.OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Select(f => f.FoodName));
+
+            string suitNo = "S" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid suit = Guid.NewGuid();
+            Floor.Sql("insert into dbo.Suits (Id, SuitNo, SuitName, NumberOfGuests, Price) values ('{0}', '{1}', '午市套餐', 2, 50)", suit, suitNo);
+            Floor.Sql("insert into dbo.SuitDetails (Id, SuitId, FoodId, Price, Quantity, SortOrder) values (gen_random_uuid(), '{0}', '{1}', 18, 1, 1), (gen_random_uuid(), '{0}', '{2}', 12, 1, 2), "
+                + "(gen_random_uuid(), '{0}', '{3}', 2, 2, 3)", suit, greens.Id, soup.Id, rice.Id);
+            MealBusinessDataSet.Meal_CaptainsOrdersRow suitSlip = dining.OrderFoods4CaptainsOrder("1", HsHotelEnvironment.CurrentOperator.Id, suitNo, 1,
+                new MealBusinessDataSet.Meal_TastesDataTable(), new MealBusinessDataSet.Meal_AvoidCertainsDataTable(), new MealBusinessDataSet.Meal_OrderFoodProductionMethodsDataTable(), string.Empty, "PDA");
+            dining.ReCalcSuitFoodsPrice();
+            MealBusinessDataSet.Meal_OrderFoodsDataTable suitFoods = new Obneza.Meal.MealBusiness().GetMeal_CaptainsOrderById(suitSlip.Id).OrderFoods;
+            Assert.Equal(3, suitFoods.Count);
+            Assert.Equal(50m, suitFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Sum(f => f.Price * f.Quantity));
+
+            MealKitchenDataSet.EstimateFoodsDataTable limits = new EstimateFoods().GetEstimateFoods();
+            MealKitchenDataSet.EstimateFoodsRow limit = limits.NewEstimateFoodsRow();
+            limit.Id = Guid.NewGuid();
+            limit.FoodId = greens.Id;
+            limit.BusinessHourId = MealEnvironment.BusinessHour.Id;
+            limit.BusinessDate = MealEnvironment.BusinessDate;
+            limit.EstimateQuantity = 4;
+            limits.AddEstimateFoodsRow(limit);
+            new EstimateFoods().Update(limit);
+            dining.OrderAFood(slip.Id, greens.Id, 1, greens.Price, 3, null, null, null, string.Empty, true, HsHotelEnvironment.CurrentOperator.Id);
+            Exception refused = Assert.Throws<Exception>(() => dining.OrderAFood(slip.Id, greens.Id, 1, greens.Price, 2, null, null, null, string.Empty, true, HsHotelEnvironment.CurrentOperator.Id));
+            Assert.Equal("炒时蔬沽清数量不足，剩余数量1.00", refused.Message);
+        }
+
+        [Fact]
+        public void SubmittedDishesGoToTheKitchenWithOneNotice()
+        {
+            Floor floor = new Floor(1);
+            FoodDataSet.FoodsRow fish = floor.Dish("红烧鱼", 58m), tea = floor.Dish("茶位", 5m);
+            Floor.Sql("update dbo.Foods set IsNeedSubmit = false where Id = '{0}'", tea.Id);
+            Dining dining = floor.Open(0, 3);
+            MealBusinessDataSet.Meal_CaptainsOrdersRow slip = dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id);
+            MealBusinessDataSet.Meal_OrderFoodsRow fishRow = dining.OrderAFood(slip.Id, fish.Id, 1, fish.Price, 1, null, null, null, "微辣", false, HsHotelEnvironment.CurrentOperator.Id);
+            dining.OrderAFood(slip.Id, tea.Id, 1, tea.Price, 3, null, null, null, string.Empty, true, HsHotelEnvironment.CurrentOperator.Id);
+
+            dining.SubmitOrderFoods();
+
+            Assert.Equal(2, Convert.ToInt32(Floor.Scalar("select count(*) from dbo.Meal_OrderFoods where CaptainsOrderId = '{0}' and IsSubmitted", slip.Id)));
+            MealKitchenDataSet.KitchenFoodsDataTable kitchen = new KitchenFoods().GetKitchenFoodsByArrangeTableId(dining.ArrangedTable.Id);
+            Assert.Equal(new[] { "红烧鱼" }, kitchen.Cast<MealKitchenDataSet.KitchenFoodsRow>().Select(k => k.FoodName));
+            Assert.Equal("微辣", kitchen[0].Comment4Food);
+            FoodPrintNotice notice = Floor.Notices(floor.Tables[0]).Single();
+            Assert.Equal(EnumPrintCause.OrderFood, notice.PrintCause);
+            Assert.Equal(new[] { fishRow.Id }, notice.Ids);
+        }
+
+        [Fact]
+        public void AReturnNeedsItsApproversPasswordAndGoesToTheKitchen()
+        {
+            Floor floor = new Floor(1);
+            FoodDataSet.FoodsRow crab = floor.Dish("香辣蟹", 128m);
+            Dining dining = floor.Open(0, 2);
+            MealBusinessDataSet.Meal_CaptainsOrdersRow slip = dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id);
+            MealBusinessDataSet.Meal_OrderFoodsRow ordered = dining.OrderAFood(slip.Id, crab.Id, 1, crab.Price, 2, null, null, null, string.Empty, true, HsHotelEnvironment.CurrentOperator.Id);
+            dining.SubmitOrderFoods();
+            EmployeeDataSet.EmployeesRow manager = Floor.Employee("经理");
+            MealBusinessDataSet.Meal_CaptainsOrdersRow returnSlip = dining.CaptainsOrders.NewMeal_CaptainsOrdersRow();
+            returnSlip.CaptainsOrderId = Floor.Return;
+            returnSlip.OrdererId = HsHotelEnvironment.CurrentOperator.Id;
+            MealBusinessDataSet.Meal_OrderFoodsRow food = dining.CaptainsOrders.FindById(slip.Id).OrderFoods.FindById(ordered.Id);
+
+            Assert.Equal("批准人或密码错误！", Assert.Throws<Exception>(() => dining.ReturnAFood(returnSlip, food, 1, 1, manager.Id, "999")).Message);
+            MealBusinessDataSet.Meal_OrderFoodsRow returned = dining.ReturnAFood(returnSlip, food, 1, 1, manager.Id, "123");
+
+            Assert.Equal(-1m, returned.Quantity);
+            Assert.True(returned.IsReturnSale);
+            Assert.Equal(ordered.Id, returned.ReactOnId);
+            Assert.Equal(manager.Id, returned.ApproverId);
+            Assert.Equal(1m, new KitchenFoods().GetKitchenFoodsByArrangeTableId(dining.ArrangedTable.Id)[0].ReturnQuantity);
+            Assert.Equal(EnumPrintCause.ReturnFood, Floor.Notices(floor.Tables[0]).Last().PrintCause);
+            Assert.Equal(128m, dining.VolumeOfConsumption);
+        }
+    
+        private static MealBusinessDataSet.Meal_OrderFoodsRow Order(Dining dining, Guid slip, FoodDataSet.FoodsRow food, decimal quantity)
+        {
+            return dining.OrderAFood(slip, food.Id, 1, food.Price, quantity, null, null, null, string.Empty, true, HsHotelEnvironment.CurrentOperator.Id);
+        }
+
+        /// <summary>
+        /// Makes the bill's checkout lines the one line in the payment method for the amount.
+        /// </summary>
+        private static void Pays(Dining dining, int paymentMethod, decimal amount)
+        {
+            dining.PaymentList.Clear();
+            MealBusinessDataSet.Meal_PaymentListRow line = dining.PaymentList.NewMeal_PaymentListRow();
+            line.Id = Guid.NewGuid();
+            line.BillId = dining.Meal_BillId;
+            line.PaymentMethodId = paymentMethod;
+            line.PayAmount = amount;
+            line.ArrangedTableId = dining.ArrangedTable.Id;
+            dining.PaymentList.AddMeal_PaymentListRow(line);
+        }
+
+        [Fact]
+        public void TheBillsFiguresComeOutOfItsDishesDiscountsDerateOddmentGiftsAndMemberPrices()
+        {
+            Floor floor = new Floor(1);
+            FoodDataSet.FoodsRow lobster = floor.Dish("龙虾", 100m), prawns = floor.Dish("虾饺", 35.5m), wine = floor.Dish("红酒", 20m);
+            Dining dining = floor.Open(0, 4);
+            MealBusinessDataSet.Meal_CaptainsOrdersRow slip = dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id);
+            MealBusinessDataSet.Meal_OrderFoodsRow lobsterRow = Order(dining, slip.Id, lobster, 1);
+            Order(dining, slip.Id, prawns, 2);
+            dining.OrderAFood(wine.Id, 1, "0", wine.Price, 1, null, null, null, string.Empty, true, HsHotelEnvironment.CurrentOperator.Id, false);
+
+            Assert.Equal(191m, dining.VolumeOfConsumption);
+            Assert.Equal(20m, dining.GratisValue);
+            Assert.Equal(171m, dining.PayAmount);
+
+            FoodDataSet.FoodDiscountSettingDataTable settings = new FoodDataSet.FoodDiscountSettingDataTable();
+            FoodDataSet.FoodDiscountSettingRow ninety = settings.NewFoodDiscountSettingRow();
+            ninety.Id = Guid.NewGuid();
+            ninety.FoodTypeId = floor.Type.Id;
+            ninety.Discount = 90;
+            ninety.FoodDiscountId = Guid.Empty;
+            settings.AddFoodDiscountSettingRow(ninety);
+            dining.CalcSaveValueAndCharges(new List<FoodDataSet.FoodDiscountSettingRow> { ninety });
+            Assert.Equal(17.1m, dining.DiscountValue);
+            Assert.Equal(153.9m, dining.PayAmount);
+
+            try
+            {
+                MealEnvironment.OddmentSetting = EnumOddmentSetting.Round;
+                Assert.Equal(-0.1m, dining.Oddment);
+                Assert.Equal(154m, dining.PayAmount);
+                MealEnvironment.OddmentSetting = EnumOddmentSetting.Truncate;
+                Assert.Equal(153m, dining.PayAmount);
+            }
+            finally
+            {
+                MealEnvironment.OddmentSetting = EnumOddmentSetting.Remain;
+            }
+
+            EmployeeDataSet.EmployeesRow manager = Floor.Employee("店长");
+            int reason = 100 + new Random().Next(500);
+            Floor.Sql("insert into dbo.Derations (Id, DerationNo, DerationName) values ({0}, 'D{0}', '熟客') on conflict do nothing", reason);
+            Assert.Equal("批准人或密码错误，无法减免！", Assert.Throws<Exception>(() => dining.Derate(5m, manager.Id, "000", reason)).Message);
+            dining.Derate(5m, manager.Id, "123", reason);
+            Assert.Equal(148.9m, dining.PayAmount);
+            Assert.Equal(manager.Id, dining.DerateApprover.Id);
+
+            Guid cardType = Guid.NewGuid();
+            string cardNo = "C" + cardType.ToString("N").Substring(0, 8);
+            Floor.Sql("insert into dbo.ClubCardTypes (Id, ClubCardTypeNo, ClubCardTypeName, MealClubPriceType) values ('{0}', 'V1', '金卡', 1)", cardType);
+            Floor.Sql("insert into dbo.ClubCards (Id, ClubCardNo, ClubCardTypeId, Balance) values (gen_random_uuid(), '{0}', '{1}', 500)", cardNo, cardType);
+            Floor.Sql("update dbo.Foods set Price2 = 80 where Id = '{0}'", lobster.Id);
+            try
+            {
+                MealEnvironment.IsUseClubPrice = true;
+                dining.V_ClubCardsRow = new Obneza.CRM.ClubCard().GetAClubCard(cardNo);
+                dining.SetFoodsClubPrice();
+                MealBusinessDataSet.Meal_OrderFoodsRow priced = dining.CaptainsOrders.FindById(slip.Id).OrderFoods.FindById(lobsterRow.Id);
+                Assert.Equal(20m, priced.ClubPriceDis);
+                Assert.Equal(72m, priced.Charge4Food);
+                Assert.Equal(20m, dining.BillClubPriceDis);
+                Assert.Equal(0m, dining.DerateValue);
+            }
+            finally
+            {
+                MealEnvironment.IsUseClubPrice = false;
+            }
+        }
+
+        [Fact]
+        public void ACheckoutTakesPaymentsThatAddUpAndPartPaymentsAndRoomChargesWriteTheirLines()
+        {
+            Floor floor = new Floor(2);
+            FoodDataSet.FoodsRow beef = floor.Dish("牛排", 100m), cake = floor.Dish("蛋糕", 40m);
+            Dining dining = floor.Open(0, 2);
+            Order(dining, dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, beef, 1);
+            dining.SubmitOrderFoods();
+
+            Pays(dining, 1, 50m);
+            Assert.Equal("付款金额与结账金额不等，不能结账！", Assert.Throws<Exception>(() => dining.PayBill(EnumCheckoutAndCookRoomPrint.checkoutAndCookRoomPrintOff, 0m)).Message);
+            Pays(dining, 1, 100m);
+            dining.PayBill(EnumCheckoutAndCookRoomPrint.checkoutAndCookRoomPrintOff, 0m);
+
+            Assert.True((bool)Floor.Scalar("select IsCheckedOut from dbo.Meal_Bills where Id = '{0}'", dining.Meal_BillId));
+            Assert.Equal(100m, (decimal)Floor.Scalar("select PayAmount from dbo.Meal_PaymentList where BillId = '{0}' and PaymentMethodId = 1", dining.Meal_BillId));
+            Assert.Equal(EnumDiningTableStatus.Settle, Floor.Status(floor.Tables[0]));
+            Assert.True(new Obneza.Meal.MealBusiness().ClearATable(floor.Tables[0], EnumDiningTableStatus.Settle));
+            Assert.Equal(EnumDiningTableStatus.Free, Floor.Status(floor.Tables[0]));
+
+            Dining room = floor.Open(1, 2);
+            Order(room, room.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, beef, 1);
+            Order(room, room.CaptainsOrders[0].Id, cake, 1);
+            room.SubmitOrderFoods();
+            Pays(room, 1, 30m);
+            room.PayPartAmount(0m);
+            Assert.Equal(30m, room.PaiedAmount);
+            Assert.True(room.IsPartPay);
+            Assert.Equal(110m, room.PayAmount);
+            Pays(room, 3, 110m);
+            Guid guest = Guid.NewGuid(), folio = Guid.NewGuid();
+            room.PayBill4ChargeToRoom(EnumCheckoutAndCookRoomPrint.checkoutAndCookRoomPrintOff, "8101", guest, folio, "R0001", 1, 110m, "餐费", "8101", false, 0m);
+
+            Assert.Equal(new[] { "1:30.00:True", "3:110.00:False" }, DBHelper.ExecuteQuery(string.Format("select PaymentMethodId, PayAmount, IsPartPay from dbo.Meal_PaymentList where BillId = '{0}' order by PaymentMethodId", room.Meal_BillId))
+                .Rows.Cast<System.Data.DataRow>().Select(r => r[0] + ":" + ((decimal)r[1]).ToString("0.00", CultureInfo.InvariantCulture) + ":" + r[2]));
+            Assert.Equal("8101", Floor.Scalar("select RoomNo from dbo.Meal_RoomCharges where BillId = '{0}' and MasterFolioId = '{1}' and Amount = 110", room.Meal_BillId, folio));
+            Assert.True((bool)Floor.Scalar("select IsCheckedOut from dbo.Meal_Bills where Id = '{0}'", room.Meal_BillId));
+        }
+
+        [Fact]
+        public void TablesAreClearedMovedMergedSplitAndCopied()
+        {
+            Floor floor = new Floor(5);
+            FoodDataSet.FoodsRow noodles = floor.Dish("拉面", 25m), dumplings = floor.Dish("水饺", 30m);
+            Obneza.Meal.MealBusiness business = new Obneza.Meal.MealBusiness();
+            floor.Open(0, 2);
+            Assert.True(business.ClearATable(floor.Tables[0], EnumDiningTableStatus.Dining));
+            Assert.Equal(EnumDiningTableStatus.Free, Floor.Status(floor.Tables[0]));
+
+            Dining first = floor.Open(1, 2);
+            Order(first, first.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, noodles, 1);
+            first.SubmitOrderFoods();
+            Assert.True(business.ChangeTable(floor.Tables[1], floor.Tables[2]));
+            Assert.Equal(EnumDiningTableStatus.Free, Floor.Status(floor.Tables[1]));
+            Dining moved = new Dining(floor.Tables[2]);
+            Assert.Equal(new[] { "拉面" }, moved.OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Select(f => f.FoodName));
+            MealKitchenDataSet.KitchenFoodsRow kitchen = new KitchenFoods().GetKitchenFoodsByArrangeTableId(moved.ArrangedTable.Id)[0];
+            Assert.Equal(moved.V_DiningTable.DiningTableNo, kitchen.DiningTableNo);
+            Assert.Equal(first.V_DiningTable.DiningTableNo, kitchen.ChangeTableComment);
+            Assert.Equal(EnumPrintCause.ChangedTable, Floor.Notices(floor.Tables[2]).Last().PrintCause);
+
+            Dining second = floor.Open(3, 3);
+            Order(second, second.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, dumplings, 1);
+            DiningTable tables = new DiningTable();
+            Assert.True(business.CombineTables(tables.GetAV_DiningTable(floor.Tables[2]), tables.GetAV_DiningTable(floor.Tables[3])));
+            Dining merged = new Dining(floor.Tables[2]);
+            Assert.Equal(new[] { "拉面", "水饺" }, merged.OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Select(f => f.FoodName).OrderBy(n => n));
+            Assert.Equal(merged.Meal_BillId, business.GetAMeal_ArrangedTable(floor.Tables[3]).BillId);
+            Assert.Equal(2, business.GetMeal_ArrangedTables(floor.Tables[2]).Count);
+
+            Assert.True(business.SplitTable(tables.GetAV_DiningTable(floor.Tables[2]), tables.GetAV_DiningTable(floor.Tables[3])));
+            MealBusinessDataSet.Meal_ArrangedTablesRow split = business.GetAMeal_ArrangedTable(floor.Tables[3]);
+            Assert.Equal(split.Id, split.PrimaryArrangedTableId);
+            Assert.NotEqual(merged.Meal_BillId, split.BillId);
+            Assert.Equal(new[] { "拉面" }, new Dining(floor.Tables[2]).OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Select(f => f.FoodName));
+            Assert.Equal(new[] { "水饺" }, new Dining(floor.Tables[3]).OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Select(f => f.FoodName));
+
+            business.CopyDining(floor.Tables[3], new List<Guid> { floor.Tables[4] });
+            Dining copy = new Dining(floor.Tables[4]);
+            Assert.Equal(EnumDiningTableStatus.Dining, (EnumDiningTableStatus)copy.V_DiningTable.TableStatus);
+            Assert.Equal(new[] { "水饺" }, copy.OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Select(f => f.FoodName));
+            Assert.NotEqual(split.BillId, copy.Meal_BillId);
+        }
+
+        [Fact]
+        public void ASettledBillIsReversedAndTheReversalIsLogged()
+        {
+            Floor floor = new Floor(1);
+            FoodDataSet.FoodsRow tea = floor.Dish("铁观音", 60m);
+            Dining dining = floor.Open(0, 2);
+            Order(dining, dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, tea, 1);
+            dining.SubmitOrderFoods();
+            Pays(dining, 1, 60m);
+            dining.PayBill(EnumCheckoutAndCookRoomPrint.checkoutAndCookRoomPrintOff, 0m);
+            string billNo = dining.Meal_BillNo;
+
+            Assert.True(new Obneza.Meal.MealBusiness().ReverseABill(dining.Meal_BillId, "结错账", 0m));
+
+            Assert.False((bool)Floor.Scalar("select IsCheckedOut from dbo.Meal_Bills where Id = '{0}'", dining.Meal_BillId));
+            Assert.Equal(EnumDiningTableStatus.Dining, Floor.Status(floor.Tables[0]));
+            Assert.Equal(0L, (long)Floor.Scalar("select count(*) from dbo.Meal_PaymentList where BillId = '{0}'", dining.Meal_BillId));
+            MealReportsDataSet.V_ReversedBillsRow reversal = new Obneza.Meal.MealBusiness().GetReversedBills(billNo).Cast<MealReportsDataSet.V_ReversedBillsRow>().Single();
+            Assert.Equal("结错账", reversal.ReverseReason);
+            Assert.Equal(60m, reversal.PayAmount);
+            Assert.Equal(60m, new Dining(floor.Tables[0]).PayAmount);
+        }
+}
+}
