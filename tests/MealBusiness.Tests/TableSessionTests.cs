@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using Obneza.Common;
 using Obneza.HsHotelDAL;
+using Obneza.HsHotelDAL.CRMDAL;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.Meal;
 using Xunit;
@@ -502,6 +503,268 @@ namespace MealBusiness.Tests
             Assert.Equal("结错账", reversal.ReverseReason);
             Assert.Equal(60m, reversal.PayAmount);
             Assert.Equal(60m, new Dining(floor.Tables[0]).PayAmount);
+        }
+
+        /// <summary>
+        /// Gives the employee the action (created when it is not there yet), with his Comment on it.
+        /// </summary>
+        public static void Grant(EmployeeDataSet.EmployeesRow employee, string controlName, string comment)
+        {
+            Floor.Sql("insert into dbo.Actions (Id, ActionName, ControlName, OperateModule) select gen_random_uuid(), '{0}', '{0}', 'Meal' where not exists (select 1 from dbo.Actions where ControlName = '{0}')", controlName);
+            Floor.Sql("insert into dbo.EmployeeActions (EmployeeNo, ActionId, Comment) select '{0}', Id, {2} from dbo.Actions where ControlName = '{1}' on conflict do nothing",
+                employee.EmployeeNo, controlName, comment == null ? "null" : "'" + comment + "'");
+        }
+
+        [Fact]
+        public void BillsAndReversalsAreQueriedPointsPayDishesDepositsGoIntoBillsAndApproversHaveMonthlyLimits()
+        {
+            Floor floor = new Floor(1);
+            FoodDataSet.FoodsRow pie = floor.Dish("榴莲酥", 30m);
+            Floor.Sql("update dbo.Foods set ExchangeScores = 200 where Id = '{0}'", pie.Id);
+            Dining dining = floor.Open(0, 2);
+            MealBusinessDataSet.Meal_OrderFoodsRow pieRow = Order(dining, dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, pie, 1);
+            Obneza.Meal.MealBusiness business = new Obneza.Meal.MealBusiness();
+
+            MealReportsDataSet.V_BillsRow bill = business.GetABill(dining.Meal_BillId);
+            Assert.Equal(dining.V_DiningTable.DiningTableNo, bill.DiningTableNo);
+            Assert.Equal(2, bill.NumberOfPersons);
+            Assert.Equal(bill.Id, business.GetABill(dining.Meal_BillNo).Id);
+
+            string cardNo = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Floor.Sql("insert into dbo.ClubCardTypes (Id, ClubCardTypeNo, ClubCardTypeName) select gen_random_uuid(), 'V2', '积分卡'");
+            Floor.Sql("insert into dbo.ClubCards (Id, ClubCardNo, ClubCardTypeId, Score) select gen_random_uuid(), '{0}', Id, 1000 from dbo.ClubCardTypes where ClubCardTypeName = '积分卡' limit 1", cardNo);
+            CRMBLLDataSet.V_ClubCardsRow card = new Obneza.CRM.ClubCard().GetAClubCard(cardNo);
+            int scores = business.GetExchangeScores(pie.Id, "0");
+            Assert.Equal(200, scores);
+            business.ScoreExchangeFood(pieRow, card, dining.Meal_BillsRow, scores, dining.Meal_BillNo, HsHotelEnvironment.CurrentOperator.Id, DateTime.Now);
+            Assert.Equal(800m, new Obneza.CRM.ClubCard().GetAClubCard(cardNo).Score);
+            Dining exchanged = new Dining(floor.Tables[0]);
+            Assert.True(exchanged.IsExchangeFood);
+            Assert.Equal(30m, exchanged.ExchangeFoodAmount);
+            Assert.Equal(0m, exchanged.PayAmount);
+            string usedCard = null;
+            Assert.True(business.CheckATableScoreExchangeFood(floor.Tables[0], ref usedCard));
+            Assert.Equal(cardNo, usedCard);
+            business.CancelScoreExchangeFood(pieRow, dining.Meal_BillNo, HsHotelEnvironment.CurrentOperator.Id, DateTime.Now);
+            Assert.Equal(1000m, new Obneza.CRM.ClubCard().GetAClubCard(cardNo).Score);
+            Assert.Equal(30m, new Dining(floor.Tables[0]).PayAmount);
+
+            MealBusinessDataSet.MealDepositDataTable deposits = new MealBusinessDataSet.MealDepositDataTable();
+            MealBusinessDataSet.MealDepositRow deposit = deposits.NewMealDepositRow();
+            deposit.Id = Guid.NewGuid();
+            deposit.ArrangedTableId = dining.ArrangedTable.Id;
+            deposit.DepositAmount = 20m;
+            deposit.PaymentMethodId = 1;
+            deposit.DepositDatetime = DateTime.Now;
+            deposits.AddMealDepositRow(deposit);
+            Assert.Equal(1, business.UpdateMealDeposit(deposits));
+            Assert.Equal(20m, business.QueryOrderDeposit(Guid.Empty, dining.ArrangedTable.Id)[0].DepositAmount);
+            business.ImportMealDeposit(null, dining.ArrangedTable.Id, dining.Meal_BillId);
+            Assert.Equal(deposit.Id, business.QueryMealDeposit(dining.Meal_BillId)[0].Id);
+            Dining paid = new Dining(floor.Tables[0]);
+            Assert.Equal(20m, paid.PaiedAmount);
+            Assert.Equal(10m, paid.PayAmount);
+
+            EmployeeDataSet.EmployeesRow approver = Floor.Employee("领班");
+            Grant(approver, "MonthDerateLimit", "100");
+            Floor.Sql("insert into dbo.Meal_Bills (Id, BusinessDate, IsCheckedOut, DerateApproverId, DerateValue) values (gen_random_uuid(), '{0:yyyy-MM-dd}', true, '{1}', 80)",
+                MealEnvironment.BusinessDate, approver.Id);
+            Assert.True(business.EnableDerate(approver.Id, 20m));
+            Assert.StartsWith("超过月累计减免限额不能减免", Assert.Throws<Exception>(() => business.EnableDerate(approver.Id, 30m)).Message);
+            Assert.True(business.EnableDerate(HsHotelEnvironment.CurrentOperator.Id, 100000m));
+            MealBusinessDataSet.MonthLimitRow limit = business.GetReportData(MealEnvironment.BusinessDate, approver.EmployeeNo).Cast<MealBusinessDataSet.MonthLimitRow>().Single();
+            Assert.Equal(100m, limit.DerateLimit);
+            Assert.Equal(80m, limit.Derated);
+
+            Pays(paid, 1, 10m);
+            paid.SubmitOrderFoods();
+            paid.PayBill(EnumCheckoutAndCookRoomPrint.checkoutAndCookRoomPrintOff, 0m);
+            business.ReverseABill(paid.Meal_BillId, "补单", 0m);
+            Assert.Contains(paid.Meal_BillNo, business.GetReversedBills().Cast<MealReportsDataSet.V_ReversedBillsRow>().Select(r => r.BillNo));
+        }
+
+        [Fact]
+        public void TablesAreAddedWithTheNextNumberListedByAreaAndStatusSortedAndDeleted()
+        {
+            Floor floor = new Floor(3);
+            DiningTable tables = new DiningTable();
+            AreasManageDataSet.DiningTablesRow first = tables.GetDiningTables(floor.Area).Cast<AreasManageDataSet.DiningTablesRow>().First();
+            AreasManageDataSet.DiningTablesRow second = tables.GetDiningTables(floor.Area)[1];
+            Assert.Equal(int.Parse(first.DiningTableNo) + 1, int.Parse(second.DiningTableNo));
+            Assert.Equal(floor.Tables, tables.GetV_DiningTables(floor.Area).Cast<MealBusinessDataSet.V_DiningTablesRow>().Select(t => t.Id));
+
+            floor.Open(1, 2);
+            Assert.Equal(new[] { floor.Tables[1] }, tables.GetV_DiningTables(EnumDiningTableStatus.Dining).Cast<MealBusinessDataSet.V_DiningTablesRow>().Select(t => t.Id).Where(floor.Tables.Contains));
+            Assert.Equal(new[] { floor.Tables[0], floor.Tables[2] }, tables.GetV_DiningTablesByArea(floor.Area, EnumDiningTableStatus.Free).Cast<MealBusinessDataSet.V_DiningTablesRow>().Select(t => t.Id));
+
+            AreasManageDataSet.Meal_DiningTableSortDataTable sort = tables.GetDiningTableSort();
+            for (int i = 0; i < floor.Tables.Count; i++)
+            {
+                AreasManageDataSet.Meal_DiningTableSortRow row = sort.NewMeal_DiningTableSortRow();
+                row.Id = Guid.NewGuid();
+                row.DiningTableId = floor.Tables[i];
+                row.SortNo = 100000 - i;
+                sort.AddMeal_DiningTableSortRow(row);
+            }
+            tables.UpdateDiningTableSort(sort);
+            Assert.Equal(floor.Tables.AsEnumerable().Reverse(), tables.GetV_DiningTables(floor.Area).Cast<MealBusinessDataSet.V_DiningTablesRow>().Select(t => t.Id));
+            Assert.Equal(99999, tables.GetVDiningTableSort().Cast<AreasManageDataSet.Meal_V_DiningTableSortRow>().Single(t => t.DiningTableId == floor.Tables[1]).SortNo);
+            tables.RestoreTableSort();
+            Assert.Equal(floor.Tables, tables.GetV_DiningTables(floor.Area).Cast<MealBusinessDataSet.V_DiningTablesRow>().Select(t => t.Id));
+
+            Assert.Equal("台位正在使用，不能删除！", Assert.Throws<Exception>(() => tables.DeleteDiningTableById(floor.Tables[1])).Message);
+            Assert.Equal(1, tables.DeleteDiningTableById(floor.Tables[2]));
+            Assert.Equal(floor.Tables.Take(2), tables.GetV_DiningTables(floor.Area).Cast<MealBusinessDataSet.V_DiningTablesRow>().Select(t => t.Id));
+        }
+
+        [Fact]
+        public void TheFloorFiguresCountTheTablesByStatus()
+        {
+            Floor floor = new Floor(4);
+            Floor.Sql("insert into dbo.CashierCounterDiningAreas values ('{0}', '{1}')", MealEnvironment.atCashierCounter.Id, floor.Area);
+            FoodDataSet.FoodsRow tea = floor.Dish("普洱", 10m);
+            Dining dining = floor.Open(0, 3);
+            floor.Open(3, 5);
+            Order(dining, dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, tea, 1);
+            dining.SubmitOrderFoods();
+            Pays(dining, 1, 10m);
+            dining.PayBill(EnumCheckoutAndCookRoomPrint.checkoutAndCookRoomPrintOff, 0m);
+            Floor.Sql("insert into dbo.Meal_ArrangedTables (Id, DiningTableId, AssociatedOrderId, Status, BusinessDate, BusinessHourId, ArrangeDatetime, NumberOfAdults) "
+                + "values (gen_random_uuid(), '{0}', gen_random_uuid(), 4, '{1:yyyy-MM-dd}', {2}, localtimestamp, 4)", floor.Tables[1], MealEnvironment.BusinessDate, MealEnvironment.BusinessHour.Id);
+
+            Dictionary<string, string> figures = new DiningTable().RoomsStatusCount();
+            Assert.Equal("4", figures["AllCount"]);
+            Assert.Equal("1", figures["VCCount"]);
+            Assert.Equal("1", figures["UsedCount"]);
+            Assert.Equal("1", figures["RoomUsedCount"]);
+            Assert.Equal("1", figures["ReserveCount"]);
+            Assert.Equal("1", figures["TableReserveCount"]);
+            Assert.Equal("25.00", figures["RoomsRate"]);
+        }
+
+        private static string[] Printed(string[] before)
+        {
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Print");
+            return Directory.GetFiles(folder).Except(before).Select(File.ReadAllText).ToArray();
+        }
+
+        private static string[] PrintFiles()
+        {
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Print");
+            Directory.CreateDirectory(folder);
+            return Directory.GetFiles(folder);
+        }
+
+        [Fact]
+        public void TheKitchenSeesItsDishesByKitchenAndTableAndMarksThemDoneWithItsPermit()
+        {
+            Floor floor = new Floor(1);
+            Guid kitchenSite = Guid.NewGuid();
+            Floor.Sql("update dbo.FoodTypes set DepartmentId = '{0}' where Id = '{1}'", kitchenSite, floor.Type.Id);
+            FoodDataSet.FoodsRow duck = floor.Dish("樟茶鸭", 66m);
+            Dining dining = floor.Open(0, 4);
+            Order(dining, dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, duck, 2);
+            dining.SubmitOrderFoods();
+            string tableNo = dining.V_DiningTable.DiningTableNo;
+
+            MealKitchenDataSet.V_KitchenDiningTablesRow table = new KitchenFoods().GetKitchenDiningTablesByKitchenSite(kitchenSite).Cast<MealKitchenDataSet.V_KitchenDiningTablesRow>().Single();
+            Assert.Equal(tableNo, table.DiningTableNo);
+            Assert.Equal(1, table.NotCompleteFoodsCount);
+            MealKitchenDataSet.V_KitchenFoodsRow food = new KitchenFoods().GetV_KitchenFoodsByDiningTable(kitchenSite, tableNo).Cast<MealKitchenDataSet.V_KitchenFoodsRow>().Single();
+            Assert.Equal("樟茶鸭", food.FoodName);
+            Assert.Equal(2m, food.OrderQuantity);
+            Assert.Empty(new KitchenFoods().GetV_KitchenFoodsByDiningTable(Guid.NewGuid(), tableNo));
+
+            EmployeeDataSet.EmployeesRow chef = Floor.Employee("厨师长"), cashier = HsHotelEnvironment.CurrentOperator;
+            try
+            {
+                HsHotelEnvironment.CurrentOperator = chef;
+                Assert.Equal("没有划菜权限，不能划菜", Assert.Throws<Exception>(() => new KitchenFoods().CompleteKitchenFood(food.Id, chef.Id, null)).Message);
+                Assert.False(new KitchenFoods().GetKitchenFoodsByArrangeTableId(dining.ArrangedTable.Id)[0].IsComplete);
+                Grant(chef, "CheckKichenFood", null);
+                MealEnvironment.IsPrint4TransBill = true;
+                string[] before = PrintFiles();
+                new KitchenFoods().CompleteKitchenFood(food.Id, chef.Id, null);
+                MealKitchenDataSet.KitchenFoodsRow done = new KitchenFoods().GetKitchenFoodsByArrangeTableId(dining.ArrangedTable.Id)[0];
+                Assert.True(done.IsComplete);
+                Assert.Equal(chef.Id, done.Chef);
+                string slip = Printed(before).Single();
+                Assert.Contains("foodname = 樟茶鸭", slip);
+                Assert.Contains("tableno = " + tableNo, slip);
+                Assert.Contains("captainname = 划菜单", slip);
+                Assert.Equal(0, new KitchenFoods().GetKitchenDiningTablesByKitchenSite(kitchenSite)[0].NotCompleteFoodsCount);
+
+                new KitchenFoods().CancelCompleteKitchenFood(food.Id);
+                Assert.False(new KitchenFoods().GetKitchenFoodsByArrangeTableId(dining.ArrangedTable.Id)[0].IsComplete);
+            }
+            finally
+            {
+                MealEnvironment.IsPrint4TransBill = false;
+                HsHotelEnvironment.CurrentOperator = cashier;
+            }
+        }
+
+        [Fact]
+        public void DishesAreHurriedAndStartedByDishTableAndTypeWithLogsNoticesAndAdviceNotes()
+        {
+            Floor floor = new Floor(1);
+            FoodDataSet.FoodsRow ribs = floor.Dish("排骨", 48m), tofu = floor.Dish("豆腐", 16m), cola = floor.Dish("可乐", 6m);
+            Dining dining = floor.Open(0, 2);
+            Guid slip = dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id;
+            MealBusinessDataSet.Meal_OrderFoodsRow ribsRow = Order(dining, slip, ribs, 1);
+            dining.OrderAFood(slip, tofu.Id, 1, tofu.Price, 1, null, null, null, string.Empty, false, HsHotelEnvironment.CurrentOperator.Id);
+            dining.OrderAFood(slip, cola.Id, 1, cola.Price, 1, null, null, null, string.Empty, false, HsHotelEnvironment.CurrentOperator.Id);
+            dining.SubmitOrderFoods();
+            string printer = "传菜口" + Guid.NewGuid().ToString("N").Substring(0, 4);
+            new OrderFoodsPrint().SetAdviceNotePrinters(floor.Tables, new[] { floor.Type.Id }, printer, true, true, true, true);
+            int notices = Floor.Notices(floor.Tables[0]).Count;
+            KitchenFoods kitchen = new KitchenFoods();
+
+            kitchen.HurryAFood(ribsRow.Id, ribs.Id);
+            Assert.True(new KitchenFoods().GetKitchenFoodsByArrangeTableId(dining.ArrangedTable.Id).Cast<MealKitchenDataSet.KitchenFoodsRow>().Single(k => k.FoodId == ribs.Id).IsHurried);
+            Assert.Equal(1L, (long)Floor.Scalar("select count(*) from dbo.KitchenFoodsLogs where OrderFoodId = '{0}' and FoodLogsCategory = {1}", ribsRow.Id, (int)EnumFoodLogsCategory.Hurry));
+            Assert.Equal(EnumPrintCause.HurryFood, Floor.Notices(floor.Tables[0]).Last().PrintCause);
+            ProductionDataSet.AdviceNotePrintListRow note = new PrintConsumBills().GetNeedPrintAdviceNoteBillsByPrinterName(printer).Cast<ProductionDataSet.AdviceNotePrintListRow>().Single();
+            Assert.Equal(dining.V_DiningTable.DiningTableNo + "(" + dining.V_DiningTable.DiningTableName + ")催菜", note.AdviceNoteText);
+
+            Assert.Equal(new[] { "可乐", "豆腐" }, dining.GetServingOrderFoods().Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Select(f => f.FoodName).OrderBy(n => n));
+            kitchen.ServingFoodsByFoodTypes(dining.ArrangedTable.Id, new List<Guid> { floor.Type.Id });
+            Assert.Empty(dining.GetServingOrderFoods());
+            Assert.Equal(3L, (long)Floor.Scalar("select count(*) from dbo.KitchenFoods where ArrangeTableId = '{0}' and IsServing", dining.ArrangedTable.Id));
+            Assert.Equal(EnumPrintCause.ServingFood, Floor.Notices(floor.Tables[0]).Last().PrintCause);
+            Assert.Contains(new PrintConsumBills().GetNeedPrintAdviceNoteBillsByPrinterName(printer).Cast<ProductionDataSet.AdviceNotePrintListRow>(),
+                n => n.AdviceNoteStyle == (int)EnumAdviceNoteType.ServingFood && n.AdviceNoteText.EndsWith("启菜"));
+
+            kitchen.HurryFoodsByDiningTable(dining.ArrangedTable.Id, floor.Tables[0]);
+            Assert.Equal(3L, (long)Floor.Scalar("select count(*) from dbo.KitchenFoods where ArrangeTableId = '{0}' and IsHurried", dining.ArrangedTable.Id));
+            Assert.Equal(notices + 3, Floor.Notices(floor.Tables[0]).Count);
+            Assert.Equal(new[] { "可乐", "排骨", "豆腐" }, dining.GetHurryOrderFoods().Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Select(f => f.FoodName).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void BillSlipsAreQueuedForTheHandheldsAndChecksPrintThroughTheDataStore()
+        {
+            Floor floor = new Floor(1);
+            FoodDataSet.FoodsRow squid = floor.Dish("铁板鱿鱼", 42m);
+            Dining dining = floor.Open(0, 2);
+            Order(dining, dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, squid, 2);
+            string printer = "前台" + Guid.NewGuid().ToString("N").Substring(0, 4);
+            new OrderFoodsPrint().SetConsumBillPrinters(floor.Tables, printer, "58消费单");
+
+            MealPrint.PrintBillByPDA(floor.Tables[0], dining.Meal_BillId, HsHotelEnvironment.CurrentOperator.Id, "P01");
+            ProductionDataSet.PdaPrintConsumBillRow job = new PrintConsumBills().GetNeedPrintConsumBillsByPrinterName(printer).Cast<ProductionDataSet.PdaPrintConsumBillRow>().Single();
+            Assert.Equal(dining.Meal_BillId, job.BillsId);
+            Assert.Equal("58消费单", job.ConsumeBillStyle);
+            Assert.Equal("P01", job.PdaCode);
+
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "58核对单.psr"), string.Empty);
+            string[] before = PrintFiles();
+            MealPrint.PrintConsumBill("58核对单", false, dining.Meal_BillId, "核对单", dining.OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().ToList());
+            string check = Printed(before).Single();
+            Assert.Contains("t_2.text = 核对单", check);
+            Assert.Contains("tableno.text = " + dining.V_DiningTable.DiningTableNo + "(" + dining.V_DiningTable.DiningTableName + ")", check);
+            Assert.Contains("foodname = 铁板鱿鱼", check);
+            Assert.Contains("合计:84.00", check);
         }
 }
 }
