@@ -2513,8 +2513,10 @@ left join dbo.Customers c on c.Id = b.CustomerId left join dbo.Companies m on m.
 create or replace view dbo.V_OrderFoods as
 select o.Id, a.BillId, o.CaptainsOrderId, o.FoodId, o.FoodNo, o.FoodName, o.Specification, o.Price, o.Quantity, o.Dues4Food, o.Charge4Food, o.Discount,
        o.OrderFoodCategory, o.IsReturnSale, o.SequenceNo, o.OrderDatetime,
-       coalesce((select sum(r.Quantity) from dbo.Meal_OrderFoods r where r.ReactOnId = o.Id and r.IsReturnSale), 0) as ReturnedQuantity
-from dbo.Meal_OrderFoods o join dbo.Meal_ArrangedTables a on a.Id = o.ArrangedTableId;
+       coalesce((select sum(r.Quantity) from dbo.Meal_OrderFoods r where r.ReactOnId = o.Id and r.IsReturnSale), 0) as ReturnedQuantity,
+       coalesce(t.FoodTypeName, '') as FoodTypeName, o.IsDisableDiscount
+from dbo.Meal_OrderFoods o join dbo.Meal_ArrangedTables a on a.Id = o.ArrangedTableId
+     left join dbo.FoodTypes t on t.Id = o.FoodTypeId;
 
 create or replace view dbo.V_ReversedBills as
 select r.Id, r.BillId, r.BillNo, r.PayAmount, r.PayDatetime, r.ReverseReason, e.EmployeeName as OperatorName, r.ReverseDatetime

@@ -122,6 +122,15 @@ namespace Obneza.Meal
             return new FoodsTableAdapter().GetMaxFoodNo(foodTypeId);
         }
 
+        /// <summary>
+        /// The highest dish number matching the LIKE pattern (one-off dishes: "99%"), null when
+        /// none does.
+        /// </summary>
+        public string GetMaxTempFoodNo(string foodNoPattern)
+        {
+            return new FoodsTableAdapter().GetMaxFoodNoLike(foodNoPattern);
+        }
+
         public FoodDataSet.FoodsExpandAttributeRow GetAFoodsExpandAttribute(Guid FoodId)
         {
             FoodDataSet.FoodsExpandAttributeDataTable table = new FoodsExpandAttributeTableAdapter().GetDataByFoodId(FoodId);

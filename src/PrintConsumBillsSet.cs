@@ -4,7 +4,6 @@ using Sybase.DataWindow;
 using Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters;
 using Obneza.HsHotelDAL.MealDAL.MealReportsDataSetTableAdapters;
 using Obneza.Common;
-using Obneza.HsHotelDAL.CommonDAL;
 using Obneza.HsHotelDAL;
 
 namespace Obneza.Meal

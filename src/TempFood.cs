@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Obneza.HsHotelDAL;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.Common;
-using Obneza.Tools;
 using System.Windows.Forms;
 
 namespace Obneza.Meal

@@ -228,5 +228,15 @@ namespace Obneza.Common
             get { EnumProductionType value; return Enum.TryParse(Obneza.Meal.MealEnvironment.GetParamValue("ProductionType"), out value) ? value : EnumProductionType.Meal; }
             set { Obneza.Meal.MealEnvironment.SetParamValue("ProductionType", value.ToString()); }
         }
+
+        /// <summary>
+        /// How dish data changed here reaches the chain's server: the setting FoodManage, NONE
+        /// (not uploaded) when unset. In IMMEDIATELY mode a saved dish is logged for upload at once.
+        /// </summary>
+        public static EnumFoodsManage IsFoodManage
+        {
+            get { EnumFoodsManage value; return Enum.TryParse(Obneza.Meal.MealEnvironment.GetParamValue("FoodManage"), out value) ? value : EnumFoodsManage.NONE; }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("FoodManage", value.ToString()); }
+        }
     }
 }

@@ -640,6 +640,27 @@ namespace MealBusiness.Tests
             Assert.Equal("1", figures["ReserveCount"]);
             Assert.Equal("1", figures["TableReserveCount"]);
             Assert.Equal("25.00", figures["RoomsRate"]);
+
+            // DiningTablesStatusStat: one item per table kind and status name (the status enum's
+            // aliases each get their own item), the locked status left out; each item carries the
+            // kind's table count.
+            bool settled = Floor.Status(floor.Tables[0]) == EnumDiningTableStatus.Settle;
+            Dictionary<string, IStatItem> stat = new DiningTablesStatusStat().Calculate(floor.Area).ToDictionary(i => i.StatItemName);
+            int statuses = typeof(EnumDiningTableStatus).GetFields().Count(f => f.IsLiteral && (int)f.GetValue(null) != (int)EnumDiningTableStatus.Locked);
+            Assert.Equal(2 * statuses, stat.Count);
+            Assert.DoesNotContain("大厅Locked", stat.Keys);
+            Assert.Equal(settled ? 1 : 2, stat["大厅Free"].TheStatItemCount);
+            Assert.Equal(stat["大厅Free"].TheStatItemCount, stat["大厅空闲"].TheStatItemCount);
+            Assert.Equal("大厅空闲", stat["大厅Free"].StatItemTitle);
+            Assert.Equal(1, stat["大厅Reserved"].TheStatItemCount);
+            Assert.Equal(0, stat["大厅Dining"].TheStatItemCount);
+            Assert.Equal(settled ? 1 : 0, stat["大厅Settle"].TheStatItemCount);
+            Assert.Equal(1, stat["VIP房Dining"].TheStatItemCount);
+            Assert.Equal("包间就餐", stat["VIP房Dining"].StatItemTitle);
+            Assert.Equal(0, stat["VIP房Free"].TheStatItemCount);
+            Assert.Equal(0, stat["大厅All"].TheStatItemCount);
+            Assert.Equal(3, stat["大厅Free"].StatItemsCount);
+            Assert.Equal(1, stat["VIP房Reserved"].StatItemsCount);
         }
 
         private static string[] Printed(string[] before)
@@ -765,6 +786,99 @@ namespace MealBusiness.Tests
             Assert.Contains("tableno.text = " + dining.V_DiningTable.DiningTableNo + "(" + dining.V_DiningTable.DiningTableName + ")", check);
             Assert.Contains("foodname = 铁板鱿鱼", check);
             Assert.Contains("合计:84.00", check);
+
+            // The handheld's bill job fills the bill slip's store; the advice notes fill theirs.
+            Sybase.DataWindow.DataStore store = new PrintConsumBillsSet().SetConsumBillPrint(job, new Sybase.DataWindow.DataStore());
+            Assert.Equal("消费单", store.GetProperty("t_2.text"));
+            Assert.Equal(dining.V_DiningTable.DiningTableNo + "(" + dining.V_DiningTable.DiningTableName + ")", store.GetProperty("tableno.text"));
+            Assert.Equal("2", store.GetProperty("customernum.text"));
+            Assert.Equal(1, store.RowCount);
+            Assert.Equal("铁板鱿鱼", store.GetItemString(1, "foodname"));
+            Assert.Equal("热菜", store.GetItemString(1, "foodtypename"));
+            Assert.Equal("84", store.GetItemString(1, "cheep").TrimEnd('0').TrimEnd('.'));
+            Assert.EndsWith("菜金合计:84.00", store.GetProperty("t_footall.text"));
+            ProductionDataSet.AdviceNotePrintListDataTable notes = new ProductionDataSet.AdviceNotePrintListDataTable();
+            ProductionDataSet.AdviceNotePrintListRow note = notes.NewAdviceNotePrintListRow();
+            note.AdviceNoteStyle = (int)EnumAdviceNoteType.ExpediteFood;
+            note.EmployeeName = "服务员";
+            note.AdviceNoteText = "A01催菜";
+            store = new PrintConsumBillsSet().SetAdviceNoteBillPrint(note, new Sybase.DataWindow.DataStore());
+            Assert.Equal("催菜通知单", store.GetProperty("t_1.text"));
+            Assert.Equal("A01催菜", store.GetItemString(1, "advicenotetext"));
         }
-}
+
+        [Fact]
+        public void ThePrintMonitorCountsAndListsTheKitchenTasksNotReceivedAndNotPrinted()
+        {
+            Floor floor = new Floor(2);
+            // The print server has printed everything queued before.
+            Floor.Sql("update dbo.PrintTask set IsSended = true, IsComplete = true where not IsComplete");
+            OrderFoodsPrint print = new OrderFoodsPrint();
+            ProductionDataSet.PrintTaskDataTable tasks = new ProductionDataSet.PrintTaskDataTable();
+            Guid[] ids = { Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid() };
+            for (int i = 0; i < ids.Length; i++)
+            {
+                MealBusinessDataSet.V_DiningTablesRow table = new DiningTable().GetAV_DiningTable(floor.Tables[i % 2]);
+                ProductionDataSet.PrintTaskRow task = tasks.NewPrintTaskRow();
+                task.TaskId = ids[i];
+                task.BeginTime = HsHotelEnvironment.GetServerDatetime();
+                task.DiningTableId = table.Id;
+                task.DiningTableNo = table.DiningTableNo;
+                task.DiningTableName = table.DiningTableName;
+                task.OrderFormId = task.FoodtypeId = Guid.NewGuid();
+                task.OrderFormType = "KitchenSwipeFood80";
+                task.OrderFormFileName = "KitchenSwipeFood80.psr";
+                task.FoodNames = "菜" + i;
+                task.ReceivedJobPrinter = task.ExecuteJobPrinter = "热菜";
+                task.PrintCause = EnumPrintCause.OrderFood.ToString();
+                tasks.AddPrintTaskRow(task);
+            }
+            print.UpdatePrintTask(tasks);
+            print.TaskSetSended(ids[1]);
+            print.TaskSetSended(ids[2]);
+            print.TaskSetComplete(ids[2], false, "");
+
+            Assert.Equal(1, PrintObserver.NotReceivedCount);
+            Assert.Equal(1, PrintObserver.NotPrintCount);
+            ProductionDataSet.NotRecInfoDataTable notReceived = PrintObserver.NotReceivedInfo;
+            Assert.Equal(ids[0], notReceived.Cast<ProductionDataSet.NotRecInfoRow>().Single().TaskId);
+            Assert.Equal("区" + new DiningArea().GetDiningAreas().Cast<AreasManageDataSet.DiningAreasRow>().Single(a => a.Id == floor.Area).DiningAreaNo,
+                notReceived[0]["DiningAreaName"]);
+            ProductionDataSet.NotPriInfoDataTable notPrinted = PrintObserver.NotPrintInfo;
+            Assert.Equal("菜1", notPrinted.Cast<ProductionDataSet.NotPriInfoRow>().Single().FoodNames);
+            Assert.False(notPrinted[0].IsSendedTimeNull());
+        }
+
+        [Fact]
+        public void OneOffDishesAreNumberedFrom99001AndLoggedForUploadWhenSoSet()
+        {
+            Floor floor = new Floor(1);
+            TempFood temp = new TempFood();
+            string no = temp.GetCurrTempFoodNo();
+            string max = temp.GetMaxTempFoodNo();
+            Assert.Equal(max == null ? "99001" : (int.Parse(max) + 1).ToString(), no);
+            HsHotelEnvironment.IsFoodManage = EnumFoodsManage.IMMEDIATELY;
+            FoodDataSet.FoodsRow fish;
+            try
+            {
+                fish = temp.AddATempFood(no, "时价石斑", "条", 188m, floor.Type.Id);
+            }
+            finally
+            {
+                HsHotelEnvironment.IsFoodManage = EnumFoodsManage.NONE;
+            }
+            FoodDataSet.FoodsRow stored = new Food().GetAFood(fish.Id);
+            Assert.Equal(no, stored.FoodNo);
+            Assert.Equal(188m, stored.Price5);
+            Assert.True(stored.IsNeedSubmit);
+            Assert.Equal(no, temp.GetMaxTempFoodNo());
+            Assert.Equal((int.Parse(no) + 1).ToString(), temp.GetCurrTempFoodNo());
+            Assert.Equal(1L, (long)Floor.Scalar("select count(*) from dbo.Meal_BalanceUpdateLogs where ChangeId = '{0}' and ChangeType = 2", fish.Id));
+
+            // Ordered like any dish.
+            Dining dining = floor.Open(0, 2);
+            Order(dining, dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, stored, 1);
+            Assert.Equal("时价石斑", dining.OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Single().FoodName);
+        }
+    }
 }

@@ -109,6 +109,14 @@ namespace Obneza.HsHotelDAL.MealDAL.FoodDataSetTableAdapters
             return (string)Scalar("select FoodNo from dbo.Foods where FoodTypeId = @p0 order by length(FoodNo) desc, FoodNo desc limit 1", foodTypeId) ?? string.Empty;
         }
 
+        /// <summary>
+        /// The highest dish number matching the LIKE pattern, null when none does.
+        /// </summary>
+        public string GetMaxFoodNoLike(string foodNoPattern)
+        {
+            return (string)Scalar("select FoodNo from dbo.Foods where FoodNo like @p0 order by length(FoodNo) desc, FoodNo desc limit 1", foodNoPattern);
+        }
+
         public byte[] GetPhoto(Guid foodId, bool large)
         {
             return (byte[])Scalar("select " + (large ? "LargePhoto" : "SmallPhoto") + " from dbo.FoodPhotos where FoodId = @p0", foodId);

@@ -430,4 +430,41 @@ namespace Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters
             return Update(table, "AdviceNotePrintList");
         }
     }
+
+    /// <summary>
+    /// The print monitor's lists: kitchen print tasks the print server has not yet taken
+    /// (NotRecInfo) and tasks taken but not yet printed (NotPriInfo). A reprint of a task is a row
+    /// of its own and counts by itself.
+    /// </summary>
+    public class NotRecInfoTableAdapter : TableAdapterBase
+    {
+        public const string Where = "not IsSended and not IsComplete";
+
+        public ProductionDataSet.NotRecInfoDataTable GetData()
+        {
+            return GetData<ProductionDataSet.NotRecInfoDataTable>("select TaskId, BeginTime, DiningTableNo, DiningTableName, OrderFormType, FoodNames, PrintCause, "
+                + "ReceivedJobPrinter, ExecuteJobPrinter, SendedTime from dbo.PrintTask where " + Where + " order by BeginTime");
+        }
+
+        public int GetCount()
+        {
+            return Convert.ToInt32(Scalar("select count(*) from dbo.PrintTask where " + Where));
+        }
+    }
+
+    public class NotPriInfoTableAdapter : TableAdapterBase
+    {
+        public const string Where = "IsSended and not IsComplete";
+
+        public ProductionDataSet.NotPriInfoDataTable GetData()
+        {
+            return GetData<ProductionDataSet.NotPriInfoDataTable>("select TaskId, BeginTime, DiningTableNo, DiningTableName, OrderFormType, FoodNames, PrintCause, "
+                + "ReceivedJobPrinter, ExecuteJobPrinter, SendedTime from dbo.PrintTask where " + Where + " order by BeginTime");
+        }
+
+        public int GetCount()
+        {
+            return Convert.ToInt32(Scalar("select count(*) from dbo.PrintTask where " + Where));
+        }
+    }
 }
