@@ -1,14 +1,25 @@
 namespace Obneza.Meal
 {
     /// <summary>
-    /// What an ordered dish is on the bill (OrderFoods.OrderFoodCategory): ordered and charged,
-    /// or given free.
+    /// An ordered dish's category (Meal_OrderFoods.OrderFoodCategory): sold, given free, or a
+    /// priced condiment. The code names each category in several ways; the names share its value.
     /// </summary>
     public enum EnumOrderFoodCategory : byte
     {
         Food = 1,
         Normal = Food,
-        GratisFood = 2,
-        GiftFood = GratisFood
+        NormalFoods = Food,
+        Sale = Food,
+        点菜 = Food,
+
+        Gratis = 2,
+        GratisFood = Gratis,
+        Present = Gratis,
+        PresentedFoods = Gratis,
+        Gift = Gratis,
+        GiftFood = Gratis,
+        赠菜 = Gratis,
+
+        PriceCondimentFood = 3
     }
 }

@@ -1080,5 +1080,65 @@ namespace Obneza.Meal
             businessDate = moment;
             new BusinessHours().GetBusinessDateAndHours(ref businessDate, out businessHour);
         }
+
+        /// <summary>
+        /// The kitchen (a kitchen department, FoodTypes.DepartmentId) whose dishes this kitchen
+        /// station marks done; set by the kitchen host.
+        /// </summary>
+        public static Guid atKitchenSite { get; set; }
+
+        private static Obneza.HsHotelDAL.EmployeeDataSet.EmployeesRow currentOperator;
+
+        /// <summary>
+        /// The operator of the handheld terminal's current call (the host sets it); the logged-in
+        /// operator otherwise.
+        /// </summary>
+        public static Obneza.HsHotelDAL.EmployeeDataSet.EmployeesRow CurrentOperator
+        {
+            get { return currentOperator ?? Obneza.Common.HsHotelEnvironment.CurrentOperator; }
+            set { currentOperator = value; }
+        }
+
+        /// <summary>
+        /// The promotion dishes of each bill (or table session) read so far, by its id.
+        /// </summary>
+        public static System.Collections.Generic.Dictionary<Guid, MealBusinessDataSet.Meal_ufnGetPromotionFoodsDataTable> diningPromotionFoods
+            = new System.Collections.Generic.Dictionary<Guid, MealBusinessDataSet.Meal_ufnGetPromotionFoodsDataTable>();
+
+        /// <summary>
+        /// Promotion dishes (特价菜) are priced at their promotion prices.
+        /// </summary>
+        public static bool IsPromotionFoodsActive
+        {
+            get { return GetParamValue("IsPromotionFoodsActive") == bool.TrueString; }
+            set { SetParamValue("IsPromotionFoodsActive", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The bill is printed at checkout (the basic settings page's PrintBillWhenCheckout).
+        /// </summary>
+        public static bool IsPrintBillWhenCheckout
+        {
+            get { return GetParamValue("PrintBillWhenCheckout") == bool.TrueString; }
+            set { SetParamValue("PrintBillWhenCheckout", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Marking a dish done in the kitchen prints its pass slip (传菜单).
+        /// </summary>
+        public static bool IsPrint4TransBill
+        {
+            get { return GetParamValue("IsPrint4TransBill") == bool.TrueString; }
+            set { SetParamValue("IsPrint4TransBill", value.ToString()); }
+        }
+
+        /// <summary>
+        /// The pass slip's layout: "58", "label" or the 80 mm one (any other value).
+        /// </summary>
+        public static string TransBillStyle
+        {
+            get { return GetParamValue("TransBillStyle"); }
+            set { SetParamValue("TransBillStyle", value); }
+        }
     }
 }

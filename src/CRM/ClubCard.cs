@@ -40,6 +40,15 @@ namespace Obneza.CRM
             CRMBLLDataSet.V_ClubCardsDataTable cards = new V_ClubCardsTableAdapter().GetDataByClubCardId(clubCardId);
             return cards.Count > 0 ? cards[0] : null;
         }
+
+        /// <summary>
+        /// Whether the card may pay now: it is in use (Status 1) and not expired on the date.
+        /// </summary>
+        public bool CheckAClubCardUseTimes(string clubCardNo, DateTime businessDate, int businessHourId)
+        {
+            CRMBLLDataSet.V_ClubCardsRow card = GetAClubCard(clubCardNo);
+            return card != null && card.Status == "1" && card.ValidDate.Date >= businessDate.Date;
+        }
     }
 
     public class ClubCardType

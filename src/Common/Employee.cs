@@ -37,5 +37,25 @@ namespace Obneza.Common
             EmployeeDataSet.EmployeesDataTable employees = new EmployeesTableAdapter().GetDataByIdAndPassword(employeeId, password);
             return employees.Count > 0 ? employees[0] : null;
         }
+
+        public EmployeeDataSet.EmployeesRow GetAnEmployee(System.Guid id)
+        {
+            EmployeeDataSet.EmployeesDataTable table = new EmployeesTableAdapter().GetDataById(id);
+            return table.Count == 0 ? null : table[0];
+        }
+
+        public EmployeeDataSet.EmployeesRow GetAnEmployee(string employeeNo)
+        {
+            EmployeeDataSet.EmployeesDataTable table = new EmployeesTableAdapter().GetDataByEmployeeNo(employeeNo);
+            return table.Count == 0 ? null : table[0];
+        }
+
+        /// <summary>
+        /// The approver of a dish's return, when the (encrypted) password is his; null otherwise.
+        /// </summary>
+        public EmployeeDataSet.EmployeesRow GetAReturnSaleApprover(System.Guid id, string password)
+        {
+            return GetAnEmployee(id, password);
+        }
     }
 }

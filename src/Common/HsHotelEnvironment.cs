@@ -241,6 +241,49 @@ namespace Obneza.Common
         }
 
         /// <summary>
+        /// An employee's permissions, as Permit.
+        /// </summary>
+        public static System.Collections.Generic.IDictionary<string, string> GetPermit(Guid employeeId)
+        {
+            System.Collections.Generic.Dictionary<string, string> permit = new System.Collections.Generic.Dictionary<string, string>();
+            EmployeeDataSet.EmployeesRow employee = new Employee().GetAnEmployee(employeeId);
+            if (employee != null)
+            {
+                foreach (EmpowermentDataSet.ActionsRow action in new Obneza.Empowerment.Empower().GetActions(employee.EmployeeNo))
+                {
+                    permit[action.ControlName] = action.IsCommentNull() ? string.Empty : action.Comment;
+                }
+            }
+            return permit;
+        }
+
+        /// <summary>
+        /// This hotel's number in its chain (HotelBaseInfo.HotelNo).
+        /// </summary>
+        public static string HsHotelId
+        {
+            get { return HotelBaseInfo == null ? string.Empty : HotelBaseInfo.HotelNo; }
+        }
+
+        /// <summary>
+        /// The IC cards' key (the setting IcCardPwd).
+        /// </summary>
+        public static string IcCardPwd
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("IcCardPwd"); }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("IcCardPwd", value); }
+        }
+
+        /// <summary>
+        /// "1" when a card's data is checked before it is written (the setting CheckData4IcCard).
+        /// </summary>
+        public static string CheckData4IcCard
+        {
+            get { return Obneza.Meal.MealEnvironment.GetParamValue("CheckData4IcCard"); }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("CheckData4IcCard", value); }
+        }
+
+        /// <summary>
         /// The IC-card reader model (for example "USB-RF").
         /// </summary>
         public static string IcCardReader
@@ -274,6 +317,16 @@ namespace Obneza.Common
         {
             get { EnumProductionType value; return Enum.TryParse(Obneza.Meal.MealEnvironment.GetParamValue("ProductionType"), out value) ? value : EnumProductionType.Meal; }
             set { Obneza.Meal.MealEnvironment.SetParamValue("ProductionType", value.ToString()); }
+        }
+
+        /// <summary>
+        /// How dish data changed here reaches the chain's server: the setting FoodManage, NONE
+        /// (not uploaded) when unset. In IMMEDIATELY mode a saved dish is logged for upload at once.
+        /// </summary>
+        public static EnumFoodsManage IsFoodManage
+        {
+            get { EnumFoodsManage value; return Enum.TryParse(Obneza.Meal.MealEnvironment.GetParamValue("FoodManage"), out value) ? value : EnumFoodsManage.NONE; }
+            set { Obneza.Meal.MealEnvironment.SetParamValue("FoodManage", value.ToString()); }
         }
     }
 }

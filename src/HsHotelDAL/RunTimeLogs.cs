@@ -11,11 +11,11 @@ namespace Obneza.HsHotelDAL
         }
 
         /// <summary>
-        /// The time a step took, in the same log as CheckRuntimesLog.RunTimeLog.
+        /// The timing log (CheckRuntimesLog.RunTimeLog) of a step of the function.
         /// </summary>
         public static void RunTimeLog(string filesuffix, string functionName, string mComment, bool isFirst)
         {
-            Obneza.Meal.CheckRuntimesLog.RunTimeLog(functionName + mComment, isFirst);
+            Obneza.Meal.CheckRuntimesLog.RunTimeLog(functionName + "：" + mComment, isFirst);
         }
     }
 }

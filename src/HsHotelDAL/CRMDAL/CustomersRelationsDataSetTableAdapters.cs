@@ -74,10 +74,7 @@ namespace Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters
             return GetData<CustomersRelationsDataSet.V_ReservedCustomersDataTable>("select * from dbo.V_ReservedCustomers where Mobile = @p0 or Telephone = @p0", telephone);
         }
     }
-}
 
-namespace Obneza.HsHotelDAL.CRMDAL.CustomersRelationsDataSetTableAdapters
-{
     public class ClubCardTypesTableAdapter : TableAdapterBase
     {
         public CustomersRelationsDataSet.ClubCardTypesDataTable GetData()

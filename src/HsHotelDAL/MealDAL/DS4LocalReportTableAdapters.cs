@@ -88,7 +88,8 @@ namespace Obneza.HsHotelDAL.MealDAL.DS4LocalReportTableAdapters
                 + "and BusinessHourNo like @p2 and OperatorNo like @p3 and BillNo like @p4 order by CustomerName", beginDate, endDate, businessHourNo, operatorNo, billNo);
         }
     }
-}
+
+    }
 
 namespace Obneza.HsHotelDAL.MealDAL.DS4LocalReportTableAdapters
 {
@@ -96,36 +97,76 @@ namespace Obneza.HsHotelDAL.MealDAL.DS4LocalReportTableAdapters
     /// The settled bills of the business dates given with a waiver, by approver (its Id as text),
     /// business period and operator number (LIKE, '%' for all).
     /// </summary>
-    public class ufnDerateReportTableAdapter : TableAdapterBase
-    {
-        public DS4LocalReport.ufnDerateReportDataTable GetData(DateTime beginDate, DateTime endDate, string approverId, string businessHourNo, string operatorNo)
-        {
-            return GetData<DS4LocalReport.ufnDerateReportDataTable>("select * from dbo.ufnDerateReport(@p0, @p1, @p2, @p3, @p4)", beginDate, endDate, approverId, businessHourNo, operatorNo);
-        }
-    }
-
     /// <summary>
     /// The same for discounts, also by discount category ('%' for all).
     /// </summary>
     public class ufnDiscountReportTableAdapter : TableAdapterBase
     {
-        public DS4LocalReport.ufnDiscountReportDataTable GetData(DateTime beginDate, DateTime endDate, string approverId, string businessHourNo, string operatorNo, string discountCategory)
+        public ufnDiscountReportTableAdapter()
         {
-            return GetData<DS4LocalReport.ufnDiscountReportDataTable>("select * from dbo.ufnDiscountReport(@p0, @p1, @p2, @p3, @p4, @p5)", beginDate, endDate, approverId, businessHourNo, operatorNo, discountCategory);
+        }
+
+        public ufnDiscountReportTableAdapter(int commandTimeout)
+        {
+            CommandTimeout = commandTimeout;
+        }
+
+        public DS4LocalReport.ufnDiscountReportDataTable GetData(DateTime beginDate, DateTime endDate, string approverId, string businessHourNo, string billNo, string operatorNo)
+        {
+            return GetData<DS4LocalReport.ufnDiscountReportDataTable>("select * from dbo.ufnDiscountReport(@p0, @p1, @p2, @p3, @p4, @p5)", beginDate, endDate, approverId, businessHourNo, billNo, operatorNo);
         }
     }
 
     public class V_GratisOrderFoodsTableAdapter : TableAdapterBase
     {
-        /// <summary>
-        /// The dishes given free on the bills of the business dates from beginDate to endDate.
-        /// </summary>
-        public DS4LocalReport.V_GratisOrderFoodsDataTable GetData(DateTime beginDate, DateTime endDate, string billNo, string diningTableNo, string foodNo,
-            string approverNo, string ordererNo)
+        public V_GratisOrderFoodsTableAdapter()
         {
-            return GetData<DS4LocalReport.V_GratisOrderFoodsDataTable>("select * from dbo.V_GratisOrderFoods where BusinessDate between @p0 and @p1 and BillNo like @p2 "
-                + "and coalesce(DiningTableNo, '') like @p3 and FoodNo like @p4 and ApproverNo like @p5 and OrdererNo like @p6",
-                beginDate.Date, endDate.Date, billNo, diningTableNo, foodNo, approverNo, ordererNo);
+        }
+
+        public V_GratisOrderFoodsTableAdapter(int commandTimeout)
+        {
+            CommandTimeout = commandTimeout;
+        }
+
+        public DS4LocalReport.V_GratisOrderFoodsDataTable GetData(DateTime beginDate, DateTime endDate, string businessHourNo, string billNo, string foodNo, string approverNo, string operatorNo)
+        {
+            return GetData<DS4LocalReport.V_GratisOrderFoodsDataTable>("select * from dbo.V_GratisOrderFoods where BusinessDate between @p0 and @p1 and coalesce(BusinessHourNo, '') like @p2 and coalesce(No, '') like @p3 "
+                + "and FoodNo like @p4 and coalesce(ApproverNo, '') like @p5 and coalesce(OperatorNo, '') like @p6", beginDate, endDate, businessHourNo, billNo, foodNo, approverNo, operatorNo);
+        }
+    }
+
+    // The bills (settled or not) and the approvers' derates, discounts and gifts of the settled ones.
+    public class GetBillsTableAdapter : TableAdapterBase
+    {
+        public GetBillsTableAdapter()
+        {
+        }
+
+        public GetBillsTableAdapter(int commandTimeout)
+        {
+            CommandTimeout = commandTimeout;
+        }
+
+        public DS4LocalReport.GetBillsDataTable GetData(DateTime beginDate, DateTime endDate, string businessHourNo, bool isCheckOut, string tableNo, string operatorNo)
+        {
+            return GetData<DS4LocalReport.GetBillsDataTable>("select * from dbo.GetBills(@p0, @p1, @p2, @p3, @p4, @p5)", beginDate, endDate, businessHourNo, isCheckOut, tableNo, operatorNo);
+        }
+    }
+
+    public class ufnDerateReportTableAdapter : TableAdapterBase
+    {
+        public ufnDerateReportTableAdapter()
+        {
+        }
+
+        public ufnDerateReportTableAdapter(int commandTimeout)
+        {
+            CommandTimeout = commandTimeout;
+        }
+
+        public DS4LocalReport.ufnDerateReportDataTable GetData(DateTime beginDate, DateTime endDate, string approverId, string businessHourNo, string billNo)
+        {
+            return GetData<DS4LocalReport.ufnDerateReportDataTable>("select * from dbo.ufnDerateReport(@p0, @p1, @p2, @p3, @p4)", beginDate, endDate, approverId, businessHourNo, billNo);
         }
     }
 }

@@ -59,7 +59,8 @@ namespace Obneza.HsHotelDAL.MealDAL.FoodDataSetTableAdapters
 
         public FoodDataSet.FoodsDataTable GetDataById(Guid id)
         {
-            return GetData<FoodDataSet.FoodsDataTable>("select * from dbo.Foods where Id = @p0", id);
+            return GetData<FoodDataSet.FoodsDataTable>("select f.*, coalesce((select x.ModifyQuantity4Submit from dbo.FoodsExpandAttribute x where x.FoodId = f.Id limit 1), false) "
+                + "as ModifyQuantity4Submit from dbo.Foods f where f.Id = @p0", id);
         }
 
         public FoodDataSet.FoodsDataTable GetDataByFoodTypeId(Guid foodTypeId)
@@ -112,6 +113,14 @@ namespace Obneza.HsHotelDAL.MealDAL.FoodDataSetTableAdapters
         public string GetMaxFoodNo(Guid foodTypeId)
         {
             return (string)Scalar("select FoodNo from dbo.Foods where FoodTypeId = @p0 order by length(FoodNo) desc, FoodNo desc limit 1", foodTypeId) ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The highest dish number matching the LIKE pattern, null when none does.
+        /// </summary>
+        public string GetMaxFoodNoLike(string foodNoPattern)
+        {
+            return (string)Scalar("select FoodNo from dbo.Foods where FoodNo like @p0 order by length(FoodNo) desc, FoodNo desc limit 1", foodNoPattern);
         }
 
         public byte[] GetPhoto(Guid foodId, bool large)
