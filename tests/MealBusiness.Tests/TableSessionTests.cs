@@ -59,8 +59,13 @@ namespace MealBusiness.Tests
                 + "(4, '94', '签单'), (5, '95', '贵宾卡')) as v (Id, No, Name) where not exists (select 1 from dbo.PaymentMethods p where p.Id = v.Id)");
             Sql("select setval(pg_get_serial_sequence('dbo.paymentmethods', 'id'), (select max(Id) from dbo.PaymentMethods))");
             AreasManageDataSet.CashierCountersDataTable counters = new AreasManageDataSet.CashierCountersDataTable();
-            AreasManageDataSet.CashierCountersRow counter = counters.AddCashierCountersRow(Guid.NewGuid(), "T" + Guid.NewGuid().ToString("N").Substring(0, 6), "台位收银", "10.6.6.6", Guid.Empty);
+            AreasManageDataSet.CashierCountersRow counter = counters.NewCashierCountersRow();
+            counter.Id = Guid.NewGuid();
+            counter.CashierCounterNo = "T" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            counter.CashierCounterName = "台位收银";
+            counter.IPAddress = "10.6.6.6";
             counter.SetManageRegionIdNull();
+            counters.AddCashierCountersRow(counter);
             new CashierCounter().Update(counter);
             MealEnvironment.atCashierCounter = counter;
 
@@ -68,8 +73,12 @@ namespace MealBusiness.Tests
             Assert.True(new DiningArea().GetCurrentNo(ref no, out error));
             AreasManageDataSet.DiningAreasDataTable areas = new AreasManageDataSet.DiningAreasDataTable();
             Area = Guid.NewGuid();
-            areas.AddDiningAreasRow(Area, no, "区" + no, Guid.Empty);
-            areas[0].SetManageRegionIdNull();
+            AreasManageDataSet.DiningAreasRow area = areas.NewDiningAreasRow();
+            area.Id = Area;
+            area.DiningAreaNo = no;
+            area.DiningAreaName = "区" + no;
+            area.SetManageRegionIdNull();
+            areas.AddDiningAreasRow(area);
             new DiningArea().Update(areas);
             for (int i = 0; i < tables; i++)
             {
@@ -621,7 +630,7 @@ namespace MealBusiness.Tests
         public void TheFloorFiguresCountTheTablesByStatus()
         {
             Floor floor = new Floor(4);
-            Floor.Sql("insert into dbo.CashierCounterDiningAreas values ('{0}', '{1}')", MealEnvironment.atCashierCounter.Id, floor.Area);
+            Floor.Sql("insert into dbo.CashierCounterDiningAreas (CashierCounterId, DiningAreaId) values ('{0}', '{1}')", MealEnvironment.atCashierCounter.Id, floor.Area);
             FoodDataSet.FoodsRow tea = floor.Dish("普洱", 10m);
             Dining dining = floor.Open(0, 3);
             floor.Open(3, 5);

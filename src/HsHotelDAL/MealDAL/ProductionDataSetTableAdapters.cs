@@ -442,8 +442,7 @@ namespace Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters
 
         public ProductionDataSet.NotRecInfoDataTable GetData()
         {
-            return GetData<ProductionDataSet.NotRecInfoDataTable>("select TaskId, BeginTime, DiningTableNo, DiningTableName, OrderFormType, FoodNames, PrintCause, "
-                + "ReceivedJobPrinter, ExecuteJobPrinter, SendedTime from dbo.PrintTask where " + Where + " order by BeginTime");
+            return GetData<ProductionDataSet.NotRecInfoDataTable>("select * from dbo.PrintTask where " + Where + " order by BeginTime");
         }
 
         public int GetCount()
@@ -458,8 +457,7 @@ namespace Obneza.HsHotelDAL.MealDAL.ProductionDataSetTableAdapters
 
         public ProductionDataSet.NotPriInfoDataTable GetData()
         {
-            return GetData<ProductionDataSet.NotPriInfoDataTable>("select TaskId, BeginTime, DiningTableNo, DiningTableName, OrderFormType, FoodNames, PrintCause, "
-                + "ReceivedJobPrinter, ExecuteJobPrinter, SendedTime from dbo.PrintTask where " + Where + " order by BeginTime");
+            return GetData<ProductionDataSet.NotPriInfoDataTable>("select * from dbo.PrintTask where " + Where + " order by BeginTime");
         }
 
         public int GetCount()
