@@ -889,5 +889,74 @@ namespace MealBusiness.Tests
             Order(dining, dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, stored, 1);
             Assert.Equal("时价石斑", dining.OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Single().FoodName);
         }
+
+        private static ProductionDataSet.FoodsPrintListRow PrintLine(ProductionDataSet.FoodsPrintListDataTable list, MealBusinessDataSet.V_DiningTablesRow table,
+            string foodNo, string foodName, string comment)
+        {
+            ProductionDataSet.FoodsPrintListRow row = list.NewFoodsPrintListRow();
+            row.TaskId = Guid.NewGuid();
+            row.OrderFoodId = Guid.NewGuid();
+            row.FoodId = Guid.NewGuid();
+            row.FoodNo = foodNo;
+            row.FoodName = foodName;
+            row.FoodTypeName = "热菜";
+            row.Specification = "例";
+            row.Price = 38m;
+            row.Quantity = 1m;
+            row.OrderFoodCategory = 1;
+            row.IsServing = false;
+            row.IsReturnSale = false;
+            row.IsHurried = true;
+            row.IsServed = false;
+            row.ArrangedTableId = Guid.NewGuid();
+            row.DiningTableId = table.Id;
+            row.DiningTableNo = table.DiningTableNo;
+            row.DiningTableName = table.DiningTableName;
+            row.NumberOfPerson = 4;
+            row.Tastes4Table = "微辣";
+            row.AvoidCertains4Table = "不要香菜";
+            row.Comment4Table = string.Empty;
+            row.Comment4Food = comment;
+            row.ProductMethods4Food = string.Empty;
+            row.OrdererName = "服务员";
+            row.OrdererNo = "009";
+            row.SerialNo = "0007";
+            row.ReceivedJobPrinter = "凉菜";
+            row.ExecuteJobPrinter = "热菜";
+            row.PrintCause = EnumPrintCause.HurryFood.ToString();
+            row.BeginTime = DateTime.Now;
+            row.JobIdentity = row.TaskId.ToString();
+            row.IsTransferred = false;
+            row.IsCompleted = false;
+            list.AddFoodsPrintListRow(row);
+            return row;
+        }
+
+        [Fact]
+        public void AKitchenSlipIsFilledForItsDishesWithItsMarkRemarksAndBarcodes()
+        {
+            Floor floor = new Floor(2);
+            MealBusinessDataSet.V_DiningTablesRow table = new DiningTable().GetAV_DiningTable(floor.Tables[0]), old = new DiningTable().GetAV_DiningTable(floor.Tables[1]);
+            ProductionDataSet.FoodsPrintListDataTable list = new ProductionDataSet.FoodsPrintListDataTable();
+            PrintLine(list, table, "205", "水煮鱼", "少油");
+            PrintLine(list, table, "105", "回锅肉", string.Empty);
+            Sybase.DataWindow.DataStore store = new Sybase.DataWindow.DataStore { DataWindowObject = "KitchenSwipeFood80" };
+
+            PrintFoodSet.SetFoodPrint(list, store, "热菜", old.DiningTableNo, "点菜单");
+            Assert.Equal("180", store.GetProperty("DataWindow.Header.Height"));
+            Assert.Equal("1", store.GetProperty("orderfoodcatalog.visible"));
+            Assert.Equal("共2个", store.GetProperty("foodsqty.Text"));
+            Assert.Equal(2, store.RowCount);
+            Assert.Equal(new[] { "回锅肉", "水煮鱼" }, new[] { store.GetItemString(1, "foodname"), store.GetItemString(2, "foodname") });
+            Assert.Equal("1", store.GetItemString(1, "foodnum"));
+            Assert.Equal("催", store.GetItemString(2, "orderfoodcatalog"));
+            Assert.Equal(table.DiningTableNo + "(" + table.DiningTableName + ")", store.GetItemString(1, "tableno"));
+            Assert.Equal("4人", store.GetItemString(1, "customer"));
+            Assert.Equal("点菜单", store.GetItemString(1, "captainname"));
+            Assert.Equal("转自凉菜从" + old.DiningTableNo + old.DiningTableName + "转来", store.GetItemString(1, "printer"));
+            Assert.Equal("整桌要求：微辣,不要香菜\r\n单菜要求：少油", store.GetItemString(2, "beizhu"));
+            Assert.Equal("*" + table.DiningTableNo + ".105*", store.GetItemString(1, "tiaoma"));
+            Assert.Equal("叫", store.GetItemString(1, "wait"));
+        }
     }
 }
