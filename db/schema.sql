@@ -1145,7 +1145,7 @@ create table dbo.Meal_ScoreExchangeFood (
 
 -- What each ordered dish printed on (kept with the bill).
 create table dbo.Meal_FoodsPrintInfo (
-    Id uuid primary key,
+    Id uuid primary key default gen_random_uuid(),
     OrderFoodId uuid not null
 );
 
@@ -2813,7 +2813,7 @@ alter table dbo.Meal_OrderFoods add column if not exists ApplicablePriceSpec sma
     add column if not exists Specification varchar(20) not null default '',
     add column if not exists FoodNo varchar(20) not null default '',
     add column if not exists FoodName varchar(100) not null default '',
-    add column if not exists FoodTypeNo varchar(20),
+    add column if not exists FoodTypeNo varchar(20) not null default '',
     add column if not exists FoodTypeName varchar(50),
     add column if not exists Charge4Food numeric(18, 2) not null default 0,
     add column if not exists ClubPriceDis numeric(18, 2) not null default 0,

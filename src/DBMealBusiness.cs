@@ -357,7 +357,7 @@ namespace Obneza.Meal
                                 oldId, food.Id, target);
                             TableAdapterBase.Execute(transaction, "insert into dbo.Meal_AvoidCertains (Id, ArrangedTableId, OrderFoodId, AvoidCertainId) select gen_random_uuid(), @p2, @p1, AvoidCertainId "
                                 + "from dbo.Meal_AvoidCertains where OrderFoodId = @p0", oldId, food.Id, target);
-                            TableAdapterBase.Execute(transaction, "insert into dbo.Meal_OrderFoodProductionMethods (Id, OrderFoodId, ProductionMethodId) select gen_random_uuid(), @p1, ProductionMethodId "
+                            TableAdapterBase.Execute(transaction, "insert into dbo.Meal_OrderFoodProductionMethods (OrderFoodId, ProductionMethodId) select @p1, ProductionMethodId "
                                 + "from dbo.Meal_OrderFoodProductionMethods where OrderFoodId = @p0", oldId, food.Id);
                             DBDining.AddSale(transaction, newSlip, food.FoodId, food.Quantity);
                         }

@@ -158,6 +158,8 @@ namespace Obneza.HsHotelDAL
             List<string> columns = CommonColumns(transaction, row, tableName);
             List<object> values = new List<object>();
             List<string> names = new List<string>();
+            // An empty value is left to the database's default.
+            columns.RemoveAll(column => row[column] == DBNull.Value);
             foreach (string column in columns)
             {
                 names.Add("@p" + values.Count);

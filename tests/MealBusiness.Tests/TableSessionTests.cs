@@ -59,8 +59,13 @@ namespace MealBusiness.Tests
                 + "(4, '94', '签单'), (5, '95', '贵宾卡')) as v (Id, No, Name) where not exists (select 1 from dbo.PaymentMethods p where p.Id = v.Id)");
             Sql("select setval(pg_get_serial_sequence('dbo.paymentmethods', 'id'), (select max(Id) from dbo.PaymentMethods))");
             AreasManageDataSet.CashierCountersDataTable counters = new AreasManageDataSet.CashierCountersDataTable();
-            AreasManageDataSet.CashierCountersRow counter = counters.AddCashierCountersRow(Guid.NewGuid(), "T" + Guid.NewGuid().ToString("N").Substring(0, 6), "台位收银", "10.6.6.6", Guid.Empty);
+            AreasManageDataSet.CashierCountersRow counter = counters.NewCashierCountersRow();
+            counter.Id = Guid.NewGuid();
+            counter.CashierCounterNo = "T" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            counter.CashierCounterName = "台位收银";
+            counter.IPAddress = "10.6.6.6";
             counter.SetManageRegionIdNull();
+            counters.AddCashierCountersRow(counter);
             new CashierCounter().Update(counter);
             MealEnvironment.atCashierCounter = counter;
 
@@ -68,8 +73,12 @@ namespace MealBusiness.Tests
             Assert.True(new DiningArea().GetCurrentNo(ref no, out error));
             AreasManageDataSet.DiningAreasDataTable areas = new AreasManageDataSet.DiningAreasDataTable();
             Area = Guid.NewGuid();
-            areas.AddDiningAreasRow(Area, no, "区" + no, Guid.Empty);
-            areas[0].SetManageRegionIdNull();
+            AreasManageDataSet.DiningAreasRow area = areas.NewDiningAreasRow();
+            area.Id = Area;
+            area.DiningAreaNo = no;
+            area.DiningAreaName = "区" + no;
+            area.SetManageRegionIdNull();
+            areas.AddDiningAreasRow(area);
             new DiningArea().Update(areas);
             for (int i = 0; i < tables; i++)
             {
@@ -298,7 +307,7 @@ namespace MealBusiness.Tests
             MealBusinessDataSet.Meal_OrderFoodsRow food = dining.CaptainsOrders.FindById(slip.Id).OrderFoods.FindById(ordered.Id);
 
             Assert.Equal("批准人或密码错误！", Assert.Throws<Exception>(() => dining.ReturnAFood(returnSlip, food, 1, 1, manager.Id, "999")).Message);
-            MealBusinessDataSet.Meal_OrderFoodsRow returned = dining.ReturnAFood(returnSlip, food, 1, 1, manager.Id, "123");
+            MealBusinessDataSet.Meal_OrderFoodsRow returned = dining.ReturnAFood(returnSlip, food, 1, 1, manager.Id, HotelPassword.EncryptPasswordDES("123"));
 
             Assert.Equal(-1m, returned.Quantity);
             Assert.True(returned.IsReturnSale);
@@ -372,7 +381,7 @@ namespace MealBusiness.Tests
             int reason = 100 + new Random().Next(500);
             Floor.Sql("insert into dbo.Derations (Id, DerationNo, DerationName) values ({0}, 'D{0}', '熟客') on conflict do nothing", reason);
             Assert.Equal("批准人或密码错误，无法减免！", Assert.Throws<Exception>(() => dining.Derate(5m, manager.Id, "000", reason)).Message);
-            dining.Derate(5m, manager.Id, "123", reason);
+            dining.Derate(5m, manager.Id, HotelPassword.EncryptPasswordDES("123"), reason);
             Assert.Equal(148.9m, dining.PayAmount);
             Assert.Equal(manager.Id, dining.DerateApprover.Id);
 
@@ -621,7 +630,7 @@ namespace MealBusiness.Tests
         public void TheFloorFiguresCountTheTablesByStatus()
         {
             Floor floor = new Floor(4);
-            Floor.Sql("insert into dbo.CashierCounterDiningAreas values ('{0}', '{1}')", MealEnvironment.atCashierCounter.Id, floor.Area);
+            Floor.Sql("insert into dbo.CashierCounterDiningAreas (CashierCounterId, DiningAreaId) values ('{0}', '{1}')", MealEnvironment.atCashierCounter.Id, floor.Area);
             FoodDataSet.FoodsRow tea = floor.Dish("普洱", 10m);
             Dining dining = floor.Open(0, 3);
             floor.Open(3, 5);
@@ -879,6 +888,75 @@ namespace MealBusiness.Tests
             Dining dining = floor.Open(0, 2);
             Order(dining, dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, stored, 1);
             Assert.Equal("时价石斑", dining.OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Single().FoodName);
+        }
+
+        private static ProductionDataSet.FoodsPrintListRow PrintLine(ProductionDataSet.FoodsPrintListDataTable list, MealBusinessDataSet.V_DiningTablesRow table,
+            string foodNo, string foodName, string comment)
+        {
+            ProductionDataSet.FoodsPrintListRow row = list.NewFoodsPrintListRow();
+            row.TaskId = Guid.NewGuid();
+            row.OrderFoodId = Guid.NewGuid();
+            row.FoodId = Guid.NewGuid();
+            row.FoodNo = foodNo;
+            row.FoodName = foodName;
+            row.FoodTypeName = "热菜";
+            row.Specification = "例";
+            row.Price = 38m;
+            row.Quantity = 1m;
+            row.OrderFoodCategory = 1;
+            row.IsServing = false;
+            row.IsReturnSale = false;
+            row.IsHurried = true;
+            row.IsServed = false;
+            row.ArrangedTableId = Guid.NewGuid();
+            row.DiningTableId = table.Id;
+            row.DiningTableNo = table.DiningTableNo;
+            row.DiningTableName = table.DiningTableName;
+            row.NumberOfPerson = 4;
+            row.Tastes4Table = "微辣";
+            row.AvoidCertains4Table = "不要香菜";
+            row.Comment4Table = string.Empty;
+            row.Comment4Food = comment;
+            row.ProductMethods4Food = string.Empty;
+            row.OrdererName = "服务员";
+            row.OrdererNo = "009";
+            row.SerialNo = "0007";
+            row.ReceivedJobPrinter = "凉菜";
+            row.ExecuteJobPrinter = "热菜";
+            row.PrintCause = EnumPrintCause.HurryFood.ToString();
+            row.BeginTime = DateTime.Now;
+            row.JobIdentity = row.TaskId.ToString();
+            row.IsTransferred = false;
+            row.IsCompleted = false;
+            list.AddFoodsPrintListRow(row);
+            return row;
+        }
+
+        [Fact]
+        public void AKitchenSlipIsFilledForItsDishesWithItsMarkRemarksAndBarcodes()
+        {
+            Floor floor = new Floor(2);
+            MealBusinessDataSet.V_DiningTablesRow table = new DiningTable().GetAV_DiningTable(floor.Tables[0]), old = new DiningTable().GetAV_DiningTable(floor.Tables[1]);
+            ProductionDataSet.FoodsPrintListDataTable list = new ProductionDataSet.FoodsPrintListDataTable();
+            PrintLine(list, table, "205", "水煮鱼", "少油");
+            PrintLine(list, table, "105", "回锅肉", string.Empty);
+            Sybase.DataWindow.DataStore store = new Sybase.DataWindow.DataStore { DataWindowObject = "KitchenSwipeFood80" };
+
+            PrintFoodSet.SetFoodPrint(list, store, "热菜", old.DiningTableNo, "点菜单");
+            Assert.Equal("180", store.GetProperty("DataWindow.Header.Height"));
+            Assert.Equal("1", store.GetProperty("orderfoodcatalog.visible"));
+            Assert.Equal("共2个", store.GetProperty("foodsqty.Text"));
+            Assert.Equal(2, store.RowCount);
+            Assert.Equal(new[] { "回锅肉", "水煮鱼" }, new[] { store.GetItemString(1, "foodname"), store.GetItemString(2, "foodname") });
+            Assert.Equal("1", store.GetItemString(1, "foodnum"));
+            Assert.Equal("催", store.GetItemString(2, "orderfoodcatalog"));
+            Assert.Equal(table.DiningTableNo + "(" + table.DiningTableName + ")", store.GetItemString(1, "tableno"));
+            Assert.Equal("4人", store.GetItemString(1, "customer"));
+            Assert.Equal("点菜单", store.GetItemString(1, "captainname"));
+            Assert.Equal("转自凉菜从" + old.DiningTableNo + old.DiningTableName + "转来", store.GetItemString(1, "printer"));
+            Assert.Equal("整桌要求：微辣,不要香菜\r\n单菜要求：少油", store.GetItemString(2, "beizhu"));
+            Assert.Equal("*" + table.DiningTableNo + ".105*", store.GetItemString(1, "tiaoma"));
+            Assert.Equal("叫", store.GetItemString(1, "wait"));
         }
     }
 }

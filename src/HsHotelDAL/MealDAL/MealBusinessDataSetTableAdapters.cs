@@ -467,7 +467,7 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters
         /// </summary>
         public MealBusinessDataSet.ClubPriceFoodsDataTable GetFoods(Guid clubCardTypeId)
         {
-            return GetData<MealBusinessDataSet.ClubPriceFoodsDataTable>("select f.Id as FoodId, '0' as SpecificationNo, "
+            return GetData<MealBusinessDataSet.ClubPriceFoodsDataTable>("select f.Id as foodid, 0 as SpecificationNo, "
                 + "case t.MealClubPriceType when 1 then f.Price2 when 2 then f.Price3 when 3 then f.Price4 else f.Price5 end as Price "
                 + "from dbo.Foods f cross join dbo.ClubCardTypes t where t.Id = @p0 and t.MealClubPriceType between 1 and 4 and not f.IsInActive", clubCardTypeId);
         }
@@ -477,7 +477,7 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters
         /// </summary>
         public MealBusinessDataSet.ClubPriceFoodsDataTable GetSuits(Guid clubCardTypeId)
         {
-            return GetData<MealBusinessDataSet.ClubPriceFoodsDataTable>("select s.Id as FoodId, '0' as SpecificationNo, s.Price from dbo.Suits s cross join dbo.ClubCardTypes t "
+            return GetData<MealBusinessDataSet.ClubPriceFoodsDataTable>("select s.Id as foodid, 0 as SpecificationNo, s.Price from dbo.Suits s cross join dbo.ClubCardTypes t "
                 + "where t.Id = @p0 and t.MealClubPriceType between 1 and 4 and not s.IsInActive", clubCardTypeId);
         }
 
