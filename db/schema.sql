@@ -533,6 +533,14 @@ create table dbo.Derations (
     IsInActive boolean not null default false
 );
 
+-- The reasons a dish is returned.
+create table dbo.ReturnSales (
+    Id int primary key,
+    ReturnSaleNo varchar(20) not null,
+    Description varchar(100) not null default '',
+    IsInActive boolean not null default false
+);
+
 -- Set meals and their dishes.
 create table dbo.Suits (
     Id uuid primary key,
@@ -3107,7 +3115,7 @@ select b.Id, b.No, b.BusinessDate, b.BusinessHourId, h.BusinessHourName, b.IsChe
        cast((select coalesce(sum(a.NumberOfAdults + a.NumberOfChildren), 0) from dbo.Meal_ArrangedTables a where a.BillId = b.Id) as int) as NumberOfPersons,
        b.BalanceSerialNo, coalesce((select min(a.ArrangeDatetime) from dbo.Meal_ArrangedTables a where a.BillId = b.Id), b.PayDatetime, localtimestamp) as ArrangeDatetime,
        e.EmployeeName as OperatorName, b.CustomerId, c.CustomerName, b.CompanyId, m.CompanyName, b.ClubCardNo,
-       b.VolumeOfConsumption, b.DiscountValue, b.GratisValue, b.DerateValue, b.Oddment, b.PayAmount
+       b.VolumeOfConsumption, b.DiscountValue, b.GratisValue, b.DerateValue, b.Oddment, b.PayAmount, b.SaleType, b.No as BillNo
 from dbo.Meal_Bills b left join dbo.BussinessHours h on h.Id = b.BusinessHourId left join dbo.Employees e on e.Id = b.OperatorId
 left join dbo.Customers c on c.Id = b.CustomerId left join dbo.Companies m on m.Id = b.CompanyId;
 
@@ -3134,3 +3142,20 @@ from dbo.Meal_ArrangedTables a join dbo.DiningTables t on t.Id = a.DiningTableId
 create or replace view dbo.V_CaptainsOrders as
 select c.Id, c.ArrangedTableId, c.CaptainsOrderId, k.CaptainsOrderName, c.No, e.EmployeeName as OrdererName, c.OrderDatetime
 from dbo.Meal_CaptainsOrders c left join dbo.CaptainsOrders k on k.Id = c.CaptainsOrderId left join dbo.Employees e on e.Id = c.OrdererId;
+
+-- The card balance changes (CRM_ClubCardSavingLogs) by the bill they came from (ConsumeNo).
+create view dbo.V_ClubCardSavingLogs as
+select Id, ClubCardNo, OccurDateTime, AdjustmentValue, ConsumeNo from dbo.CRM_ClubCardSavingLogs;
+
+-- A takeaway bill cancelled (ReturnSale.CancelATakeAwayBill): why, by whom, and the cancel notices
+-- for the hotel system and the takeaway platform.
+create table dbo.Meal_TakeAwayReasonReturns (
+    Id serial primary key,
+    BillId uuid not null,
+    BillNo varchar(30),
+    Reason varchar(200),
+    ChangedByHsOther varchar(100),
+    ChangedByWmOther text,
+    OperatorId uuid,
+    ReturnDatetime timestamp not null default localtimestamp
+);

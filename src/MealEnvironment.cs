@@ -612,6 +612,24 @@ namespace Obneza.Meal
             set { SetParamValue("IsUseSpiritInterFace", value.ToString()); }
         }
 
+        /// <summary>
+        /// The payment method (PaymentMethods.Id) that charges the room-charge interface (挂账).
+        /// </summary>
+        public static int SpiritPaymentMethodId
+        {
+            get { int id; return int.TryParse(GetParamValue("SpiritPaymentMethodId"), out id) ? id : 0; }
+            set { SetParamValue("SpiritPaymentMethodId", value.ToString()); }
+        }
+
+        /// <summary>
+        /// An operator without a permission asks for an authorisation card rather than an approver.
+        /// </summary>
+        public static bool IsUseCard4Empower
+        {
+            get { return GetParamValue("IsUseCard4Empower") == bool.TrueString; }
+            set { SetParamValue("IsUseCard4Empower", value.ToString()); }
+        }
+
         public static bool IsYipanTransCardNo
         {
             get { return GetParamValue("IsYipanTransCardNo") == bool.TrueString; }

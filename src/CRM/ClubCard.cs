@@ -76,6 +76,18 @@ namespace Obneza.CRM
         }
     }
 
+    public class SavingAdjustment
+    {
+        /// <summary>
+        /// The card's latest balance change for the bill, or null.
+        /// </summary>
+        public CRMBLLDataSet.V_ClubCardSavingLogsRow GetlastSavingLog(string billNo)
+        {
+            CRMBLLDataSet.V_ClubCardSavingLogsDataTable logs = new V_ClubCardSavingLogsTableAdapter().GetLastByConsumeNo(billNo);
+            return logs.Count == 0 ? null : logs[0];
+        }
+    }
+
     public class ScoreAdjustment
     {
         /// <summary>

@@ -57,5 +57,14 @@ namespace Obneza.Common
         {
             return GetAnEmployee(id, password);
         }
+
+        /// <summary>
+        /// The employee holding the staff card with that number, or null.
+        /// </summary>
+        public EmployeeDataSet.EmployeesRow GetAnEmployeeByCardNo(string cardNo)
+        {
+            EmployeeDataSet.EmployeesDataTable table = new EmployeesTableAdapter().GetDataByCardNo(cardNo);
+            return table.Count == 0 ? null : table[0];
+        }
     }
 }

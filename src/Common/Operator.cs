@@ -19,6 +19,14 @@ namespace Obneza.Common
             return true;
         }
 
+        /// <summary>
+        /// The actions the employee holds.
+        /// </summary>
+        public EmpowermentDataSet.ActionsDataTable GetActionsByOperator(string employeeNo)
+        {
+            return new Obneza.Empowerment.Empower().GetActions(employeeNo);
+        }
+
         public bool LoginPDA(string no, string password, string PDAno, string apNo, ref EmployeeDataSet.EmployeesRow employee)
         {
             return Login(no, password, ref employee);

@@ -2,6 +2,14 @@ namespace Obneza.HsHotelDAL.EmployeeDataSetTableAdapters
 {
     public partial class EmployeesTableAdapter : TableAdapterBase
     {
+        /// <summary>
+        /// The employee whose staff card (EmployeesExpand.EmployeeCardNo) has that number.
+        /// </summary>
+        public EmployeeDataSet.EmployeesDataTable GetDataByCardNo(string cardNo)
+        {
+            return GetData<EmployeeDataSet.EmployeesDataTable>("select e.* from dbo.Employees e join dbo.EmployeesExpand x on x.Id = e.Id where x.EmployeeCardNo = @p0", cardNo);
+        }
+
         public EmployeeDataSet.EmployeesDataTable GetDataById(System.Guid id)
         {
             return GetData<EmployeeDataSet.EmployeesDataTable>("select * from dbo.Employees where Id = @p0", id);

@@ -3,6 +3,14 @@ using Npgsql;
 
 namespace Obneza.HsHotelDAL.CRMDAL.CRMBLLDataSetTableAdapters
 {
+    public class V_ClubCardSavingLogsTableAdapter : TableAdapterBase
+    {
+        public CRMBLLDataSet.V_ClubCardSavingLogsDataTable GetLastByConsumeNo(string consumeNo)
+        {
+            return GetData<CRMBLLDataSet.V_ClubCardSavingLogsDataTable>("select * from dbo.V_ClubCardSavingLogs where ConsumeNo = @p0 order by OccurDateTime desc limit 1", consumeNo);
+        }
+    }
+
     public class V_ClubCardsTableAdapter : TableAdapterBase
     {
         public CRMBLLDataSet.V_ClubCardsDataTable GetDataByClubCardNo(string clubCardNo)

@@ -228,6 +228,39 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters
         }
     }
 
+    public class ReturnSalesTableAdapter : TableAdapterBase
+    {
+        public MealBusinessBaseInfoDataSet.ReturnSalesDataTable GetData()
+        {
+            return GetData<MealBusinessBaseInfoDataSet.ReturnSalesDataTable>("select * from dbo.ReturnSales order by ReturnSaleNo");
+        }
+
+        public MealBusinessBaseInfoDataSet.ReturnSalesDataTable GetDataByActive(bool isActive)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.ReturnSalesDataTable>("select * from dbo.ReturnSales where IsInActive <> @p0 order by ReturnSaleNo", isActive);
+        }
+
+        public MealBusinessBaseInfoDataSet.ReturnSalesDataTable GetDataById(int id)
+        {
+            return GetData<MealBusinessBaseInfoDataSet.ReturnSalesDataTable>("select * from dbo.ReturnSales where Id = @p0", id);
+        }
+
+        public int DeleteById(int id)
+        {
+            return Execute("delete from dbo.ReturnSales where Id = @p0", id);
+        }
+
+        public int Update(MealBusinessBaseInfoDataSet.ReturnSalesDataTable table)
+        {
+            return Update(table, "ReturnSales");
+        }
+
+        public string GetNextNo(string current)
+        {
+            return NextNo("ReturnSales", "ReturnSaleNo", current);
+        }
+    }
+
     public class SuitsTableAdapter : TableAdapterBase
     {
         public MealBusinessBaseInfoDataSet.SuitsDataTable GetSuitsByIsInActive(bool isInActive)

@@ -613,6 +613,42 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
 
     public partial class Meal_BillsTableAdapter
     {
+        /// <summary>
+        /// 1 while the bill has not been moved to history by the day's end, else 0.
+        /// </summary>
+        public int? CheckBillNotDayMove(Guid billId)
+        {
+            return Convert.ToInt32(Scalar("select count(*) from dbo.Meal_Bills where Id = @p0", billId));
+        }
+
+        public void CancelATakeAwayBill(Guid billId, string reason, Guid operatorId, ref int? id)
+        {
+            CancelATakeAwayBill(billId, reason, null, null, operatorId, ref id);
+        }
+
+        /// <summary>
+        /// Deletes the takeaway bill with its table sessions, slips, dishes and payments, and logs
+        /// why with the cancel notices (Meal_TakeAwayReasonReturns, whose Id comes back in id). One
+        /// transaction.
+        /// </summary>
+        public void CancelATakeAwayBill(Guid billId, string reason, string changedByHsOther, string changedByWmOther, Guid operatorId, ref int? id)
+        {
+            using (NpgsqlConnection connection = OpenConnection())
+            using (NpgsqlTransaction transaction = connection.BeginTransaction())
+            {
+                id = Convert.ToInt32(TableAdapterBase.Scalar(transaction, "insert into dbo.Meal_TakeAwayReasonReturns (BillId, BillNo, Reason, ChangedByHsOther, ChangedByWmOther, OperatorId) "
+                    + "select Id, No, @p1, @p2, @p3, @p4 from dbo.Meal_Bills where Id = @p0 returning Id", billId, reason, changedByHsOther, changedByWmOther, operatorId));
+                const string sessions = "select Id from dbo.Meal_ArrangedTables where BillId = @p0";
+                TableAdapterBase.Execute(transaction, "delete from dbo.Meal_OrderFoods where ArrangedTableId in (" + sessions + ")", billId);
+                TableAdapterBase.Execute(transaction, "delete from dbo.Meal_CaptainsOrders4Suits where CaptainsOrderId in (select Id from dbo.Meal_CaptainsOrders where ArrangedTableId in (" + sessions + "))", billId);
+                TableAdapterBase.Execute(transaction, "delete from dbo.Meal_CaptainsOrders where ArrangedTableId in (" + sessions + ")", billId);
+                TableAdapterBase.Execute(transaction, "delete from dbo.Meal_PaymentList where BillId = @p0", billId);
+                TableAdapterBase.Execute(transaction, "delete from dbo.Meal_ArrangedTables where BillId = @p0", billId);
+                TableAdapterBase.Execute(transaction, "delete from dbo.Meal_Bills where Id = @p0", billId);
+                transaction.Commit();
+            }
+        }
+
         public NewMealBusinessDataSet.Meal_BillsDataTable GetBillbyNo(string no)
         {
             return GetData<NewMealBusinessDataSet.Meal_BillsDataTable>("select * from dbo.Meal_Bills where No = @p0", no);
