@@ -2989,13 +2989,13 @@ language sql stable as $$
       and coalesce(h.BusinessHourNo, '') like $4 and coalesce(b.No, '') like $5 and coalesce(o.EmployeeNo, '') like $6
 $$;
 
--- The dishes given free on settled bills, with who approved them.
+-- The dishes given free on the bills, with who approved them.
 create or replace view dbo.V_GratisOrderFoods as
 select o.Id, b.Id as BillId, b.No, b.BusinessDate, h.BusinessHourNo, o.FoodNo, o.FoodName, o.Quantity, o.Dues4Food,
        ap.EmployeeNo as ApproverNo, ap.EmployeeName as ApproverName, op.EmployeeNo as OperatorNo
 from dbo.Meal_OrderFoods o join dbo.Meal_ArrangedTables a on a.Id = o.ArrangedTableId join dbo.Meal_Bills b on b.Id = a.BillId
 left join dbo.BussinessHours h on h.Id = b.BusinessHourId left join dbo.Employees ap on ap.Id = o.ApproverId left join dbo.Employees op on op.Id = b.OperatorId
-where b.IsCheckedOut and o.OrderFoodCategory = 2;
+where o.OrderFoodCategory = 2;
 
 -- Dining tables: switched off (IsInActive), seats, room charge; their order on the floor plan.
 alter table dbo.DiningTables add column if not exists IsInActive boolean not null default false,

@@ -40,7 +40,6 @@ namespace MealBusiness.Tests
             EmployeeDataSet.EmployeesRow boss = null;
             Assert.True(new Operator().Login("001", "123", ref boss));
             HsHotelEnvironment.CurrentOperator = boss;
-            HsHotelEnvironment.Permit.Clear();
             MealEnvironment.IsPDA = false;
             MealEnvironment.IsControlSuitProfitRate = false;
             MealEnvironment.IsControlTatolPrice = false;
@@ -304,12 +303,14 @@ namespace MealBusiness.Tests
                 engine.ReplaceFood(pork.Id, duck.Id, shown);
                 NewMealBusinessDataSet.OrderFoodsRow line = engine.DispayOrderFoodsDT.FindById(ordered);
                 Assert.Contains("利润率低于下限", Assert.Throws<Exception>(() => engine.ControlSuitCost(line)).Message);
-                HsHotelEnvironment.Permit["NoControlByProfit"] = string.Empty;
+                string permittedNo = Ordering.Tag();
+                Ordering.Holds(permittedNo, "NoControlByProfit", string.Empty);
+                HsHotelEnvironment.CurrentOperator = new Employee().GetAnEmployee(Ordering.Employee(permittedNo, "店长"));
                 Assert.True(engine.ControlSuitCost(line));
             }
             finally
             {
-                HsHotelEnvironment.Permit.Clear();
+                Ordering.Start();
                 MealEnvironment.IsControlSuitProfitRate = false;
             }
         }
