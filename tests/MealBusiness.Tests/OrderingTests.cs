@@ -558,5 +558,37 @@ namespace MealBusiness.Tests
             Assert.True(engine.CheckCardAmountLimit(80m));
             Assert.Equal(new[] { "点菜金额大于会员卡可用金额200.00" }, Ui.Answering(DialogResult.OK, () => Assert.False(engine.CheckCardAmountLimit(81m))));
         }
+
+        [Fact]
+        public void ReturnReasonsAreKeptAndACancelledTakeawayBillIsDeletedWithItsReason()
+        {
+            Ordering.Start();
+            ReturnSale returns = new ReturnSale();
+            MealBusinessBaseInfoDataSet.ReturnSalesDataTable reasons = returns.GetReturnSales();
+            MealBusinessBaseInfoDataSet.ReturnSalesRow used = reasons.NewReturnSalesRow(), retired = reasons.NewReturnSalesRow();
+            used.Id = int.Parse(Ordering.Tag());
+            used.ReturnSaleNo = used.Id.ToString();
+            used.Description = "上错菜";
+            retired.Id = used.Id + 1;
+            retired.ReturnSaleNo = retired.Id.ToString();
+            retired.IsInActive = true;
+            reasons.AddReturnSalesRow(used);
+            reasons.AddReturnSalesRow(retired);
+            returns.Update(reasons);
+            Assert.Contains(returns.GetReturnSales(true).Cast<MealBusinessBaseInfoDataSet.ReturnSalesRow>(), r => r.Id == used.Id);
+            Assert.DoesNotContain(returns.GetReturnSales(true).Cast<MealBusinessBaseInfoDataSet.ReturnSalesRow>(), r => r.Id == retired.Id);
+            Assert.Equal("上错菜", returns.GetReturnSaleById(used.Id).Description);
+
+            FoodDataSet.FoodsRow rice = Dishes.Add(Dishes.AddType("外卖"), "炒饭", 18m);
+            Guid table, bill;
+            NewMealBusiness engine = Ordering.Opened(out table, out bill);
+            engine.OrderAFood(Ordering.Dish(engine, rice), null, 1, false);
+            engine.SaveBill(null, true);
+            int? cancelled = null;
+            returns.CancelATakeAwayBill(bill, "顾客取消", ref cancelled);
+            Assert.Equal(0L, Ordering.Scalar("select count(*) from dbo.Meal_Bills where Id = '{0}'", bill));
+            Assert.Equal("顾客取消", Ordering.Scalar("select Reason from dbo.Meal_TakeAwayReasonReturns where Id = {0} and BillId = '{1}'", cancelled, bill));
+            Assert.Equal((byte)EnumDiningTableStatus.Free, new DiningTable().GetAV_DiningTable(table).TableStatus);
+        }
     }
 }
