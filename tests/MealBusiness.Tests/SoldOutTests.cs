@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Obneza.Common;
 using Obneza.HsHotelDAL;
 using Obneza.HsHotelDAL.MealDAL;
+using Microsoft.Reporting.WinForms;
 using Obneza.Meal;
 using Xunit;
 
@@ -76,7 +77,7 @@ namespace MealBusiness.Tests
         }
 
         [Fact]
-        public void TheSoldOutFormAddsChangesQueriesDeletesTransfersAndClearsLimits()
+        public void TheSoldOutFormAddsChangesQueriesPrintsDeletesTransfersAndClearsLimits()
         {
             DateTime today = HsHotelEnvironment.GetServerDatetime().Date;
             HsHotelEnvironment.BusinessDate = today;
@@ -111,6 +112,14 @@ namespace MealBusiness.Tests
                         Ui.Click(query, "btnOk");
                     });
                     Assert.Equal(new[] { wonton.Id }, Shown(form, eggs, wonton).Select(r => r.FoodId));
+                    Ui.WhileShown<FrmBasicViewer>(() => Ui.Click(form, "btnPrint"), viewer =>
+                    {
+                        LocalReport report = ((ReportViewer)Ui.Field(viewer, "rvPrint")).LocalReport;
+                        Assert.EndsWith("EstimateFoods.rdlc", report.ReportPath);
+                        Assert.Contains(((DataTable)report.DataSources.Single(d => d.Name == "MealKitchenDataSet_V_EstimateFoods").Value).Rows.Cast<DataRow>(),
+                            r => (Guid)r["FoodId"] == wonton.Id);
+                        viewer.Close();
+                    });
 
                     Select(form, wonton);
                     Assert.Contains("荠菜馄饨", Ui.Click(form, "btnDelete", DialogResult.Yes).Single());
