@@ -536,7 +536,7 @@ create table dbo.Derations (
 -- The reasons a dish is returned.
 create table dbo.ReturnSales (
     Id int primary key,
-    ReturnSaleNo varchar(20) not null,
+    ReturnSalesNo varchar(20) not null,
     Description varchar(100) not null default '',
     IsInActive boolean not null default false
 );
@@ -2334,6 +2334,8 @@ alter table dbo.Meal_PaymentList add column if not exists PaymentSN varchar(100)
 alter table dbo.Meal_PaymentList add column if not exists IsPayed boolean not null default false;
 alter table dbo.Meal_PaymentList add column if not exists PayDateTime timestamp;
 alter table dbo.Meal_PaymentList add column if not exists OperatorId uuid;
+-- The card type of a stored-value card payment taken on a handheld.
+alter table dbo.Meal_PaymentList add column if not exists CardType uuid;
 
 -- The printed kitchen line of each dish submitted at checkout.
 alter table dbo.Meal_FoodsPrintInfo alter column Id set default gen_random_uuid();
@@ -2394,7 +2396,7 @@ alter table dbo.ClubCardTypes add column if not exists ScoreRuleId uuid;
 -- Member cards with their owner's and his company's names.
 create or replace view dbo.V_ClubCards as
 select c.Id as ClubCardId, c.ClubCardNo, c.ClubCardTypeId, c.OwnerId, c.Balance, c.Score, t.IsSaving, t.IsScore, c.Status, c.ValidDate,
-       u.CustomerName, m.CompanyName, c.SalesManageId, u.CompanyId, c.Password
+       u.CustomerName, m.CompanyName, c.SalesManageId, u.CompanyId, c.Password, t.ClubCardTypeName
 from dbo.ClubCards c join dbo.ClubCardTypes t on t.Id = c.ClubCardTypeId
 left join dbo.Customers u on u.Id = c.OwnerId
 left join dbo.Companies m on m.Id = u.CompanyId;
@@ -2565,6 +2567,19 @@ create table dbo.Meal_AliPayLogs (
     ArrangedDateTime timestamp,
     VolumeOfConsumption numeric(18, 2) not null default 0,
     WaiterId uuid
+);
+
+-- Payments taken on the Lakala terminal at a handheld checkout (written by PDABaseOperation.CheckOut).
+create table dbo.Meal_LKLSavingLogs (
+    Id uuid primary key,
+    BillId uuid not null,
+    PaymentMethodName varchar(50) not null,
+    PayAmount numeric(18, 2) not null default 0,
+    DiscountValue numeric(18, 2) not null default 0,
+    PaymentAccount varchar(50),
+    PaymentOrder varchar(50),
+    OperatorId uuid not null,
+    OccurDateTime timestamp not null
 );
 
 -- The scan-pay platform's payment methods (by their name) and the table sessions it serves.
@@ -3078,15 +3093,14 @@ select k.ArrangeTableId, k.DiningTableId, k.DiningTableNo, k.DiningTableName, k.
 from dbo.KitchenFoods k where k.OrderQuantity > k.ReturnQuantity
 group by k.ArrangeTableId, k.DiningTableId, k.DiningTableNo, k.DiningTableName, k.DiningAreaId, k.KitchenSiteId, k.BusinessDate;
 
--- Dishes marked done at a table by the kitchen in one go.
-create table if not exists dbo.Meal_KitchenCompleteFoods (Id uuid primary key);
-alter table dbo.Meal_KitchenCompleteFoods add column if not exists ArrangedTableId uuid,
-    add column if not exists OrderFoodId uuid,
-    add column if not exists FoodId uuid,
-    add column if not exists FoodName varchar(100) not null default '',
-    add column if not exists Quantity numeric(18, 2) not null default 0,
-    add column if not exists CompleteDatetime timestamp not null default localtimestamp,
-    add column if not exists OperatorId uuid;
+-- Dishes marked done (served) at a table, one row a dish, by the handheld or the kitchen.
+create table dbo.Meal_KitchenCompleteFoods (
+    OrderFoodId uuid primary key,
+    ArrangedTableId uuid not null,
+    CompleteTime timestamp not null,
+    IsComplete boolean not null default false,
+    Operator uuid
+);
 
 -- What a dish printed with (its slip's serial number, category, size and price).
 alter table dbo.Meal_FoodsPrintInfo add column if not exists SerialNo varchar(30),

@@ -20,6 +20,12 @@ namespace Obneza.Meal
             return table.Count == 0 ? null : table[0];
         }
 
+        public FoodDataSet.FoodTypesRow GetAFoodType(string foodTypeNo)
+        {
+            FoodDataSet.FoodTypesDataTable table = new FoodTypesTableAdapter().GetDataByNo(foodTypeNo);
+            return table.Count == 0 ? null : table[0];
+        }
+
         /// <summary>
         /// The types assigned to the counter; every type for a counter with none assigned (or no
         /// counter).

@@ -23,6 +23,20 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using System.Text.RegularExpressions;
+using Meal_OrderFoodsRow = Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_OrderFoodsRow;
+using Meal_OrderFoodsDataTable = Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_OrderFoodsDataTable;
+using Meal_TastesDataTable = Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_TastesDataTable;
+using Meal_AvoidCertainsDataTable = Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_AvoidCertainsDataTable;
+using Meal_OrderFoodProductionMethodsDataTable = Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_OrderFoodProductionMethodsDataTable;
+using FoodTypesRow = Obneza.HsHotelDAL.MealDAL.FoodDataSet.FoodTypesRow;
+using FoodTypesDataTable = Obneza.HsHotelDAL.MealDAL.FoodDataSet.FoodTypesDataTable;
+using FoodsRow = Obneza.HsHotelDAL.MealDAL.FoodDataSet.FoodsRow;
+using FoodsDataTable = Obneza.HsHotelDAL.MealDAL.FoodDataSet.FoodsDataTable;
+using V_DiningTablesRow = Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.V_DiningTablesRow;
+using V_DiningTablesDataTable = Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.V_DiningTablesDataTable;
+using Meal_PaymentListRow = Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.Meal_PaymentListRow;
+using Meal_PaymentListDataTable = Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.Meal_PaymentListDataTable;
+using Meal_FoodDiscountSettingRow = Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.Meal_FoodDiscountSettingRow;
 
 namespace Obneza.Meal
 {

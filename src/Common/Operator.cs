@@ -31,5 +31,19 @@ namespace Obneza.Common
         {
             return Login(no, password, ref employee);
         }
+
+        /// <summary>
+        /// The employee's stored (encrypted) password, as approvals compare it.
+        /// </summary>
+        public string GetPassword(string employeeNo)
+        {
+            EmployeeDataSet.EmployeesDataTable employees = new EmployeesTableAdapter().GetDataByEmployeeNo(employeeNo);
+            return employees.Count == 0 ? null : employees[0].Password;
+        }
+
+        public bool ChangePassword(EmployeeDataSet.EmployeesRow employee, string newPassword)
+        {
+            return new EmployeesTableAdapter().UpdatePassword(HotelPassword.EncryptPasswordDES(newPassword), employee.Id) == 1;
+        }
     }
 }

@@ -10,6 +10,8 @@ namespace Obneza.Empowerment
         // An approver's monthly limits: the amount is the employee's Comment on the action.
         MonthDerateLimit = 100,
         MonthDiscountLimit = 101,
-        MonthGratisLimit = 102
+        MonthGratisLimit = 102,
+        // A derate (a sum off the bill); the employee's Comment on it is the most per bill.
+        Derate = 103
     }
 }

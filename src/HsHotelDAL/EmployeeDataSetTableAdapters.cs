@@ -24,6 +24,11 @@ namespace Obneza.HsHotelDAL.EmployeeDataSetTableAdapters
         {
             return GetData<EmployeeDataSet.EmployeesDataTable>("select * from dbo.Employees where Id = @p0 and Password = @p1", id, password);
         }
+
+        public int UpdatePassword(string password, System.Guid id)
+        {
+            return Execute("update dbo.Employees set Password = @p0 where Id = @p1", password, id);
+        }
     }
 
     public class EmployeesExpandTableAdapter : TableAdapterBase

@@ -567,10 +567,10 @@ namespace MealBusiness.Tests
             MealBusinessBaseInfoDataSet.ReturnSalesDataTable reasons = returns.GetReturnSales();
             MealBusinessBaseInfoDataSet.ReturnSalesRow used = reasons.NewReturnSalesRow(), retired = reasons.NewReturnSalesRow();
             used.Id = int.Parse(Ordering.Tag());
-            used.ReturnSaleNo = used.Id.ToString();
+            used.ReturnSalesNo = used.Id.ToString();
             used.Description = "上错菜";
             retired.Id = used.Id + 1;
-            retired.ReturnSaleNo = retired.Id.ToString();
+            retired.ReturnSalesNo = retired.Id.ToString();
             retired.IsInActive = true;
             reasons.AddReturnSalesRow(used);
             reasons.AddReturnSalesRow(retired);

@@ -18,6 +18,14 @@ namespace Obneza.HsHotelDAL.MealDAL.DiningLockTableAdapters
                 + "where DiningLock.OpearatorNo = excluded.OpearatorNo and DiningLock.Computer = excluded.Computer", tableNo, operatorNo, computer);
         }
 
+        /// <summary>
+        /// How many locks are held on the table (a cashier working on it).
+        /// </summary>
+        public int? CheckCanPay(string tableNo)
+        {
+            return System.Convert.ToInt32(Scalar("select count(*) from dbo.DiningLock where TableNo = @p0", tableNo));
+        }
+
         public int UnLock(string computer, string operatorNo)
         {
             return Execute("delete from dbo.DiningLock where Computer = @p0 and OpearatorNo = @p1", computer, operatorNo);

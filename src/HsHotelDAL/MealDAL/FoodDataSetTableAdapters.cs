@@ -20,6 +20,11 @@ namespace Obneza.HsHotelDAL.MealDAL.FoodDataSetTableAdapters
             return GetData<FoodDataSet.FoodTypesDataTable>("select * from dbo.FoodTypes where Id = @p0", id);
         }
 
+        public FoodDataSet.FoodTypesDataTable GetDataByNo(string foodTypeNo)
+        {
+            return GetData<FoodDataSet.FoodTypesDataTable>("select * from dbo.FoodTypes where FoodTypeNo = @p0", foodTypeNo);
+        }
+
         /// <summary>
         /// The types assigned to the cashier counter.
         /// </summary>

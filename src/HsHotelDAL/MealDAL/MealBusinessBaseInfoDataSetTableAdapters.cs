@@ -232,12 +232,12 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters
     {
         public MealBusinessBaseInfoDataSet.ReturnSalesDataTable GetData()
         {
-            return GetData<MealBusinessBaseInfoDataSet.ReturnSalesDataTable>("select * from dbo.ReturnSales order by ReturnSaleNo");
+            return GetData<MealBusinessBaseInfoDataSet.ReturnSalesDataTable>("select * from dbo.ReturnSales order by ReturnSalesNo");
         }
 
         public MealBusinessBaseInfoDataSet.ReturnSalesDataTable GetDataByActive(bool isActive)
         {
-            return GetData<MealBusinessBaseInfoDataSet.ReturnSalesDataTable>("select * from dbo.ReturnSales where IsInActive <> @p0 order by ReturnSaleNo", isActive);
+            return GetData<MealBusinessBaseInfoDataSet.ReturnSalesDataTable>("select * from dbo.ReturnSales where IsInActive <> @p0 order by ReturnSalesNo", isActive);
         }
 
         public MealBusinessBaseInfoDataSet.ReturnSalesDataTable GetDataById(int id)
@@ -257,7 +257,7 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessBaseInfoDataSetTableAdapters
 
         public string GetNextNo(string current)
         {
-            return NextNo("ReturnSales", "ReturnSaleNo", current);
+            return NextNo("ReturnSales", "ReturnSalesNo", current);
         }
     }
 

@@ -131,7 +131,7 @@ namespace Obneza.HsHotelDAL.MealDAL.MealKitchenDataSetTableAdapters
     {
         public MealKitchenDataSet.Meal_KitchenCompleteFoodsDataTable GetDataByArrangedTableId(Guid arrangedTableId)
         {
-            return GetData<MealKitchenDataSet.Meal_KitchenCompleteFoodsDataTable>("select * from dbo.Meal_KitchenCompleteFoods where ArrangedTableId = @p0 order by CompleteDatetime", arrangedTableId);
+            return GetData<MealKitchenDataSet.Meal_KitchenCompleteFoodsDataTable>("select * from dbo.Meal_KitchenCompleteFoods where ArrangedTableId = @p0 order by CompleteTime", arrangedTableId);
         }
 
         public int Update(MealKitchenDataSet.Meal_KitchenCompleteFoodsDataTable table)

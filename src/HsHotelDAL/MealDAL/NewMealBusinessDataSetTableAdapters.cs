@@ -560,6 +560,17 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
         }
     }
 
+    /// <summary>
+    /// Payments taken on the Lakala terminal at a handheld checkout, by bill.
+    /// </summary>
+    public class Meal_LKLSavingLogsTableAdapter : TableAdapterBase
+    {
+        public int Update(NewMealBusinessDataSet.Meal_LKLSavingLogsDataTable table)
+        {
+            return Update(table, "Meal_LKLSavingLogs");
+        }
+    }
+
     public class Meal_MKPaymentListTableAdapter : TableAdapterBase
     {
         public NewMealBusinessDataSet.Meal_MKPaymentListDataTable GetData()
