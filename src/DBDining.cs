@@ -345,6 +345,8 @@ namespace Obneza.Meal
                     food.Id, int.Parse(row.SpecificationNo));
                 row.Specification = specification == null ? food.Specification : (string)specification;
             }
+            // A dish ordered without an id (the handheld's) gets one here.
+            SetDefault(row, "Id", Guid.NewGuid());
             SetDefault(row, "ApplicablePriceSpec", (byte)1);
             SetDefault(row, "Price", food.Price);
             SetDefault(row, "Quantity", 1m);
