@@ -29,6 +29,8 @@ namespace MealBusiness.Tests
             FoodDataSet.FoodsRow fish = floor.Dish("清蒸鱼", 68m), greens = floor.Dish("炒时蔬", 18m);
             string tag = Ordering.Tag(), suitNo = tag.Substring(0, 2), reasonNo = "1" + tag.Substring(4), cardNo = "C" + tag;
             Guid cardType = Guid.NewGuid();
+            // The handheld's codes must be unique (see the download check): other tests' dishes and set meals are put away.
+            Floor.Sql("update dbo.Foods set IsInActive = true where FoodTypeId <> '{0}'; update dbo.Suits set IsInActive = true", floor.Type.Id);
             Floor.Sql("delete from dbo.Suits where SuitNo = '{0}'; insert into dbo.Suits (Id, SuitNo, SuitName, NumberOfGuests, Price) values ('{1}', '{0}', '双人餐', 2, 30);"
                 + "insert into dbo.SuitDetails (Id, SuitId, FoodId, Price, Quantity, SortOrder) values (gen_random_uuid(), '{1}', '{2}', 30, 1, 1);"
                 + "insert into dbo.ChargeItems (Id, No, ChargeItemsName) select gen_random_uuid(), 'ct', '套餐' where not exists (select 1 from dbo.ChargeItems where No = 'ct');"
@@ -61,8 +63,9 @@ namespace MealBusiness.Tests
                 Assert.False(PDABaseOperation.OpenTable(t0, waiter.EmployeeNo, 4, pda, out ok, out fail));
                 Assert.True(PDABaseOperation.CheckTableNumber(t0, false, out dining, out fail), fail);
                 Dictionary<string, string> codes = PDABaseOperation.GetFoodNoDictionary();
-                string fishCode = CommonMethod.AddZero(5, fish.FoodNo);
+                string fishCode = CommonMethod.AddZero(5, fish.FoodNo, true);
                 MealBusinessDataSet.Meal_OrderFoodsRow row = PDABaseOperation.GreatAOrderFoodsRow(pda, fishCode, "2", "", "不要葱", "", "0", dining, codes, out fail);
+                Assert.True(row != null, fail);
                 Assert.True(PDABaseOperation.GreatAOrder(t0, "0001", pda, 1, dining, new List<MealBusinessDataSet.Meal_OrderFoodsRow> { row }, out ok, out fail), fail);
                 Assert.True(PDABaseOperation.GreatAOrder(t0, "0002", pda, codes["T00" + suitNo], "1", "", dining, out fail), fail);
                 Assert.True(PDABaseOperation.SetDiningSetting(t0, "靠窗", pda, new List<MealBusinessBaseInfoDataSet.TastesRow>(), new List<MealBusinessBaseInfoDataSet.AvoidCertainFoodsRow>(), out ok, out fail), fail);
@@ -109,12 +112,12 @@ namespace MealBusiness.Tests
                     + "where a.BillId = '{0}' order by f.FoodName collate \"C\", f.Quantity", bill)).Rows.Cast<System.Data.DataRow>().SelectMany(r => r.ItemArray));
             Assert.Equal("靠窗", Floor.Scalar("select Comment from dbo.Meal_ArrangedTables where Id = '{0}'", dining.ArrangedTable.Id));
             Assert.Contains(Floor.Notices(floor.Tables[0]), n => n.PrintCause == EnumPrintCause.HurryFood);
-            Assert.True((bool)Floor.Scalar("select k.IsComplete from dbo.Meal_KitchenCompleteFoods k join dbo.Meal_OrderFoods f on f.Id = k.OrderFoodId where f.FoodId = '{0}' and f.Quantity = 2", fish.Id));
+            Assert.Equal(1L, Floor.Scalar("select count(*) from dbo.Meal_KitchenCompleteFoods k join dbo.Meal_OrderFoods f on f.Id = k.OrderFoodId where f.FoodId = '{0}' and k.IsComplete", fish.Id));
             Assert.Equal(new object[] { t1, t2 }, DBHelper.ExecuteQuery(string.Format("select t.DiningTableNo from dbo.Meal_ArrangedTables a join dbo.DiningTables t on t.Id = a.DiningTableId "
                 + "where a.BillId = '{0}' order by 1", bill)).Rows.Cast<System.Data.DataRow>().Select(r => r[0]));
             Assert.Equal(EnumDiningTableStatus.Vacant, Floor.Status(floor.Tables[0]));
             Assert.Equal(new object[] { true, 10m, 176m }, DBHelper.ExecuteQuery(string.Format("select IsCheckedOut, DerateValue, PayAmount from dbo.Meal_Bills where Id = '{0}'", bill)).Rows[0].ItemArray);
-            Assert.Equal(176m, (decimal)Floor.Scalar("select PayAmount from dbo.Meal_PaymentList where BillId = '{0}' and PaymentMethodId = 1", bill));
+            Assert.Equal(176m, (decimal)Floor.Scalar("select p.PayAmount from dbo.Meal_PaymentList p join dbo.PaymentMethods m on m.Id = p.PaymentMethodId where p.BillId = '{0}' and m.PaymentMethodName = '现金'", bill));
             Assert.Contains("现金:176.00", receipt);
         }
 
