@@ -15,17 +15,8 @@ using grproLib;
 using Obneza.HsHotelDAL.MealDAL.MealWorkShiftDataSetTableAdapters;
 using Newtonsoft.Json.Linq;
 using System.Linq;
-using DataWindow;
 using Newtonsoft.Json;
-using Obneza.Meal.WeChatPublicFlatform;
 using System.Runtime.Serialization.Formatters.Binary;
-using Obneza.BLL.HotelBLL;
-using Obneza.Meal.WxOrdering;
-using AliPay;
-using static Obneza.Meal.WxOrdering.RequestBarrels;
-using Obneza.Meal.WxOrdering.OrderCenter.Core.Bussiness.RequestModel;
-using Obneza.Meal.QueueSystem;
-using Obneza.Meal.WeChatPublicPlatform;
 
 namespace Obneza.Meal
 {

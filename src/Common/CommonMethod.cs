@@ -13,6 +13,20 @@ namespace Obneza.Common
         }
 
         /// <summary>
+        /// Pads value with spaces to length bytes of the system's default encoding (a wide
+        /// character counts as its bytes): after the text, or before it when isAfter is false.
+        /// </summary>
+        public static string AddSpace(int length, string value, bool isAfter)
+        {
+            int spaces = length - System.Text.Encoding.Default.GetByteCount(value);
+            if (spaces <= 0)
+            {
+                return value;
+            }
+            return isAfter ? value + new string(' ', spaces) : new string(' ', spaces) + value;
+        }
+
+        /// <summary>
         /// Writes text to a new or replaced file.
         /// </summary>
         public static void WriteFile(string path, string text)

@@ -27,6 +27,14 @@ namespace Obneza.HsHotelDAL
             }
         }
 
+        /// <summary>
+        /// The program's own database connection (the one every TableAdapter uses).
+        /// </summary>
+        public static ConnectionStringSettings HsHotelDALConnectionString
+        {
+            get { return ConfigurationManager.ConnectionStrings["HsHotelDALConnectionString"]; }
+        }
+
         private static Configuration OpenConfiguration()
         {
             ExeConfigurationFileMap map = new ExeConfigurationFileMap();

@@ -503,7 +503,7 @@ namespace MealBusiness.Tests
                 order.TakeAwayType = platform.ToString();
                 order.CreateTime = (DateTime)Ordering.Scalar("select localtimestamp");
                 order.DeliveryTime = new DateTime(1977, 10, 19);
-                order.daySeq = 12;
+                order.daySeq = "12";
                 order.OrderTotalAmount = 51m;
                 order.ReceivablePrice = 51m;
                 order.PackAmount = 1m;
