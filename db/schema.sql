@@ -2933,6 +2933,33 @@ alter table dbo.Meal_ReversedBills add column if not exists BillId uuid,
     add column if not exists ReverseReason varchar(200),
     add column if not exists OperatorId uuid,
     add column if not exists ReverseDatetime timestamp not null default localtimestamp;
+-- What the reversed checkout's receipt showed (V_Bills at the reversal), and the payment lines it
+-- took back, kept under the reversal's Id.
+alter table dbo.Meal_ReversedBills add column if not exists DiningTableNo varchar(200),
+    add column if not exists DiningTableName varchar(400),
+    add column if not exists NumberOfPersons int,
+    add column if not exists ArrangeDatetime timestamp,
+    add column if not exists VolumeOfConsumption numeric(18, 2) not null default 0,
+    add column if not exists DiscountValue numeric(18, 2) not null default 0,
+    add column if not exists GratisValue numeric(18, 2) not null default 0,
+    add column if not exists DerateValue numeric(18, 2) not null default 0,
+    add column if not exists Oddment numeric(18, 2) not null default 0,
+    add column if not exists ConsumeValue numeric(18, 2) not null default 0,
+    add column if not exists FoodClubDis numeric(18, 2) not null default 0,
+    add column if not exists PricePromotionDis numeric(18, 2) not null default 0,
+    add column if not exists ConsumeClubDis numeric(18, 2) not null default 0,
+    add column if not exists ConsumeDiscountValue numeric(18, 2) not null default 0,
+    add column if not exists ScoreExchangeFoodAmount numeric(18, 2) not null default 0,
+    add column if not exists ScoreCompensateAmount numeric(18, 2) not null default 0;
+create table if not exists dbo.Meal_ReversedPaymentList (
+    Id uuid primary key,
+    ReversedBillId uuid not null,
+    PaymentMethodId int not null,
+    PayAmount numeric(18, 2) not null,
+    CardNo varchar(50),
+    IsPartPay boolean not null default false,
+    PayDatetime timestamp
+);
 
 -- What a bill charged to a hotel room (挂房账) posted to the room's folio.
 create table if not exists dbo.Meal_RoomCharges (Id uuid primary key);
@@ -3115,7 +3142,8 @@ select b.Id, b.No, b.BusinessDate, b.BusinessHourId, h.BusinessHourName, b.IsChe
        cast((select coalesce(sum(a.NumberOfAdults + a.NumberOfChildren), 0) from dbo.Meal_ArrangedTables a where a.BillId = b.Id) as int) as NumberOfPersons,
        b.BalanceSerialNo, coalesce((select min(a.ArrangeDatetime) from dbo.Meal_ArrangedTables a where a.BillId = b.Id), b.PayDatetime, localtimestamp) as ArrangeDatetime,
        e.EmployeeName as OperatorName, b.CustomerId, c.CustomerName, b.CompanyId, m.CompanyName, b.ClubCardNo,
-       b.VolumeOfConsumption, b.DiscountValue, b.GratisValue, b.DerateValue, b.Oddment, b.PayAmount, b.SaleType, b.No as BillNo
+       b.VolumeOfConsumption, b.DiscountValue, b.GratisValue, b.DerateValue, b.Oddment, b.PayAmount, b.SaleType, b.No as BillNo,
+       b.ConsumeValue, b.FoodClubDis, b.PricePromotionDis, b.ConsumeClubDis, b.ConsumeDiscountValue, b.ScoreExchangeFoodAmount, b.ScoreCompensateAmount
 from dbo.Meal_Bills b left join dbo.BussinessHours h on h.Id = b.BusinessHourId left join dbo.Employees e on e.Id = b.OperatorId
 left join dbo.Customers c on c.Id = b.CustomerId left join dbo.Companies m on m.Id = b.CompanyId;
 
@@ -3123,24 +3151,31 @@ create or replace view dbo.V_OrderFoods as
 select o.Id, a.BillId, o.CaptainsOrderId, o.FoodId, o.FoodNo, o.FoodName, o.Specification, o.Price, o.Quantity, o.Dues4Food, o.Charge4Food, o.Discount,
        o.OrderFoodCategory, o.IsReturnSale, o.SequenceNo, o.OrderDatetime,
        coalesce((select sum(r.Quantity) from dbo.Meal_OrderFoods r where r.ReactOnId = o.Id and r.IsReturnSale), 0) as ReturnedQuantity,
-       coalesce(t.FoodTypeName, '') as FoodTypeName, o.IsDisableDiscount
+       coalesce(t.FoodTypeName, '') as FoodTypeName, o.IsDisableDiscount, o.ClubPriceDis, o.PricePromotionDis, o.IsPromotion, o.IsScoreExchange
 from dbo.Meal_OrderFoods o join dbo.Meal_ArrangedTables a on a.Id = o.ArrangedTableId
      left join dbo.FoodTypes t on t.Id = o.FoodTypeId;
 
 create or replace view dbo.V_ReversedBills as
-select r.Id, r.BillId, r.BillNo, r.PayAmount, r.PayDatetime, r.ReverseReason, e.EmployeeName as OperatorName, r.ReverseDatetime
+select r.Id, r.BillId, r.BillNo, r.PayAmount, r.PayDatetime, r.ReverseReason, e.EmployeeName as OperatorName, r.ReverseDatetime,
+       r.OperatorId as ReverseOperatorId, r.DiningTableNo, r.DiningTableName, r.NumberOfPersons, coalesce(r.ArrangeDatetime, r.ReverseDatetime) as ArrangeDatetime,
+       r.VolumeOfConsumption, r.DiscountValue, r.GratisValue, r.DerateValue, r.Oddment, r.ConsumeValue, r.FoodClubDis, r.PricePromotionDis, r.ConsumeClubDis,
+       r.ConsumeDiscountValue, r.ScoreExchangeFoodAmount, r.ScoreCompensateAmount
 from dbo.Meal_ReversedBills r left join dbo.Employees e on e.Id = r.OperatorId;
 
 create or replace view dbo.V_PaymentList as
 select p.Id, p.BillId, p.PaymentMethodId, m.PaymentMethodName, p.PayAmount, p.CardNo, p.IsPartPay, p.PayDatetime
-from dbo.Meal_PaymentList p left join dbo.PaymentMethods m on m.Id = p.PaymentMethodId;
+from dbo.Meal_PaymentList p left join dbo.PaymentMethods m on m.Id = p.PaymentMethodId
+union all
+select p.Id, p.ReversedBillId, p.PaymentMethodId, m.PaymentMethodName, p.PayAmount, p.CardNo, p.IsPartPay, p.PayDatetime
+from dbo.Meal_ReversedPaymentList p left join dbo.PaymentMethods m on m.Id = p.PaymentMethodId;
 
 create or replace view dbo.V_ArrangedTables as
 select a.Id, a.BillId, a.DiningTableId, t.DiningTableNo, t.DiningTableName, a.NumberOfAdults, a.ArrangeDatetime, a.Status
 from dbo.Meal_ArrangedTables a join dbo.DiningTables t on t.Id = a.DiningTableId;
 
 create or replace view dbo.V_CaptainsOrders as
-select c.Id, c.ArrangedTableId, c.CaptainsOrderId, k.CaptainsOrderName, c.No, e.EmployeeName as OrdererName, c.OrderDatetime
+select c.Id, c.ArrangedTableId, c.CaptainsOrderId, k.CaptainsOrderName, c.No, e.EmployeeName as OrdererName, c.OrderDatetime,
+       c.OperatorId, coalesce(k.IsGratis, false) as IsGratis, coalesce(k.IsReturnSales, false) as IsReturnSales
 from dbo.Meal_CaptainsOrders c left join dbo.CaptainsOrders k on k.Id = c.CaptainsOrderId left join dbo.Employees e on e.Id = c.OrdererId;
 
 -- The card balance changes (CRM_ClubCardSavingLogs) by the bill they came from (ConsumeNo).

@@ -172,12 +172,12 @@ namespace Obneza.Meal
         }
 
         /// <summary>
-        /// The bill's charges, those of a reversed (reopened) bill included: the charge rows are
-        /// kept by bill whatever its state.
+        /// The bill's charges, or, for a reversal's Id (V_ReversedBills), those of the bill it
+        /// reversed: the charge rows are kept by bill whatever its state.
         /// </summary>
         public ChargeItemsDataSet.V_BillTimeChargesDataTable QueryBillChargesContainReversedByBillId(Guid billid)
         {
-            return new V_BillTimeChargesTableAdapter().GetDataByBillId(billid);
+            return new V_BillTimeChargesTableAdapter().GetDataByBillIdContainReversed(billid);
         }
 
         public ChargeItemsDataSet.V_ArrangedTableChargesDataTable QueryArrangedTableCharges(Guid billid, Guid tableid)

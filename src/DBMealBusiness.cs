@@ -388,9 +388,16 @@ namespace Obneza.Meal
                     throw new Exception("账单未结账，不能反结账！");
                 }
                 MealBusinessDataSet.Meal_BillsRow bill = bills[0];
-                TableAdapterBase.Execute(transaction, "insert into dbo.Meal_ReversedBills (Id, BillId, BillNo, PayAmount, PayDatetime, ReverseReason, OperatorId, ReverseDatetime) "
-                    + "values (gen_random_uuid(), @p0, @p1, @p2, @p3, @p4, @p5, localtimestamp)", billId, bill.IsNoNull() ? null : bill.No, bill.PayAmount,
-                    bill.IsPayDatetimeNull() ? (object)null : bill.PayDatetime, reverseReason, operatorId);
+                // The reversal keeps the receipt it undoes: the bill's figures and its payment lines.
+                Guid reversalId = Guid.NewGuid();
+                TableAdapterBase.Execute(transaction, "insert into dbo.Meal_ReversedBills (Id, BillId, BillNo, PayAmount, PayDatetime, ReverseReason, OperatorId, ReverseDatetime, "
+                    + "DiningTableNo, DiningTableName, NumberOfPersons, ArrangeDatetime, VolumeOfConsumption, DiscountValue, GratisValue, DerateValue, Oddment, ConsumeValue, FoodClubDis, "
+                    + "PricePromotionDis, ConsumeClubDis, ConsumeDiscountValue, ScoreExchangeFoodAmount, ScoreCompensateAmount) "
+                    + "select @p3, Id, No, PayAmount, PayDatetime, @p1, @p2, localtimestamp, DiningTableNo, DiningTableName, NumberOfPersons, ArrangeDatetime, VolumeOfConsumption, "
+                    + "DiscountValue, GratisValue, DerateValue, Oddment, ConsumeValue, FoodClubDis, PricePromotionDis, ConsumeClubDis, ConsumeDiscountValue, ScoreExchangeFoodAmount, "
+                    + "ScoreCompensateAmount from dbo.V_Bills where Id = @p0", billId, reverseReason, operatorId, reversalId);
+                TableAdapterBase.Execute(transaction, "insert into dbo.Meal_ReversedPaymentList (Id, ReversedBillId, PaymentMethodId, PayAmount, CardNo, IsPartPay, PayDatetime) "
+                    + "select gen_random_uuid(), @p1, PaymentMethodId, PayAmount, CardNo, IsPartPay, PayDateTime from dbo.Meal_PaymentList where BillId = @p0", billId, reversalId);
                 foreach (MealBusinessDataSet.Meal_PaymentListRow payment in DBDining.Read<MealBusinessDataSet.Meal_PaymentListDataTable>(transaction,
                     "select * from dbo.Meal_PaymentList where BillId = @p0 and not IsPartPay", billId))
                 {

@@ -117,6 +117,15 @@ namespace Obneza.HsHotelDAL.MealDAL.ChargeItemsDataSetTableAdapters
         {
             return GetData<ChargeItemsDataSet.V_BillTimeChargesDataTable>("select * from dbo.V_BillTimeCharges where BillId = @p0 order by ChargeItemsNo", billId);
         }
+
+        /// <summary>
+        /// The bill's charges; for a reversal's Id (V_ReversedBills), those of the bill it reversed.
+        /// </summary>
+        public ChargeItemsDataSet.V_BillTimeChargesDataTable GetDataByBillIdContainReversed(Guid billId)
+        {
+            return GetData<ChargeItemsDataSet.V_BillTimeChargesDataTable>("select * from dbo.V_BillTimeCharges where BillId = coalesce((select r.BillId from dbo.Meal_ReversedBills r where r.Id = @p0), @p0) "
+                + "order by ChargeItemsNo", billId);
+        }
     }
 
     public class V_ArrangedTableChargesTableAdapter : TableAdapterBase

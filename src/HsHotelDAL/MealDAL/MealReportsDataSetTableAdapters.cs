@@ -56,11 +56,12 @@ namespace Obneza.HsHotelDAL.MealDAL.MealReportsDataSetTableAdapters
     public class V_OrderFoodsTableAdapter : TableAdapterBase
     {
         /// <summary>
-        /// The bill's dishes, returns netted out or (withReturns) listed as they are.
+        /// The bill's dishes, returns netted out or (withReturns) listed as they are; for a reversal's
+        /// Id (V_ReversedBills), those of the bill it reversed.
         /// </summary>
         public MealReportsDataSet.V_OrderFoodsDataTable GetPlacedByBillId(Guid billId, bool withReturns)
         {
-            return GetData<MealReportsDataSet.V_OrderFoodsDataTable>("select * from dbo.V_OrderFoods where BillId = @p0 and (@p1 or (not IsReturnSale and Quantity + ReturnedQuantity > 0)) "
+            return GetData<MealReportsDataSet.V_OrderFoodsDataTable>("select * from dbo.V_OrderFoods where BillId = coalesce((select r.BillId from dbo.Meal_ReversedBills r where r.Id = @p0), @p0) and (@p1 or (not IsReturnSale and Quantity + ReturnedQuantity > 0)) "
                 + "order by OrderDatetime", billId, withReturns);
         }
 
@@ -81,9 +82,13 @@ namespace Obneza.HsHotelDAL.MealDAL.MealReportsDataSetTableAdapters
 
     public class V_ArrangedTablesTableAdapter : TableAdapterBase
     {
+        /// <summary>
+        /// The bill's table sessions; for a reversal's Id, those of the bill it reversed.
+        /// </summary>
         public MealReportsDataSet.V_ArrangedTablesDataTable GetDataByBillId(Guid billId)
         {
-            return GetData<MealReportsDataSet.V_ArrangedTablesDataTable>("select * from dbo.V_ArrangedTables where BillId = @p0 order by ArrangeDatetime", billId);
+            return GetData<MealReportsDataSet.V_ArrangedTablesDataTable>("select * from dbo.V_ArrangedTables where BillId = coalesce((select r.BillId from dbo.Meal_ReversedBills r where r.Id = @p0), @p0) "
+                + "order by ArrangeDatetime", billId);
         }
     }
 
