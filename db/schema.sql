@@ -899,6 +899,12 @@ create table dbo.HotelBaseInfo (
     BranchNo varchar(20) not null default ''
 );
 
+-- The hotel's buildings (the report templates' placeholder query reads them).
+create table dbo.Hotel_Buildings (
+    Id uuid primary key,
+    BuildingName varchar(50) not null
+);
+
 -- Changes to pass on to the shared (统货) goods and the self-run restaurants.
 create table dbo.Meal_BalanceUpdateLogs (
     Id serial primary key,
@@ -2316,6 +2322,16 @@ alter table dbo.Meal_OrderFoods add column if not exists IsSingleDiscount boolea
 alter table dbo.Meal_OrderFoods add column if not exists SingleDiscountApproverId uuid;
 alter table dbo.Meal_OrderFoods add column if not exists IsSuit boolean not null default false;
 
+-- The dishes of the set meal ordered on a slip (Meal_CaptainsOrders.Id), in the set's order.
+create function dbo.Meal_ufnSuitByCaptainsOrderId(uuid)
+returns table (FoodName varchar, CaptainsOrderId uuid, SequenceNo int, FoodTypeName varchar, FoodNo varchar) language sql stable as $$
+    select d.FoodName, o.CaptainsOrderId, o.SequenceNo, t.FoodTypeName, d.FoodNo
+    from dbo.Meal_OrderFoods o
+    join dbo.Foods d on d.Id = o.FoodId
+    join dbo.FoodTypes t on t.Id = d.FoodTypeId
+    where o.CaptainsOrderId = $1 and o.IsSuitDetail and not o.IsDeleted
+$$;
+
 alter table dbo.Meal_CaptainsOrders4Suits add column if not exists NumberOfGuests int not null default 0;
 alter table dbo.Meal_CaptainsOrders4Suits add column if not exists Discount int not null default 100;
 alter table dbo.Meal_CaptainsOrders4Suits add column if not exists ClubPriceDis numeric(18, 2) not null default 0;
@@ -2334,6 +2350,69 @@ alter table dbo.Meal_PaymentList add column if not exists PaymentSN varchar(100)
 alter table dbo.Meal_PaymentList add column if not exists IsPayed boolean not null default false;
 alter table dbo.Meal_PaymentList add column if not exists PayDateTime timestamp;
 alter table dbo.Meal_PaymentList add column if not exists OperatorId uuid;
+
+-- The bills a cashier settled in a shift: paid from $1 to $2 by the cashier numbered $6 (the
+-- shift $3's cashier when $6 is empty), in the dining area numbered $4 and the business period
+-- numbered $5 (each empty for all).
+create function dbo.Meal_ufnWorkShiftBills(timestamp, timestamp, uuid, varchar, varchar, varchar)
+returns setof dbo.Meal_Bills language sql stable as $$
+    select b.* from dbo.Meal_Bills b
+    left join dbo.BussinessHours h on h.Id = b.BusinessHourId
+    left join dbo.Employees e on e.Id = b.OperatorId
+    where b.IsCheckedOut and b.PayDatetime between $1 and $2
+      and (case when coalesce($6, '') = '' then b.OperatorId = (select w.EmployeeId from dbo.Meal_WorkShift w where w.Id = $3)
+                else e.EmployeeNo = $6 end)
+      and (coalesce($5, '') = '' or h.BusinessHourNo = $5)
+      and (coalesce($4, '') = '' or exists (select 1 from dbo.Meal_ArrangedTables a
+           join dbo.DiningTables t on t.Id = a.DiningTableId join dbo.DiningAreas r on r.Id = t.DiningAreaId
+           where a.BillId = b.Id and r.DiningAreaNo = $4))
+$$;
+
+-- The shift's takings by payment method (handover slip).
+create function dbo.Meal_ufnWorkShiftReport(timestamp, timestamp, uuid, varchar, varchar, varchar)
+returns table (PaymentMethodNo varchar, PaymentMethodName varchar, PayAmount numeric) language sql stable as $$
+    select m.PaymentMethodNo, m.PaymentMethodName, sum(p.PayAmount)
+    from dbo.Meal_ufnWorkShiftBills($1, $2, $3, $4, $5, $6) b
+    join dbo.Meal_PaymentList p on p.BillId = b.Id and p.IsPayed
+    join dbo.PaymentMethods m on m.Id = p.PaymentMethodId
+    group by m.PaymentMethodNo, m.PaymentMethodName
+    order by m.PaymentMethodNo
+$$;
+
+-- The shift's bills and what they charged (handover slip).
+create function dbo.Meal_ufnWorkShiftReportCharge(timestamp, timestamp, uuid, varchar, varchar, varchar)
+returns table (ItemName varchar, Amount numeric) language sql stable as $$
+    with t as (select count(*) as bills, coalesce(sum(VolumeOfConsumption), 0) as charge, coalesce(sum(DiscountValue), 0) as discount,
+                      coalesce(sum(GratisValue), 0) as gratis, coalesce(sum(DerateValue), 0) as derate, coalesce(sum(Oddment), 0) as oddment
+               from dbo.Meal_ufnWorkShiftBills($1, $2, $3, $4, $5, $6))
+    select x.name::varchar, x.amount from t, lateral (values ('账单数', t.bills::numeric), ('消费总额', t.charge), ('折扣', t.discount),
+        ('赠送', t.gratis), ('减免', t.derate), ('抹零', t.oddment)) as x(name, amount)
+$$;
+
+-- The payments of the bills settled with a business date from $1 to $2, a line each: in the
+-- business period numbered $3, paid by the method numbered $4, for a company whose name holds
+-- $6, at the table numbered $11 (each empty for all). The group-buy filters ($5, $7-$10) and
+-- $12 have no data here and are not applied.
+create function dbo.Meal_BillPayQuery(timestamp, timestamp, varchar, varchar, varchar, varchar, varchar, varchar, varchar, varchar, varchar, int)
+returns table (BillNo varchar, BusinessDate date, DiningTableNos varchar, BusinessHourName varchar, PaymentMethodName varchar,
+               PayAmount numeric, PayDateTime timestamp, CompanyName varchar, OperatorName varchar) language sql stable as $$
+    select b.No, b.BusinessDate,
+           (select string_agg(t.DiningTableNo, ',' order by t.DiningTableNo) from dbo.Meal_ArrangedTables a
+            join dbo.DiningTables t on t.Id = a.DiningTableId where a.BillId = b.Id)::varchar,
+           h.BusinessHourName, m.PaymentMethodName, p.PayAmount, p.PayDateTime, b.MealCompanyName, e.EmployeeName
+    from dbo.Meal_Bills b
+    join dbo.Meal_PaymentList p on p.BillId = b.Id and p.IsPayed
+    join dbo.PaymentMethods m on m.Id = p.PaymentMethodId
+    left join dbo.BussinessHours h on h.Id = b.BusinessHourId
+    left join dbo.Employees e on e.Id = b.OperatorId
+    where b.IsCheckedOut and b.BusinessDate between $1 and $2
+      and (coalesce($3, '') = '' or h.BusinessHourNo = $3)
+      and (coalesce($4, '') = '' or m.PaymentMethodNo = $4)
+      and (coalesce($6, '') = '' or b.MealCompanyName like '%' || $6 || '%')
+      and (coalesce($11, '') = '' or exists (select 1 from dbo.Meal_ArrangedTables a join dbo.DiningTables t on t.Id = a.DiningTableId
+           where a.BillId = b.Id and t.DiningTableNo = $11))
+    order by b.No, m.PaymentMethodName
+$$;
 
 -- The printed kitchen line of each dish submitted at checkout.
 alter table dbo.Meal_FoodsPrintInfo alter column Id set default gen_random_uuid();
@@ -2646,6 +2725,40 @@ create table dbo.Meal_MobileOrederIdList (
     OrderId varchar(64)
 );
 
+-- A platform order's dishes, extras (activities; the delivery fee) and payments, as its
+-- takeaway and mobile-order bills read them.
+create table dbo.Meal_MKBillDish (
+    Id uuid primary key,
+    MKTakeAwayOrderId uuid not null,
+    Comment varchar(100) not null default '',
+    Specification varchar(50) not null default '',
+    Remark varchar(200) not null default '',
+    Amount numeric(18, 2) not null default 1,
+    Price numeric(18, 2) not null default 0,
+    Custprice numeric(18, 2) not null default 0,
+    IsSuit boolean not null default false
+);
+
+create table dbo.Meal_PlatTakeAwayextras (
+    Id uuid primary key default gen_random_uuid(),
+    MKTakeAwayOrderId uuid not null,
+    Name varchar(50) not null,
+    Quantity int not null default 1,
+    Price numeric(18, 2) not null default 0
+);
+
+create table dbo.Meal_MobileOrederPayList (
+    uuid varchar(64) primary key,
+    MKTakeAwayOrderId uuid not null,
+    paytype varchar(20) not null,
+    paidcost numeric(18, 2) not null default 0,
+    orgdiscount numeric(18, 2) not null default 0,
+    buyerpay numeric(18, 2) not null default 0,
+    platformdiscount numeric(18, 2) not null default 0,
+    usedscore numeric(18, 2) not null default 0,
+    couponsname varchar(100) not null default ''
+);
+
 
 alter table dbo.ProductionMethods add column if not exists Spell varchar(20) not null default '';
 alter table dbo.Tastes add column if not exists Spell varchar(20) not null default '';
@@ -2893,6 +3006,20 @@ alter table dbo.MealDeposit add column if not exists ReservedOrderId uuid,
     add column if not exists OperatorId uuid,
     add column if not exists DepositDatetime timestamp not null default localtimestamp,
     add column if not exists Comment varchar(200);
+
+-- The deposits taken for reservations, with the reservation's customer and arrival; the
+-- operator ids as text (the deposit query filters them with LIKE).
+create view dbo.Meal_V_MealReserveDeposit as
+select d.Id, d.ReservedOrderId, c.No as CustomerNo, o.CustomerName, o.CompanyName, coalesce(o.Telephone, '') as Telphone,
+       o.ArriveDatetime as ReserveArrivateDateTime, coalesce(o.OperatorId::text, '') as ReserveOperatorId, r.EmployeeName as ReserveOperatorName,
+       d.DepositDatetime as OccurdateTime, d.DepositAmount, m.PaymentMethodName, coalesce(d.OperatorId::text, '') as CashierOperatorId,
+       e.EmployeeName as CashierOperatorName, d.Comment
+from dbo.MealDeposit d
+join dbo.ReservedOrders o on o.Id = d.ReservedOrderId
+left join dbo.V_ReservedCustomers c on c.Id = o.CustomerId
+left join dbo.PaymentMethods m on m.Id = d.PaymentMethodId
+left join dbo.Employees e on e.Id = d.OperatorId
+left join dbo.Employees r on r.Id = o.OperatorId;
 
 -- Points turned into cash on a bill.
 create table if not exists dbo.ScoreCompensate (Id uuid primary key);

@@ -1409,7 +1409,7 @@ namespace Obneza.Meal
             reportGR.ConnectionString = "Provider=SQLOLEDB.1;" + strConnectString;
             // The stored procedure takes its arguments in this order, with a fixed 0 as the last
             // argument. Placeholder names in this string must match the template parameters.
-            reportGR.QuerySQL = "execute dbo.Meal_BillPayQuery :beginDate,:endDate,:mbusinessHourno,:paymentmodeNo,:mIsGroupon,:companyInfo,:mGrouponClubCard,:mGrouponPayment,:mGrouponCheckAmount,:mGrouponTableType,:mDiningTableNo,0";
+            reportGR.QuerySQL = "execute dbo.Meal_BillPayQuery :beginDate,:endDate,:businessHoursNo,:paymentmodeNo,:mIsGroupon,:companyInfo,:mGrouponClubCard,:mGrouponPayment,:mGrouponCheckAmount,:mGrouponTableType,:diningtableNo,0";
             reportGR.ParameterByName("beginDate").AsString = mBegin.ToString();
             reportGR.ParameterByName("endDate").AsString = mEnd.ToString();
             reportGR.ParameterByName("businessHoursNo").AsString = mbusinessHourno;
@@ -2119,6 +2119,12 @@ namespace Obneza.Meal
         /// The single report object used by the row formatting handlers above.
         /// </summary>
         private GridppReport aliPayReport = new GridppReportClass();
+
+        public MealBusinessLocalRL()
+        {
+            aliPayReport.Initialize += new _IGridppReportEvents_InitializeEventHandler(ReportInitialize);
+            aliPayReport.SectionFormat += new _IGridppReportEvents_SectionFormatEventHandler(ReportSectionFormat);
+        }
 
         GRReportDesign reportDesign = new GRReportDesign();
         /// <summary>

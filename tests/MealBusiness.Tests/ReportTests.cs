@@ -1,4 +1,9 @@
 using System;
+using System.IO;
+using System.Linq;
+using grproLib;
+using Obneza.Common;
+using Obneza.HsHotelDAL;
 using Obneza.HsHotelDAL.MealDAL;
 using Obneza.Meal;
 using Xunit;
@@ -87,6 +92,140 @@ namespace MealBusiness.Tests
             Assert.Equal(3m, summary.TableCount);
             Assert.Equal(18m, summary.SumReturn);
             Assert.Equal(30m, summary.GoodsSum);
+        }
+
+        /// <summary>
+        /// What the report stand-in prints for the slip, which must hold each of the lines.
+        /// </summary>
+        private static string Printed(GridppReport report, params string[] lines)
+        {
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Print");
+            Directory.CreateDirectory(folder);
+            string[] before = Directory.GetFiles(folder);
+            report.Print(false);
+            string text = File.ReadAllText(Directory.GetFiles(folder).Except(before).Single());
+            Assert.All(lines, line => Assert.Contains(line, text));
+            return text;
+        }
+
+        [Fact]
+        public void DepositSetMealAndTakeawaySlipsPrintTheLinesOfTheirOrders()
+        {
+            Floor floor = new Floor(1);
+            MealBusinessLocalRL slips = new MealBusinessLocalRL();
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+
+            // Deposited goods: a line still stored and one taken back in full; a bill of goods taken back.
+            Guid stored = Guid.NewGuid(), back = Guid.NewGuid();
+            Sql("insert into dbo.Meal_RegisterBill (Id, No, CustomerName, BoxNo, RegisterDate, IsReturn) values ('{0}', 'C{1}', '王先生', 'A08', localtimestamp, false), "
+                + "('{2}', 'B{1}', '王先生', 'A09', localtimestamp, true)", stored, tag, back);
+            Sql("insert into dbo.Meal_RegisterBillDetails (Id, BillId, GoodsNo, GoodsName, Amount, RemainAmount) values (gen_random_uuid(), '{0}', '1', '红酒', 2, 2), "
+                + "(gen_random_uuid(), '{0}', '2', '白酒', 1, 0), (gen_random_uuid(), '{1}', '3', '啤酒', 6, 4)", stored, back);
+            Assert.DoesNotContain("白酒", Printed(slips.GetRegisterGoods("寄存单.grf", stored), "明细 1 行", "  2.00 | A08 |  | 王先生 |  |  |  |  | 红酒 | C" + tag));
+            Printed(slips.GetBackRegisterGoods("取回单.grf", back), "明细 1 行", "  6.00 | A09 |  | 王先生 |  |  |  |  | 啤酒 | B" + tag);
+
+            // The set meal's dishes on the slip, in the set's order; the slip's other dish is left out.
+            FoodDataSet.FoodsRow soup = floor.Dish("例汤", 9m), rice = floor.Dish("米饭", 2m), duck = floor.Dish("烤鸭", 88m);
+            Guid slip = Guid.NewGuid();
+            Sql("insert into dbo.Meal_OrderFoods (Id, CaptainsOrderId, FoodId, IsSuitDetail, SequenceNo) values (gen_random_uuid(), '{0}', '{1}', true, 2), "
+                + "(gen_random_uuid(), '{0}', '{2}', true, 1), (gen_random_uuid(), '{0}', '{3}', false, 0)", slip, rice.Id, soup.Id, duck.Id);
+            Printed(slips.GetSuit("套餐58.grf", slip, "4", "A01", "桌A01", "2", "88.00", "22.00", "商务套餐"), "参数 套餐名称: 商务套餐", "明细 2 行: 菜例名",
+                "例汤 | " + slip + " | 1 | 热菜 | " + soup.FoodNo + "\n    米饭 | " + slip + " | 2 | 热菜 | " + rice.FoodNo);
+
+            // A platform order: two dishes, an activity and the delivery fee, paid by WeChat and points.
+            MKTakeAwayDataSet.Meal_MKTakeAwayOrderDataTable orders = new MKTakeAwayDataSet.Meal_MKTakeAwayOrderDataTable();
+            MKTakeAwayDataSet.Meal_MKTakeAwayOrderRow order = orders.NewMeal_MKTakeAwayOrderRow();
+            order.Id = Guid.NewGuid();
+            order.MKDisheDetailsId = Guid.NewGuid();
+            order.BillId = "MK" + tag;
+            order.CreateTime = order.PayTime = new DateTime(2032, 3, 3, 11, 30, 0);
+            order.DeliveryTime = new DateTime(1977, 10, 19);
+            order.daySeq = "12";
+            order.Name = "赵女士";
+            order.Phone = order.MemberPhone = "13800001111";
+            order.Address = "人民路1号";
+            order.Remark = "少辣";
+            order.DiningTableNo = (string)Floor.Scalar("select DiningTableNo from dbo.DiningTables where Id = '{0}'", floor.Tables[0]);
+            order.PeopleNumber = 2;
+            order.OrderTotalAmount = 58m;
+            order.DiscountPrice = 5m;
+            order.PackAmount = 1m;
+            order.DeliveryAmount = 4m;
+            order.RealPrice = 58m;
+            orders.AddMeal_MKTakeAwayOrderRow(order);
+            Sql("insert into dbo.Meal_MKBillDish (Id, MKTakeAwayOrderId, Comment, Specification, Amount, Price, Custprice) values (gen_random_uuid(), '{0}', '水饺', '大份', 2, 25, 25), "
+                + "(gen_random_uuid(), '{0}', '可乐', '', 1, 3, 3)", order.Id);
+            Sql("insert into dbo.Meal_PlatTakeAwayextras (MKTakeAwayOrderId, Name, Quantity, Price) values ('{0}', '满减', 1, -5), ('{0}', '配送费', 1, 4)", order.Id);
+            Sql("insert into dbo.Meal_MobileOrederPayList (uuid, MKTakeAwayOrderId, paytype, paidcost, orgdiscount, buyerpay, usedscore) values ('W{1}', '{0}', 'WECHAT', 50, 3, 50, 0), "
+                + "('S{1}', '{0}', 'SCORE', 0, 2, 0, 100)", order.Id, tag);
+            MKTakeAwayDataSet.Meal_MobileOrederPayListDataTable paid = new MKTakeAwayDataSet.Meal_MobileOrederPayListDataTable();
+            paid.AddMeal_MobileOrederPayListRow("W" + tag, "WECHAT", DateTime.Now, 50m, 3m, 50m, 0m, "", "", 0m, 0m, "");
+            paid.AddMeal_MobileOrederPayListRow("S" + tag, "SCORE", DateTime.Now, 0m, 2m, 0m, 0m, "", "", 0m, 100m, "");
+            Printed(slips.GetPlatTakeAwayBill("外卖单58.grf", "美团外卖", order), "参数 单号: #12", "参数 希望送到时间: 立即配送", "参数 订单详情: 订单总额:58.00 优惠:5.00",
+                "明细 2 行: foodname | 数量 | 金额\n    水饺-大份 | 2.00 | 50.0000\n    可乐 | 1.00 | 3.0000", "明细 1 行: name | quantity | price\n    满减 | 1 | -5.00");
+            Printed(slips.GetMobileOrderFoodBill("手机点菜结账单58.grf", "结账单", order, paid), "参数 台号: " + order.DiningTableNo, "参数 付款明细: 微信付款：53.00\n    积分抵扣：2.00",
+                "顾客实付:55.00", "明细 2 行", "  水饺 | 大份 | 2.00 | 25.00", "  可乐 |  | 1.00 | 3.00");
+            Printed(slips.GetMobileOrderPayList("手机点菜支付明细58.grf", "支付明细", order), "明细 2 行", "会员积分：使用100.00积分，抵扣2.00 | 0.00 | 0.00 | 2.00",
+                "微信支付：53.00 | 50.00 | 50.00 | 3.00");
+        }
+
+        [Fact]
+        public void ShiftPaymentAndDepositReportsListTheBillsAndDepositsOfThePeriod()
+        {
+            Floor floor = new Floor(1);
+            MealBusinessLocalRL slips = new MealBusinessLocalRL();
+            Guid cashier = HsHotelEnvironment.CurrentOperator.Id, shift = Guid.NewGuid();
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Sql("insert into dbo.Meal_WorkShift (Id, EmployeeId, ComputerIp, HotelBuessDate, BusinessHourNo, WorkBeginTime, WorkEndTime, BYMoney, IsWorkShift) "
+                + "values ('{0}', '{1}', '10.6.6.6', '2032-03-03', '01', '2032-03-03 08:00', '2032-03-03 20:00', 200, true)", shift, cashier);
+            // Two bills settled in the shift (the first at the floor's table), one the next morning.
+            Guid[] bills = { Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid() };
+            Sql("insert into dbo.Meal_Bills (Id, No, BusinessDate, IsCheckedOut, PayDatetime, BusinessHourId, OperatorId, VolumeOfConsumption, DiscountValue) values "
+                + "('{0}', 'A{3}', '2032-03-03', true, '2032-03-03 12:00', 1, '{4}', 160, 10), ('{1}', 'B{3}', '2032-03-03', true, '2032-03-03 13:00', 1, '{4}', 30, 0), "
+                + "('{2}', 'C{3}', '2032-03-04', true, '2032-03-04 09:00', 1, '{4}', 70, 0)", bills[0], bills[1], bills[2], tag, cashier);
+            Sql("insert into dbo.Meal_ArrangedTables (Id, BillId, DiningTableId) values (gen_random_uuid(), '{0}', '{1}')", bills[0], floor.Tables[0]);
+            Sql("insert into dbo.Meal_PaymentList (BillId, PaymentMethodId, PayAmount, IsPayed) values ('{0}', 1, 100, true), ('{0}', 5, 50, true), ('{1}', 1, 30, true), ('{2}', 1, 70, true)",
+                bills[0], bills[1], bills[2]);
+
+            Printed(slips.GetWorkShiftReport("交班表.grf", new DateTime(2032, 3, 3), new DateTime(2032, 3, 3)), "明细 1 行",
+                shift + " | 2032-03-03 00:00:00 | 2032-03-03 08:00:00 | 01 | 2032-03-03 20:00:00 | " + cashier + " |  |  | 全天 | 001 | 系统管理员 | 200.00");
+            MealWorkShiftDataSet.Meal_V_WorkShiftRow row = new WorkShiftMeal().GetVWorkShiftById(shift)[0];
+            Printed(slips.GetWorkShiftReport("交班单58.grf", shift, row.WorkBeginTime, row.WorkEndTime, "", "01", "", row), "参数 营业日期: 日  期:2032-03-03",
+                "明细 2 行: paymentmethodno | paymentmethodname | payamount\n    91 | 现金 | 130.00\n    95 | 会员卡 | 50.00",
+                "账单数 | 2\n    消费总额 | 190.00\n    折扣 | 10.00");
+
+            // The payments of the bills at the table.
+            string tableNo = (string)Floor.Scalar("select DiningTableNo from dbo.DiningTables where Id = '{0}'", floor.Tables[0]);
+            Printed(slips.GetBillPaymentList("付款统计.grf", new DateTime(2032, 3, 3), new DateTime(2032, 3, 3), "", "", "", "", "", "", "", "", tableNo), "明细 2 行",
+                "  A" + tag + " | 2032-03-03 00:00:00 | " + tableNo + " | 全天 | 会员卡 | 50.00", "  A" + tag + " | 2032-03-03 00:00:00 | " + tableNo + " | 全天 | 现金 | 100.00");
+
+            // A reservation's deposit, taken two days before the guests come.
+            Guid reservation = Guid.NewGuid();
+            Sql("insert into dbo.ReservedOrders (Id, CustomerId, CustomerName, Telephone, Status, BusinessDate, BusinessHourId, ArriveDatetime, ResvervedDatetime, OperatorId) "
+                + "values ('{0}', gen_random_uuid(), '李女士', '13900002222', 1, '2032-03-05', 1, '2032-03-05 18:00', '2032-03-03 10:00', '{1}')", reservation, cashier);
+            Sql("insert into dbo.MealDeposit (Id, ReservedOrderId, DepositAmount, PaymentMethodId, OperatorId, DepositDatetime) values (gen_random_uuid(), '{0}', 500, 1, '{1}', '2032-03-03 10:05')",
+                reservation, cashier);
+            Printed(slips.GetReserveDepositManage("预订金查询.grf", new DateTime(2032, 3, 3), new DateTime(2032, 3, 3, 23, 59, 59), new DateTime(2032, 3, 5),
+                new DateTime(2032, 3, 5, 23, 59, 59), "%", "%", "%", "%"), "明细 1 行", " | 李女士 |  | 13900002222 | 2032-03-05 18:00:00 | ", " | 2032-03-03 10:05:00 | 500.00 | 现金 | ");
+        }
+
+        [Fact]
+        public void VouchersPrintTheirPaymentsCardsAndDeposits()
+        {
+            new Floor(0);
+            MealBusinessLocalRL slips = new MealBusinessLocalRL();
+            Printed(slips.GetWXCardReport("微信支付单58.grf", "支付宝刷卡支付凭证", "支付宝", "ZF0001", "", "01", "桌01", 88m, 80m, 3m, 0m, 5m, 0m, "张三"), "参数 收银员: 张三",
+                "参数 就餐台位: 就餐台位:桌01", "参数 支付宝优惠: 5.00", "参数 金额: 88.00", "隐藏: MemoBox微信优惠, MemoBox积分支付");
+            Printed(slips.GetSaleCardBill("好会员储值售卡58.grf", new RequestWeChatClubCard { operateType = "saveMoney", clubCardNo = "8001", clubCardStatus = "正常", mobileNo = "13700003333",
+                totalAmount = "500", giftAmount = "50", balance = "550", payMentMethod = new[] { new PaymentMethodList { payMentName = "现金", payAmount = "300" },
+                new PaymentMethodList { payMentName = "微信", payAmount = "0.00" }, new PaymentMethodList { payMentName = "支付宝", payAmount = "200" } } }),
+                "参数 标题: 好会员充值单", "参数 卡号: 8001[正常]", "参数 收款金额: 现金 300\n    支付宝 200\n");
+            Printed(slips.GetActivateCardBill("好会员开卡单58.grf", new RequestActivateClubCard { activateCardNo = "8002", activateBalance = "120", abolishCardNo = "8001", transferAmount = "100", retainCardNo = "8002" }),
+                "参数 备注: 8001卡余额100,余额转入8002卡，8001卡余额清零并作废保留8002卡，卡内余额：120");
+            Printed(slips.GetPrepaidConsume("好会员扣款单58.grf", new RequestPrepaidConsumeClubCard { name = "赵女士", paycardNo = "8002", payamount = "60" }), "参数 扣款金额: 60", "参数 储值余额: 0.00");
+            Printed(slips.GetPrintWhyReport("储值消费单58.grf", "储值消费单", "赵女士", "13800001111", "60.00", "40.00", "01", "A0001"), "参数 金额: 60.00", "参数 余额: 40.00", "参数 账单号: A0001");
+            Printed(slips.GetReserveDepositReport("预订金收据.grf", "预订金收据", "李女士", "蓝天公司", "13900002222", "现金", "500.00", "2", new DateTime(2032, 3, 3, 10, 5, 0),
+                new DateTime(2032, 3, 5, 18, 0, 0), "靠窗", "R0001"), "参数 收款金额: 500.00", "参数 预抵时间: 2032-03-05 18:00", "参数 账单号: R0001");
         }
     }
 }
