@@ -212,7 +212,7 @@ namespace MealBusiness.Tests
         [Fact]
         public void VouchersPrintTheirPaymentsCardsAndDeposits()
         {
-            new Floor(0);
+            new Floor(0); // operator 001 logged in
             MealBusinessLocalRL slips = new MealBusinessLocalRL();
             Printed(slips.GetWXCardReport("微信支付单58.grf", "支付宝刷卡支付凭证", "支付宝", "ZF0001", "", "01", "桌01", 88m, 80m, 3m, 0m, 5m, 0m, "张三"), "参数 收银员: 张三",
                 "参数 就餐台位: 就餐台位:桌01", "参数 支付宝优惠: 5.00", "参数 金额: 88.00", "隐藏: MemoBox微信优惠, MemoBox积分支付");
