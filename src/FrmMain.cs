@@ -47,6 +47,16 @@ namespace Obneza.Meal
             });
             ToolStripMenuItem foods = new ToolStripMenuItem("菜品");
             foods.DropDownItems.Add("沽清设置", null, (sender, e) => new FrmEstimateFoods().ShowDialog(this));
+            foods.DropDownItems.Add("套餐明细单", null, (sender, e) =>
+            {
+                frmPrintSuitDetail slip = SuitDetail();
+                if (slip == null)
+                {
+                    HshotelMessage.CheckInformationMessage("未结账的台位没有套餐");
+                    return;
+                }
+                slip.ShowDialog(this);
+            });
             ToolStripMenuItem settings = new ToolStripMenuItem("设置");
             settings.DropDownItems.Add("系统设置", null, (sender, e) => Settings().Show(this));
             settings.DropDownItems.Add("基本信息", null, (sender, e) => BasicInfo().Show(this));
@@ -57,7 +67,18 @@ namespace Obneza.Meal
             controls.DropDownItems.Add("退菜行", null, (sender, e) => ShowReturnDish(new UserControlReturnDish { RowNumber = "1", FoodNo = "0001", FoodName = "退菜菜品", FoodQuantity = 3, Specification = "份" }));
             // The bill panel of the reversal history (FrmReversesDetails fills it; shown empty here).
             controls.DropDownItems.Add("结账单面板", null, (sender, e) => { Form host = new Form { Text = "结账单", ClientSize = new System.Drawing.Size(438, 650) }; host.Controls.Add(new UserDataWindowTree()); host.Show(this); });
-            menu.Items.AddRange(new ToolStripItem[] { system, interfaces, controls, foods, devices, settings });
+            ToolStripMenuItem bills = new ToolStripMenuItem("账单");
+            bills.DropDownItems.Add("反结账记录", null, (sender, e) =>
+            {
+                FrmReversesDetails details = ReversesDetails();
+                if (details == null)
+                {
+                    HshotelMessage.CheckInformationMessage("没有反结账的账单");
+                    return;
+                }
+                details.ShowDialog(this);
+            });
+            menu.Items.AddRange(new ToolStripItem[] { system, interfaces, controls, foods, bills, devices, settings });
             MainMenuStrip = menu;
             Controls.Add(menu);
         }
@@ -114,6 +135,53 @@ namespace Obneza.Meal
         public FrmEmpowerPages Empowerment()
         {
             return new FrmEmpowerPages(new[] { "厨房权限", "等位权限" }, () => new TabPageMealKitchenEmpower(), () => new TabPageMeal4WaitEmpower());
+        }
+
+        /// <summary>
+        /// The set-meal slip of the set meal ordered last on a table not yet settled, as the order
+        /// screen opens it: the table loaded on the ordering engine, the set's dishes, name, guests
+        /// and amount, on 58 paper; null when no such table has a set meal.
+        /// </summary>
+        public frmPrintSuitDetail SuitDetail()
+        {
+            System.Data.DataTable newest = DBHelper.ExecuteQuery("select a.DiningTableId, s.CaptainsOrderId from dbo.Meal_CaptainsOrders4Suits s join dbo.Meal_CaptainsOrders c on c.Id = s.CaptainsOrderId "
+                + "join dbo.Meal_ArrangedTables a on a.Id = c.ArrangedTableId join dbo.Meal_Bills b on b.Id = a.BillId where not b.IsCheckedOut order by c.OrderDatetime desc limit 1");
+            if (newest.Rows.Count == 0)
+            {
+                return null;
+            }
+            Guid slipId = (Guid)newest.Rows[0]["CaptainsOrderId"];
+            NewMealBusiness engine = new NewMealBusiness();
+            engine.IniMealBusiness();
+            engine.IniTableInfo((Guid)newest.Rows[0]["DiningTableId"]);
+            frmPrintSuitDetail slip = new frmPrintSuitDetail { mNewMealBusiness = engine, PaperSize = EnumPrintPaperSize.PAPER58 };
+            foreach (NewMealBusinessDataSet.Meal_Meal_CaptainsOrders4SuitsRow suit in engine.Cap4suitDT)
+            {
+                if (suit.Meal_CaptainsOrderId == slipId)
+                {
+                    slip.SuitName = suit.IsSuitNameNull() ? string.Empty : suit.SuitName;
+                    slip.GuestCount = suit.NumberOfGuests.ToString();
+                    slip.RealMoney = suit.Price4Suit * suit.Quantity;
+                }
+            }
+            foreach (NewMealBusinessDataSet.OrderFoodsRow food in engine.OrderFoodsDT)
+            {
+                if (food.IsSuitDetail && food.CaptainsOrderId == slipId)
+                {
+                    slip.DTOrderFoods.AddOrderFoodsRow(food.CaptainsOrderId, food.FoodNo);
+                }
+            }
+            return slip;
+        }
+
+        /// <summary>
+        /// The reversal history (FrmReversesDetails) of the bill reversed last; null when no bill
+        /// was reversed.
+        /// </summary>
+        public FrmReversesDetails ReversesDetails()
+        {
+            MealReportsDataSet.V_ReversedBillsDataTable reversals = new MealBusiness().GetReversedBills();
+            return reversals.Count == 0 ? null : new FrmReversesDetails { BillNo = reversals[reversals.Count - 1].BillNo };
         }
 
         /// <summary>

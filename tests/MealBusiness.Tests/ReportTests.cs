@@ -227,5 +227,93 @@ namespace MealBusiness.Tests
             Printed(slips.GetReserveDepositReport("预订金收据.grf", "预订金收据", "李女士", "蓝天公司", "13900002222", "现金", "500.00", "2", new DateTime(2032, 3, 3, 10, 5, 0),
                 new DateTime(2032, 3, 5, 18, 0, 0), "靠窗", "R0001"), "参数 收款金额: 500.00", "参数 预抵时间: 2032-03-05 18:00", "参数 账单号: R0001");
         }
+
+        [Fact]
+        public void TheSetMealSlipShowsTheSetsDishesOnThePaperChosen()
+        {
+            Ordering.Start();
+            FoodDataSet.FoodTypesRow type = Dishes.AddType("套餐菜");
+            FoodDataSet.FoodsRow soup = Dishes.Add(type, "老鸭汤", 60m), duck = Dishes.Add(type, "烤鸭", 90m);
+            Guid set = Guid.NewGuid();
+            Ordering.Sql("insert into dbo.Suits (Id, SuitNo, SuitName, NumberOfGuests, Price) values ('{0}', 'S{1}', '双人餐', 2, 100);"
+                + "insert into dbo.SuitDetails (Id, SuitId, FoodId, Quantity, SortOrder) values (gen_random_uuid(), '{0}', '{2}', 1, 2), (gen_random_uuid(), '{0}', '{3}', 1, 1)",
+                set, Ordering.Tag(), soup.Id, duck.Id);
+            Guid table, bill;
+            NewMealBusiness engine = Ordering.Opened(out table, out bill);
+            MealBusinessBaseInfoDataSet.SuitsRow suit = engine.suitDT.FindById(set);
+            Guid ordered = engine.OrderSuit(2, 100m, EnumSuitPriceType.AfterDiscount, HsHotelEnvironment.CurrentOperator.Id, 1, suit, suit.SuitDetails, null);
+            engine.SaveBill(null, false);
+
+            using (FrmMain main = Ui.Open(new FrmMain()))
+            using (frmPrintSuitDetail slip = Ui.Open(main.SuitDetail()))
+            {
+                AxgrproLib.AxGRPrintViewer viewer = (AxgrproLib.AxGRPrintViewer)Ui.Field(slip, "axGRPrintSuit");
+                System.Windows.Forms.TabControl tabs = (System.Windows.Forms.TabControl)viewer.Controls["tabs"];
+                System.Data.DataTable dishes = (System.Data.DataTable)((System.Windows.Forms.DataGridView)tabs.TabPages["SubSuit"].Controls[0]).DataSource;
+                Assert.Equal(new[] { "烤鸭", "老鸭汤" }, dishes.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["菜例名"]));
+                Assert.All(dishes.Rows.Cast<System.Data.DataRow>(), r => Assert.Equal(ordered, r["点菜单id"]));
+
+                ((System.Windows.Forms.RadioButton)Ui.Field(slip, "rb76")).Checked = true;
+                string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Print");
+                Directory.CreateDirectory(folder);
+                string[] before = Directory.GetFiles(folder);
+                ((System.Windows.Forms.ToolStrip)viewer.Controls[1]).Items["btnPrint"].PerformClick();
+                string printed = Directory.GetFiles(folder).Except(before).Single();
+                Assert.EndsWith(" 套餐76.txt", printed);
+                string text = File.ReadAllText(printed);
+                Assert.All(new[] { "参数 套餐名称: 双人餐", "参数 人数: 2", "参数 菜例数量: 2", "参数 套餐金额: 100", "参数 单人标准: 50", "明细 2 行" }, line => Assert.Contains(line, text));
+            }
+        }
+
+        [Fact]
+        public void TheReversalHistoryShowsTheBillAndEachReversedReceiptAsReceiptOrDishTree()
+        {
+            Floor floor = new Floor(1);
+            FoodDataSet.FoodsRow tea = floor.Dish("龙井", 60m);
+            Sql("insert into dbo.PaymentMethods (PaymentMethodNo, PaymentMethodName) values ('F{0}', '反结微信')", Ordering.Tag());
+            int wechat = (int)Floor.Scalar("select max(Id) from dbo.PaymentMethods where PaymentMethodName = '反结微信'");
+            Dining dining = floor.Open(0, 3);
+            dining.OrderAFood(dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, tea.Id, 1, tea.Price, 1, null, null, null, string.Empty, true, HsHotelEnvironment.CurrentOperator.Id);
+            dining.SubmitOrderFoods();
+            Action<Dining, int> settle = (d, method) =>
+            {
+                d.PaymentList.Clear();
+                MealBusinessDataSet.Meal_PaymentListRow line = d.PaymentList.NewMeal_PaymentListRow();
+                line.Id = Guid.NewGuid();
+                line.BillId = d.Meal_BillId;
+                line.PaymentMethodId = method;
+                line.PayAmount = 60m;
+                line.ArrangedTableId = d.ArrangedTable.Id;
+                d.PaymentList.AddMeal_PaymentListRow(line);
+                d.PayBill(EnumCheckoutAndCookRoomPrint.checkoutAndCookRoomPrintOff, 0m);
+            };
+            settle(dining, 1);
+            Assert.True(new Obneza.Meal.MealBusiness().ReverseABill(dining.Meal_BillId, "结错账", 0m));
+            settle(new Dining(floor.Tables[0]), wechat);
+
+            using (FrmMain main = Ui.Open(new FrmMain()))
+            using (FrmReversesDetails details = Ui.Open(main.ReversesDetails()))
+            {
+                System.Windows.Forms.Control.ControlCollection panels = ((System.Windows.Forms.FlowLayoutPanel)Ui.Field(details, "flowLayoutPanel")).Controls;
+                Assert.Equal(2, panels.Count);
+                UserDataWindowTree current = (UserDataWindowTree)panels[0], reversed = (UserDataWindowTree)panels[1];
+                Assert.Equal(new[] { "2", "1" }, new[] { current.labeltimes.Text, reversed.labeltimes.Text });
+                Assert.Contains("反结微信:60.00", current.dw_printbill.GetProperty("t_footinsummary.text"));
+                Assert.Contains("现金:60.00", reversed.dw_printbill.GetProperty("t_footinsummary.text"));
+                Assert.Contains("菜金合计:60.00", reversed.dw_printbill.GetProperty("t_footinsummary.text"));
+                Assert.Equal("3", reversed.dw_printbill.GetProperty("customernum.text"));
+                foreach (UserDataWindowTree panel in new[] { current, reversed })
+                {
+                    Assert.Equal("龙井", ((System.Data.DataTable)Ui.Field(panel.dw_printbill, "rows")).Rows.Cast<System.Data.DataRow>().Single()["foodname"]);
+                }
+
+                ((System.Windows.Forms.CheckBox)Ui.Field(details, "checkBox1")).Checked = true;
+                Assert.True(reversed.tv_printbill.Visible);
+                Assert.False(reversed.dw_printbill.Visible);
+                Assert.StartsWith(tea.FoodNo + " 龙井 60", reversed.tv_printbill.Nodes[0].Nodes[0].Nodes[0].Text);
+                ((System.Windows.Forms.CheckBox)Ui.Field(details, "checkBox1")).Checked = false;
+                Assert.True(current.dw_printbill.Visible);
+            }
+        }
     }
 }
