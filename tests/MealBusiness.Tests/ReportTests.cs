@@ -266,7 +266,7 @@ namespace MealBusiness.Tests
         }
 
         [Fact]
-        public void TheReversalHistoryShowsTheBillAndEachReversedReceiptAsReceiptOrDishTree()
+        public void TheReversalHistoryShowsTheOpenBillAndEachReversedReceiptAsReceiptOrDishTree()
         {
             Floor floor = new Floor(1);
             FoodDataSet.FoodsRow tea = floor.Dish("龙井", 60m);
@@ -275,44 +275,43 @@ namespace MealBusiness.Tests
             Dining dining = floor.Open(0, 3);
             dining.OrderAFood(dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, tea.Id, 1, tea.Price, 1, null, null, null, string.Empty, true, HsHotelEnvironment.CurrentOperator.Id);
             dining.SubmitOrderFoods();
-            Action<Dining, int> settle = (d, method) =>
+            // Settled in cash, reversed, settled by WeChat, reversed again: the bill is open.
+            foreach (int method in new[] { 1, wechat })
             {
-                d.PaymentList.Clear();
-                MealBusinessDataSet.Meal_PaymentListRow line = d.PaymentList.NewMeal_PaymentListRow();
+                Dining open = new Dining(floor.Tables[0]);
+                open.PaymentList.Clear();
+                MealBusinessDataSet.Meal_PaymentListRow line = open.PaymentList.NewMeal_PaymentListRow();
                 line.Id = Guid.NewGuid();
-                line.BillId = d.Meal_BillId;
+                line.BillId = open.Meal_BillId;
                 line.PaymentMethodId = method;
                 line.PayAmount = 60m;
-                line.ArrangedTableId = d.ArrangedTable.Id;
-                d.PaymentList.AddMeal_PaymentListRow(line);
-                d.PayBill(EnumCheckoutAndCookRoomPrint.checkoutAndCookRoomPrintOff, 0m);
-            };
-            settle(dining, 1);
-            Assert.True(new Obneza.Meal.MealBusiness().ReverseABill(dining.Meal_BillId, "结错账", 0m));
-            settle(new Dining(floor.Tables[0]), wechat);
+                line.ArrangedTableId = open.ArrangedTable.Id;
+                open.PaymentList.AddMeal_PaymentListRow(line);
+                open.PayBill(EnumCheckoutAndCookRoomPrint.checkoutAndCookRoomPrintOff, 0m);
+                Assert.True(new Obneza.Meal.MealBusiness().ReverseABill(dining.Meal_BillId, "结错账", 0m));
+            }
 
             using (FrmMain main = Ui.Open(new FrmMain()))
             using (FrmReversesDetails details = Ui.Open(main.ReversesDetails()))
             {
                 System.Windows.Forms.Control.ControlCollection panels = ((System.Windows.Forms.FlowLayoutPanel)Ui.Field(details, "flowLayoutPanel")).Controls;
-                Assert.Equal(2, panels.Count);
-                UserDataWindowTree current = (UserDataWindowTree)panels[0], reversed = (UserDataWindowTree)panels[1];
-                Assert.Equal(new[] { "2", "1" }, new[] { current.labeltimes.Text, reversed.labeltimes.Text });
-                Assert.Contains("反结微信:60.00", current.dw_printbill.GetProperty("t_footinsummary.text"));
-                Assert.Contains("现金:60.00", reversed.dw_printbill.GetProperty("t_footinsummary.text"));
-                Assert.Contains("菜金合计:60.00", reversed.dw_printbill.GetProperty("t_footinsummary.text"));
-                Assert.Equal("3", reversed.dw_printbill.GetProperty("customernum.text"));
-                foreach (UserDataWindowTree panel in new[] { current, reversed })
-                {
-                    Assert.Equal("龙井", ((System.Data.DataTable)Ui.Field(panel.dw_printbill, "rows")).Rows.Cast<System.Data.DataRow>().Single()["foodname"]);
-                }
+                UserDataWindowTree[] shown = panels.Cast<UserDataWindowTree>().ToArray();
+                Assert.Equal(new[] { "3", "2", "1" }, shown.Select(p => p.labeltimes.Text));
+                // The open bill has no payment lines of its own.
+                Assert.DoesNotContain("现金", shown[0].dw_printbill.GetProperty("t_footinsummary.text"));
+                Assert.DoesNotContain("反结微信", shown[0].dw_printbill.GetProperty("t_footinsummary.text"));
+                Assert.Contains("反结微信:60.00", shown[1].dw_printbill.GetProperty("t_footinsummary.text"));
+                Assert.Contains("现金:60.00", shown[2].dw_printbill.GetProperty("t_footinsummary.text"));
+                Assert.Contains("菜金合计:60.00", shown[2].dw_printbill.GetProperty("t_footinsummary.text"));
+                Assert.Equal("3", shown[2].dw_printbill.GetProperty("customernum.text"));
+                Assert.All(shown, p => Assert.Equal("龙井", ((System.Data.DataTable)Ui.Field(p.dw_printbill, "rows")).Rows.Cast<System.Data.DataRow>().Single()["foodname"]));
 
                 ((System.Windows.Forms.CheckBox)Ui.Field(details, "checkBox1")).Checked = true;
-                Assert.True(reversed.tv_printbill.Visible);
-                Assert.False(reversed.dw_printbill.Visible);
-                Assert.StartsWith(tea.FoodNo + " 龙井 60", reversed.tv_printbill.Nodes[0].Nodes[0].Nodes[0].Text);
+                Assert.True(shown[2].tv_printbill.Visible);
+                Assert.False(shown[2].dw_printbill.Visible);
+                Assert.StartsWith(tea.FoodNo + " 龙井 60", shown[2].tv_printbill.Nodes[0].Nodes[0].Nodes[0].Text);
                 ((System.Windows.Forms.CheckBox)Ui.Field(details, "checkBox1")).Checked = false;
-                Assert.True(current.dw_printbill.Visible);
+                Assert.True(shown[0].dw_printbill.Visible);
             }
         }
     }
