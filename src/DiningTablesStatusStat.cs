@@ -81,15 +81,17 @@ namespace Obneza.Meal
 
 
                 //遍历状态集合求状态个数    
+                HashSet<string> countedStatus = new HashSet<string>();
                 for (int j = 1; j < levelStatus.Length; j++)
                 {
                     //获一个状态
                     System.Reflection.FieldInfo itemStatus = levelStatus[j];
                     string levelStatus2 = ((int)Enum.Parse(tablestatusEnumType, itemStatus.Name)).ToString();
 
-                    // This status value gets no statistic item. With n types and m counted
+                    // This status value, and a second name of a status already counted, get no
+                    // statistic item. With n types and m counted
                     // statuses, the result holds n×m items.
-                    if (levelStatus2 == "16")
+                    if (levelStatus2 == "16" || !countedStatus.Add(levelStatus2))
                     {
                         continue;
                     }

@@ -650,22 +650,20 @@ namespace MealBusiness.Tests
             Assert.Equal("1", figures["TableReserveCount"]);
             Assert.Equal("25.00", figures["RoomsRate"]);
 
-            // DiningTablesStatusStat: one item per table kind and status name (the status enum's
-            // aliases each get their own item), the locked status left out; each item carries the
-            // kind's table count.
+            // DiningTablesStatusStat: one item per table kind and status (a status's second names
+            // count it once), the locked status left out; each item carries the kind's table count.
             bool settled = Floor.Status(floor.Tables[0]) == EnumDiningTableStatus.Settle;
             Dictionary<string, IStatItem> stat = new DiningTablesStatusStat().Calculate(floor.Area).ToDictionary(i => i.StatItemName);
-            int statuses = typeof(EnumDiningTableStatus).GetFields().Count(f => f.IsLiteral && (int)f.GetValue(null) != (int)EnumDiningTableStatus.Locked);
-            Assert.Equal(2 * statuses, stat.Count);
+            Assert.Equal(2 * 5, stat.Count);
             Assert.DoesNotContain("大厅Locked", stat.Keys);
+            Assert.DoesNotContain("大厅空闲", stat.Keys);
             Assert.Equal(settled ? 1 : 2, stat["大厅Free"].TheStatItemCount);
-            Assert.Equal(stat["大厅Free"].TheStatItemCount, stat["大厅空闲"].TheStatItemCount);
             Assert.Equal("大厅空闲", stat["大厅Free"].StatItemTitle);
             Assert.Equal(1, stat["大厅Reserved"].TheStatItemCount);
-            Assert.Equal(0, stat["大厅Dining"].TheStatItemCount);
+            Assert.Equal(0, stat["大厅Busy"].TheStatItemCount);
             Assert.Equal(settled ? 1 : 0, stat["大厅Settle"].TheStatItemCount);
-            Assert.Equal(1, stat["VIP房Dining"].TheStatItemCount);
-            Assert.Equal("包间就餐", stat["VIP房Dining"].StatItemTitle);
+            Assert.Equal(1, stat["VIP房Busy"].TheStatItemCount);
+            Assert.Equal("包间就餐", stat["VIP房Busy"].StatItemTitle);
             Assert.Equal(0, stat["VIP房Free"].TheStatItemCount);
             Assert.Equal(0, stat["大厅All"].TheStatItemCount);
             Assert.Equal(3, stat["大厅Free"].StatItemsCount);
