@@ -10,6 +10,9 @@ using Obneza.HsHotelDAL;
 using Obneza.Common;
 using Obneza.HsHotelDAL.MealDAL;
 using Sybase.DataWindow;
+using NewMealBusinessDataSetTableAdapters = Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters;
+using AreasManageDataSetTableAdapters = Obneza.HsHotelDAL.MealDAL.AreasManageDataSetTableAdapters;
+using FoodDataSetTableAdapters = Obneza.HsHotelDAL.MealDAL.FoodDataSetTableAdapters;
 
 namespace Obneza.Meal
 {
@@ -1588,8 +1591,8 @@ namespace Obneza.Meal
         /// <summary>
         /// Sums line prices per parent food type for the summary. Production rows and set-meal
         /// headers are skipped, and types without a parent go under "其他". The result is reordered
-        /// to the display order of the parent types, with "其他" last. Only unit prices are summed,
-        /// not quantities.
+        /// to the display order of the parent types, with "其他" last. Each line counts at its price
+        /// net of its set-meal share, times its quantity.
         /// </summary>
         public void CreateParentFoodTypeList()
         {
@@ -1605,22 +1608,22 @@ namespace Obneza.Meal
                     {
                         if (dicFoodTypeParent.ContainsKey(parentRow.PraentName))
                         {
-                            dicFoodTypeParent[parentRow.PraentName] = orderFoodsRow.Price + dicFoodTypeParent[parentRow.PraentName];
+                            dicFoodTypeParent[parentRow.PraentName] = (orderFoodsRow.Price - orderFoodsRow.SuitPriceDis) * orderFoodsRow.Quantity + dicFoodTypeParent[parentRow.PraentName];
                         }
                         else
                         {
-                            dicFoodTypeParent.Add(parentRow.PraentName, orderFoodsRow.Price);
+                            dicFoodTypeParent.Add(parentRow.PraentName, (orderFoodsRow.Price - orderFoodsRow.SuitPriceDis) * orderFoodsRow.Quantity);
                         }
                     }
                     else
                     {
                         if (dicFoodTypeParent.ContainsKey("其他"))
                         {
-                            dicFoodTypeParent["其他"] = orderFoodsRow.Price + dicFoodTypeParent["其他"];
+                            dicFoodTypeParent["其他"] = (orderFoodsRow.Price - orderFoodsRow.SuitPriceDis) * orderFoodsRow.Quantity + dicFoodTypeParent["其他"];
                         }
                         else
                         {
-                            dicFoodTypeParent.Add("其他", orderFoodsRow.Price);
+                            dicFoodTypeParent.Add("其他", (orderFoodsRow.Price - orderFoodsRow.SuitPriceDis) * orderFoodsRow.Quantity);
                         }
                     }
                 }

@@ -89,7 +89,10 @@ namespace Sybase.DataWindow
             sort = sortString ?? string.Empty;
         }
 
-        public void Sort()
+        /// <summary>
+        /// Orders the rows by SetSort's columns; returns 1 (done), as the engine does.
+        /// </summary>
+        public int Sort()
         {
             List<SortedDictionary<string, string>> sorted = new List<SortedDictionary<string, string>>(rows);
             string[] keys = sort.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
@@ -111,6 +114,7 @@ namespace Sybase.DataWindow
             });
             rows.Clear();
             rows.AddRange(sorted);
+            return 1;
         }
 
         public DataWindowObjectProperties GetObjectByName(string objectName)

@@ -247,5 +247,67 @@ namespace MealBusiness.Tests
             Assert.InRange(limit, now.AddMinutes(89), now.AddMinutes(91));
             Assert.Equal(label.GetCode128B(barcode.Substring(1, 12)), barcode);
         }
+    
+
+        [Fact]
+        public void ABillsDisplayIsBuiltFromItsTablesAndACheckedOutBillIsRefused()
+        {
+            Ordering.Start();
+            Sql("insert into dbo.ChargeItems (Id, No, ChargeItemsName) select '{0}', 'ct', '套餐' where not exists (select 1 from dbo.ChargeItems where No = 'ct')", Guid.NewGuid());
+            string no;
+            Guid table = Ordering.Table("八号桌", out no), bill = Guid.NewGuid(), arranged = Guid.NewGuid(), slip = Guid.NewGuid(), setSlip = Guid.NewGuid(), type = Guid.NewGuid();
+            Guid op = HsHotelEnvironment.CurrentOperator.Id;
+            Sql("insert into dbo.Meal_Bills (Id, BusinessDate, BusinessHourId, No, OperatorId) values ('{0}', current_date, 1, 'B{1}', '{2}')", bill, no, op);
+            Sql("insert into dbo.Meal_ArrangedTables (Id, BillId, DiningTableId, PrimaryArrangedTableId, ArrangeDatetime, NumberOfAdults, Status, BusinessDate, BusinessHourId, OperatorId) "
+                + "values ('{0}', '{1}', '{2}', '{0}', localtimestamp, 3, 2, current_date, 1, '{3}')", arranged, bill, table, op);
+            Sql("insert into dbo.Meal_CaptainsOrders (Id, ArrangedTableId, CaptainsOrderId, OrdererId, OperatorId, OrderDatetime) values ('{0}', '{1}', '{2}', '{4}', '{4}', localtimestamp), ('{3}', '{1}', '{5}', '{4}', '{4}', localtimestamp)",
+                slip, arranged, MealBusinessBaseInfo.OrderCaptainRow.Id, setSlip, op, MealBusinessBaseInfo.SuitCaptainRow.Id);
+            Sql("insert into dbo.Meal_CaptainsOrders4Suits (Id, CaptainsOrderId, SuitName, Quantity, Price4Suit) values ('{0}', '{0}', '双人套餐', 1, 100)", setSlip);
+            Guid parent = Guid.NewGuid();
+            Sql("insert into dbo.OP_ParentFoodType (Id, PraentName) values ('{0}', '热菜类'); insert into dbo.OP_ParentFoodType4FoodType values ('{0}', '{1}')", parent, type);
+            // Ribs ordered twice (2 and 1), a cola given, and a set meal of 100 over a fish of 90 and a soup of 60.
+            Dictionary<string, Guid> foods = new Dictionary<string, Guid>();
+            foreach (var line in new[] { Tuple.Create("排骨", 48m, 2, 1, slip, false), Tuple.Create("排骨", 48m, 1, 1, slip, false), Tuple.Create("可乐", 6m, 1, 2, slip, false),
+                Tuple.Create("鱼", 90m, 1, 1, setSlip, true), Tuple.Create("汤", 60m, 1, 1, setSlip, true) })
+            {
+                Guid food;
+                if (!foods.TryGetValue(line.Item1, out food))
+                {
+                    foods[line.Item1] = food = Food(type);
+                    Sql("update dbo.Foods set FoodName = '{0}', Price = {1} where Id = '{2}'", line.Item1, line.Item2, food);
+                }
+                Sql("insert into dbo.Meal_OrderFoods (Id, ArrangedTableId, CaptainsOrderId, FoodId, FoodName, FoodTypeId, FoodTypeName, Price, Quantity, Dues4Food, Charge4Food, OrderFoodCategory, IsSubmitted, IsSuitDetail, OrdererId, OperatorId, OrderDatetime) "
+                    + "values ('{0}', '{1}', '{2}', '{3}', '{11}', '{4}', '热菜', {5}, {6}, {7}, {7}, {8}, true, {9}, '{10}', '{10}', localtimestamp)", Guid.NewGuid(), arranged, line.Item5, food, type, line.Item2, line.Item3, line.Item2 * line.Item3, line.Item4, line.Item6, op, line.Item1);
+            }
+            Sybase.DataWindow.DataStore store = new Sybase.DataWindow.DataStore();
+            store.SetProperty("t_footinsummary.Font.Face", "宋体");
+            store.SetProperty("t_footinsummary.Font.Height", "-9");
+            SampleSetPrintBill print = new SampleSetPrintBill();
+            MealEnvironment.PrinterDisPlayParentFoodType = true;
+            try
+            {
+                print.SetDataWindowDisplay(store, bill);
+            }
+            finally
+            {
+                MealEnvironment.PrinterDisPlayParentFoodType = false;
+            }
+
+            Assert.Equal("消费单", store.GetProperty("t_2.text"));
+            Assert.Equal(no + "（八号桌）", store.GetProperty("tableno.text"));
+            Assert.Equal("3", store.GetProperty("customernum.text"));
+            Dictionary<string, int> rows = Enumerable.Range(1, store.RowCount).ToDictionary(r => store.GetItemString(r, "foodname"));
+            Assert.Equal(new[] { ".双人套餐", "可乐", "排骨" }, rows.Keys.OrderBy(k => k, StringComparer.Ordinal));
+            Assert.Equal(3m, decimal.Parse(store.GetItemString(rows["排骨"], "qty")));
+            Assert.Equal(144m, decimal.Parse(store.GetItemString(rows["排骨"], "cheep")));
+            Assert.Equal("1", store.GetItemString(rows["可乐"], "present"));
+            Assert.Equal(100m, decimal.Parse(store.GetItemString(rows[".双人套餐"], "cheep")));
+            // The set meal's dishes count at their share of its price (60 and 40) in their parent type.
+            Assert.EndsWith("菜金合计:250.00\r\n热菜类:250.00", store.GetProperty("t_footall.text"));
+            Assert.Equal(244m, print.PayAmount);
+
+            Sql("update dbo.Meal_Bills set IsCheckedOut = true where Id = '{0}'", bill);
+            Assert.Equal("台位已结账，不能打印消费单", Assert.Throws<Exception>(() => new SampleSetPrintBill().SetDataWindowDisplay(new Sybase.DataWindow.DataStore(), bill)).Message);
+        }
     }
 }
