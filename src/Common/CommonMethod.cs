@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text;
 
 namespace Obneza.Common
 {
@@ -18,7 +19,7 @@ namespace Obneza.Common
         /// </summary>
         public static string AddSpace(int length, string value, bool isAfter)
         {
-            int spaces = length - System.Text.Encoding.Default.GetByteCount(value);
+            int spaces = length - Encoding.Default.GetByteCount(value);
             if (spaces <= 0)
             {
                 return value;
