@@ -585,17 +585,6 @@ create table dbo.Meal_CaptainsOrders4Suits (
     Price4Suit numeric(18, 2) not null default 0
 );
 
--- The set-meal orders the kitchen takes in (Status 2: made).
-create table dbo.SuitOrder (
-    Id uuid primary key,
-    AreaId uuid,
-    Status int not null default 0,
-    OrderDatetime timestamp not null,
-    ArrangeDatetime timestamp not null,
-    BusinessDate date not null,
-    BusinessHourId int not null
-);
-
 -- Sold-out limits (沽清): how many of a dish may be sold in a period of a business date.
 -- SaleQuantity is what has been sold against the limit.
 create table dbo.EstimateFoods (
@@ -3321,3 +3310,12 @@ create table dbo.Meal_TakeAwayReasonReturns (
     OperatorId uuid,
     ReturnDatetime timestamp not null default localtimestamp
 );
+
+-- The set-meal orders the kitchen takes in (MakeSuit): each set meal ordered, with its table and
+-- the table's session (Status as EnumDiningTableStatus: 2 dining, 4 reserved).
+create view dbo.SuitOrder as
+select s.Id, d.DiningAreaId as AreaId, coalesce(a.Status, 0)::int as Status, c.OrderDatetime, a.ArrangeDatetime, a.BusinessDate, a.BusinessHourId,
+       d.DiningTableNo, d.DiningTableName, d.LevelType, s.SuitName, s.Price4Suit, s.NumberOfGuests, s.Quantity::numeric as Quantity, a.Comment,
+       exists (select 1 from dbo.Meal_OrderFoods f where f.CaptainsOrderId = c.Id and f.IsSuitDetail and f.IsSubmitted) as IsSubmit
+from dbo.Meal_CaptainsOrders4Suits s join dbo.Meal_CaptainsOrders c on c.Id = s.CaptainsOrderId
+     join dbo.Meal_ArrangedTables a on a.Id = c.ArrangedTableId left join dbo.DiningTables d on d.Id = a.DiningTableId;

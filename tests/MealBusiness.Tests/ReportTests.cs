@@ -244,6 +244,15 @@ namespace MealBusiness.Tests
             Guid ordered = engine.OrderSuit(2, 100m, EnumSuitPriceType.AfterDiscount, HsHotelEnvironment.CurrentOperator.Id, 1, suit, suit.SuitDetails, null);
             engine.SaveBill(null, false);
 
+            // The kitchen's set-meal list (MakeSuit): a dining table's set meal of this period is
+            // listed at its arrange time; one of another business date is not.
+            MealMakeSuitDataSet.SuitOrderRow made = new MakeSuit().GetSuitOrders(null).Cast<MealMakeSuitDataSet.SuitOrderRow>().Single(r => r.SuitName == "双人餐");
+            Assert.Equal(2, made.NumberOfGuests);
+            Assert.Equal(made.ArrangeDatetime, made.OrderDatetime);
+            Ordering.Sql("update dbo.Meal_ArrangedTables set BusinessDate = BusinessDate - 1 where Id = (select c.ArrangedTableId from dbo.Meal_CaptainsOrders c where c.Id = '{0}')", ordered);
+            Assert.DoesNotContain(new MakeSuit().GetSuitOrders(null).Cast<MealMakeSuitDataSet.SuitOrderRow>(), r => r.SuitName == "双人餐");
+            Ordering.Sql("update dbo.Meal_ArrangedTables set BusinessDate = BusinessDate + 1 where Id = (select c.ArrangedTableId from dbo.Meal_CaptainsOrders c where c.Id = '{0}')", ordered);
+
             using (FrmMain main = Ui.Open(new FrmMain()))
             using (frmPrintSuitDetail slip = Ui.Open(main.SuitDetail()))
             {
