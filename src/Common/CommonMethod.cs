@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text;
 
 namespace Obneza.Common
 {
@@ -31,25 +32,26 @@ namespace Obneza.Common
         }
 
         /// <summary>
-        /// Pads text with spaces to length bytes of the system's default encoding (a receipt's
-        /// fixed-width column), on the right.
+        /// Pads value with spaces to length bytes of the system's default encoding (a receipt's
+        /// fixed-width column), after the text.
         /// </summary>
-        public static string AddSpace(int length, string text)
+        public static string AddSpace(int length, string value)
         {
-            return AddSpace(length, text, true);
+            return AddSpace(length, value, true);
         }
 
         /// <summary>
-        /// The same, on the right when isRight, else on the left.
+        /// Pads value with spaces to length bytes of the system's default encoding (a wide
+        /// character counts as its bytes): after the text, or before it when isAfter is false.
         /// </summary>
-        public static string AddSpace(int length, string text, bool isRight)
+        public static string AddSpace(int length, string value, bool isAfter)
         {
-            int count = length - System.Text.Encoding.Default.GetByteCount(text);
-            if (count <= 0)
+            int spaces = length - Encoding.Default.GetByteCount(value);
+            if (spaces <= 0)
             {
-                return text;
+                return value;
             }
-            return isRight ? text + new string(' ', count) : new string(' ', count) + text;
+            return isAfter ? value + new string(' ', spaces) : new string(' ', spaces) + value;
         }
 
         /// <summary>
