@@ -45,7 +45,7 @@ namespace Obneza.Meal
             {
                 if (orderCaptainRow == null)
                 {
-                    orderCaptainRow = CaptainsOrderByNo("01");
+                    orderCaptainRow = new CaptainsOrder().GetACaptainsOrder("01");
                 }
                 return orderCaptainRow;
             }
@@ -57,23 +57,10 @@ namespace Obneza.Meal
             {
                 if (suitCaptainRow == null)
                 {
-                    suitCaptainRow = CaptainsOrderByNo("06");
+                    suitCaptainRow = new CaptainsOrder().GetACaptainsOrder("06");
                 }
                 return suitCaptainRow;
             }
-        }
-
-        private static MealBusinessBaseInfoDataSet.CaptainsOrdersRow CaptainsOrderByNo(string no)
-        {
-            MealBusinessBaseInfoDataSet.CaptainsOrdersRow found = null;
-            foreach (MealBusinessBaseInfoDataSet.CaptainsOrdersRow row in new CaptainsOrder().GetCaptainsOrders())
-            {
-                if (row.CaptainsOrderNo == no)
-                {
-                    found = row;
-                }
-            }
-            return found;
         }
 
         /// <summary>
