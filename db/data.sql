@@ -30,3 +30,6 @@ insert into dbo.PaymentMethods (Id, PaymentMethodNo, PaymentMethodName) values
 select setval(pg_get_serial_sequence('dbo.paymentmethods', 'id'), 5);
 -- The wallet-payment gateway (MobilePayments, AliPayClass): the local stand-in server.
 insert into dbo.Meal_EnvironmentSettings (ParamCode, ParamValue) values ('ZHFBServerAddress', 'http://127.0.0.1:18765/zhfb/');
+-- The cashier counter of a station not registered by its own address: the loopback address,
+-- which each station's lookup tries last (MealEnvironment.atCashierCounter).
+insert into dbo.CashierCounters (Id, CashierCounterNo, CashierCounterName, IPAddress) values (gen_random_uuid(), '01', '收银台', '127.0.0.1');

@@ -161,6 +161,16 @@ namespace Obneza.Meal
             return billId;
         }
 
+        /// <summary>
+        /// The opened session's first state for its table charges: open from now, not stopped.
+        /// </summary>
+        internal static void OpenTableState(NpgsqlTransaction transaction, Guid arrangedTableId, Guid diningTableId)
+        {
+            TableAdapterBase.Execute(transaction, "insert into dbo.ArrangedTableState (Id, ArrangedTableId, DiningTableId, ArrangeDatetime, OpenTableTime, IsLastState, IsStopTime, "
+                + "IsMerge, IsBuyOut, BuyOutRoomCharge, IsBoughtDeal) values (gen_random_uuid(), @p0, @p1, localtimestamp, localtimestamp, true, false, false, false, 0, false)",
+                arrangedTableId, diningTableId);
+        }
+
         public MealBusinessDataSet.Meal_ArrangedTablesRow OpenTable(MealBusinessDataSet.V_DiningTablesRow diningTable, int numberOfAdults, int numberOfChildren,
             MealBusinessBaseInfoDataSet.BussinessHoursRow businessHour, DateTime businessDate, Guid? waiterId, Guid operatorId, Guid? associatedOrderId)
         {
@@ -176,6 +186,7 @@ namespace Obneza.Meal
                     + "AssociatedOrderId, Status, BusinessDate, BusinessHourId, OperatorId, WaiterId) values (@p0, @p0, @p1, @p2, localtimestamp, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)",
                     arrangedTableId, billId, diningTable.Id, numberOfAdults, numberOfChildren, associatedOrderId, (short)EnumDiningTableStatus.OPEN,
                     businessDate.Date, businessHour.Id, operatorId, waiterId);
+                OpenTableState(transaction, arrangedTableId, diningTable.Id);
             });
             return new Meal_ArrangedTablesTableAdapter().GetARow(arrangedTableId);
         }
@@ -196,6 +207,10 @@ namespace Obneza.Meal
                 if (TableAdapterBase.UpdateRow(transaction, arrangedTable, "Meal_ArrangedTables") == 0)
                 {
                     TableAdapterBase.InsertRow(transaction, arrangedTable, "Meal_ArrangedTables");
+                }
+                if (isOpenTable)
+                {
+                    OpenTableState(transaction, arrangedTable.Id, arrangedTable.DiningTableId);
                 }
             });
         }
@@ -912,7 +927,7 @@ namespace Obneza.Meal
 
         /// <summary>
         /// The bill's figures, its discount per dish type, the checkout's payment lines (those not
-        /// paid yet) and the changed dishes.
+        /// paid yet; paid once the operator settles) and the changed dishes.
         /// </summary>
         private static void WriteBill(NpgsqlTransaction transaction, MealBusinessDataSet.Meal_BillsRow bill, MealBusinessDataSet.Meal_OrderFoodsDataTable modifiedOrderFoods, Guid? operatorId)
         {
@@ -926,7 +941,7 @@ namespace Obneza.Meal
                         Guid.NewGuid(), bill.Id, setting.FoodTypeId, setting.Discount);
                 }
             }
-            TableAdapterBase.Execute(transaction, "delete from dbo.Meal_PaymentList where BillId = @p0 and not IsPartPay", bill.Id);
+            TableAdapterBase.Execute(transaction, "delete from dbo.Meal_PaymentList where BillId = @p0 and not IsPayed", bill.Id);
             foreach (MealBusinessDataSet.Meal_PaymentListRow payment in bill.PaymentList)
             {
                 if (payment.RowState != DataRowState.Deleted)
@@ -934,6 +949,7 @@ namespace Obneza.Meal
                     payment.IsPartPay = false;
                     if (operatorId.HasValue)
                     {
+                        payment.IsPayed = true;
                         payment.OperatorId = operatorId.Value;
                         payment.PayDatetime = (DateTime)TableAdapterBase.Scalar(transaction, "select localtimestamp");
                     }
@@ -1064,7 +1080,7 @@ namespace Obneza.Meal
         }
 
         /// <summary>
-        /// Pays part of the bill now: the checkout's lines become paid lines (IsPartPay).
+        /// Pays part of the bill now: the checkout's lines become paid lines (IsPartPay, IsPayed).
         /// </summary>
         private static void PayPart(NpgsqlTransaction transaction, MealBusinessDataSet.Meal_BillsRow bill, Guid operatorId)
         {
@@ -1076,6 +1092,7 @@ namespace Obneza.Meal
                 {
                     TableAdapterBase.Execute(transaction, "delete from dbo.Meal_PaymentList where Id = @p0", payment.Id);
                     payment.IsPartPay = true;
+                    payment.IsPayed = true;
                     payment.PayDatetime = now;
                     payment.OperatorId = operatorId;
                     TableAdapterBase.InsertRow(transaction, payment, "Meal_PaymentList");

@@ -739,8 +739,8 @@ namespace Obneza.Meal
                 foreach (MealBusinessDataSet.MealDepositRow deposit in deposits)
                 {
                     TableAdapterBase.Execute(transaction, "update dbo.MealDeposit set BillId = @p1, ArrangedTableId = coalesce(ArrangedTableId, @p2) where Id = @p0", deposit.Id, billId, arrangedTableId);
-                    TableAdapterBase.Execute(transaction, "insert into dbo.Meal_PaymentList (Id, BillId, PaymentMethodId, PayAmount, ArrangedTableId, IsPartPay, PayDatetime, OperatorId) "
-                        + "values (gen_random_uuid(), @p0, @p1, @p2, @p3, true, localtimestamp, @p4)", billId, deposit.PaymentMethodId, deposit.DepositAmount, arrangedTableId,
+                    TableAdapterBase.Execute(transaction, "insert into dbo.Meal_PaymentList (Id, BillId, PaymentMethodId, PayAmount, ArrangedTableId, IsPartPay, IsPayed, PayDatetime, OperatorId) "
+                        + "values (gen_random_uuid(), @p0, @p1, @p2, @p3, true, true, localtimestamp, @p4)", billId, deposit.PaymentMethodId, deposit.DepositAmount, arrangedTableId,
                         deposit.IsOperatorIdNull() ? (object)null : deposit.OperatorId);
                     TableAdapterBase.Execute(transaction, "update dbo.Meal_Bills set IsPartPay = true where Id = @p0", billId);
                 }

@@ -981,7 +981,8 @@ namespace Obneza.Meal
         private static AreasManageDataSet.CashierCountersRow cashierCounter;
 
         /// <summary>
-        /// The cashier counter this computer is: by default the one of its addresses.
+        /// The cashier counter this computer is: by default the one of its addresses, else the
+        /// counter of the loopback address.
         /// </summary>
         public static AreasManageDataSet.CashierCountersRow atCashierCounter
         {
@@ -994,6 +995,7 @@ namespace Obneza.Meal
                     {
                         addresses.Add(address.ToString());
                     }
+                    addresses.Add(System.Net.IPAddress.Loopback.ToString());
                     cashierCounter = new CashierCounter().GetCashierCounter(addresses.ToArray());
                 }
                 return cashierCounter;

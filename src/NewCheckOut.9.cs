@@ -525,6 +525,7 @@ namespace Obneza.Meal
                 PayedListDT = payedTA.GetData(mbillRow.Id);
                 ofProductionDT = orderFoodProductionTa.GetDataByBillId(mbillRow.Id);
             }
+            mDerateValue = mbillRow.DerateValue;
             // The display table is built first, then merged, and the totals are computed on the
             // merged rows.
             CreateDisplayTable();

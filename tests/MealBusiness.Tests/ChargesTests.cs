@@ -125,6 +125,16 @@ namespace MealBusiness.Tests
             Ui.Answering(DialogResult.Yes, () => new ChargeItems().SetStopTime(bill, true));
             Assert.All(new ChargeItems().QueryArrangedTableStateByBillId(bill).Cast<ChargeItemsDataSet.ArrangedTableStateRow>(), s => Assert.True(s.IsStopTime));
             Assert.Equal(90, Compute(bill, out total)["fj"]);
+
+            // A table opened by the ordering engine is charged from its opening (here 90 minutes ago).
+            Ordering.Start();
+            string no;
+            Guid opened = Ordering.Table("三号桌", out no);
+            Guid openedBill = Ordering.Engine().OpenTable(no, 2, 0, 0, Obneza.Common.HsHotelEnvironment.CurrentOperator.Id, 1)[0].BillId;
+            Charge(opened, "gd", 1, 20, 0);
+            Charge(opened, "fj", 3, 0, 0, program.Id);
+            Sql("update dbo.ArrangedTableState set ArrangeDatetime = ArrangeDatetime - interval '90 minutes' where DiningTableId = '{0}'", opened);
+            Assert.Equal(new Dictionary<string, decimal> { { "gd", 20 }, { "fj", 60 } }, Compute(openedBill, out total));
         }
 
         [Fact]

@@ -315,6 +315,15 @@ namespace MealBusiness.Tests
             Assert.Equal(4.20m, again.DerateValue);
             Assert.Equal(75m, again.PayAmount);
             Assert.Equal(new[] { 50m, 25m }, new[] { Split(again, 1), Split(again, 3) });
+
+            // Settled at this station's counter (the loopback one of db/data.sql) and read again
+            // for a reprint, the bill keeps its derate and leaves nothing to pay.
+            MealEnvironment.atCashierCounter = null;
+            Settle(again);
+            Assert.Equal("01", Value("select CashierCounterNo from dbo.Meal_Bills where Id = '{0}'", s.Bill));
+            NewCheckOut reprint = Checkout();
+            reprint.GetPayedBillInfo(s.Bill);
+            Assert.Equal(new[] { 4.20m, 0m }, new[] { reprint.DerateValue, reprint.PayAmount });
         }
 
         private static void Settle(NewCheckOut checkout, string roomNo = "")

@@ -410,7 +410,7 @@ namespace MealBusiness.Tests
         [Fact]
         public void ACheckoutTakesPaymentsThatAddUpAndPartPaymentsAndRoomChargesWriteTheirLines()
         {
-            Floor floor = new Floor(2);
+            Floor floor = new Floor(3);
             FoodDataSet.FoodsRow beef = floor.Dish("牛排", 100m), cake = floor.Dish("蛋糕", 40m);
             Dining dining = floor.Open(0, 2);
             Order(dining, dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, beef, 1);
@@ -423,6 +423,11 @@ namespace MealBusiness.Tests
 
             Assert.True((bool)Floor.Scalar("select IsCheckedOut from dbo.Meal_Bills where Id = '{0}'", dining.Meal_BillId));
             Assert.Equal(100m, (decimal)Floor.Scalar("select PayAmount from dbo.Meal_PaymentList where BillId = '{0}' and PaymentMethodId = 1", dining.Meal_BillId));
+            // The settled lines are payments made: the bill payment query and the shift report list them.
+            Assert.Equal(100m, Floor.Scalar("select sum(q.PayAmount) from dbo.Meal_Bills b, dbo.Meal_BillPayQuery(b.BusinessDate, b.BusinessDate, '', '', '', '', '', '', '', '', '', 0) q "
+                + "where b.Id = '{0}' and q.BillNo = b.No", dining.Meal_BillId));
+            Assert.Equal(100m, Floor.Scalar("select PayAmount from dbo.Meal_ufnWorkShiftReport(localtimestamp - interval '1 hour', localtimestamp, null, "
+                + "(select DiningAreaNo from dbo.DiningAreas where Id = '{0}'), '', '001')", floor.Area));
             Assert.Equal(EnumDiningTableStatus.Settle, Floor.Status(floor.Tables[0]));
             Assert.True(new Obneza.Meal.MealBusiness().ClearATable(floor.Tables[0], EnumDiningTableStatus.Settle));
             Assert.Equal(EnumDiningTableStatus.Free, Floor.Status(floor.Tables[0]));
@@ -444,6 +449,25 @@ namespace MealBusiness.Tests
                 .Rows.Cast<System.Data.DataRow>().Select(r => r[0] + ":" + ((decimal)r[1]).ToString("0.00", CultureInfo.InvariantCulture) + ":" + r[2]));
             Assert.Equal("8101", Floor.Scalar("select RoomNo from dbo.Meal_RoomCharges where BillId = '{0}' and MasterFolioId = '{1}' and Amount = 110", room.Meal_BillId, folio));
             Assert.True((bool)Floor.Scalar("select IsCheckedOut from dbo.Meal_Bills where Id = '{0}'", room.Meal_BillId));
+
+            // A part payment taken here stays when the checkout (NewCheckOut) takes another part and settles.
+            Dining part = floor.Open(2, 2);
+            Order(part, part.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, beef, 1);
+            part.SubmitOrderFoods();
+            Pays(part, 1, 50m);
+            part.PayPartAmount(0m);
+            NewCheckOut checkout = new NewCheckOut();
+            checkout.IniMealBusiness();
+            checkout.SetPayMethods();
+            Ui.Answering(System.Windows.Forms.DialogResult.OK, () => checkout.IniPayInfo(floor.Tables[2], null));
+            checkout.SetCheckOutPro();
+            Assert.Equal(50m, checkout.PaiedAmount);
+            checkout.CalcPayValue(checkout.PaymentMethodsDT.FindById(3), 20m);
+            checkout.PayPartAmount("", Guid.Empty, Guid.Empty, "", 0, 0m, "", false);
+            checkout.SetCheckOutPro();
+            checkout.PayBill("", Guid.Empty, Guid.Empty, "", 0, 0m, "", false);
+            Assert.Equal(new[] { "1:30.00", "1:50.00", "3:20.00" }, DBHelper.ExecuteQuery(string.Format("select PaymentMethodId, PayAmount from dbo.Meal_PaymentList where BillId = '{0}' and IsPayed "
+                + "order by PaymentMethodId, PayAmount", part.Meal_BillId)).Rows.Cast<System.Data.DataRow>().Select(r => r[0] + ":" + ((decimal)r[1]).ToString("0.00", CultureInfo.InvariantCulture)));
         }
 
         [Fact]

@@ -397,11 +397,11 @@ namespace Obneza.HsHotelDAL.MealDAL.MealBusinessDataSetTableAdapters
     public class Meal_PaymentListTableAdapter : TableAdapterBase
     {
         /// <summary>
-        /// The bill's paid lines (part payments, isPartPay) or its checkout's lines.
+        /// The bill's paid lines (part payments, isPartPay) or its checkout's lines not paid yet.
         /// </summary>
         public MealBusinessDataSet.Meal_PaymentListDataTable GetDataByBillId(Guid billId, bool isPartPay)
         {
-            return GetData<MealBusinessDataSet.Meal_PaymentListDataTable>("select * from dbo.Meal_PaymentList where BillId = @p0 and IsPartPay = @p1 order by PayDatetime", billId, isPartPay);
+            return GetData<MealBusinessDataSet.Meal_PaymentListDataTable>("select * from dbo.Meal_PaymentList where BillId = @p0 and IsPayed = @p1 order by PayDatetime", billId, isPartPay);
         }
     }
 

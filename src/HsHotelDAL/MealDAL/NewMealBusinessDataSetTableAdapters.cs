@@ -38,8 +38,9 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
         }
 
         /// <summary>
-        /// Opens the table: a new bill (numbered by business date) and its first table session
-        /// (Status 2, dining), in one transaction; refused while the table has a bill open.
+        /// Opens the table: a new bill (numbered by business date), its first table session
+        /// (Status 2, dining) and the session's state for the table charges (open from now), in one
+        /// transaction; refused while the table has a bill open.
         /// Returns the session. The last flag is given false by every caller and changes nothing.
         /// </summary>
         public NewMealBusinessDataSet.Meal_ArrangedTablesDataTable NewOpenTable(Guid diningTableId, int numberOfAdults, int numberOfChildren, int businessHourId,
@@ -64,6 +65,8 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
                 CreateCommand(connection, "insert into dbo.Meal_ArrangedTables (Id, BillId, PrimaryArrangedTableId, DiningTableId, ArrangeDatetime, No, NumberOfAdults, "
                     + "NumberOfChildren, Status, BusinessDate, BusinessHourId, WaiterId, OperatorId, AssociatedOrderId, Comment) "
                     + "values (@p0, @p0, @p0, @p6, localtimestamp, @p1, @p7, @p8, 2, @p2, @p3, @p9, @p4, @p10, @p11)", values).ExecuteNonQuery();
+                CreateCommand(connection, "insert into dbo.ArrangedTableState (Id, ArrangedTableId, DiningTableId, ArrangeDatetime, OpenTableTime, IsLastState, IsStopTime, IsMerge, "
+                    + "IsBuyOut, BuyOutRoomCharge, IsBoughtDeal) values (gen_random_uuid(), @p0, @p6, localtimestamp, localtimestamp, true, false, false, false, 0, false)", values).ExecuteNonQuery();
                 transaction.Commit();
             }
             return GetData<NewMealBusinessDataSet.Meal_ArrangedTablesDataTable>("select * from dbo.Meal_ArrangedTables where Id = @p0", id);
