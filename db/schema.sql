@@ -3255,10 +3255,14 @@ alter table dbo.Meal_FoodsPrintInfo add column if not exists SerialNo varchar(30
 alter table dbo.PrintFoodsList add column if not exists IsServed boolean not null default false,
     add column if not exists Specification varchar(20) not null default '';
 
+-- The remarks and serial number a dish was printed without read as empty text, as the kitchen
+-- slip (PrintFoodSet) reads them.
 create or replace view dbo.FoodsPrintList as
 select t.TaskId, f.OrderFoodId, f.FoodId, f.FoodNo, f.FoodName, f.FoodTypeName, f.Price, f.Quantity, f.OrderFoodCategory, f.IsServing, f.IsReturnSale, f.IsHurried,
-       f.ArrangedTableId, t.DiningTableId, t.DiningTableNo, t.DiningTableName, f.NumberOfPerson, f.Tastes4Table, f.AvoidCertains4Table, f.Comment4Table, f.Comment4Food,
-       f.ProductMethods4Food, f.OrdererName, f.OrdererNo, f.SerialNo, t.ReceivedJobPrinter, t.ExecuteJobPrinter, t.PrintCause, t.BeginTime,
+       f.ArrangedTableId, t.DiningTableId, t.DiningTableNo, t.DiningTableName, f.NumberOfPerson, coalesce(f.Tastes4Table, '')::varchar(100) as Tastes4Table,
+       coalesce(f.AvoidCertains4Table, '')::varchar(100) as AvoidCertains4Table, coalesce(f.Comment4Table, '')::varchar(100) as Comment4Table,
+       coalesce(f.Comment4Food, '')::varchar(100) as Comment4Food, coalesce(f.ProductMethods4Food, '')::varchar(100) as ProductMethods4Food, f.OrdererName, f.OrdererNo,
+       coalesce(f.SerialNo, '')::varchar(100) as SerialNo, t.ReceivedJobPrinter, t.ExecuteJobPrinter, t.PrintCause, t.BeginTime,
        t.TaskId::text as JobIdentity, t.IsSended as IsTransferred, t.IsComplete as IsCompleted, f.IsServed, f.Specification
 from dbo.PrintTask t join dbo.PrintFoodsList f on f.PrintTaskId = t.TaskId;
 

@@ -182,13 +182,24 @@ namespace Obneza.Meal
 
         private const string CounterRealAreas = "DiningAreaId in (select DiningAreaId from dbo.CashierCounterDiningAreas where CashierCounterId = @p2)";
 
+        /// <summary>
+        /// The tables of the counter's own areas in the status; All is every table not locked.
+        /// </summary>
         public MealBusinessDataSet.V_DiningTablesDataTable GetV_DiningTablesByStatus(DateTime businessDate, int businessHourId, EnumDiningTableStatus status, AreasManageDataSet.CashierCountersRow cashierCounter)
         {
+            if (status == EnumDiningTableStatus.All)
+            {
+                return GetV_DiningTablesByNonStatus(businessDate, businessHourId, EnumDiningTableStatus.Locked, cashierCounter);
+            }
             return Status.GetData(businessDate, businessHourId, CounterRealAreas + " and TableStatus = @p3", cashierCounter.Id, (short)status);
         }
 
         public MealBusinessDataSet.V_DiningTablesDataTable GetV_DiningTablesByStatus(DateTime businessDate, int businessHourId, EnumDiningTableStatus status)
         {
+            if (status == EnumDiningTableStatus.All)
+            {
+                return GetV_DiningTablesByNonStatus(businessDate, businessHourId, EnumDiningTableStatus.Locked);
+            }
             return GetV_DiningTables(status, businessDate, businessHourId);
         }
 

@@ -150,9 +150,9 @@ namespace Obneza.Meal
 
             HsHotelDAL.MealDAL.AreasManageDataSet.DiningAreasDataTable areaTmp = new CashierCounter().GetRealDiningAreas(cashierCounter);
 
-            // Enum.IsDefined is true only for statuses declared in EnumDiningTableStatus. Any
-            // other value, including a combined flag, goes to the else branch, where only All is
-            // accepted and everything else throws.
+            // Enum.IsDefined is true only for statuses declared in EnumDiningTableStatus, All
+            // among them (the data access gives it as every table not locked). Any other value,
+            // a combined flag, goes to the else branch, where everything else throws.
             if (Enum.IsDefined(typeof(EnumDiningTableStatus), diningTableStatus))
             {
                 // The counter-filtered query always runs first. Its result is discarded when the
@@ -224,7 +224,7 @@ namespace Obneza.Meal
         /// <returns></returns>
         public HsHotelDAL.MealDAL.MealBusinessDataSet.V_DiningTablesDataTable GetV_DiningTables(Guid areaId, EnumDiningTableStatus tableStatus)
         {
-            return iTable.GetIndependentV_DiningTables(areaId, HsHotelEnvironment.BusinessDate, MealEnvironment.BusinessHour.Id);
+            return iTable.GetV_DiningTablesbyAreaANDStatus(areaId, HsHotelEnvironment.BusinessDate, MealEnvironment.BusinessHour.Id, (int)tableStatus);
         }
 
         /// <summary>
@@ -823,9 +823,9 @@ namespace Obneza.Meal
                     usedCount++;
                     try
                     {
-                        // For busy tables, Charge4Room is read as the guest count. If it cannot be
+                        // For busy tables, the guests seated (NumberOfAdults). If it cannot be
                         // converted to Int32, the table counts as one guest.
-                        NumberOfAdults = NumberOfAdults + Convert.ToInt32(item.Charge4Room);
+                        NumberOfAdults = NumberOfAdults + Convert.ToInt32(item.NumberOfAdults);
                     }
                     catch
                     {

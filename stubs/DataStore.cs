@@ -4,7 +4,8 @@
 // printer, the rows and their items), and Print() writes that, in the order it was set, to a text
 // file in the program's print folder (Print\<time>.txt beside the program), so a run shows what
 // would have printed. A property it was not given reads as a template would give it: a text or
-// tag as empty, a visible flag as "1" (every object is visible), a size or position as "0".
+// tag as empty, a visible flag as "1" (every object is visible), a font as the templates' 9-point
+// 宋体 (Font.Height "-9"), a size or position as "0".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -75,6 +76,14 @@ namespace Sybase.DataWindow
             if (name.EndsWith(".tag") || name.EndsWith(".text") || name.EndsWith(".expression"))
             {
                 return string.Empty;
+            }
+            if (name.EndsWith(".font.face"))
+            {
+                return "宋体";
+            }
+            if (name.EndsWith(".font.height"))
+            {
+                return "-9";
             }
             return "0";
         }

@@ -165,6 +165,11 @@ namespace MealBusiness.Tests
             Assert.True(print.CheckOrderFoodSend(chicken.OrderFoodId));
 
             ProductionDataSet.FoodsPrintListRow printed = print.GetOrderFoodPrintInfo(chicken.OrderFoodId, true);
+            // Printed without remarks or serial number, at a table without requirements, it fills a kitchen slip.
+            Sybase.DataWindow.DataStore slip = new Sybase.DataWindow.DataStore { DataWindowObject = "KitchenSwipeFood80" };
+            PrintFoodSet.SetFoodPrint((ProductionDataSet.FoodsPrintListDataTable)printed.Table, slip, printer, "", "点菜单");
+            slip.Print();
+            Assert.Equal(new[] { "宫保鸡丁", "流水:", "" }, new[] { slip.GetItemString(1, "foodname"), slip.GetItemString(1, "serialno"), slip.GetItemString(1, "beizhu") });
             print.RePrintAFood(printed);
             ProductionDataSet.PrintTaskRow reprint = print.GetPrintTaskByPrinterName(printer).Cast<ProductionDataSet.PrintTaskRow>().Single();
             Assert.NotEqual(taskId, reprint.TaskId);
@@ -280,8 +285,6 @@ namespace MealBusiness.Tests
                     + "values ('{0}', '{1}', '{2}', '{3}', '{11}', '{4}', '热菜', {5}, {6}, {7}, {7}, {8}, true, {9}, '{10}', '{10}', localtimestamp)", Guid.NewGuid(), arranged, line.Item5, food, type, line.Item2, line.Item3, line.Item2 * line.Item3, line.Item4, line.Item6, op, line.Item1);
             }
             Sybase.DataWindow.DataStore store = new Sybase.DataWindow.DataStore();
-            store.SetProperty("t_footinsummary.Font.Face", "宋体");
-            store.SetProperty("t_footinsummary.Font.Height", "-9");
             SampleSetPrintBill print = new SampleSetPrintBill();
             MealEnvironment.PrinterDisPlayParentFoodType = true;
             try

@@ -673,6 +673,10 @@ namespace MealBusiness.Tests
             Assert.Equal("1", figures["ReserveCount"]);
             Assert.Equal("1", figures["TableReserveCount"]);
             Assert.Equal("25.00", figures["RoomsRate"]);
+            Assert.Equal("5", figures["NumberOfAdults"]);
+            // The counter's tables not locked, and the area's busy ones.
+            Assert.Equal(4, new DiningTable().GetV_DiningTables(EnumDiningTableStatus.All, MealEnvironment.atCashierCounter).Count);
+            Assert.Equal(new[] { floor.Tables[3] }, new DiningTable().GetV_DiningTables(floor.Area, EnumDiningTableStatus.Busy).Cast<MealBusinessDataSet.V_DiningTablesRow>().Select(t => t.Id));
 
             // DiningTablesStatusStat: one item per table kind and status (a status's second names
             // count it once), the locked status left out; each item carries the kind's table count.
