@@ -125,7 +125,17 @@ namespace Obneza.Meal
             }
 
             SqlDataSourceEnumerator sqlSrc = SqlDataSourceEnumerator.Instance;
-            DataTable src = sqlSrc.GetDataSources();
+            DataTable src;
+            try
+            {
+                src = sqlSrc.GetDataSources();
+            }
+            catch (NotImplementedException)
+            {
+                // Mono has no network scan for SQL Servers: the list stays empty, as on a network
+                // without servers.
+                src = new DataTable();
+            }
             cbServerName.Items.Clear();
             foreach (DataRow row in src.Rows)
             {

@@ -22,6 +22,10 @@ namespace MealBusiness.Tests
                 Assert.Equal("127.0.0.1", Ui.Text(form, "cbServerName"));
                 Assert.Equal("gjp", Ui.Text(form, "txtNewDataBaseName"));
                 Assert.Equal("pw", Ui.Text(form, "txtLogPass"));
+                // The server list's network scan, which Mono lacks, finds no server.
+                ComboBox servers = (ComboBox)Ui.Field(form, "cbServerName");
+                typeof(ComboBox).GetMethod("OnDropDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(servers, new object[] { EventArgs.Empty });
+                Assert.Empty(servers.Items);
                 Assert.Equal(new[] { "测试连接sql server失败" }, Ui.Click(form, "btnTestConnect"));
                 Ui.Type(form, "txtNewDataBaseName", "");
                 Assert.Equal(new[] { "账套不能为空" }, Ui.Click(form, "btnFinish"));
