@@ -50,6 +50,7 @@ namespace Obneza.Meal
                         MealEnvironment.XinDiMallId = txtMallId.textBox1.Text;
                         MealEnvironment.XinDiStoreCode = txtStoreCode.textBox1.Text;
                         MealEnvironment.XinDiMallItemCode = txtSales.textBox1.Text;
+                        MealEnvironment.XinDiWebService = txtWebService.textBox1.Text;
                       
                         this.Close();
                     }
@@ -66,6 +67,7 @@ namespace Obneza.Meal
                     MealEnvironment.XinDiMallId = txtMallId.textBox1.Text;
                     MealEnvironment.XinDiStoreCode = txtStoreCode.textBox1.Text;
                     MealEnvironment.XinDiMallItemCode = txtSales.textBox1.Text;
+                    MealEnvironment.XinDiWebService = txtWebService.textBox1.Text;
                    
 
                     this.Close();

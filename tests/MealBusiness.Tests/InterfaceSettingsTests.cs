@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
 using Obneza.Generic;
 using Obneza.Meal;
@@ -13,17 +12,17 @@ namespace MealBusiness.Tests
     public class InterfaceSettingsTests
     {
         /// <summary>
-        /// Types a distinct web address into every box but those skipped, saves with OK (which
-        /// closes the dialog), then opens the dialog afresh, as after a restart: the typed values show.
+        /// Types a distinct web address into every box, saves with OK (which closes the dialog),
+        /// then opens the dialog afresh, as after a restart: the typed values show.
         /// </summary>
-        private static void SavesAndShowsAgain(Func<Form> create, params string[] skipped)
+        private static void SavesAndShowsAgain(Func<Form> create)
         {
             Dictionary<string, string> typed = new Dictionary<string, string>();
             using (Form form = Ui.Open(create()))
             {
                 foreach (var field in form.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
                 {
-                    if (field.FieldType == typeof(UserlabeltextboxEx) && !skipped.Contains(field.Name))
+                    if (field.FieldType == typeof(UserlabeltextboxEx))
                     {
                         typed[field.Name] = "http://mall.example/" + field.Name + Guid.NewGuid().ToString("N").Substring(0, 6);
                         Ui.Type(form, field.Name, typed[field.Name]);
@@ -48,8 +47,7 @@ namespace MealBusiness.Tests
             SavesAndShowsAgain(() => new FrmZBWXHInterFaceSet());
             SavesAndShowsAgain(() => new FrmZHInterfaceSet());
             SavesAndShowsAgain(() => new FrmRooseveltInterfaceSet());
-            SavesAndShowsAgain(() => new FrmXDInterfaceSet(), "txtWebService");
-            Assert.Equal("", MealEnvironment.XinDiWebService);
+            SavesAndShowsAgain(() => new FrmXDInterfaceSet());
         }
 
         [Fact]
