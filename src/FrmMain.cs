@@ -84,12 +84,16 @@ namespace Obneza.Meal
         }
 
         /// <summary>
-        /// A small window with a text box that the keyboard types into.
+        /// A small window with a text box that the keyboard types into; as in the keyboard's
+        /// dialogs, Esc (the keyboard's 退出) presses its cancel button, which closes it.
         /// </summary>
         public Form ShowKeyboard(MealSoftKeybord keyboard)
         {
             Form host = new Form();
             STextBoxEx input = new STextBoxEx();
+            Button cancel = new Button();
+            cancel.Click += delegate { host.Close(); };
+            host.CancelButton = cancel;
             host.Text = "软键盘";
             host.ClientSize = new System.Drawing.Size(keyboard.Width, keyboard.Height + input.Height);
             input.Dock = DockStyle.Top;

@@ -119,7 +119,14 @@ namespace Obneza.Meal
                 }
             }
             else if (btn.Text.Trim() == "退出")
-                SendKeys.SendWait("{ESC}");
+            {
+                // Esc cancels the dialog the keyboard sits in: its cancel button is pressed, as Esc
+                // presses it. Mono's SendKeys has no X key for {ESC}: it sent an empty key, on
+                // which the X input method could crash.
+                Form form = FindForm();
+                if (form != null && form.CancelButton != null)
+                    form.CancelButton.PerformClick();
+            }
             else
             {
                 // Any other label text is sent as SendKeys syntax, so characters such as +, ^, %,

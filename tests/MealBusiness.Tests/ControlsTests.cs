@@ -69,7 +69,8 @@ namespace MealBusiness.Tests
                     Press(keyboard, "btnB");
                     Press(keyboard, "btnBackSpace");
                     Assert.Equal("A1", keyboard.InputText.Text.ToUpper());
-                    host.Close();
+                    Press(keyboard, "label2");   // 退出: cancels the window, as Esc does
+                    Assert.True(host.IsDisposed);
                 }
             }
         }
