@@ -27,6 +27,10 @@ namespace Obneza.Meal
         private Obneza.Generic.UserlabeltextboxEx txtSuitProfitRateLimit;
         private Obneza.Generic.UserlabeltextboxEx txtSuitProfitRateLowerLimit;
         private Obneza.Generic.UserlabeltextboxEx txtTotalPriceRange;
+        /// <summary>
+        /// The profit-rate limits (lower/upper) refused last; null once they pass.
+        /// </summary>
+        private string mRefusedLimits;
         private Obneza.Generic.SLabelEx sLabelEx1;
         private Obneza.Generic.SLabelEx sLabelEx2;
         private Obneza.Generic.SLabelEx sLabelEx3;
@@ -579,15 +583,15 @@ namespace Obneza.Meal
             // upper 20 is rejected, and lower 100 is rejected even though upper 100 is allowed.
             if (Convert.ToDecimal(this.txtSuitProfitRateLowerLimit.Textbox) > Convert.ToDecimal(this.txtSuitProfitRateLimit.Textbox))
             {
-                HshotelMessage.CheckInformationMessage("利润率下限不能大于利润率上限");
-                this.txtSuitProfitRateLowerLimit.Select();
-                e.Cancel = true;
+                e.Cancel = Refuse("利润率下限不能大于利润率上限", this.txtSuitProfitRateLowerLimit);
             }
             else if (Convert.ToDecimal(this.txtSuitProfitRateLowerLimit.Textbox) >= 100)
             {
-                HshotelMessage.CheckInformationMessage("利润率下限不能大于或者等于100%");
-                this.txtSuitProfitRateLowerLimit.Select();
-                e.Cancel = true;
+                e.Cancel = Refuse("利润率下限不能大于或者等于100%", this.txtSuitProfitRateLowerLimit);
+            }
+            else
+            {
+                mRefusedLimits = null;
             }
         }
 
@@ -602,17 +606,35 @@ namespace Obneza.Meal
             // either box can be the one that refuses to lose focus.
             if (Convert.ToDecimal(this.txtSuitProfitRateLowerLimit.Textbox) > Convert.ToDecimal(this.txtSuitProfitRateLimit.Textbox))
             {
-                HshotelMessage.CheckInformationMessage("利润率上限不能小于利润率下限");
-                this.txtSuitProfitRateLimit.Select();
-                e.Cancel = true;
+                e.Cancel = Refuse("利润率上限不能小于利润率下限", this.txtSuitProfitRateLimit);
             }
             else if (Convert.ToDecimal(this.txtSuitProfitRateLimit.Textbox) > 100)
             {
-                HshotelMessage.CheckInformationMessage("利润率上限不能大于100%");
-                this.txtSuitProfitRateLimit.Select();
-                e.Cancel = true;
+                e.Cancel = Refuse("利润率上限不能大于100%", this.txtSuitProfitRateLimit);
             }
+            else
+            {
+                mRefusedLimits = null;
+            }
+        }
 
+        /// <summary>
+        /// Refuses the limits: shows the message and gives the box the focus, once for the same
+        /// limits (false when they were refused already). Under Mono the settings window's
+        /// activation after the message, and the focus move to the box, validate the boxes again:
+        /// refusing each time would repeat the message without end.
+        /// </summary>
+        private bool Refuse(string message, Control box)
+        {
+            string limits = this.txtSuitProfitRateLowerLimit.Textbox + "/" + this.txtSuitProfitRateLimit.Textbox;
+            if (limits == mRefusedLimits)
+            {
+                return false;
+            }
+            mRefusedLimits = limits;
+            HshotelMessage.CheckInformationMessage(message);
+            box.Select();
+            return true;
         }
 
         private void txtTotalPriceRange_Validating(object sender, CancelEventArgs e)

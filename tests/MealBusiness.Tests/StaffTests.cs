@@ -135,6 +135,15 @@ namespace MealBusiness.Tests
 
                 TabPageMealSettings2 limits = window.Pages.OfType<TabPageMealSettings2>().Single();
                 ((CheckBox)Ui.Field(limits, "cbxIsControlSuitProfitRate")).Checked = true;
+                // A lower limit above the upper one is refused once when it is left for the upper one.
+                Ui.Type(limits, "txtSuitProfitRateLimit", "30");
+                Ui.Type(limits, "txtSuitProfitRateLowerLimit", "50");
+                Assert.Equal(new[] { "利润率下限不能大于利润率上限" }, Ui.Answering(DialogResult.OK, () =>
+                {
+                    ((Control)Ui.Field(limits, "txtSuitProfitRateLowerLimit")).Select();
+                    ((Control)Ui.Field(limits, "txtSuitProfitRateLimit")).Select();
+                    Pump();
+                }));
                 Ui.Type(limits, "txtSuitProfitRateLimit", "80");
                 Ui.Type(limits, "txtSuitProfitRateLowerLimit", "35");
                 ((CheckBox)Ui.Field(limits, "cbUseFJ")).Checked = true;
