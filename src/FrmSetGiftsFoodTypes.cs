@@ -142,6 +142,10 @@ namespace Obneza.Meal
             {
                 dtFoodTypes = mFoodTypeBll.GetFoodTypes(false);
                 bindingSourceFoodTypes.DataSource = dtFoodTypes;
+                // Mono's grid maps its columns only when its own DataSource is set: bound again,
+                // it shows the table's values.
+                dgvFoodType.DataSource = null;
+                dgvFoodType.DataSource = bindingSourceFoodTypes;
                 if (mEmployeeInfo != null)
                 {
                     dtGiftFoodTypes = mEmpowerBll.GetGiftFoodTypeByEmployeeId(mEmployeeInfo.Id);

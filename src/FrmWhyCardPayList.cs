@@ -312,6 +312,10 @@ namespace Obneza.Meal {
             // rows.
             if (wshInterface.WhyCPDt != null) {
                 bindingSourceCard.DataSource = wshInterface.WhyCPDt;
+                // Mono's grid maps its columns only when its own DataSource is set: bound again,
+                // it shows the payments' values.
+                dgvWshCoupon.DataSource = null;
+                dgvWshCoupon.DataSource = bindingSourceCard;
             }
             // IsCardPay defaults to false, so the caller must set it to true to keep the
             // stored-value label set in the designer.

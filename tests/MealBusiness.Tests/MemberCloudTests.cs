@@ -132,8 +132,7 @@ namespace MealBusiness.Tests
             {
                 DataGridView grid = (DataGridView)Ui.Field(form, "dgvWshCoupon");
                 Assert.Equal(2, grid.Rows.Count);
-                // Mono's DataGridView keeps the columns mapped to the designer's data-source type, so
-                // the cells fill only once the grid is bound again (see README).
+                Assert.Equal("8002", grid.Rows[0].Cells["cardNoDataGridViewTextBoxColumn"].Value);
                 Assert.Equal("55.00", Ui.Text(form, "tbUseCardMoney"));
                 Assert.Equal("使用储值金额：", Ui.Text(form, "label1"));
             }

@@ -360,6 +360,7 @@ namespace MealBusiness.Tests
                 DataGridView grid = (DataGridView)Ui.Field(gifts, "dgvFoodType");
                 Assert.DoesNotContain("服务费", grid.Rows.Cast<DataGridViewRow>().Select(TypeName));
                 int soupLine = grid.Rows.Cast<DataGridViewRow>().Single(r => TypeName(r) == "汤类").Index;
+                Assert.Equal("汤类", grid.Rows[soupLine].Cells["foodTypeNameDataGridViewTextBoxColumn"].Value);
                 typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, soupLine) });
                 Assert.Equal(new[] { "确定要保存当前设置吗？" }, Ui.Click(gifts, "btnOK", DialogResult.Yes));
                 Assert.Equal(DialogResult.OK, gifts.DialogResult);
