@@ -124,12 +124,17 @@ namespace Obneza.Meal
 
         /// <summary>
         /// The basic-information window: there the interface page shows the accounting package's
-        /// interface (and saving closes it).
+        /// interface (and saving closes it, and the window with it).
         /// </summary>
         public FrmTabPages BasicInfo()
         {
             FrmTabPages window = new FrmTabPages("基本信息");
-            window.Load += delegate { window.AddPage("财务接口", new TabPageMealPDASettings()); };
+            window.Load += delegate
+            {
+                TabPageMealPDASettings page = new TabPageMealPDASettings();
+                page.FormClosed += (sender, e) => { if (e.CloseReason != CloseReason.MdiFormClosing) window.Close(); };
+                window.AddPage("财务接口", page);
+            };
             return window;
         }
 

@@ -227,7 +227,7 @@ namespace MealBusiness.Tests
                 Assert.Equal(EnumMealFinanceInterface.管家婆接口, MealEnvironment.MealFinanceInterface);
                 Assert.Equal(new[] { "保存成功！" }, Ui.Click(page, "btnOk"));
                 Assert.Empty(window.Pages);
-                window.Close();
+                Assert.True(window.IsDisposed);
             }
             Assert.Equal(new[] { "FrmHLInterfaceSet", "FrmXDInterfaceSet", "FrmCTInterfaceSet", "FrmCQDPInterfaceSet", "FrmRooseveltInterfaceSet",
                 "FrmZHInterfaceSet", "FrmZBWXHInterFaceSet", "FrmGJPInterface", "导出财务数据" }, opened);
