@@ -135,6 +135,15 @@ namespace MealBusiness.Tests
 
                 TabPageMealSettings2 limits = window.Pages.OfType<TabPageMealSettings2>().Single();
                 ((CheckBox)Ui.Field(limits, "cbxIsControlSuitProfitRate")).Checked = true;
+                // A lower limit above the upper one is refused once when it is left for the upper one.
+                Ui.Type(limits, "txtSuitProfitRateLimit", "30");
+                Ui.Type(limits, "txtSuitProfitRateLowerLimit", "50");
+                Assert.Equal(new[] { "利润率下限不能大于利润率上限" }, Ui.Answering(DialogResult.OK, () =>
+                {
+                    ((Control)Ui.Field(limits, "txtSuitProfitRateLowerLimit")).Select();
+                    ((Control)Ui.Field(limits, "txtSuitProfitRateLimit")).Select();
+                    Pump();
+                }));
                 Ui.Type(limits, "txtSuitProfitRateLimit", "80");
                 Ui.Type(limits, "txtSuitProfitRateLowerLimit", "35");
                 ((CheckBox)Ui.Field(limits, "cbUseFJ")).Checked = true;
@@ -218,7 +227,7 @@ namespace MealBusiness.Tests
                 Assert.Equal(EnumMealFinanceInterface.管家婆接口, MealEnvironment.MealFinanceInterface);
                 Assert.Equal(new[] { "保存成功！" }, Ui.Click(page, "btnOk"));
                 Assert.Empty(window.Pages);
-                window.Close();
+                Assert.True(window.IsDisposed);
             }
             Assert.Equal(new[] { "FrmHLInterfaceSet", "FrmXDInterfaceSet", "FrmCTInterfaceSet", "FrmCQDPInterfaceSet", "FrmRooseveltInterfaceSet",
                 "FrmZHInterfaceSet", "FrmZBWXHInterFaceSet", "FrmGJPInterface", "导出财务数据" }, opened);
@@ -351,6 +360,7 @@ namespace MealBusiness.Tests
                 DataGridView grid = (DataGridView)Ui.Field(gifts, "dgvFoodType");
                 Assert.DoesNotContain("服务费", grid.Rows.Cast<DataGridViewRow>().Select(TypeName));
                 int soupLine = grid.Rows.Cast<DataGridViewRow>().Single(r => TypeName(r) == "汤类").Index;
+                Assert.Equal("汤类", grid.Rows[soupLine].Cells["foodTypeNameDataGridViewTextBoxColumn"].Value);
                 typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, soupLine) });
                 Assert.Equal(new[] { "确定要保存当前设置吗？" }, Ui.Click(gifts, "btnOK", DialogResult.Yes));
                 Assert.Equal(DialogResult.OK, gifts.DialogResult);
