@@ -65,8 +65,7 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
                 CreateCommand(connection, "insert into dbo.Meal_ArrangedTables (Id, BillId, PrimaryArrangedTableId, DiningTableId, ArrangeDatetime, No, NumberOfAdults, "
                     + "NumberOfChildren, Status, BusinessDate, BusinessHourId, WaiterId, OperatorId, AssociatedOrderId, Comment) "
                     + "values (@p0, @p0, @p0, @p6, localtimestamp, @p1, @p7, @p8, 2, @p2, @p3, @p9, @p4, @p10, @p11)", values).ExecuteNonQuery();
-                CreateCommand(connection, "insert into dbo.ArrangedTableState (Id, ArrangedTableId, DiningTableId, ArrangeDatetime, OpenTableTime, IsLastState, IsStopTime, IsMerge, "
-                    + "IsBuyOut, BuyOutRoomCharge, IsBoughtDeal) values (gen_random_uuid(), @p0, @p6, localtimestamp, localtimestamp, true, false, false, false, 0, false)", values).ExecuteNonQuery();
+                Obneza.Meal.DBDining.OpenTableState(transaction, id, diningTableId);
                 transaction.Commit();
             }
             return GetData<NewMealBusinessDataSet.Meal_ArrangedTablesDataTable>("select * from dbo.Meal_ArrangedTables where Id = @p0", id);
