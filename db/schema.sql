@@ -2527,12 +2527,6 @@ create table dbo.Meal_SerialNo (
     SerialNo varchar(20)
 );
 
-create table dbo.Meal_BalanceSerialNo (
-    Id uuid primary key,
-    BillId uuid not null,
-    SerialNo varchar(20) not null
-);
-
 create table dbo.Meal_BillRemarks (
     BIllId uuid primary key,
     BillRemark varchar(500)
@@ -2686,7 +2680,6 @@ returns table (RoomNo varchar, GuestName varchar, IsGroup boolean) language sql 
 $$;
 create table if not exists dbo.Meal_History_CaptainsOrders4Suits (like dbo.Meal_CaptainsOrders4Suits);
 create table if not exists dbo.Meal_History_SerialNo (like dbo.Meal_SerialNo);
-create table if not exists dbo.Meal_History_BalanceSerialNo (like dbo.Meal_BalanceSerialNo);
 create table if not exists dbo.Meal_History_OrderFoodProductionMethods (like dbo.Meal_OrderFoodProductionMethods);
 create table if not exists dbo.Meal_History_AliPayLogs (like dbo.Meal_AliPayLogs);
 do $$
@@ -2905,6 +2898,11 @@ alter table dbo.Meal_Bills add column if not exists Charge4Room numeric(18, 2) n
     add column if not exists PayBillPrintCount int not null default 0,
     add column if not exists IsCarryover boolean not null default false,
     add column if not exists Score numeric(18, 2);
+alter table dbo.Meal_History_Bills add column if not exists BalanceSerialNo varchar(30);
+
+-- A settled bill's checkout serial (J, the business date and its count), as NewCheckOut reads it.
+create view dbo.Meal_BalanceSerialNo as select Id, Id as BillId, BalanceSerialNo as SerialNo from dbo.Meal_Bills where BalanceSerialNo is not null;
+create view dbo.Meal_History_BalanceSerialNo as select Id, Id as BillId, BalanceSerialNo as SerialNo from dbo.Meal_History_Bills where BalanceSerialNo is not null;
 
 -- The payment lines of a bill; IsPartPay marks what was paid before the checkout (part payments
 -- and imported deposits), the rest are the checkout's lines (held ones before it).

@@ -1020,8 +1020,7 @@ namespace Obneza.Meal
             bill.IsCheckedOut = true;
             bill.PayDatetime = (DateTime)TableAdapterBase.Scalar(transaction, "select localtimestamp");
             bill.OperatorId = operatorId;
-            string prefix = "J" + bill.BusinessDate.ToString("yyyyMMdd");
-            bill.BalanceSerialNo = prefix + (Convert.ToInt32(TableAdapterBase.Scalar(transaction, "select count(*) + 1 from dbo.Meal_Bills where BalanceSerialNo like @p0", prefix + "%"))).ToString("0000");
+            bill.BalanceSerialNo = Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters.Meal_BillsTableAdapter.NewBalanceSerialNo(transaction, bill.BusinessDate);
             if (score.HasValue)
             {
                 bill.Score = score.Value;

@@ -451,6 +451,8 @@ namespace MealBusiness.Tests
             Assert.Equal(card.ClubCardNo, reprint.PayedListDT.Cast<NewMealBusinessDataSet.PayedListRow>().Single(p => p.PaymentMethodId == 5).CardNo);
             Assert.Equal(2, reprint.DispayOrderFoodsDT.Count);
             Assert.Equal(10m, Convert.ToDecimal(Value("select Balance from dbo.ClubCards where ClubCardNo = '{0}'", card.ClubCardNo)));
+            Assert.StartsWith("J" + DateTime.Today.ToString("yyyyMMdd"), reprint.BalanceSerialNo);
+            Assert.Equal(Value("select BalanceSerialNo from dbo.Meal_Bills where Id = '{0}'", s.Bill), reprint.BalanceSerialNo);
 
             Assert.Equal(string.Empty, reprint.BillRemark);
             reprint.UpdateBillRemark(s.Bill, "发票已开");

@@ -463,11 +463,22 @@ namespace MealBusiness.Tests
             checkout.SetCheckOutPro();
             Assert.Equal(50m, checkout.PaiedAmount);
             checkout.CalcPayValue(checkout.PaymentMethodsDT.FindById(3), 20m);
+            checkout.PayListDT.RemoveMeal_PaymentListRow(checkout.PayListDT.Cast<NewMealBusinessDataSet.Meal_PaymentListRow>().Single(p => p.PaymentMethodId == 1));
             checkout.PayPartAmount("", Guid.Empty, Guid.Empty, "", 0, 0m, "", false);
             checkout.SetCheckOutPro();
             checkout.PayBill("", Guid.Empty, Guid.Empty, "", 0, 0m, "", false);
             Assert.Equal(new[] { "1:30.00", "1:50.00", "3:20.00" }, DBHelper.ExecuteQuery(string.Format("select PaymentMethodId, PayAmount from dbo.Meal_PaymentList where BillId = '{0}' and IsPayed "
                 + "order by PaymentMethodId, PayAmount", part.Meal_BillId)).Rows.Cast<System.Data.DataRow>().Select(r => r[0] + ":" + ((decimal)r[1]).ToString("0.00", CultureInfo.InvariantCulture)));
+            // The settlement's serial, J, the date and a count, is read back by the checkout and printed on the slip.
+            Assert.Matches("^J" + MealEnvironment.BusinessDate.ToString("yyyyMMdd") + "[0-9]{4}$", checkout.BalanceSerialNo);
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "58结账单.psr"), string.Empty);
+            string[] before = PrintFiles();
+            MealPrint.PrintConsumBill("58结账单", false, part.Meal_BillId, "结账单", part.OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().ToList());
+            Assert.Contains("serialno.text = " + checkout.BalanceSerialNo, Printed(before).Single());
+            // A reversal keeps both part payments, the checkout's too.
+            Assert.True(new Obneza.Meal.MealBusiness().ReverseABill(part.Meal_BillId, "结错账", 0m));
+            Dining reversed = new Dining(floor.Tables[2]);
+            Assert.Equal(new[] { 70m, 30m }, new[] { reversed.PaiedAmount, reversed.PayAmount });
         }
 
         [Fact]
@@ -494,9 +505,19 @@ namespace MealBusiness.Tests
 
             Dining second = floor.Open(3, 3);
             Order(second, second.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, dumplings, 1);
+            second.SubmitOrderFoods();
+            // A part payment taken by the checkout (20 voucher, 10 cash) goes over to the primary bill.
+            NewCheckOut checkout = new NewCheckOut();
+            checkout.IniMealBusiness();
+            checkout.SetPayMethods();
+            Ui.Answering(System.Windows.Forms.DialogResult.OK, () => checkout.IniPayInfo(floor.Tables[3], null));
+            checkout.SetCheckOutPro();
+            checkout.CalcPayValue(checkout.PaymentMethodsDT.FindById(3), 20m);
+            checkout.PayPartAmount("", Guid.Empty, Guid.Empty, "", 0, 0m, "", false);
             DiningTable tables = new DiningTable();
             Assert.True(business.CombineTables(tables.GetAV_DiningTable(floor.Tables[2]), tables.GetAV_DiningTable(floor.Tables[3])));
             Dining merged = new Dining(floor.Tables[2]);
+            Assert.Equal(new[] { 30m, 25m }, new[] { merged.PaiedAmount, merged.PayAmount });
             Assert.Equal(new[] { "拉面", "水饺" }, merged.OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Select(f => f.FoodName).OrderBy(n => n));
             Assert.Equal(merged.Meal_BillId, business.GetAMeal_ArrangedTable(floor.Tables[3]).BillId);
             Assert.Equal(2, business.GetMeal_ArrangedTables(floor.Tables[2]).Count);

@@ -26,7 +26,7 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
                 Update(billDT, "Meal_Bills", transaction);
                 foreach (NewMealBusinessDataSet.Meal_BillsRow bill in Live(billDT))
                 {
-                    WritePaymentSplit(transaction, bill.Id, payListDT, false, null);
+                    WritePaymentSplit(transaction, bill.Id, payListDT, false, false, null);
                     WriteBillTables(transaction, bill.Id, foodDiscountDT, scoreCompensateDT, billDepositDT);
                 }
                 transaction.Commit();
@@ -47,7 +47,7 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
             {
                 billRow.IsPartPay = true;
                 Update(billRow.Table, "Meal_Bills", transaction);
-                WritePaymentSplit(transaction, billRow.Id, payListDT, true, operatorId);
+                WritePaymentSplit(transaction, billRow.Id, payListDT, true, true, operatorId);
                 PayWithCards(transaction, billRow, useClubCards, operatorId);
                 WriteHotelCharge(transaction, billRow.Id, roomNo, registrationGuestId, masterFolioId, chargeReceiptNo, chargeId, amount, description, isGroup, operatorId);
                 transaction.Commit();
@@ -94,8 +94,8 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
                 bill.IsCheckedOut = true;
                 bill.PayDatetime = (DateTime)QueryScalar(transaction, "select localtimestamp");
                 Update(billDT, "Meal_Bills", transaction);
-                Execute(transaction, "update dbo.Meal_Bills set BusinessDate = @p1, BusinessHourId = @p2, CashierCounterNo = @p3 where Id = @p0",
-                    bill.Id, businessDate.Date, businessHour == null ? (object)null : businessHour.Id, cashierCounterNo);
+                Execute(transaction, "update dbo.Meal_Bills set BusinessDate = @p1, BusinessHourId = @p2, CashierCounterNo = @p3, BalanceSerialNo = @p4 where Id = @p0",
+                    bill.Id, businessDate.Date, businessHour == null ? (object)null : businessHour.Id, cashierCounterNo, NewBalanceSerialNo(transaction, businessDate));
 
                 // Combined tables' sessions go over to this bill, whose settlement closes theirs.
                 foreach (NewMealBusinessDataSet.Meal_ArrangedTablesRow arr in Live(arrDT))
@@ -111,7 +111,7 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
                 Update(cap4suitDT, "Meal_CaptainsOrders4Suits", transaction);
                 Update(orderFoodsDT, "Meal_OrderFoods", transaction);
                 Update(payedListDT, "Meal_PaymentList", transaction);
-                WritePaymentSplit(transaction, bill.Id, payListDT, true, operatorId);
+                WritePaymentSplit(transaction, bill.Id, payListDT, true, false, operatorId);
                 WriteBillTables(transaction, bill.Id, foodDiscountDT, scoreCompensateDT, billDepositDT);
                 PayWithCards(transaction, bill, useClubCards, operatorId);
                 if (score != 0 && !bill.IsClubCardNoNull())
@@ -166,6 +166,15 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
         }
 
         /// <summary>
+        /// The checkout serial of a bill settled now: J, the business date and its count.
+        /// </summary>
+        public static string NewBalanceSerialNo(NpgsqlTransaction transaction, DateTime businessDate)
+        {
+            string prefix = "J" + businessDate.ToString("yyyyMMdd");
+            return prefix + Convert.ToInt32(QueryScalar(transaction, "select count(*) + 1 from dbo.Meal_Bills where BalanceSerialNo like @p0", prefix + "%")).ToString("0000");
+        }
+
+        /// <summary>
         /// Saves the wallet-payment log rows (a payment taken or its state).
         /// </summary>
         public int WXCardCheckOut(NewMealBusinessDataSet.Meal_AliPayLogsDataTable aliPayLogs)
@@ -184,17 +193,17 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
 
         /// <summary>
         /// The split's rows replace the bill's rows not yet paid; as payments made (paid) they
-        /// stay on, with the time and the operator.
+        /// stay on, with the time and the operator, and as part payments (partPay) a reversal keeps them.
         /// </summary>
-        private static void WritePaymentSplit(NpgsqlTransaction transaction, Guid billId, NewMealBusinessDataSet.Meal_PaymentListDataTable payListDT, bool paid, Guid? operatorId)
+        private static void WritePaymentSplit(NpgsqlTransaction transaction, Guid billId, NewMealBusinessDataSet.Meal_PaymentListDataTable payListDT, bool paid, bool partPay, Guid? operatorId)
         {
             Execute(transaction, "delete from dbo.Meal_PaymentList where BillId = @p0 and not IsPayed", billId);
             foreach (NewMealBusinessDataSet.Meal_PaymentListRow pay in Live(payListDT))
             {
-                Execute(transaction, "insert into dbo.Meal_PaymentList (Id, BillId, PaymentMethodId, PayAmount, ArrangedTableId, CardNo, PaymentSN, IsPayed, PayDateTime, OperatorId) "
-                    + "values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, case when @p7 then localtimestamp end, @p8)",
+                Execute(transaction, "insert into dbo.Meal_PaymentList (Id, BillId, PaymentMethodId, PayAmount, ArrangedTableId, CardNo, PaymentSN, IsPayed, PayDateTime, OperatorId, IsPartPay) "
+                    + "values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, case when @p7 then localtimestamp end, @p8, @p9)",
                     pay.Id, billId, pay.PaymentMethodId, pay.PayAmount, pay.IsArrangedTableIdNull() ? (object)null : pay.ArrangedTableId,
-                    pay.IsCardNoNull() ? null : pay.CardNo, pay.IsPaymentSNNull() ? null : pay.PaymentSN, paid, operatorId == Guid.Empty ? null : operatorId);
+                    pay.IsCardNoNull() ? null : pay.CardNo, pay.IsPaymentSNNull() ? null : pay.PaymentSN, paid, operatorId == Guid.Empty ? null : operatorId, partPay);
             }
         }
 
