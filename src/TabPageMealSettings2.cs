@@ -28,7 +28,7 @@ namespace Obneza.Meal
         private Obneza.Generic.UserlabeltextboxEx txtSuitProfitRateLowerLimit;
         private Obneza.Generic.UserlabeltextboxEx txtTotalPriceRange;
         /// <summary>
-        /// The profit-rate limits (lower/upper) refused last; null once they pass.
+        /// The profit-rate limits (lower/upper) refused last, whose message was shown; null once they pass.
         /// </summary>
         private string mRefusedLimits;
         private Obneza.Generic.SLabelEx sLabelEx1;
@@ -619,21 +619,20 @@ namespace Obneza.Meal
         }
 
         /// <summary>
-        /// Refuses the limits: shows the message and gives the box the focus, once for the same
-        /// limits (false when they were refused already). Under Mono the settings window's
-        /// activation after the message, and the focus move to the box, validate the boxes again:
-        /// refusing each time would repeat the message without end.
+        /// Refuses the limits, each time; the message, and the focus given to the box, only once
+        /// for the same limits. Under Mono the settings window's activation after the message,
+        /// and the focus move to the box, validate the boxes again: showing the message each time
+        /// would repeat it without end.
         /// </summary>
         private bool Refuse(string message, Control box)
         {
             string limits = this.txtSuitProfitRateLowerLimit.Textbox + "/" + this.txtSuitProfitRateLimit.Textbox;
-            if (limits == mRefusedLimits)
+            if (limits != mRefusedLimits)
             {
-                return false;
+                mRefusedLimits = limits;
+                HshotelMessage.CheckInformationMessage(message);
+                box.Select();
             }
-            mRefusedLimits = limits;
-            HshotelMessage.CheckInformationMessage(message);
-            box.Select();
             return true;
         }
 

@@ -144,6 +144,12 @@ namespace MealBusiness.Tests
                     ((Control)Ui.Field(limits, "txtSuitProfitRateLimit")).Select();
                     Pump();
                 }));
+                // 确定, twice: the box is left for the button and refused each time, with no second message.
+                for (int i = 0; i < 2; i++)
+                {
+                    Assert.Empty(Ui.Answering(DialogResult.OK, () => { ((Control)Ui.Field(limits, "btnOk")).Select(); Pump(); }));
+                    Assert.True(((Control)Ui.Field(limits, "txtSuitProfitRateLowerLimit")).ContainsFocus);
+                }
                 Ui.Type(limits, "txtSuitProfitRateLimit", "80");
                 Ui.Type(limits, "txtSuitProfitRateLowerLimit", "35");
                 ((CheckBox)Ui.Field(limits, "cbUseFJ")).Checked = true;
