@@ -87,12 +87,12 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
             using (NpgsqlTransaction transaction = connection.BeginTransaction())
             {
                 // The bill is settled as it stands, unless another cashier settled it meanwhile.
-                if (Convert.ToBoolean(QueryScalar(transaction, "select IsCheckedOut from dbo.Meal_Bills where Id = @p0 for update", bill.Id)))
+                if (Convert.ToBoolean(Scalar(transaction, "select IsCheckedOut from dbo.Meal_Bills where Id = @p0 for update", bill.Id)))
                 {
                     throw new Exception("台位已结账，不能重复结账");
                 }
                 bill.IsCheckedOut = true;
-                bill.PayDatetime = (DateTime)QueryScalar(transaction, "select localtimestamp");
+                bill.PayDatetime = (DateTime)Scalar(transaction, "select localtimestamp");
                 Update(billDT, "Meal_Bills", transaction);
                 Execute(transaction, "update dbo.Meal_Bills set BusinessDate = @p1, BusinessHourId = @p2, CashierCounterNo = @p3, BalanceSerialNo = @p4 where Id = @p0",
                     bill.Id, businessDate.Date, businessHour == null ? (object)null : businessHour.Id, cashierCounterNo, NewBalanceSerialNo(transaction, businessDate));
@@ -171,7 +171,7 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
         public static string NewBalanceSerialNo(NpgsqlTransaction transaction, DateTime businessDate)
         {
             string prefix = "J" + businessDate.ToString("yyyyMMdd");
-            return prefix + Convert.ToInt32(QueryScalar(transaction, "select count(*) + 1 from dbo.Meal_Bills where BalanceSerialNo like @p0", prefix + "%")).ToString("0000");
+            return prefix + Convert.ToInt32(Scalar(transaction, "select count(*) + 1 from dbo.Meal_Bills where BalanceSerialNo like @p0", prefix + "%")).ToString("0000");
         }
 
         /// <summary>
@@ -288,16 +288,6 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
             {
                 TableAdapterBase.Update(table, tableName, transaction);
             }
-        }
-
-        private static object QueryScalar(NpgsqlTransaction transaction, string sql, params object[] values)
-        {
-            NpgsqlCommand command = new NpgsqlCommand(sql, transaction.Connection, transaction);
-            for (int i = 0; i < values.Length; i++)
-            {
-                command.Parameters.AddWithValue("p" + i, values[i] ?? DBNull.Value);
-            }
-            return command.ExecuteScalar();
         }
 
         /// <summary>
