@@ -254,7 +254,7 @@ namespace Obneza.Meal
         private static Guid InsertCaptainsOrder(NpgsqlTransaction transaction, Guid id, Guid arrangedTableId, Guid captainsOrderId, string orderNo, string PDANo,
             Guid? ordererId, Guid? operatorId)
         {
-            int next = Convert.ToInt32(TableAdapterBase.Scalar(transaction, "select count(*) + 1 from dbo.Meal_CaptainsOrders where ArrangedTableId = @p0", arrangedTableId));
+            int next = Convert.ToInt32(TableAdapterBase.Scalar(transaction, "select coalesce(max(cast(SequenceNo as int)), 0) + 1 from dbo.Meal_CaptainsOrders where ArrangedTableId = @p0", arrangedTableId));
             TableAdapterBase.Execute(transaction, "insert into dbo.Meal_CaptainsOrders (Id, ArrangedTableId, CaptainsOrderId, No, SequenceNo, OrdererId, OperatorId, OrderDatetime, PDANo) "
                 + "values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, localtimestamp, @p7)",
                 id, arrangedTableId, captainsOrderId, string.IsNullOrEmpty(orderNo) ? next.ToString("00") : orderNo, next.ToString("00"), ordererId, operatorId, PDANo);

@@ -229,6 +229,12 @@ namespace MealBusiness.Tests
             FoodDataSet.FoodsRow fish = floor.Dish("清蒸鱼", 68m), greens = floor.Dish("炒时蔬", 18m), soup = floor.Dish("例汤", 12m), rice = floor.Dish("米饭", 2m);
             Dining dining = floor.Open(0, 4);
             MealBusinessDataSet.Meal_CaptainsOrdersRow slip = dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id);
+            // A slip's number follows the highest of the session, so none repeats once a middle slip is deleted.
+            dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id);
+            dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id);
+            Assert.True(dining.DeleteCaptainsOrder(dining.CaptainsOrders.Cast<MealBusinessDataSet.Meal_CaptainsOrdersRow>().Single(c => c.No == "02").Id));
+            dining.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id);
+            Assert.Equal(new[] { "01:01", "03:03", "04:04" }, dining.CaptainsOrders.Cast<MealBusinessDataSet.Meal_CaptainsOrdersRow>().Select(c => c.No + ":" + c.SequenceNo).OrderBy(n => n));
 
             MealBusinessDataSet.Meal_OrderFoodsRow fishRow = dining.OrderAFood(slip.Id, fish.Id, 1, fish.Price, 1, new MealBusinessBaseInfoDataSet.TastesRow[0],
                 new MealBusinessBaseInfoDataSet.AvoidCertainFoodsRow[0], new FoodDataSet.ProductionMethodsRow[0], string.Empty, true, HsHotelEnvironment.CurrentOperator.Id);
@@ -479,6 +485,16 @@ namespace MealBusiness.Tests
             Assert.True(new Obneza.Meal.MealBusiness().ReverseABill(part.Meal_BillId, "结错账", 0m));
             Dining reversed = new Dining(floor.Tables[2]);
             Assert.Equal(new[] { 70m, 30m }, new[] { reversed.PaiedAmount, reversed.PayAmount });
+            // A serial still held is not given again when an earlier bill's is cleared by its reversal.
+            Assert.True(new Obneza.Meal.MealBusiness().ReverseABill(dining.Meal_BillId, "结错账", 0m));
+            NewCheckOut again = new NewCheckOut();
+            again.IniMealBusiness();
+            again.SetPayMethods();
+            Ui.Answering(System.Windows.Forms.DialogResult.OK, () => again.IniPayInfo(floor.Tables[2], null));
+            again.SetCheckOutPro();
+            again.CalcPayValue(again.PaymentMethodsDT.FindById(1), 30m);
+            again.PayBill("", Guid.Empty, Guid.Empty, "", 0, 0m, "", false);
+            Assert.Equal(1L, Floor.Scalar("select count(*) from dbo.Meal_Bills where BalanceSerialNo = '{0}'", again.BalanceSerialNo));
         }
 
         [Fact]

@@ -171,7 +171,7 @@ namespace Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSetTableAdapters
         public static string NewBalanceSerialNo(NpgsqlTransaction transaction, DateTime businessDate)
         {
             string prefix = "J" + businessDate.ToString("yyyyMMdd");
-            return prefix + Convert.ToInt32(Scalar(transaction, "select count(*) + 1 from dbo.Meal_Bills where BalanceSerialNo like @p0", prefix + "%")).ToString("0000");
+            return prefix + Convert.ToInt32(Scalar(transaction, "select coalesce(max(cast(substring(BalanceSerialNo from 10) as int)), 0) + 1 from dbo.Meal_Bills where BalanceSerialNo like @p0", prefix + "%")).ToString("0000");
         }
 
         /// <summary>
