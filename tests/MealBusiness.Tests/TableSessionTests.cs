@@ -344,6 +344,19 @@ namespace MealBusiness.Tests
             dining.PaymentList.AddMeal_PaymentListRow(line);
         }
 
+        /// <summary>
+        /// The checkout (NewCheckOut) of a table, its payment methods and figures loaded as its screen loads them.
+        /// </summary>
+        private static NewCheckOut CheckOut(Guid table)
+        {
+            NewCheckOut checkout = new NewCheckOut();
+            checkout.IniMealBusiness();
+            checkout.SetPayMethods();
+            Ui.Answering(System.Windows.Forms.DialogResult.OK, () => checkout.IniPayInfo(table, null));
+            checkout.SetCheckOutPro();
+            return checkout;
+        }
+
         [Fact]
         public void TheBillsFiguresComeOutOfItsDishesDiscountsDerateOddmentGiftsAndMemberPrices()
         {
@@ -462,11 +475,7 @@ namespace MealBusiness.Tests
             part.SubmitOrderFoods();
             Pays(part, 1, 50m);
             part.PayPartAmount(0m);
-            NewCheckOut checkout = new NewCheckOut();
-            checkout.IniMealBusiness();
-            checkout.SetPayMethods();
-            Ui.Answering(System.Windows.Forms.DialogResult.OK, () => checkout.IniPayInfo(floor.Tables[2], null));
-            checkout.SetCheckOutPro();
+            NewCheckOut checkout = CheckOut(floor.Tables[2]);
             Assert.Equal(50m, checkout.PaiedAmount);
             checkout.CalcPayValue(checkout.PaymentMethodsDT.FindById(3), 20m);
             checkout.PayListDT.RemoveMeal_PaymentListRow(checkout.PayListDT.Cast<NewMealBusinessDataSet.Meal_PaymentListRow>().Single(p => p.PaymentMethodId == 1));
@@ -487,11 +496,7 @@ namespace MealBusiness.Tests
             Assert.Equal(new[] { 70m, 30m }, new[] { reversed.PaiedAmount, reversed.PayAmount });
             // A serial still held is not given again when an earlier bill's is cleared by its reversal.
             Assert.True(new Obneza.Meal.MealBusiness().ReverseABill(dining.Meal_BillId, "结错账", 0m));
-            NewCheckOut again = new NewCheckOut();
-            again.IniMealBusiness();
-            again.SetPayMethods();
-            Ui.Answering(System.Windows.Forms.DialogResult.OK, () => again.IniPayInfo(floor.Tables[2], null));
-            again.SetCheckOutPro();
+            NewCheckOut again = CheckOut(floor.Tables[2]);
             again.CalcPayValue(again.PaymentMethodsDT.FindById(1), 30m);
             again.PayBill("", Guid.Empty, Guid.Empty, "", 0, 0m, "", false);
             Assert.Equal(1L, Floor.Scalar("select count(*) from dbo.Meal_Bills where BalanceSerialNo = '{0}'", again.BalanceSerialNo));
@@ -523,11 +528,7 @@ namespace MealBusiness.Tests
             Order(second, second.AddCaptainsOrder(Floor.Normal, string.Empty, HsHotelEnvironment.CurrentOperator.Id).Id, dumplings, 1);
             second.SubmitOrderFoods();
             // A part payment taken by the checkout (20 voucher, 10 cash) goes over to the primary bill.
-            NewCheckOut checkout = new NewCheckOut();
-            checkout.IniMealBusiness();
-            checkout.SetPayMethods();
-            Ui.Answering(System.Windows.Forms.DialogResult.OK, () => checkout.IniPayInfo(floor.Tables[3], null));
-            checkout.SetCheckOutPro();
+            NewCheckOut checkout = CheckOut(floor.Tables[3]);
             checkout.CalcPayValue(checkout.PaymentMethodsDT.FindById(3), 20m);
             checkout.PayPartAmount("", Guid.Empty, Guid.Empty, "", 0, 0m, "", false);
             DiningTable tables = new DiningTable();
