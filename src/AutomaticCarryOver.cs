@@ -28,6 +28,7 @@ namespace Obneza.Meal
             {
                 int iErrorCount = 0;
                 bool isHestation = false;
+                bool isCarryOverStarted = false;
                 DateTime? dRunTime = System.DateTime.Now;
                 bool? bCanceled = false;
                 bool? bUpdated = false;
@@ -75,18 +76,36 @@ namespace Obneza.Meal
                     {
                         // Asks the database whether the shared run time has lapsed; dRunTime and
                         // bCanceled come back by reference.
-                        weixinAd.Meal_CheckWeiXinThreadRunTime(10, 180, ref dRunTime, ref bCanceled);
+                        try
+                        {
+                            weixinAd.Meal_CheckWeiXinThreadRunTime(10, 180, ref dRunTime, ref bCanceled);
+                        }
+                        catch
+                        {
+                            bCanceled = null;
+                        }
 
                         if (dRunTime != null && bCanceled != null && (bool)bCanceled)
                         {
                             // The claim is made with the run time just read, and only a true
                             // bUpdated means this instance holds the run.
-                            weixinAd.Meal_UpdateWeiXinThreadRunTime(10, dRunTime, ref bUpdated);
+                            try
+                            {
+                                weixinAd.Meal_UpdateWeiXinThreadRunTime(10, dRunTime, ref bUpdated);
+                            }
+                            catch
+                            {
+                                bUpdated = null;
+                            }
                             if (bUpdated != null && (bool)bUpdated)
                             {
                                 // Starts the close on its own thread, so this loop goes on
                                 // refreshing the run time while days are closed.
-                                RunAutomaticCarryOver();
+                                if (!isCarryOverStarted)
+                                {
+                                    RunAutomaticCarryOver();
+                                    isCarryOverStarted = true;
+                                }
                                 isHestation = true;
                             }   
                         }
