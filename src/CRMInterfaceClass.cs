@@ -65,11 +65,29 @@ namespace Obneza.Meal
                             if (wHyTa != null && wHyTa.Rows.Count > 0)
                             {
                                 WeiShengHuoDataSet.Meal_WhyUpdateMsgRow row = wHyTa[0];
-                                mwxMessage.UpdateWhyPayInfo(row.BillId, row.UserInfo);
+                                bool mPayOk = true;
+                                try
+                                {
+                                    mwxMessage.UpdateWhyPayInfo(row.BillId, row.UserInfo);
+                                }
+                                catch (Exception ex)
+                                {
+                                    mPayOk = false;
+                                    TxtLogs.Write("好会员", "上传账单信息失败" + ex.Message);
+                                }
                                 // The bill row is marked complete only after UpdateWhyPayInfo
-                                // returns. If that call throws, the empty catch swallows it and
-                                // the same row is picked again on a later pass.
-                                mUMTa.UpdateComplete(row.Id);
+                                // returns. If that call throws, the row is marked with an error
+                                // so it cannot block the ones behind it.
+                                if (mPayOk)
+                                {
+                                    mUMTa.UpdateComplete(row.Id);
+                                }
+                                else
+                                {
+                                    row.IsHappenErr = true;
+                                    row.IsUpdate = true;
+                                    mUMTa.Update(wHyTa);
+                                }
                                 isWork = true;
                             }
                             #endregion
@@ -119,6 +137,8 @@ namespace Obneza.Meal
                         // Asks the database whether the claim under id 5 is older than 300, in the
                         // units that procedure uses. runTime goes in as a ref, so the value read
                         // here is the one passed to the update below.
+                        try
+                        {
                         mUserInfoTa.Meal_CheckWeiXinThreadRunTime(5, 300, ref runTime, ref isRun2);
                         if (runTime.HasValue && isRun2.HasValue)
                         {
@@ -143,6 +163,11 @@ namespace Obneza.Meal
                                 #endregion
                             }
                             #endregion
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            TxtLogs.Write("好会员", "竞争运行线程失败" + ex.Message);
                         }
                     }
                     // The first pass waits only 10 s, whatever isRun is.
