@@ -121,7 +121,7 @@ namespace Obneza.Meal
 
                         string data = JsonConvert.SerializeObject(logs);
 
-                        var result = WebHelper.RequestForMsg(ChangedProcess.Urls[key],param + "&data=" + data);
+                        var result = WebHelper.RequestForMsg(ChangedProcess.Urls[key],param + "&data=" + System.Net.WebUtility.UrlEncode(data));
                         if (result.status == 200)
                         {
                             TxtLogs.Write("同步数据信息", data);               

@@ -165,7 +165,7 @@ namespace Stubs
                         int equals = pair.IndexOf('=');
                         if (equals > 0)
                         {
-                            received.Form.Add(pair.Substring(0, equals), pair.Substring(equals + 1));
+                            received.Form.Add(pair.Substring(0, equals), HttpUtility.UrlDecode(pair.Substring(equals + 1)));
                         }
                     }
                 }
