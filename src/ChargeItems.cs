@@ -1263,9 +1263,9 @@ namespace Obneza.Meal
                                         isallprice = true;
                                         break;
                                     case 2:
-                                        // Unlike the older overload, the paid-amount base applies
-                                        // to every fashion-2 item, not only "fw".
-                                        if (MealEnvironment.IsConsumByPayAmountPercent)
+                                        // As in the older overload, the paid-amount base applies
+                                        // only to the "fw" item.
+                                        if (row1.ChargeItemsNo == "fw" && MealEnvironment.IsConsumByPayAmountPercent)
                                         {
                                             if (row.ArrangedTableId == mPriArrId)
                                             {
@@ -1747,9 +1747,11 @@ namespace Obneza.Meal
             DateTime compareTime = OpenTableTime;
             int time_row=0;
             bool ispre = true;
+            int missCount = 0;
+            DateTime nextStart = DateTime.MaxValue;
             // Walks the periods in table order and wraps around. compareTime moves to the end of
-            // each matched period, so the next matching period is counted next. It stops only once
-            // a matched period ends at or after StopDatetime.
+            // each matched period, so the next matching period is counted next. It stops once a
+            // matched period ends at or after StopDatetime, or the next period starts at or after it.
             while (!condtion)
             {
                 ChargeItemsDataSet.MealBusinessHoursRow busrow=dtMealBusinessHours.Rows[time_row] as ChargeItemsDataSet.MealBusinessHoursRow;
@@ -1757,6 +1759,7 @@ namespace Obneza.Meal
                 // be strings Convert.ToDateTime can read after a date.
                 DateTime starttime = Convert.ToDateTime(compareTime.ToString("yyyy-MM-dd") + " " + busrow.BeginTime);
                 DateTime endtime = Convert.ToDateTime(compareTime.ToString("yyyy-MM-dd") + " " + busrow.EndTime);
+                bool isShifted = false;
                 // A period whose end is not after its start crosses midnight. The first time one
                 // is seen it is taken as having begun the day before, so a table opened after
                 // midnight falls in it. After that its end is moved to the next day instead.
@@ -1766,6 +1769,7 @@ namespace Obneza.Meal
                     {
                         starttime = starttime.AddDays(-1);
                         ispre = false;
+                        isShifted = true;
                     }
                     else
                     {
@@ -1784,6 +1788,37 @@ namespace Obneza.Meal
                     else
                     {
                         compareTime = endtime;
+                    }
+                    missCount = 0;
+                    nextStart = DateTime.MaxValue;
+                }
+                // A midnight period taken from the day before is no miss: it is looked at again from
+                // compareTime's date on a later pass.
+                else if (!isShifted)
+                {
+                    // compareTime lies between periods: after a full pass, move it to the next period start.
+                    DateTime candidate = starttime;
+                    while (candidate <= compareTime)
+                    {
+                        candidate = candidate.AddDays(1);
+                    }
+                    if (candidate < nextStart)
+                    {
+                        nextStart = candidate;
+                    }
+                    missCount++;
+                    if (missCount == primaryRows)
+                    {
+                        if (nextStart >= StopDatetime)
+                        {
+                            condtion = true;
+                        }
+                        else
+                        {
+                            compareTime = nextStart;
+                        }
+                        missCount = 0;
+                        nextStart = DateTime.MaxValue;
                     }
                 }
                 time_row++;

@@ -135,6 +135,29 @@ namespace MealBusiness.Tests
             Charge(opened, "fj", 3, 0, 0, program.Id);
             Sql("update dbo.ArrangedTableState set ArrangeDatetime = ArrangeDatetime - interval '90 minutes' where DiningTableId = '{0}'", opened);
             Assert.Equal(new Dictionary<string, decimal> { { "gd", 20 }, { "fj", 60 } }, Compute(openedBill, out total));
+
+            // Percentages on the amount paid: only the service charge takes the 1000 paid; 5 % more
+            // is taken of the 300 sold.
+            Guid paidBill = Bill(), paidTable = Guid.NewGuid();
+            Guid paidSession = Session(paidBill, paidTable, 2);
+            Sql("insert into dbo.ArrangedTableState values ('{0}', '{1}', '{2}', localtimestamp - interval '150 minutes', localtimestamp - interval '150 minutes', true, true, localtimestamp - interval '60 minutes', false, false, 0, false)",
+                Guid.NewGuid(), paidSession, paidTable);
+            Dish(paidSession, 300, 1);
+            Charge(paidTable, "bz", 2, 0, 5);
+            Charge(paidTable, "fw", 2, 0, 10);
+            MealEnvironment.IsConsumByPayAmountPercent = true;
+            try
+            {
+                decimal discounted, priceDis;
+                new ChargeItems { PayAmount = 1000, PriArrId = paidSession }.NewComputeConsume(paidBill, false, out total, out discounted, out priceDis,
+                    new List<NewMealBusinessDataSet.Meal_BillsRow>(), new NewMealBusinessDataSet.Meal_FoodDiscountSettingDataTable(), null);
+                Assert.Equal(new Dictionary<string, decimal> { { "bz", 15 }, { "fw", 100 } },
+                    new ChargeItems().QueryBillTimeChargesByBillId(paidBill).Cast<ChargeItemsDataSet.V_BillTimeChargesRow>().ToDictionary(r => r.ChargeItemsNo, r => r.Charge4Consume));
+            }
+            finally
+            {
+                MealEnvironment.IsConsumByPayAmountPercent = false;
+            }
         }
 
         [Fact]
@@ -172,6 +195,29 @@ namespace MealBusiness.Tests
             Assert.True(timeConsume.CheckDeleteTimeConsumeRule(clockId));
             timeConsume.DeleteTimeConsumeRule(byClock);
             Assert.Empty(timeConsume.QueryTimeConsumeByClock(clockId));
+        }
+
+        [Fact]
+        public void BusinessPeriodsAreCountedAcrossAGapAndAcrossMidnight()
+        {
+            DateTime day = new DateTime(2030, 3, 5);
+            Sql("update dbo.BussinessHours set IsInActive = true where Id = 1");
+            try
+            {
+                Sql("insert into dbo.BussinessHours (Id, BusinessHourNo, BusinessHourName, BeginTime, EndTime) values (201, 'G1', '午市', '11:00:00', '14:00:00'), (202, 'G2', '晚市', '17:00:00', '21:00:00')");
+                // Opened at 15:00 between the periods, stopped at 18:00: the evening period.
+                System.Threading.Tasks.Task<int> gap = System.Threading.Tasks.Task.Run(() => new ChargeItems().ComputeBusinessHoursCount(day.AddHours(15), day.AddHours(18)));
+                Assert.True(gap.Wait(10000));
+                Assert.Equal(1, gap.Result);
+                Sql("delete from dbo.BussinessHours where Id > 200");
+                Sql("insert into dbo.BussinessHours (Id, BusinessHourNo, BusinessHourName, BeginTime, EndTime) values (203, 'G3', '夜宵', '22:00:00', '02:00:00')");
+                Assert.Equal(1, new ChargeItems().ComputeBusinessHoursCount(day.AddHours(23), day.AddHours(25)));
+            }
+            finally
+            {
+                Sql("delete from dbo.BussinessHours where Id > 200");
+                Sql("update dbo.BussinessHours set IsInActive = false where Id = 1");
+            }
         }
 
         private static Guid Customer(string name, Guid? company)
