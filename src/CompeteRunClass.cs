@@ -69,6 +69,8 @@ namespace Obneza.Meal
           {
               // The current run time read here is passed back on takeover, so the database can
               // tell whether another instance took over in between.
+              try
+              {
               taCap.Meal_CheckWeiXinThreadRunTime(this.mRunFunctionId, this.mSleepTimes, ref this.mRunTime, ref this.isNeedCompete);
 
               if (this.mRunTime.HasValue && this.isNeedCompete.HasValue)
@@ -84,6 +86,11 @@ namespace Obneza.Meal
                           }
                       }
                   }
+              }
+              }
+              catch
+              {
+                  // A failed check or takeover is tried again on the next pass.
               }
           }
           // Every pass waits six seconds, whether holding or competing.
