@@ -72,7 +72,7 @@ namespace Obneza.Meal
 
 				for(j=0;j<columnNum;j++)
 				{
-					if (strRowsStr == string.Empty)
+					if (j == 0)
 					{
 						strRowsStr += tmpDataTable.Rows[i][j].ToString();
 					}
