@@ -519,10 +519,10 @@ namespace Obneza.Meal
 			Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_OrderFoodsDataTable original = new Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_OrderFoodsDataTable();
 			foreach (Obneza.HsHotelDAL.MealDAL.MealBusinessDataSet.Meal_CaptainsOrdersRow orderRow in this.CaptainsOrders) {
 				if (!isSuit.HasValue) {
-					// When isSuit has no value, this compares against mSuitCaptainsRow.Id without
-					// the null check used in PlacedOrderFoods. A table with no set-meal order
-					// reaches this line with mSuitCaptainsRow null.
-					if (orderRow.CaptainsOrderId == this.mSuitCaptainsRow.Id) {
+					// When isSuit has no value, this compares against mSuitCaptainsRow.Id after
+					// the null check used in PlacedOrderFoods: mSuitCaptainsRow is null when no
+					// set-meal slip type is set up.
+					if (this.mSuitCaptainsRow != null && orderRow.CaptainsOrderId == this.mSuitCaptainsRow.Id) {
 						if (!orderRow.CaptainsOrders4Suit.IsScoreExchange) {
 
 							//需要对象区分是否来自套餐单

@@ -272,7 +272,7 @@ namespace Obneza.Meal
                 throw new Exception("没有找到要退的菜所在的单据");
             }
             //如果不是当前单据上的菜，就要用退菜专用单
-            if (returnOrder.CaptainsOrderId != this.mSuitCaptainsRow.Id)
+            if (this.mSuitCaptainsRow == null || returnOrder.CaptainsOrderId != this.mSuitCaptainsRow.Id)
             {
                 //如果传进来的单据是新增加的，无获得退货专用单。正好这样才需要获得退菜专用单，因为没有新菜点上。
                 bool needCreateOrder;
