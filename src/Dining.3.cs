@@ -40,6 +40,8 @@ namespace Obneza.Meal
         public MealBusinessDataSet.Meal_CaptainsOrdersDataTable RefreshCaptainsOrders()
         {
             MealBusinessDataSet.Meal_CaptainsOrdersDataTable dtCaptOrders = captainsOrder.GetMeal_CaptainsOrders(meal_ArrangedTablesRow.PrimaryArrangedTableId);
+            List<MealBusinessDataSet.Meal_CaptainsOrdersDataTable> fetchedTables = new List<MealBusinessDataSet.Meal_CaptainsOrdersDataTable>();
+            fetchedTables.Add(dtCaptOrders);
             meal_CaptainsOrdersDataTable.Merge(dtCaptOrders);
             //加入联合台位的点菜单
             if (OtherCombinedArrangedTablesRows != null)
@@ -47,18 +49,21 @@ namespace Obneza.Meal
                 foreach (MealBusinessDataSet.Meal_ArrangedTablesRow row in OtherCombinedArrangedTablesRows)
                 {
                     dtCaptOrders = captainsOrder.GetMeal_CaptainsOrders(row.Id);
+                    fetchedTables.Add(dtCaptOrders);
                     meal_CaptainsOrdersDataTable.Merge(dtCaptOrders);
                 }
             }
             //加入退单菜的信息
             foreach (MealBusinessDataSet.Meal_CaptainsOrdersRow draft in meal_CaptainsOrdersDataTable)
             {
-                // dtCaptOrders now holds the last table fetched above. That is the last combined
-                // table if there is one, otherwise the primary table.
-                MealBusinessDataSet.Meal_CaptainsOrdersRow temp = dtCaptOrders.FindById(draft.Id);
-                if (temp != null)
+                // Every table fetched above, primary and combined, is searched for this slip.
+                foreach (MealBusinessDataSet.Meal_CaptainsOrdersDataTable fetched in fetchedTables)
                 {
-                    draft.OrderFoods = temp.OrderFoods;
+                    MealBusinessDataSet.Meal_CaptainsOrdersRow temp = fetched.FindById(draft.Id);
+                    if (temp != null)
+                    {
+                        draft.OrderFoods = temp.OrderFoods;
+                    }
                 }
             }
             // Member prices are set before the discounts below are recalculated, so the discounts
@@ -688,9 +693,21 @@ namespace Obneza.Meal
                 // The returned row replaces the local one, so later steps use the saved Id.
                 insertCaptainsOrders = dbDining.OrderFoods4CaptainsOrder(insertCaptainsOrders, OrderedFoods, ordererId, ordererId, Meal_CaptainsOrders4SuitsRow);
 
-                // The slip table is replaced, not merged, with the slips of the primary table.
-                // Slips of combined tables are no longer in it after this call.
+                // The slip table is replaced with the slips of the primary table, and the slips of
+                // combined tables are merged back in.
                 meal_CaptainsOrdersDataTable = captainsOrder.GetMeal_CaptainsOrders(meal_ArrangedTablesRow.PrimaryArrangedTableId);
+                if (OtherCombinedArrangedTablesRows != null)
+                {
+                    foreach (MealBusinessDataSet.Meal_ArrangedTablesRow combinedTableRow in OtherCombinedArrangedTablesRows)
+                    {
+                        MealBusinessDataSet.Meal_CaptainsOrdersDataTable combinedOrders = captainsOrder.GetMeal_CaptainsOrders(combinedTableRow.Id);
+                        meal_CaptainsOrdersDataTable.Merge(combinedOrders);
+                        foreach (MealBusinessDataSet.Meal_CaptainsOrdersRow combinedOrder in combinedOrders)
+                        {
+                            meal_CaptainsOrdersDataTable.FindById(combinedOrder.Id).OrderFoods = combinedOrder.OrderFoods;
+                        }
+                    }
+                }
 
                 // The set-meal cost is adjusted before submitting, so the submitted slip carries
                 // the adjusted cost.
@@ -771,14 +788,14 @@ namespace Obneza.Meal
                     insertOrderFoodRow.ApplicablePriceSpec = (byte)1;
                     insertOrderFoodRow.Price = row1.Price;
                     // A scaling dish gets its detail quantity times the number of set meals. A
-                    // fixed dish is always ordered as quantity 1.
+                    // fixed dish is ordered at its detail quantity.
                     if (row1.IsChangeBySuitQuantity)
                     {
                         insertOrderFoodRow.Quantity = row1.Quantity * SuitQuantity;
                     }
                     else
                     {
-                        insertOrderFoodRow.Quantity = 1;
+                        insertOrderFoodRow.Quantity = row1.Quantity;
                     }
                     insertOrderFoodRow.IsServing = true;
                     insertOrderFoodRow.OrdererId = OrdererId;
