@@ -132,22 +132,26 @@ namespace Obneza.Meal
             {
                 var captainsOrders = this.captainsOrder.GetMeal_CaptainsOrders(meal_ArrangedTablesRow.PrimaryArrangedTableId);
                 meal_CaptainsOrdersDataTable.Merge(captainsOrders);
+                var fetchedOrders = new List<MealBusinessDataSet.Meal_CaptainsOrdersDataTable> { captainsOrders };
                 if (OtherCombinedArrangedTablesRows != null)
                 {
                     foreach (var arrangedRow in OtherCombinedArrangedTablesRows)
                     {
                         captainsOrders = this.captainsOrder.GetMeal_CaptainsOrders(arrangedRow.Id);
                         meal_CaptainsOrdersDataTable.Merge(captainsOrders);
+                        fetchedOrders.Add(captainsOrders);
                     }
                 }
                 foreach (MealBusinessDataSet.Meal_CaptainsOrdersRow captainOrderRow in meal_CaptainsOrdersDataTable)
                 {
-                    // captainsOrders holds only the last table fetched, so dish lists are
-                    // refreshed only for orders found in that result.
-                    var temp = captainsOrders.FindById(captainOrderRow.Id);
-                    if (temp != null)
+                    // Dish lists are refreshed from every fetched table that holds the order.
+                    foreach (var fetched in fetchedOrders)
                     {
-                        captainOrderRow.OrderFoods = temp.OrderFoods;
+                        var temp = fetched.FindById(captainOrderRow.Id);
+                        if (temp != null)
+                        {
+                            captainOrderRow.OrderFoods = temp.OrderFoods;
+                        }
                     }
                 }
             }
