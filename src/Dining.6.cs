@@ -1066,10 +1066,15 @@ namespace Obneza.Meal
                                     orderFood.Discount = 100;
                                     orderFood.Charge4Food = Math.Round(orderFood.Price * orderFood.Quantity, 2);
                                 }
-                                // This uses the loaded CaptainsOrders4Suit directly, with no
-                                // database fallback like the one above.
-                                captainsOrder.CaptainsOrders4Suit.Discount = 100;
-                                mealBusiness.UpdateCaptainsOrders4SuitsDiscount(captainsOrder.CaptainsOrders4Suit.Id, 100);
+                                // This uses the loaded CaptainsOrders4Suit, with the same
+                                // database fallback as the one above.
+                                MealBusinessDataSet.Meal_CaptainsOrders4SuitsRow suitCaptainsOrder = captainsOrder.CaptainsOrders4Suit;
+                                if (suitCaptainsOrder == null)
+                                {
+                                    suitCaptainsOrder = mealBusiness.GetAMeal_CaptainsOrders4SuitByOrderId(captainsOrder.Id);
+                                }
+                                suitCaptainsOrder.Discount = 100;
+                                mealBusiness.UpdateCaptainsOrders4SuitsDiscount(suitCaptainsOrder.Id, 100);
                             }
                         }
                     }
