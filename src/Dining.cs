@@ -497,6 +497,7 @@ namespace Obneza.Meal
                         }
                         else
                             aDiningLock.UnLock(aDiningLock.TableNo, true);
+                        diningLock.Lock();
                     }
                     else {
                         throw new LockException(aDiningLock.ToString());
@@ -796,14 +797,16 @@ namespace Obneza.Meal
 
                 if (isAllOpen)
                 {
-                    // All of the order's tables are combined under its first arranged table,
-                    // whether or not each one was opened above.
+                    // The order's open tables are combined under its first open arranged table.
                     if (arrangedTablesDataTable.Count > 1)
                     {
-                        primaryDiningTableId = arrangedTablesDataTable[0].DiningTableId;
                         foreach (MealBusinessDataSet.Meal_ArrangedTablesRow row in arrangedTablesDataTable)
                         {
-                            if (!primaryDiningTableId.Equals(row.DiningTableId))
+                            if (row.Status != (byte)EnumDiningTableStatus.OPEN)
+                                continue;
+                            if (primaryDiningTableId == null)
+                                primaryDiningTableId = row.DiningTableId;
+                            else if (!primaryDiningTableId.Equals(row.DiningTableId))
                             {
                                 mealBusiness.CombineTables(primaryDiningTableId.Value, row.DiningTableId);
                             }

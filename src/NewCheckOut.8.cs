@@ -938,6 +938,7 @@ namespace Obneza.Meal
                             isCanntRun = false;
                         }
                     }
+                    diningLock.Lock();
                 }
                 else
                 {

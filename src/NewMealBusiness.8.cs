@@ -498,6 +498,7 @@ namespace Obneza.Meal
                             ol.Log("餐饮前台", "强制解锁", log);
                         }
                         }
+                        diningLock.Lock();
                     }
                     else
                     {

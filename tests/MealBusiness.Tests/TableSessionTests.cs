@@ -171,7 +171,7 @@ namespace MealBusiness.Tests
         [Fact]
         public void ATableOpensForItsGuestsAndAReservedTableBringsTheReservationsDishes()
         {
-            Floor floor = new Floor(2);
+            Floor floor = new Floor(4);
             Dining dining = floor.Open(0, 4);
 
             Assert.Equal(EnumDiningTableStatus.Dining, Floor.Status(floor.Tables[0]));
@@ -196,6 +196,20 @@ namespace MealBusiness.Tests
             Assert.Equal(EnumDiningTableStatus.Dining, (EnumDiningTableStatus)opened.V_DiningTable.TableStatus);
             Assert.Equal(new[] { "烤鸭" }, opened.OrderFoods.Cast<MealBusinessDataSet.Meal_OrderFoodsRow>().Select(f => f.FoodName));
             Assert.Equal((byte)EnumReservedStatus.OPEN, new ReservedOrder().GetAReservedOrderById(order).Status);
+
+            // All of a reservation's tables are opened: a table another party sits at is left to them.
+            floor.Open(3, 2);
+            Guid group = Guid.NewGuid();
+            Floor.Sql("insert into dbo.ReservedOrders (Id, CustomerId, CustomerName, Status, BusinessDate, BusinessHourId, ArriveDatetime, ResvervedDatetime, NumberOfAdults) "
+                + "values ('{0}', gen_random_uuid(), '李女士', {1}, '{2:yyyy-MM-dd}', {3}, localtimestamp, localtimestamp, 12)", group, (int)EnumReservedStatus.Booked,
+                MealEnvironment.BusinessDate, MealEnvironment.BusinessHour.Id);
+            foreach (int table in new[] { 3, 2 })
+            {
+                Floor.Sql("insert into dbo.Meal_ArrangedTables (Id, DiningTableId, AssociatedOrderId, Status, BusinessDate, BusinessHourId, ArrangeDatetime, NumberOfAdults) "
+                    + "values (gen_random_uuid(), '{0}', '{1}', 4, '{2:yyyy-MM-dd}', {3}, localtimestamp, 6)", floor.Tables[table], group, MealEnvironment.BusinessDate, MealEnvironment.BusinessHour.Id);
+            }
+            Assert.Contains("正在占用", new Dining(floor.Tables[2]).ResevedOpenTable(group, floor.Tables[2], 12, null, true));
+            Assert.False(new DiningTable().IsCombinedDiningTable(floor.Tables[3]));
         }
 
         [Fact]
