@@ -141,9 +141,9 @@ namespace Obneza.Meal
         {
             enumType = TypeEnum.CreditLavipeditum;
             // Fields are pipe-joined in a fixed order that the hotel system parses, e.g.
-            // "B01|8012|007|150.50". decimal.ToString uses the current culture, so a comma-decimal
-            // culture would send "150,50".
-            string mSCS = mBillNo + "|" + mRoomNo + "|" + mCostNo + "|" + mTransferMomey.ToString();
+            // "B01|8012|007|150.50". The amount is formatted with the invariant culture, so the
+            // decimal separator is always a dot.
+            string mSCS = mBillNo + "|" + mRoomNo + "|" + mCostNo + "|" + mTransferMomey.ToString(System.Globalization.CultureInfo.InvariantCulture);
             return GetEissoftBaseData((int)enumType, mSCS);
         }
 
@@ -159,7 +159,7 @@ namespace Obneza.Meal
             enumType = TypeEnum.CreditProtocolCompany;
             // Same pipe layout: bill, unit code, amount. The summary asks for the unit's
             // permission to be checked before this is sent.
-            string mSCS = mBillNo + "|" + mProtocolNo + "|" + mCreditMomey.ToString();
+            string mSCS = mBillNo + "|" + mProtocolNo + "|" + mCreditMomey.ToString(System.Globalization.CultureInfo.InvariantCulture);
             return GetEissoftBaseData((int)enumType, mSCS);
         }
 
@@ -176,7 +176,7 @@ namespace Obneza.Meal
             enumType = TypeEnum.GetCardPaymentData;
             // Five fields in order: bill, card, payment total, discount total, points; e.g.
             // "B01|C9|300|20|0".
-            string mSCS = mBillNo + "|" + mClubCardNo + "|" + mPaymentMomey.ToString() + "|" + mDiscountMomey.ToString() + "|" + mScore.ToString();
+            string mSCS = mBillNo + "|" + mClubCardNo + "|" + mPaymentMomey.ToString(System.Globalization.CultureInfo.InvariantCulture) + "|" + mDiscountMomey.ToString(System.Globalization.CultureInfo.InvariantCulture) + "|" + mScore.ToString(System.Globalization.CultureInfo.InvariantCulture);
             return GetEissoftBaseData((int)enumType, mSCS);
         }
 
