@@ -54,7 +54,7 @@ namespace Obneza.Meal
        
         public FoodsDataTable GetFoods(bool isActive)
         {
-            return ifood.GetFoods(true);
+            return ifood.GetFoods(isActive);
         }
 
         public FoodsDataTable GetFoods(Guid foodtypeId)
@@ -141,7 +141,7 @@ namespace Obneza.Meal
             // for it.
             if (foods.RowState == DataRowState.Deleted)
             {
-                return ifood.DeleteAFood(foods.Id);
+                return ifood.DeleteAFood((Guid)foods["Id", DataRowVersion.Original]);
             }
 
             // A cost card is needed only when the dish becomes merchandise now: either it is a new
