@@ -141,7 +141,7 @@ namespace Obneza.Meal
         {
             ErrorMessage = "";
             // Whitespace-only input counts as empty, but the untrimmed text is what gets saved.
-            if (this.txtFTPService.textBox1.Text.Trim().Length == 0)
+            if (this.txtFTPService.textBox1.Text.Replace("ftp://", "").Trim().Length == 0)
             {
                 ErrorMessage = "服务器地址不允许为空";
                 this.txtFTPService.textBox1.Focus();
