@@ -403,7 +403,7 @@ namespace Obneza.Meal
         private bool CheckedData(out string ErrorMessage)
         {
             ErrorMessage = "";
-            if (this.txtFTPService.textBox1.Text.Trim().Length == 0)
+            if (this.txtFTPService.textBox1.Text.Replace("ftp://", "").Trim().Length == 0)
             {
                 ErrorMessage = "服务器地址不允许为空";
                 this.txtFTPService.textBox1.Focus();
