@@ -346,7 +346,7 @@ namespace Obneza.Meal
             this.txtLogPass.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.txtLogPass.Getfocusbackcolor = System.Drawing.Color.FromArgb(223, 241, 254);
             this.txtLogPass.Location = new System.Drawing.Point(88, 138);
-            this.txtLogPass.MaxLength = 10;
+            this.txtLogPass.MaxLength = 128;
             this.txtLogPass.Name = "txtLogPass";
             this.txtLogPass.PasswordChar = '*';
             this.txtLogPass.Size = new System.Drawing.Size(127, 21);
