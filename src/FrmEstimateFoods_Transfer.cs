@@ -91,7 +91,10 @@ namespace Obneza.Meal
             }
 
             // Adds an unbound column that holds the tick state. Every row starts ticked.
-            dtV_EstimateFoods.Columns.Add("Select", typeof(bool));
+            if (!dtV_EstimateFoods.Columns.Contains("Select"))
+            {
+                dtV_EstimateFoods.Columns.Add("Select", typeof(bool));
+            }
             foreach (Obneza.HsHotelDAL.MealDAL.MealKitchenDataSet.V_EstimateFoodsRow rowV_EstimateFoods in dtV_EstimateFoods)
             {
                 rowV_EstimateFoods["Select"] = true;
@@ -226,7 +229,7 @@ namespace Obneza.Meal
                             // Builds the list of clashing dish names that the overwrite prompt
                             // shows.
                             occurFoodName = occurFoodName + "\n“" + dr.FoodName + "”\r";
-                            toV_EstimateFoodsRow.EstimateQuantity = dr.EstimateQuantity;
+                            toV_EstimateFoodsRow.EstimateQuantity = dr.RemainQuantity;
                             updateV_EstimateFoods.Add(toV_EstimateFoodsRow);
                         }
                         else
