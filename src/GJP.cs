@@ -48,6 +48,7 @@ namespace Obneza.Meal
                 }
                 // The table ends up with the ancestors, then the row itself, then its descendants.
                 getTable.ImportRow(row);
+                loadChildrenTable.Clear();
                 LoadChildren(row,atypecwTable);
                 getTable.Merge(loadChildrenTable);
                 return getTable;
@@ -644,7 +645,7 @@ namespace Obneza.Meal
                         sumAmountText = amount.ToString("0.00");
 
                         //签单按往来单位输出
-                        if (Obneza.Common.HsHotelEnvironment.IsCustomer4sign && row.DataItem != "签单")
+                        if (Obneza.Common.HsHotelEnvironment.IsCustomer4sign && row.DataItem == "结算方式-签单")
                         {
                             string customerCode;
                             foreach (HsHotelDAL.MealDAL.DS4LocalReport.V_ConsumeByOnTickRow tickRow in onTickTable)
@@ -1183,6 +1184,7 @@ namespace Obneza.Meal
             foreach (BillAndCode billAndCode in billAndCodeList)
             {
                 this.i++;
+                codeDetailInt = interfaceAccountRow;
                 if (interfaceAccountRow.Direction == "d")
                 {
                     debit = billAndCode.BillRow.SumCost.ToString("0.00");
@@ -1268,6 +1270,16 @@ namespace Obneza.Meal
                     //分类
                     CreateClassTxt(this.i, ref content, employeeName, Handler, strdt, billAndCode, interfaceRow.GJPUserCode, interfaceRow.Direction);
                     //费用
+                    if (interfaceProfitRow.Direction == "d")
+                    {
+                        debit = billAndCode.BillRow.SumCost.ToString("0.00");
+                        lend = "0";
+                    }
+                    else
+                    {
+                        debit = "0";
+                        lend = billAndCode.BillRow.SumCost.ToString("0.00");
+                    }
                     AppendText(ref content, strdt, this.i, billAndCode.BillRow.BillNo, interfaceProfitRow.GJPUserCode, debit, lend, employeeName, Handler, string.Empty, string.Empty);
                 }
             }
