@@ -1243,9 +1243,8 @@ namespace Obneza.Meal
                 {
                     foreach (string _cardNo in _clubs)
                     {
-                         // The center lookup result is used without a null check. A card listed
-                         // here that the center cannot return will throw.
                          mVclubcardsrow = mclubcard.GetAClubCardFromCenter(_cardNo);
+                         if (mVclubcardsrow == null) { continue; }
                         // A blank line separates the blocks when several cards are printed.
                         if (clubcardString.Contains("卡号")) { clubcardString += "\r\n"; }
                         clubcardString += "卡号:" + mVclubcardsrow.ClubCardNo + " 余额:" + mVclubcardsrow.Balance.ToString("0.00") +
@@ -1311,6 +1310,7 @@ namespace Obneza.Meal
                     foreach (string _cardNo in _clubs)
                     {
                         mVclubcardsrow = mclubcard.GetAClubCardFromCenter(_cardNo);
+                        if (mVclubcardsrow == null) { continue; }
                         if (clubcardString.Contains("卡号")) { clubcardString += "\r\n"; }
                         // This path prints the balance with default formatting. The reprint path
                         // uses "0.00", so the two can differ in decimals.
@@ -1965,7 +1965,7 @@ namespace Obneza.Meal
                     {
                         if (Report.ControlByName("MemoBox签单消费").Visible)
                         {
-                            if (mAlipayString == "")
+                            if (string.IsNullOrEmpty(mAlipayString))
                             {
                                 // The 58 and 76 templates get a manual line break in the notice so
                                 // it fits the narrow paper. The other templates print it on one
