@@ -426,6 +426,19 @@ namespace Obneza.Meal
             }
         }
 
+        private IList<Guid> GetTableFoodIds(MealKitchenDataSet.V_KitchenFoodsDataTable dt, Guid DiningTableId)
+        {
+            IList<Guid> ids = new List<Guid>();
+            foreach (MealKitchenDataSet.V_KitchenFoodsRow r in dt)
+            {
+                if (r.DiningTableId == DiningTableId && !ids.Contains(r.FoodId))
+                {
+                    ids.Add(r.FoodId);
+                }
+            }
+            return ids;
+        }
+
         /// <summary>
         /// 批量催菜
         /// </summary>
@@ -448,8 +461,8 @@ namespace Obneza.Meal
                     {
                         dt.ImportRow(row);
                         isadd = true;
-                        // Builds a list of distinct FoodIds in first-seen order. These are what
-                        // the advice slip prints, so the same dish ordered twice appears once.
+                        // Builds a list of distinct FoodIds in first-seen order across all
+                        // requested dishes, so the same dish ordered twice appears once.
                         foreach (Guid foodtypeid in foodtypeids)
                         {
                             if (foodtypeid == row.FoodId)
@@ -511,9 +524,9 @@ namespace Obneza.Meal
                     string NoticeContents = string.Empty;
                     
                     NoticeContents = row.DiningTableNo + "(" + row.DiningTableName + ")催菜";
-                    // Every slip in this batch carries the FoodId list gathered from all requested
-                    // dishes, not just the dishes of this table.
-                    printbill.CreateAAdviceNoteBill(row.DiningTableId, NoticeContents, "催菜", HsHotelEnvironment.CurrentOperator.Id, HsHotelEnvironment.CurrentOperator.EmployeeName, BillId, foodtypeids);
+                    // Each slip in this batch carries the distinct FoodIds of this table's
+                    // requested dishes only.
+                    printbill.CreateAAdviceNoteBill(row.DiningTableId, NoticeContents, "催菜", HsHotelEnvironment.CurrentOperator.Id, HsHotelEnvironment.CurrentOperator.EmployeeName, BillId, GetTableFoodIds(dt, row.DiningTableId));
 
                 }
                 IsOk = true;
@@ -741,8 +754,8 @@ namespace Obneza.Meal
                     if (row != null)
                     {
                         // Dishes already serving are left out of the batch. Their FoodId is still
-                        // added to the slip list below, so the slip can name dishes that were
-                        // started earlier.
+                        // added to the list below, but each slip names only the dishes of its
+                        // table started in this batch.
                         if (!row.IsServing)
                         {
                             dt.ImportRow(row);
@@ -798,7 +811,7 @@ namespace Obneza.Meal
                     string NoticeContents = string.Empty;
 
                     NoticeContents = row.DiningTableNo + "(" + row.DiningTableName + ")启菜";
-                    printbill.CreateAAdviceNoteBill(row.DiningTableId, NoticeContents, "启菜", HsHotelEnvironment.CurrentOperator.Id, HsHotelEnvironment.CurrentOperator.EmployeeName, BillId, foodtypeids);
+                    printbill.CreateAAdviceNoteBill(row.DiningTableId, NoticeContents, "启菜", HsHotelEnvironment.CurrentOperator.Id, HsHotelEnvironment.CurrentOperator.EmployeeName, BillId, GetTableFoodIds(dt, row.DiningTableId));
 
                 }
                 IsOk = true;
