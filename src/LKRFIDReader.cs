@@ -75,7 +75,7 @@ namespace Obneza.Meal
             Meal_CorrelationFoodAndPlateRow meal_CorrelationFoodAndPlateRow = null;
             Dictionary<string, Guid> result = new Dictionary<string, Guid>();
             //连接串口
-            int result1 = devConnect(System.Convert.ToInt32(mReadCom.Substring(mReadCom.Length - 1)), "19200,N,8,1");
+            int result1 = devConnect(System.Convert.ToInt32(mReadCom.Substring(mReadCom.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9').Length)), "19200,N,8,1");
             if (result1 == 1)//当串口连接成功时
             {
                 var readerBuffer = new System.Text.StringBuilder(48);
