@@ -103,16 +103,15 @@ namespace Obneza.Meal
                 }
             }
 
-            // Rows whose table has no item yet are appended. This check looks only at
-            // DiningTableId, unlike the match above, so a second reservation on a table that is
-            // already listed is not added here.
+            // Rows whose reservation has no item yet are appended. This check matches on both
+            // DiningTableId and OrderId, like the match above.
             foreach (MealReservedDataSet.V_ReservedDiningTablesRow dr in reservedtableDatatable.Rows)
             {
                 bool isnew = true;
                 foreach (ListViewItem itemli in this.lvTableInfo.Items)
                 {
                     MealReservedDataSet.V_ReservedDiningTablesRow role = (MealReservedDataSet.V_ReservedDiningTablesRow)itemli.Tag;
-                    if (dr.DiningTableId == role.DiningTableId)
+                    if (dr.DiningTableId == role.DiningTableId && dr.OrderId == role.OrderId)
                     {
                         isnew = false;
                         break;
