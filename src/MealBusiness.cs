@@ -265,7 +265,7 @@ namespace Obneza.Meal
       
       // Same "f" prefix rule as the kitchen notice. The PDA and the cashier client keep the
       // current operator in different environment objects.
-      if (oldTableNo.Length > 0 && oldTableNo.Substring(0, 1).ToLower() != "f"){
+      if (IsSuccess && ConsignmentArrangedTablesRow != null && oldTableNo.Length > 0 && oldTableNo.Substring(0, 1).ToLower() != "f"){
         if (MealEnvironment.IsPDA)
         {
           printBills.CreateAAdviceNoteBill(oldTableId, memo, "转台",
@@ -407,7 +407,7 @@ namespace Obneza.Meal
 
       DiningTable DiningTableN = new DiningTable();
       MealBusinessDataSet.V_DiningTablesRow row1 = DiningTableN.GetAV_DiningTable(primaryDiningTable.Id);
-      MealBusinessDataSet.V_DiningTablesRow row2 = DiningTableN.GetAV_DiningTable(primaryDiningTable.Id);
+      MealBusinessDataSet.V_DiningTablesRow row2 = DiningTableN.GetAV_DiningTable(combinedDiningTableIds.Id);
 
       if (row1 == null)
         throw new Exception(string.Format("台位{0}已停用或者被删除，不能并台", primaryDiningTable.DiningTableNo));
@@ -416,7 +416,7 @@ namespace Obneza.Meal
         throw new Exception(row1.DiningTableName + "不是就餐台位，不能并台");
 
       if (row2 == null)
-        throw new Exception(string.Format("台位{0}已停用或者被删除，不能并台", primaryDiningTable.DiningTableNo));
+        throw new Exception(string.Format("台位{0}已停用或者被删除，不能并台", combinedDiningTableIds.DiningTableNo));
 
       if(row2.TableStatus!=(int)EnumDiningTableStatus.Dining)
         throw new Exception(row2.DiningTableName + "不是就餐台位，不能并台");

@@ -546,6 +546,8 @@ namespace MealBusiness.Tests
             checkout.CalcPayValue(checkout.PaymentMethodsDT.FindById(3), 20m);
             checkout.PayPartAmount("", Guid.Empty, Guid.Empty, "", 0, 0m, "", false);
             DiningTable tables = new DiningTable();
+            // The cleared table is not dining: it is not merged.
+            Assert.Contains("不是就餐台位", Assert.ThrowsAny<Exception>(() => business.CombineTables(tables.GetAV_DiningTable(floor.Tables[2]), tables.GetAV_DiningTable(floor.Tables[0]))).Message);
             Assert.True(business.CombineTables(tables.GetAV_DiningTable(floor.Tables[2]), tables.GetAV_DiningTable(floor.Tables[3])));
             Dining merged = new Dining(floor.Tables[2]);
             Assert.Equal(new[] { 30m, 25m }, new[] { merged.PaiedAmount, merged.PayAmount });
