@@ -634,17 +634,12 @@ namespace Obneza.Meal
                 reportGR.ParameterByName("就餐台位").AsString = mShowTitle + ":" + roomName;
             }
 
-            // The assignment in the else branch uses a name that IndexByName just reported as
-            // absent.
+            // Order name and voucher are set only when the template has them.
             if (reportGR.Parameters.IndexByName("订单名称") != -1)
                 reportGR.ParameterByName("订单名称").AsString = wxBillNo;
-            else
-                reportGR.ParameterByName("订单名称").AsString = "微信刷卡支付";
 
             if (reportGR.Parameters.IndexByName("支付凭证") != -1)
                 reportGR.ParameterByName("支付凭证").AsString = mCheckName;
-            else
-                reportGR.ParameterByName("支付凭证").AsString = "微信刷卡支付凭证";
 
             // Each optional line is filled only when the template has both the parameter and the
             // MemoBox. A zero or negative amount hides the box and sets its height to zero, so the
@@ -843,13 +838,9 @@ namespace Obneza.Meal
 
             if (reportGR.Parameters.IndexByName("订单名称") != -1)
                 reportGR.ParameterByName("订单名称").AsString = wxBillNo;
-            else
-                reportGR.ParameterByName("订单名称").AsString = "微信刷卡支付";
 
             if (reportGR.Parameters.IndexByName("支付凭证") != -1)
                 reportGR.ParameterByName("支付凭证").AsString = mCheckName;
-            else
-                reportGR.ParameterByName("支付凭证").AsString = "微信刷卡支付凭证";
 
             if (reportGR.Parameters.IndexByName("交易金额") != -1)
             {
