@@ -126,6 +126,7 @@ namespace Obneza.Meal
                 // Clears the rows left from the previous captain order, because the same DataStore
                 // is reused for every slip.
                 ds.Reset();
+                bool skipSuitDetails = false;
                 if (row.CaptainsOrders4Suit != null)
                 {
                     irow = ds.InsertRow(0);
@@ -154,15 +155,15 @@ namespace Obneza.Meal
                     //如果不需要打印套餐明细并且 不是特殊客户
                     if (!IsPrintSuitDetails && !isSpecialCustomer)
                     {
-                        // This continue skips the rest of the loop body, including the print call,
-                        // for this captain order.
-                        continue;
+                        // Only the detail rows are skipped. The slip is still printed for this
+                        // captain order.
+                        skipSuitDetails = true;
                     }
                 }
 
                 foreach (MealBusinessDataSet.Meal_OrderFoodsRow orderFoodsRow in orderFoodsList)
                 {
-                    if (orderFoodsRow.CaptainsOrderId != captainId)
+                    if (skipSuitDetails || orderFoodsRow.CaptainsOrderId != captainId)
                     {
                         continue;
                     }
@@ -313,6 +314,8 @@ namespace Obneza.Meal
             {
                 throw new Exception(string.Format("没有找到“{0}”格式的打印单据", PsrName));
             }
+
+            ds.PrintProperties.PrinterName = PayBillPrinter;
 
             bill = MB.GetABill(BillId);
             ds.SetProperty("t_head.text", Obneza.Common.HsHotelEnvironment.HotelBaseInfo.HotelName);
@@ -561,6 +564,7 @@ namespace Obneza.Meal
 
                 dues4Captain = 0;
 
+                bool skipSuitDetails = false;
                 if (row.CaptainsOrders4Suit != null)
                 {
                     irow = ds.InsertRow(0);
@@ -585,13 +589,13 @@ namespace Obneza.Meal
                     //如果不需要打印套餐明细并且 不是特殊客户
                     if (!IsPrintSuitDetails && !isSpecialCustomer)
                     {
-                        continue;
+                        skipSuitDetails = true;
                     }
                 }
 
                 foreach (Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.OrderFoodsRow orderFoodsRow in orderFoodsList)
                 {
-                    if (orderFoodsRow.CaptainsOrderId != captainId)
+                    if (skipSuitDetails || orderFoodsRow.CaptainsOrderId != captainId)
                     {
                         continue;
                     }
