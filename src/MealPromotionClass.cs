@@ -414,13 +414,14 @@ namespace Obneza.Meal
             // primary card.
             if (UseClubCardsList != null && UseClubCardsList.Rows.Count > 0)
             {
-                foreach (HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsRow usecardrow in UseClubCardsList)
+                foreach (HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsRow usecardrow in UseClubCardsList.Rows.Cast<HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsRow>().ToList())
                 {
                     HsHotelDAL.CRMDAL.CRMBLLDataSet.V_ClubCardsRow ncr = mclubcard.GetAClubCardFromCenter(usecardrow.ClubCardNo);
+                    if (ncr == null)
+                        continue;
                     foreach (HsHotelDAL.CRMDAL.CRMBLLDataSet.V_ClubCardsRow ccr in UseClubCardsList.ClubCardsDT)
                     {
-                        // ncr from the centre is used without a null check, so an unknown card
-                        // number throws here.
+                        // A card unknown to the centre is skipped and keeps its cached row.
                         if (ccr.ClubCardId == ncr.ClubCardId)
                         {
                             UseClubCardsList.ClubCardsDT.RemoveV_ClubCardsRow(ccr);
@@ -629,8 +630,8 @@ namespace Obneza.Meal
                 if (hits4row.PromotionType == 4)                                                                    //赠礼模式
                 {
                     // Customer type 1 needs a primary card. Type 2 needs a customer chosen with no
-                    // cards on the bill at all. Type 8 computes membership in the contact list but
-                    // does not use the result, so it never filters. Types 3 and 4 never filter.
+                    // cards on the bill at all. Type 8 skips a chosen customer who is not in the
+                    // contact list. Types 3 and 4 never filter.
                     switch (hits4row.CustomerType)
                     {
                         case 1:                                                                                     //会员
@@ -655,6 +656,8 @@ namespace Obneza.Meal
                                         break;
                                     }
                                 }
+                                if (!isin)
+                                    continue;
                             }
                             break;
                         case 3:
@@ -1730,7 +1733,7 @@ namespace Obneza.Meal
             if (grantscore > 0)
             {
                 HsHotelDAL.CRMDAL.CRMBLLDataSet.V_ClubCardsRow ncr = mclubcard.GetAClubCardFromCenter(mCardNo);
-                if (grantscore > ncr.Score)
+                if (ncr == null || grantscore > ncr.Score)
                     return false;
             }
 
@@ -1863,9 +1866,11 @@ namespace Obneza.Meal
 
             if (UseClubCardsList.Rows.Count > 0)
             {
-                foreach (HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsRow r in UseClubCardsList)
+                foreach (HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsRow r in UseClubCardsList.Rows.Cast<HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsRow>().ToList())
                 {
                     HsHotelDAL.CRMDAL.CRMBLLDataSet.V_ClubCardsRow ncr = mclubcard.GetAClubCardFromCenter(r.ClubCardNo);
+                    if (ncr == null)
+                        continue;
                     foreach (HsHotelDAL.CRMDAL.CRMBLLDataSet.V_ClubCardsRow ccr in UseClubCardsList.ClubCardsDT)
                     {
                         if (ccr.ClubCardId == ncr.ClubCardId)
@@ -1971,7 +1976,7 @@ namespace Obneza.Meal
                 }
             }
 
-            foreach (HsHotelDAL.MealDAL.PromotionDataSet.Meal_GiftsListRow usegift in GiftsListDT)
+            foreach (HsHotelDAL.MealDAL.PromotionDataSet.Meal_GiftsListRow usegift in GiftsListDT.Rows.Cast<HsHotelDAL.MealDAL.PromotionDataSet.Meal_GiftsListRow>().ToList())
             {
                 if (!usegift.IsSendBillIdNull() && usegift.SendBillId == BillRow.Id)
                 {
@@ -2004,7 +2009,8 @@ namespace Obneza.Meal
             ncclubcardrow.ClubCardId = vclubcardsrow.ClubCardId;
             ncclubcardrow.ClubCardNo = vclubcardsrow.ClubCardNo;
             ncclubcardrow.ClubCardType = vclubcardsrow.ClubCardTypeId;
-            ncclubcardrow.OwnerId = vclubcardsrow.OwnerId;
+            if (!vclubcardsrow.IsOwnerIdNull())
+                ncclubcardrow.OwnerId = vclubcardsrow.OwnerId;
             ncclubcardrow.Balance = vclubcardsrow.Balance;
             ncclubcardrow.Score = vclubcardsrow.Score;
             ncclubcardrow.UseBalance = 0m;
