@@ -61,8 +61,7 @@ namespace Obneza.Meal
                         foreach (OrderFoodsRow dr in dispayOrderFoodsDT)
                         {
                             // The discount goes to the dish itself and to rows whose ReactOnId
-                            // points at it. The break below stops after the first match, so only
-                            // one displayed row per discounted dish is changed and logged.
+                            // points at it. Every matching displayed row is changed and logged.
                             if (dr.Id == orFood.Id || dr.ReactOnId == orFood.Id)
                             {
                                 dr.IsSingleDiscount = true;
@@ -100,7 +99,6 @@ namespace Obneza.Meal
                                     }
                                 }
                                 log.Log("前台收银", "单品打折", "菜例：" + orFood.FoodName + "打" + orFood.Discount + "折，折扣批准人：" + appName + myLogInfo);
-                                break;
                             }
                         }
 
@@ -614,6 +612,10 @@ namespace Obneza.Meal
                         // Single quotes are doubled so a method name containing one stays valid
                         // inside the Select filter.
                         payRows = mPaymentMethodsDT.Select("PaymentMethodName = '" + mMKpaymentMethodRow.PaymentMethodName.Replace("'", "''") + "'");
+                        if (payRows.Length < 1)
+                        {
+                            return null;
+                        }
                         objRow.PaymentMethodId = (int)payRows[0]["Id"];
                     }
                     else
@@ -629,6 +631,10 @@ namespace Obneza.Meal
                     if (rrow.Length < 1)
                     {
                         payRows = mPaymentMethodsDT.Select("PaymentMethodName = '" + mMKpaymentMethodRow.PaymentMethodName.Replace("'", "''") + "'");
+                        if (payRows.Length < 1)
+                        {
+                            return null;
+                        }
                         objRow.PaymentMethodId = (int)payRows[0]["Id"];
                     }
                     else
