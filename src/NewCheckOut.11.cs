@@ -639,11 +639,19 @@ namespace Obneza.Meal
         }
         /// <summary>
         /// Replaces the bill's member prices by deleting them all and then saving WhyClubPriceDT.
-        /// Only rows the adapter sees as added get written back, so rows loaded and left unchanged
-        /// are not re-inserted.
+        /// Every row still in the table is marked as added first, so all of them are inserted
+        /// again.
         /// </summary>
         public void UpdateWhyClubPrice()
         {
+            for (int i = WhyClubPriceDT.Rows.Count - 1; i >= 0; i--)
+            {
+                DataRow priceRow = WhyClubPriceDT.Rows[i];
+                if (priceRow.RowState == DataRowState.Added) continue;
+                bool isDeleted = priceRow.RowState == DataRowState.Deleted;
+                priceRow.AcceptChanges();
+                if (!isDeleted) priceRow.SetAdded();
+            }
             whyClubPriceTa.DeleteDataByBillId(BillRow.Id);
             whyClubPriceTa.Update(WhyClubPriceDT);
         }
