@@ -327,6 +327,10 @@ namespace Obneza.Meal
                 foreach (MealBusinessDataSet.V_DiningTablesRow otherTableRow in otherTableRows)
                 {
                     tempBillDT = billTa.GetDataByDiningTableId(otherTableRow.Id);
+                    if (tempBillDT == null || tempBillDT.Rows.Count < 1)
+                    {
+                        continue;
+                    }
                     tempBillRow = tempBillDT[0];
                     tempArrDT = arrTa.GetDataByBillId(tempBillRow.Id);
                     tempCapDT = captainTa.GetDataByBillId(tempBillRow.Id);
@@ -589,7 +593,7 @@ namespace Obneza.Meal
                     }
                 }
 
-                if ((mWshInterface.WhyCPDt != null && mWshInterface.WhyCPDt.Rows.Count > 0) || (mWshInterface.WhyCPDt != null && mWshInterface.WhyUCDT.Count > 0))
+                if ((mWshInterface.WhyCPDt != null && mWshInterface.WhyCPDt.Rows.Count > 0) || (mWshInterface.WhyUCDT != null && mWshInterface.WhyUCDT.Count > 0))
                 {
                     isUseWhyPay = true;
                 }
