@@ -78,10 +78,16 @@ namespace Obneza.Meal
                                 dispayOrderFoodsDT.ImportRow(orderFoodRow);//拷贝数据
                                 NewMealBusinessDataSet.OrderFoodsRow orderFoodRows = dispayOrderFoodsDT.FindById(orderFoodRow.Id);
                                 foodRow = foodDT.FindById(orderFoodRows.FoodId);
-                                // Unlike pass one, there is no null check here. A missing food
-                                // record makes this line throw, and the catch at the end of the
-                                // method handles it.
-                                orderFoodRows.FoodTypeNo = foodRow.FoodTypeNo;
+                                // As in pass one, a dish whose food record is missing gets an
+                                // empty FoodTypeNo.
+                                if (foodRow == null)
+                                {
+                                    orderFoodRows.FoodTypeNo = "";
+                                }
+                                else
+                                {
+                                    orderFoodRows.FoodTypeNo = foodRow.FoodTypeNo;
+                                }
                                 orderFoodRows.IsSuit = false;
                                 orderFoodRows.IsSuitDetail = false;
                                 iSortFlag += 1;//每增加一行菜，序号加一
