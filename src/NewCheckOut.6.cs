@@ -62,6 +62,9 @@ namespace Obneza.Meal
                 AliPayDT[0].PointAmount = 0;
                 AliPayDT[0].SellerDiscount = 0;
                 AliPayDT[0].PlatformDiscount = 0;
+                AliPayDT[0].PayType = "微信刷卡";
+                AliPayDT[0].TelCreateNo = wxCreateTelNo;
+                AliPayDT[0].IsUpdate = false;
 
                 if (!mPrimaryArr.IsWaiterIdNull())
                 {
