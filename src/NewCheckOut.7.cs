@@ -108,9 +108,9 @@ namespace Obneza.Meal
                 payment += row.PayAmount;
                 if (row.PaymentMethodId == 5)
                 {
-                    // This holds the amount of a method 5 row rather than a running sum, so the
-                    // card check below compares against that single row.
-                    wxAlyment = row.PayAmount;
+                    // This holds the running sum of all method 5 rows, so the card check below
+                    // compares against their total.
+                    wxAlyment += row.PayAmount;
                 }
                 if (mDepositMothodRow != null && row.PaymentMethodId == mDepositMothodRow.Id)
                 {
