@@ -481,7 +481,7 @@ namespace Obneza.Meal
                         ssr.CardNo = clubcardrow.ClubCardNo;
                     }
                 }
-                else if (modifiedPayment.PaymentMethodName == "外接会员卡")
+                if (modifiedPayment.PaymentMethodName == "外接会员卡")
                 {
                     ssr.PaymentSN = "CARD|" + EissoftPaymentSN;
                 }
