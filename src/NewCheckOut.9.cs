@@ -226,7 +226,7 @@ namespace Obneza.Meal
             {
                 foodProductionMethodSpecString = foodProductionMethodSpecString + "\r\n" + foodProductionMethodCountString;
             }
-            else
+            else if (foodProductionMethodSpecString == string.Empty)
             {
                 foodProductionMethodSpecString = foodProductionMethodCountString;
             }
