@@ -562,9 +562,9 @@ namespace Obneza.Meal
         public bool CheckEmployeeGiftFoodType(EmployeeDataSet.EmployeesRow mEmployeerow, NewMealBusinessDataSet.OrderFoodsRow mFoodrow)
         {
             this.rowEmpowermentActions = null;
-            // The employee number is placed in the filter without quotes, so the value is compared
-            // in the filter syntax's own typing rather than as a quoted string.
-            DataRow[] rows = this.dtEmpowermentActions.Select("EmployeeNo=" + mEmployeerow.EmployeeNo);
+            // The employee number is placed in the filter as a quoted string, so it is compared
+            // as text.
+            DataRow[] rows = this.dtEmpowermentActions.Select("EmployeeNo='" + mEmployeerow.EmployeeNo.Replace("'", "''") + "'");
             if (rows.Length > 0)
             {
                 this.rowEmpowermentActions = rows[0] as TerminalEmployeeDataSet.Empowerment_ActionsRow;
