@@ -852,7 +852,7 @@ namespace Obneza.Meal
                         decimal amount4Suit = 0;
                         foreach (MealBusinessDataSet.OrderFoodsRow row in this.dispayOrderFoodsDT)
                         {
-                            if (row.CaptainsOrderId == suitRow.Id && row.IsSuitDetail)
+                            if (row.CaptainsOrderId == suitRow.Meal_CaptainsOrderId && row.IsSuitDetail)
                             {
                                 sum4SuitDis += row.SuitPriceDis * row.Quantity;
                                 amount4Suit += row.Price * row.Quantity;

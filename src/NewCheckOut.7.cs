@@ -357,7 +357,7 @@ namespace Obneza.Meal
                         {
                             foreach (NewMealBusinessDataSet.OrderFoodsRow suitDetail in dispayOrderFoodsDT)
                             {
-                                if (suitDetail.CaptainsOrderId == captainRow.Id && suitDetail.IsSuitDetail )
+                                if (suitDetail.CaptainsOrderId == captainRow.Meal_CaptainsOrderId && suitDetail.IsSuitDetail )
                                 {
                                     //解决SuitPriceDis*Quantity
                                     suitSum += suitDetail.SuitPriceDis * suitDetail.Quantity;

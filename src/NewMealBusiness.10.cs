@@ -221,7 +221,7 @@ namespace Obneza.Meal
                         foreach (NewMealBusinessDataSet.OrderFoodsRow tempOrderRow in orderFoodsDT)
                         {
                             //找订单套菜子菜
-                            if (tempOrderRow.CaptainsOrderId == tempCap4SuitRow.Id)
+                            if (tempOrderRow.CaptainsOrderId == tempCap4SuitRow.Meal_CaptainsOrderId)
                             {
                                 ldecSuitPriceDis += tempOrderRow.SuitPriceDis * tempOrderRow.Quantity;
 

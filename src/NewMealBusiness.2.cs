@@ -633,7 +633,7 @@ namespace Obneza.Meal
                     foreach (DataRowView detailDrv in noDetailSuitDT.DefaultView)
                     {
                         OrderFoodsRow detailRow = detailDrv.Row as OrderFoodsRow;
-                        if (detailRow.IsProduction == false && detailRow.CaptainsOrderId == minSortRow.Id)
+                        if (detailRow.IsProduction == false && detailRow.CaptainsOrderId == minSortRow.CaptainsOrderId)
                         {
                             normaliIndex += 50;
                             detailRow.SortFlag = normaliIndex;

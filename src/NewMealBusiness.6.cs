@@ -120,7 +120,7 @@ namespace Obneza.Meal
                             bool isExist1 = false;
                             foreach (NewMealBusinessDataSet.OrderFoodsRow r in dispayOrderFoodsDT)
                             {
-                                if (r.IsSuitDetail && r.CaptainsOrderId == drOrder.Id)
+                                if (r.IsSuitDetail && r.CaptainsOrderId == drOrder.CaptainsOrderId)
                                 {
                                     isExist1 = true;
                                     break;
