@@ -773,7 +773,7 @@ namespace Obneza.Meal
                         }
                     }
                     rowEmpowermentActions = null;
-                    DataRow[] rEmpowementActions = dtEmpowermentActions.Select("EmployeeNo=" + emRow.EmployeeNo);
+                    DataRow[] rEmpowementActions = dtEmpowermentActions.Select("EmployeeNo='" + emRow.EmployeeNo.Replace("'", "''") + "'");
 
                     if (rEmpowementActions.Length > 0)
                     {
@@ -803,6 +803,7 @@ namespace Obneza.Meal
 
                 mRow.OrderFoodCategory = (byte)EnumOrderFoodCategory.GratisFood;
                 mRow.ApproverId = approveId;
+                mRow.Charge4Food = 0;
 
                 dr.OrderFoodCategory = (byte)EnumOrderFoodCategory.GratisFood;
                 // A gratis row keeps its full dues as the recorded value and is charged 0.
@@ -867,6 +868,7 @@ namespace Obneza.Meal
                 mRow.ApproverId = approveId;
                 mRow.IsGifts = true;
                 mRow.GiftsId = GiftId;
+                mRow.Charge4Food = 0;
 
                 dr.OrderFoodCategory = (byte)EnumOrderFoodCategory.GratisFood;
                 dr.Dues4Food = dr.Price * dr.Quantity;
