@@ -570,6 +570,8 @@ namespace Obneza.Meal
                 if (row.IsSuit == true && row.CaptainsOrderId == OldSuitRow.Meal_CaptainsOrderId)
                 {
                     row.FoodName = suitRow.SuitName;
+                    row.Price = price4Suit;
+                    row.Quantity = quantity;
                     // Charge4Food is set equal to Dues4Food, so any discount on the suit line is
                     // not applied here.
                     row.Dues4Food = price4Suit * quantity;
