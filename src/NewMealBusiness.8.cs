@@ -155,7 +155,7 @@ namespace Obneza.Meal
                                     }
                                     else
                                     {
-                                        r1["newqty"] = Convert.ToDecimal(r1["newqty"]) - r.Quantity * quantity;
+                                        r1["newqty"] = Convert.ToDecimal(r1["newqty"]) - r.Quantity;
                                     }
                                 }
                             }
