@@ -1380,7 +1380,7 @@ namespace Obneza.Meal
             }
             foreach (Meal_OrderFoodsRow dr in canCommonOrderFood)
             {
-                if ((dr.FoodNo.Contains(foodNo)) && (dr.ApplicablePriceSpec == (int)EnumPriceSpec.Price1))
+                if ((dr.FoodNo == foodNo) && (dr.ApplicablePriceSpec == (int)EnumPriceSpec.Price1))
                 {
                     orderFoodList.Add(dr);
                     backquantity += dr.Quantity;
@@ -2610,6 +2610,11 @@ namespace Obneza.Meal
                     ClubCard mClubCard = new ClubCard();
                     V_ClubCardsRow mClubCardRow = null;
                     mClubCardRow = mClubCard.GetAClubCardFromCenter(ClubCardNo.Trim());
+                    if (mClubCardRow == null)
+                    {
+                        mMessage = "结账失败，会员卡：" + ClubCardNo + "不存在";
+                        return;
+                    }
                     TempPaymentRow.CardType = mClubCardRow.ClubCardTypeId;
                     TempPaymentRow.CardNo = mClubCardRow.ClubCardNo;
                     //把会员卡从数据集中删除又重新添加

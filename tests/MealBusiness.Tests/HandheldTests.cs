@@ -29,6 +29,8 @@ namespace MealBusiness.Tests
             FoodDataSet.FoodsRow fish = floor.Dish("清蒸鱼", 68m), greens = floor.Dish("炒时蔬", 18m);
             string tag = Ordering.Tag(), suitNo = tag.Substring(0, 2), reasonNo = "1" + tag.Substring(4), cardNo = "C" + tag;
             Guid cardType = Guid.NewGuid();
+            // The greens' number holds the fish's: a return of fish counts the fish alone.
+            Floor.Sql("update dbo.Foods set FoodNo = '{0}9' where Id = '{1}'", fish.FoodNo, greens.Id);
             // The handheld's codes must be unique (see the download check): other tests' dishes and set meals are put away.
             Floor.Sql("update dbo.Foods set IsInActive = true where FoodTypeId <> '{0}'; update dbo.Suits set IsInActive = true", floor.Type.Id);
             Floor.Sql("delete from dbo.Suits where SuitNo = '{0}'; insert into dbo.Suits (Id, SuitNo, SuitName, NumberOfGuests, Price) values ('{1}', '{0}', '双人餐', 2, 30);"
@@ -71,6 +73,8 @@ namespace MealBusiness.Tests
                 Assert.True(PDABaseOperation.SetDiningSetting(t0, "靠窗", pda, new List<MealBusinessBaseInfoDataSet.TastesRow>(), new List<MealBusinessBaseInfoDataSet.AvoidCertainFoodsRow>(), out ok, out fail), fail);
 
                 // A return by its reason code; a gift needs its permit; a one-off dish.
+                Assert.False(PDABaseOperation.ReturnAFood(t0, pda, fishCode, "3", "份", reasonNo.Substring(1), codes, PDABaseOperation.GetCancellReasonDictionary(), dining, out ok, out fail));
+                Assert.Equal("退菜失败，退菜数量3大于可退数量2.00\r\n", fail);
                 Assert.True(PDABaseOperation.ReturnAFood(t0, pda, fishCode, "1", "份", reasonNo.Substring(1), codes, PDABaseOperation.GetCancellReasonDictionary(), dining, out ok, out fail), fail);
                 Assert.False(PDABaseOperation.GratisAFood(t0, fishCode, "1", "份", pda, codes, dining, out ok, out fail));
                 Assert.Equal("没有赠菜权限。\r\n", fail);
