@@ -471,8 +471,9 @@ namespace Obneza.Meal
                     // ProductMethods4Food. This changes the caller's table.
                     if (foodPrintList.ProductMethods4Food.Length >= 2 && foodPrintList.ProductMethods4Food.Substring(0, 2) == "套餐")
                     {
-                        remarkStr.Append(foodPrintList.ProductMethods4Food.Substring(0, foodPrintList.ProductMethods4Food.IndexOf(",")) + "\r\n");
-                        if (foodPrintList.ProductMethods4Food.Length > foodPrintList.ProductMethods4Food.IndexOf(","))
+                        int commaIndex = foodPrintList.ProductMethods4Food.IndexOf(",");
+                        remarkStr.Append((commaIndex >= 0 ? foodPrintList.ProductMethods4Food.Substring(0, commaIndex) : foodPrintList.ProductMethods4Food) + "\r\n");
+                        if (commaIndex >= 0 && foodPrintList.ProductMethods4Food.Length > commaIndex)
                         {
                             foodPrintList.ProductMethods4Food = foodPrintList.ProductMethods4Food.Substring(foodPrintList.ProductMethods4Food.IndexOf(","));
                         }
