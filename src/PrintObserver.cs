@@ -42,8 +42,9 @@ namespace Obneza.Meal
                     ProductionDataSet.NotRecInfoRow drInfo = mNotReceivedInfo[i] as ProductionDataSet.NotRecInfoRow;
                     // Quotes are doubled so the number is valid in a DataTable.Select filter.
                     System.Data.DataRow[] drDiningTable = mDiningTable.Select("DiningTableNo = '" + drInfo.DiningTableNo.Replace("'", "''") + "'");
-                    // A table number missing from the view gives an empty array, and indexing it
-                    // throws IndexOutOfRangeException.
+                    // A table number missing from the view gives an empty array; that row is
+                    // left without an area name.
+                    if (drDiningTable.Length == 0) continue;
                     MealBusinessDataSet.V_DiningTablesRow drTable = drDiningTable[0] as MealBusinessDataSet.V_DiningTablesRow;
                     mNotReceivedInfo[i]["DiningAreaName"] = drTable.DiningAreaName;
                 }
@@ -64,6 +65,7 @@ namespace Obneza.Meal
                 {
                     ProductionDataSet.NotPriInfoRow drInfo = mNotPrintInfo[i] as ProductionDataSet.NotPriInfoRow;
                     System.Data.DataRow[] drDiningTable = mDiningTable.Select("DiningTableNo = '" + drInfo.DiningTableNo.Replace("'", "''") + "'");
+                    if (drDiningTable.Length == 0) continue;
                     MealBusinessDataSet.V_DiningTablesRow drTable = drDiningTable[0] as MealBusinessDataSet.V_DiningTablesRow;
                     mNotPrintInfo[i]["DiningAreaName"] = drTable.DiningAreaName;
                 }
