@@ -318,7 +318,7 @@ namespace Obneza.Meal
 
 
 
-        [DllImport("winspool.drv", CharSet = CharSet.Auto)]
+        [DllImport("winspool.drv", CharSet = CharSet.Ansi)]
         public static extern bool GetJob(IntPtr hPrinter, uint JobId, uint level, IntPtr pPrinterEnum, uint cbBuf, out uint pcbNeeded);
 
         [DllImport("winspool.drv", SetLastError = true, CharSet = CharSet.Auto)]
