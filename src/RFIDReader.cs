@@ -157,7 +157,10 @@ namespace Obneza.Meal
                     if (StartRead)
                     {
                         // Clears stale bytes so the reply parsed next belongs to this command.
-                        serialPort.DiscardInBuffer();
+                        if (IsOpen())
+                        {
+                            serialPort.DiscardInBuffer();
+                        }
                         if (Write(byteDataGram))
                         {
                             // Gives the reader 200 ms to start answering before parsing begins.
@@ -177,7 +180,15 @@ namespace Obneza.Meal
                         // see an old tray.
                         if (DicFoodAndPlate.Count > 0)
                         {
-                            DicFoodAndPlate.Clear();
+                            RWLock.AcquireWriterLock(Timeout.Infinite);
+                            try
+                            {
+                                DicFoodAndPlate.Clear();
+                            }
+                            finally
+                            {
+                                RWLock.ReleaseWriterLock();
+                            }
                         }
                         Thread.Sleep(100);
                     }
@@ -215,7 +226,7 @@ namespace Obneza.Meal
                             // A reply frame starts with 0x02, then a tag count byte, then 0xaa,
                             // followed by 20 bytes per tag. Anything else is discarded whole
                             // rather than searched for a later header.
-                            if (buffer.Count >= 24 && buffer[0] == 0x02 && buffer[2] == 0xaa)
+                            if (buffer.Count >= 4 && buffer[0] == 0x02 && buffer[2] == 0xaa)
                             {
                                 num = buffer[1];
                                 // The frame must hold the 3 header bytes, num records of 20 bytes
@@ -858,7 +869,16 @@ namespace Obneza.Meal
         {
             // Returns a snapshot so callers can iterate while the reader thread replaces the
             // shared contents.
-            Dictionary<string, Guid> mDic = new Dictionary<string, Guid>(DicFoodAndPlate);
+            Dictionary<string, Guid> mDic;
+            RWLock.AcquireReaderLock(Timeout.Infinite);
+            try
+            {
+                mDic = new Dictionary<string, Guid>(DicFoodAndPlate);
+            }
+            finally
+            {
+                RWLock.ReleaseReaderLock();
+            }
             return mDic;
 
         }
