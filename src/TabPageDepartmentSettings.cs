@@ -70,6 +70,8 @@ namespace Obneza.Meal
                 // read-only. This means Update writes back only changed kitchen and bar flags. The
                 // cast requires the load to have succeeded, because a failed load leaves a type
                 // here.
+                this.sDataGridViewEx1.EndEdit();
+                this.departmentsDataTableBindingSource.EndEdit();
                 department.Update((EmployeeDataSet.DepartmentsDataTable)departmentsDataTableBindingSource.DataSource);
                 
                 // This message appears only when Update did not throw.
