@@ -261,11 +261,17 @@ namespace Obneza.Meal
 			SetParamValue("IsNeedWaiter", cbSelectWaiterForOpenTable.Checked.ToString());
             SetParamValue("PrintBillWhenCheckout", cbPrintBillWhenPay.Checked.ToString());
             SetParamValue("AskPrintBillWhenCheck", cbAskPrintBill.Checked.ToString());
-            SetParamValue("SerialNoReturnCount", cbSerialNoReturnCount.SelectedItem.ToString());
+            if (cbSerialNoReturnCount.SelectedItem != null)
+            {
+                SetParamValue("SerialNoReturnCount", cbSerialNoReturnCount.SelectedItem.ToString());
+            }
 		    SetParamValue("SerialNoReturnType", serialNoReturnType);
             SetParamValue("IsContainBarSerialNumber", cbIsContainBarNo.Checked.ToString());
             SetParamValue("DateFormat", cbxDateFormat.SelectedItem.ToString());
-            SetParamValue("BillSerialNoConut", cbxSerialNoCount.SelectedItem.ToString());
+            if (cbxSerialNoCount.SelectedItem != null)
+            {
+                SetParamValue("BillSerialNoConut", cbxSerialNoCount.SelectedItem.ToString());
+            }
             SetParamValue("IsConsignmentNotInsertSCM", cbConsignmentNotInsertSCM.Checked.ToString());
             SetParamValue("IsUseOpenTableDeposit", cbIsUseOpenTableDeposit.Checked.ToString());
             SetParamValue("PartPayPrint", cbPartPayPrint.Checked.ToString());
