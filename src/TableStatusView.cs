@@ -79,6 +79,7 @@ namespace Obneza.Meal
                 // User icons are loaded from bitmap files in the 台位状态图 folder under the startup
                 // path.
                 case "user":
+                    int userStart = ilst.Images.Count;
                     try
                     {
                         ilst.Images.Add((System.Drawing.Image)GetImage(savepath + "\\大厅空闲.bmp"));
@@ -94,8 +95,9 @@ namespace Obneza.Meal
                     catch
                     {
                         // If any user file fails, the whole System1 set is added. Images already
-                        // added from files stay, so the list can hold more than eight state images
-                        // and the indexes shift.
+                        // added from files are removed first, so the state indexes stay fixed.
+                        while (ilst.Images.Count > userStart)
+                            ilst.Images.RemoveAt(ilst.Images.Count - 1);
                         ilst.Images.Add((System.Drawing.Image)(Obneza.Meal.Properties.Resources.大厅空闲));
                         ilst.Images.Add((System.Drawing.Image)(Obneza.Meal.Properties.Resources.大厅就餐));
                         ilst.Images.Add((System.Drawing.Image)(Obneza.Meal.Properties.Resources.大厅结账));
