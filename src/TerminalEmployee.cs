@@ -260,9 +260,8 @@ namespace Obneza.Meal
                         mChildJsonRow.ParaValue = fish_List.Menu[i].CPID;
                         mChildJsonRow.ParaQuantity = fish_List.Menu[i].WTNM;
 
-                        // A null COOK list throws here, is caught below, and leaves mJsonDT with
-                        // only the rows added so far.
-                        if (fish_List.Menu[i].COOK.Length>0)
+                        // An item with no COOK list is added without a food flag or comment.
+                        if (fish_List.Menu[i].COOK != null && fish_List.Menu[i].COOK.Length>0)
                         {
                             // WFlag "01" sets food flag "2"; any other value sets "1". Items
                             // without cooking methods keep the flag unset.
@@ -275,13 +274,13 @@ namespace Obneza.Meal
                                 mChildJsonRow.ParaFoodFlag = "1";
                             }
 
+                            mChildJsonRow.ParaComment = "";
+                            // The comment holds the order note, if any, followed by the
+                            // concatenated cooking methods.
                             if (!string.IsNullOrEmpty(fish_List.Note))
                             {
                                 mChildJsonRow.ParaComment = fish_List.Note + ",";
                             }
-                            // This assignment overwrites the note prefix set just above, so the
-                            // comment holds only the concatenated cooking methods.
-                            mChildJsonRow.ParaComment = "";
                             for (int j = 0; j < fish_List.Menu[i].COOK.Length; j++)
                             {
                                 mChildJsonRow.ParaComment += fish_List.Menu[i].COOK[j].CKMTH;
