@@ -504,6 +504,7 @@ namespace Obneza.Meal
                         // the next pass.
                         for (DateTime tempDate = begintime; tempDate < endtime; tempDate = tempTimeBegin)
                         {
+                            tempTimeBegin = endtime;
                             foreach (TimeConsumeDataSet.TimeConsumeByTimeRow dr_time in row_ConsumeRule.TimeConsumeByTime)
                             {
                                 // A segment whose end is not after its begin wraps past midnight,
@@ -525,6 +526,10 @@ namespace Obneza.Meal
                                     tempDateTimeBegin = tempDateTimeBegin.AddDays(-1);
                                     tempDateTimeEnd = tempDateTimeEnd.AddDays(-1);
                                 }
+                                if (tempDateTimeBegin.AddDays(1) < tempTimeBegin)
+                                {
+                                    tempTimeBegin = tempDateTimeBegin.AddDays(1);
+                                }
                                 if (tempDate >= tempDateTimeBegin && tempDate < tempDateTimeEnd)//落在时段范围内
                                 {
                                     if (tempDateTimeEnd >= endtime)
@@ -542,6 +547,7 @@ namespace Obneza.Meal
                                     // Minutes carried from the previous segment are added here, so
                                     // a short leftover is billed together with the next segment.
                                     minutes =minutes+Convert.ToInt32(lastMultipleTime);
+                                    lastMultipleTime = 0;
                                     MultipleTime = Math.Floor(Convert.ToDecimal(minutes / row_ConsumeRule.TimeLen));
                                     switch (iPriceType)
                                     {

@@ -220,6 +220,37 @@ namespace MealBusiness.Tests
             }
         }
 
+        [Fact]
+        public void ASegmentRuleCarriesALeftoverOnceAndGoesOnAtTheNextSegmentAfterAGap()
+        {
+            TimeConsume timeConsume = new TimeConsume();
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            TimeConsumeDataSet.TimeConsumeRuleRow carried = Rule("分段" + tag, 1, 2, 0, 0);
+            carried.TimeConsumeByTime = new TimeConsumeDataSet.TimeConsumeByTimeDataTable();
+            foreach (int[] segment in new[] { new[] { 600, 670, 10 }, new[] { 670, 720, 20 }, new[] { 720, 840, 40 } })
+            {
+                carried.TimeConsumeByTime.AddTimeConsumeByTimeRow(Guid.NewGuid(), carried.Id, new DateTime(2000, 1, 1).AddMinutes(segment[0]), new DateTime(2000, 1, 1).AddMinutes(segment[1]),
+                    segment[2], segment[2], segment[2], segment[2], segment[2], false, 0, 0, 0, 0, 0, 0);
+            }
+            timeConsume.SaveTimeConsumeRule(carried);
+            TimeConsumeDataSet.TimeConsumeRuleRow gap = Rule("空档" + tag, 1, 2, 0, 0);
+            gap.TimeConsumeByTime = new TimeConsumeDataSet.TimeConsumeByTimeDataTable();
+            gap.TimeConsumeByTime.AddTimeConsumeByTimeRow(Guid.NewGuid(), gap.Id, new DateTime(2000, 1, 1, 10, 0, 0), new DateTime(2000, 1, 1, 12, 0, 0), 30, 30, 30, 30, 30, false, 0, 0, 0, 0, 0, 0);
+            gap.TimeConsumeByTime.AddTimeConsumeByTimeRow(Guid.NewGuid(), gap.Id, new DateTime(2000, 1, 1, 14, 0, 0), new DateTime(2000, 1, 1, 16, 0, 0), 30, 30, 30, 30, 30, false, 0, 0, 0, 0, 0, 0);
+            timeConsume.SaveTimeConsumeRule(gap);
+
+            // 10:00-13:00: 70 minutes (one hour at 10, 10 minutes carried), 50 + 10 at 20, then
+            // the last hour at 40; the carried minutes count once.
+            Assert.Equal(70, timeConsume.ComputeTimeConsume(Program(new DateTime(2030, 3, 1), new DateTime(2030, 3, 31), carried.Id).Id,
+                new DateTime(2030, 3, 5, 10, 0, 0), new DateTime(2030, 3, 5, 13, 0, 0), 0));
+            // 11:00-15:00 with no segment from 12:00 to 14:00: one hour in each segment.
+            Guid program = Program(new DateTime(2030, 4, 1), new DateTime(2030, 4, 30), gap.Id).Id;
+            System.Threading.Tasks.Task<decimal> stay = System.Threading.Tasks.Task.Run(() => timeConsume.ComputeTimeConsume(program,
+                new DateTime(2030, 4, 5, 11, 0, 0), new DateTime(2030, 4, 5, 15, 0, 0), 0));
+            Assert.True(stay.Wait(10000));
+            Assert.Equal(60, stay.Result);
+        }
+
         private static Guid Customer(string name, Guid? company)
         {
             Guid id = Guid.NewGuid();
