@@ -1256,9 +1256,9 @@ namespace Obneza.Meal
                  
 
 
-                    // The lookup compares the central id column with the bill id, while the insert
-                    // below writes the bill id into BillId.
-                    sqlCommand = "SELECT BillId FROM dbo.CustomerConsumeCollection where id = @BillId";
+                    // The lookup compares the central BillId column with the bill id, which the
+                    // insert below writes into BillId.
+                    sqlCommand = "SELECT BillId FROM dbo.CustomerConsumeCollection where BillId = @BillId";
                     bool bolSelect;
                     this.ExecuteCommand(sqlCommand, sqlConn, out bolSelect, Param("@BillId", row.BillId.ToString()));
 
@@ -1272,7 +1272,7 @@ namespace Obneza.Meal
                                           Businessdate  = @Businessdate ,
                                           PayTime  = @PayTime ,
                                           Amount  = @Amount"
-                                               +"\r\n                                       where id = @BillId" + @"
+                                               +"\r\n                                       where BillId = @BillId" + @"
                                         ";
 
                         this.ExecuteCommand(sqlCommand, sqlConn, out bolSelect,
