@@ -123,7 +123,9 @@ namespace Obneza.Meal.其他接口
                     // A frame counts as complete when it starts with STX and its second-to-last
                     // byte is ETX, since the last byte is the checksum.
                     buffer.AddRange(bytesReceived);
-                    if(buffer[0] == 0x02 && buffer[buffer.Count - 2] == 0x03)
+                    int stxIndex = buffer.IndexOf((byte)0x02);
+                    buffer.RemoveRange(0, stxIndex < 0 ? buffer.Count : stxIndex);
+                    if(buffer.Count > 1 && buffer[0] == 0x02 && buffer[buffer.Count - 2] == 0x03)
                     {
                         bytesReceived = new byte[buffer.Count];
 
@@ -131,6 +133,7 @@ namespace Obneza.Meal.其他接口
                         {
                             bytesReceived[i] = buffer[i];
                         }
+                        buffer.Clear();
                         // Encoding.Default is the machine's ANSI code page, so reply text depends
                         // on system locale.
                         string returnComstring = Encoding.Default.GetString(bytesReceived);
@@ -299,6 +302,7 @@ namespace Obneza.Meal.其他接口
                         xorresult ^= package[i];
                     }
                     package[package.Length - 1] = Convert.ToByte(xorresult);
+                    mreturnClassHuaXia = new HuaXIaReturnClass();
                     serialPort.Write(package, 0, package.Length);//将数组发出去
                 }
                 catch (Exception ex)
