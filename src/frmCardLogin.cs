@@ -32,7 +32,7 @@ namespace Obneza.Meal
         private IntPtr mDBHandle = IntPtr.Zero;
         private IntPtr FormHandle = IntPtr.Zero;
 
-        private byte[][] RegTmps = new byte[3][];
+        private byte[][] RegTmps = new byte[][] { new byte[2048], new byte[2048], new byte[2048] };
         private byte[] RegTmp = new byte[2048];
         private byte[] CapTmp = new byte[2048];
 
@@ -70,7 +70,7 @@ namespace Obneza.Meal
                 this.Text = "请刷卡";
                 sGroupBoxEx1.Text = "刷卡登录";
                 txtEmployeeCardNo.Enabled = false;
-                sButtonEx1.PerformClick();
+                sButtonEx1_Click(sButtonEx1, EventArgs.Empty);
             }
 
             //如果是指纹授权方式
