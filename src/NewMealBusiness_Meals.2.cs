@@ -691,7 +691,7 @@ namespace Obneza.Meal
                         NewMealBusinessDataSet.OrderFoodsDataTable sDT = new NewMealBusinessDataSet.OrderFoodsDataTable();
                         foreach (NewMealBusinessDataSet.OrderFoodsRow sr in dispayOrderFoodsDT)
                         {
-                            if (sr.IsSuitDetail && sr.CaptainsOrderId == fr.Id && !sr.IsProduction)
+                            if (sr.IsSuitDetail && sr.CaptainsOrderId == fr.CaptainsOrderId && !sr.IsProduction)
                             {
                                 sDT.ImportRow(sr);
                             }
