@@ -27,7 +27,7 @@ namespace Obneza.Meal
             new Thread(delegate()
             {
                 int iErrorCount = 0;
-                bool isHestation = false;
+                bool holdsRun = false;
                 bool isCarryOverStarted = false;
                 DateTime? dRunTime = System.DateTime.Now;
                 bool? bCanceled = false;
@@ -52,7 +52,7 @@ namespace Obneza.Meal
                 {
                     // This instance won the run: it keeps refreshing the shared run time so other
                     // instances see it as still active.
-                    if (isHestation)
+                    if (holdsRun)
                     {
                         try
                         {
@@ -68,7 +68,7 @@ namespace Obneza.Meal
                             {
                                 // Dropping back to competing lets this instance try to claim the
                                 // run again on a later pass.
-                                isHestation = false;
+                                holdsRun = false;
                             }
                         }
                     }
@@ -106,7 +106,7 @@ namespace Obneza.Meal
                                     RunAutomaticCarryOver();
                                     isCarryOverStarted = true;
                                 }
-                                isHestation = true;
+                                holdsRun = true;
                             }   
                         }
                     }

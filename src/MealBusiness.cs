@@ -479,15 +479,15 @@ namespace Obneza.Meal
 
     public bool SplitTable(MealBusinessDataSet.V_DiningTablesRow primaryDiningTable, MealBusinessDataSet.V_DiningTablesRow combinedDiningTableIds)
     {
-      DataRow[] arrput = null;
+      DataRow[] arrangedRows = null;
 
       MealBusinessDataSet.Meal_ArrangedTablesRow PrimaryArrangedTable = dbMealBusiness.GetAMeal_ArrangedTable(primaryDiningTable.Id);
       MealBusinessDataSet.Meal_ArrangedTablesRow splitArrangedable = null;
 
       // Finds the arrangement row for the table being split off among the primary's merge group.
-      arrput = dbMealBusiness.GetMeal_ArrangedTables(primaryDiningTable.Id).Select("DiningTableId = '" + combinedDiningTableIds.Id.ToString() + "'");
-      if (arrput != null && arrput.Length > 0)
-        splitArrangedable = arrput[0] as MealBusinessDataSet.Meal_ArrangedTablesRow;
+      arrangedRows = dbMealBusiness.GetMeal_ArrangedTables(primaryDiningTable.Id).Select("DiningTableId = '" + combinedDiningTableIds.Id.ToString() + "'");
+      if (arrangedRows != null && arrangedRows.Length > 0)
+        splitArrangedable = arrangedRows[0] as MealBusinessDataSet.Meal_ArrangedTablesRow;
       // Returns false when either arrangement cannot be found; nothing is locked or changed.
       if (PrimaryArrangedTable == null || splitArrangedable == null)
         return false;

@@ -981,7 +981,7 @@ namespace Obneza.Meal
 
             foreach (HsHotelDAL.MealDAL.PromotionDataSet.Meal_GiftsListRow row in alist)
             {
-                bool isnold = false;
+                bool isAlreadyHeld = false;
                 foreach (HsHotelDAL.MealDAL.PromotionDataSet.Meal_GiftsListRow srow in GiftsListDT)
                 {
                     // A newly computed gift is skipped when the bill already holds a gift from
@@ -992,13 +992,13 @@ namespace Obneza.Meal
                     {
                         if (row.SendTime != srow.SendTime)
                         {
-                            isnold = true;
+                            isAlreadyHeld = true;
                             break;
                         }
                     }
                 }
 
-                if (!isnold)
+                if (!isAlreadyHeld)
                 {
                     GiftsListDT.ImportRow(row);
                     // IsSendGifts marks that new gift rows were added to GiftsListDT and still
@@ -2003,8 +2003,8 @@ namespace Obneza.Meal
 
         public static void AddABillUseCard(Guid Billid, HsHotelDAL.CRMDAL.CRMBLLDataSet.V_ClubCardsRow vclubcardsrow)
         {
-            HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsDataTable n4ccdt = new HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsDataTable();
-            HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsRow ncclubcardrow = n4ccdt.NewUseClubCardsRow();
+            HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsDataTable useClubCardsDT = new HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsDataTable();
+            HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsRow ncclubcardrow = useClubCardsDT.NewUseClubCardsRow();
             ncclubcardrow.Id = Guid.NewGuid();
             ncclubcardrow.ClubCardId = vclubcardsrow.ClubCardId;
             ncclubcardrow.ClubCardNo = vclubcardsrow.ClubCardNo;
@@ -2021,7 +2021,7 @@ namespace Obneza.Meal
             ncclubcardrow.IsSaving = vclubcardsrow.IsSaving;
             ncclubcardrow.IsScore = vclubcardsrow.IsScore;
 
-            n4ccdt.AddUseClubCardsRow(ncclubcardrow);
+            useClubCardsDT.AddUseClubCardsRow(ncclubcardrow);
 
             //处理上层台位会员信息
             if (MealEnvironment.IsUseWeiXinSendCardModel && !vclubcardsrow.IsOwnerIdNull() && vclubcardsrow.ClubCardNo.Length > 2 && vclubcardsrow.ClubCardNo.Substring(0, 2).ToUpper() != "WX")
@@ -2041,7 +2041,7 @@ namespace Obneza.Meal
                 if (clubcardrow != null)
                 {
                     bool isin = false;
-                    foreach (HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsRow lr in n4ccdt)
+                    foreach (HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsRow lr in useClubCardsDT)
                     {
                         if (lr.ClubCardId == clubcardrow.ClubCardId)
                         {
@@ -2052,7 +2052,7 @@ namespace Obneza.Meal
 
                     if (!isin)
                     {
-                        HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsRow clubcard = n4ccdt.NewUseClubCardsRow();
+                        HsHotelDAL.MealDAL.PromotionDataSet.UseClubCardsRow clubcard = useClubCardsDT.NewUseClubCardsRow();
                         clubcard.Id = Guid.NewGuid();
                         clubcard.ClubCardId = clubcardrow.ClubCardId;
                         clubcard.ClubCardNo = clubcardrow.ClubCardNo;
@@ -2070,7 +2070,7 @@ namespace Obneza.Meal
                         clubcard.IsScore = clubcardrow.IsScore;
 
 
-                        n4ccdt.AddUseClubCardsRow(clubcard);
+                        useClubCardsDT.AddUseClubCardsRow(clubcard);
 
                     }
                 }
@@ -2079,7 +2079,7 @@ namespace Obneza.Meal
             }
 
 
-            usecardTA.Update(n4ccdt);
+            usecardTA.Update(useClubCardsDT);
         }
      #endregion
 

@@ -31,9 +31,9 @@ namespace Obneza.Meal
             singleFoods.Columns.Add("price", Type.GetType("System.Decimal"));
             singleFoods.Columns.Add("newprice", Type.GetType("System.Decimal"));
 
-            foreach (MealBusinessDataSet.OrderFoodsRow condsto in this.dispayOrderFoodsDT)
+            foreach (MealBusinessDataSet.OrderFoodsRow suitHeaderRow in this.dispayOrderFoodsDT)
             {
-                if (condsto.IsSuit)
+                if (suitHeaderRow.IsSuit)
                 {
                     decimal dec = 0;
                     decimal taocanDec = 0;
@@ -45,7 +45,7 @@ namespace Obneza.Meal
                         // Price net of the set-meal discount, club discount and promotion, each
                         // totalled over the dishes in this meal, for comparison with the meal
                         // row's own values.
-                        if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == condsto.CaptainsOrderId)
+                        if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == suitHeaderRow.CaptainsOrderId)
                         {
                             //子菜的总价格,套菜价格(减去特价),还有特价的优惠总价
                             dec += foodRow.Dues4Food - foodRow.SuitPriceDis * foodRow.Quantity; 
@@ -56,15 +56,15 @@ namespace Obneza.Meal
                     }
 
                     //修改过价格的，需要从新计算价格
-                    if (condsto.Dues4Food != dec || condsto.ClubPriceDis * condsto.Quantity != taocanDec || condsto.PricePromotionDis * condsto.Quantity != sum4Tc)
+                    if (suitHeaderRow.Dues4Food != dec || suitHeaderRow.ClubPriceDis * suitHeaderRow.Quantity != taocanDec || suitHeaderRow.PricePromotionDis * suitHeaderRow.Quantity != sum4Tc)
                     {
                         // A meal repriced to zero sets every price field of its dishes to zero
                         // instead of splitting a zero price.
-                        if (condsto.Dues4Food != dec && condsto.Dues4Food == 0) //把套菜价格为0的，计算清除掉
+                        if (suitHeaderRow.Dues4Food != dec && suitHeaderRow.Dues4Food == 0) //把套菜价格为0的，计算清除掉
                         {
                             foreach (MealBusinessDataSet.OrderFoodsRow foodRow in this.dispayOrderFoodsDT)
                             {
-                                if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == condsto.CaptainsOrderId)
+                                if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == suitHeaderRow.CaptainsOrderId)
                                 {
                                     foodRow.Price = 0;
                                     foodRow.Dues4Food = 0;
@@ -77,21 +77,21 @@ namespace Obneza.Meal
                         }
                         // Likewise, a meal whose club discount is now zero clears that discount on
                         // its dishes.
-                        if (condsto.ClubPriceDis * condsto.Quantity != taocanDec && condsto.ClubPriceDis * condsto.Quantity == 0)
+                        if (suitHeaderRow.ClubPriceDis * suitHeaderRow.Quantity != taocanDec && suitHeaderRow.ClubPriceDis * suitHeaderRow.Quantity == 0)
                         {
                             foreach (MealBusinessDataSet.OrderFoodsRow foodRow in this.dispayOrderFoodsDT)
                             {
-                                if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == condsto.CaptainsOrderId)
+                                if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == suitHeaderRow.CaptainsOrderId)
                                 {
                                     foodRow.ClubPriceDis = 0;
                                 }
                             }
                         }
-                        if (condsto.PricePromotionDis * condsto.Quantity != sum4Tc && condsto.PricePromotionDis * condsto.Quantity == 0)
+                        if (suitHeaderRow.PricePromotionDis * suitHeaderRow.Quantity != sum4Tc && suitHeaderRow.PricePromotionDis * suitHeaderRow.Quantity == 0)
                         {
                             foreach (MealBusinessDataSet.OrderFoodsRow foodRow in this.dispayOrderFoodsDT)
                             {
-                                if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == condsto.CaptainsOrderId)
+                                if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == suitHeaderRow.CaptainsOrderId)
                                 {
                                     foodRow.PricePromotionDis = 0;
                                 } 
@@ -100,7 +100,7 @@ namespace Obneza.Meal
 
                         // Splitting needs a non-zero meal price. A zero meal was already cleared
                         // above.
-                        if (condsto.Dues4Food != 0)
+                        if (suitHeaderRow.Dues4Food != 0)
                         {
                             // The same working table is reused for each meal, so it is emptied
                             // here. After the first split its price column holds the meal's own
@@ -110,7 +110,7 @@ namespace Obneza.Meal
                             //第一次将子菜重新设价入表
                             foreach (MealBusinessDataSet.OrderFoodsRow foodRow in this.dispayOrderFoodsDT)
                             {
-                                if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == condsto.CaptainsOrderId)
+                                if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == suitHeaderRow.CaptainsOrderId)
                                 {
                                     bool isExist = false;
 
@@ -161,16 +161,16 @@ namespace Obneza.Meal
                             }
 
                             //开始套菜的分拆
-                            if (condsto.Dues4Food != dec)  //变更价格
+                            if (suitHeaderRow.Dues4Food != dec)  //变更价格
                             {
                                 // Splits the meal's price over its dishes. Depending on
                                 // IsUseSuitDeal, the dish either keeps its list price and records
                                 // the gap as SuitPriceDis, or takes the split price with no
                                 // discount.
-                                singleFoods = ComputeSuitFoodPrice(singleFoods, condsto.Dues4Food, foodSum4Price);
+                                singleFoods = ComputeSuitFoodPrice(singleFoods, suitHeaderRow.Dues4Food, foodSum4Price);
                                 foreach (MealBusinessDataSet.OrderFoodsRow foodRow in this.dispayOrderFoodsDT)
                                 {
-                                    if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == condsto.CaptainsOrderId)
+                                    if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == suitHeaderRow.CaptainsOrderId)
                                     {
                                         foreach (DataRow row in singleFoods.Rows)
                                         {
@@ -195,15 +195,15 @@ namespace Obneza.Meal
                             }
 
                             //套菜特价跟其它套菜优惠逻辑分开
-                            if (condsto.ClubPriceDis * condsto.Quantity != taocanDec)
+                            if (suitHeaderRow.ClubPriceDis * suitHeaderRow.Quantity != taocanDec)
                             {
                                 // The club discount is split with the same weights.
                                 // ComputeSuitFoodPrice rewrites newprice in place, so a split here
                                 // replaces the price split above.
-                                singleFoods = ComputeSuitFoodPrice(singleFoods, condsto.ClubPriceDis * condsto.Quantity, foodSum4Price);
+                                singleFoods = ComputeSuitFoodPrice(singleFoods, suitHeaderRow.ClubPriceDis * suitHeaderRow.Quantity, foodSum4Price);
                                 foreach (MealBusinessDataSet.OrderFoodsRow foodRow in this.dispayOrderFoodsDT)
                                 {
-                                    if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == condsto.CaptainsOrderId)
+                                    if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == suitHeaderRow.CaptainsOrderId)
                                     {
                                         foreach (DataRow row in singleFoods.Rows)
                                         {
@@ -217,12 +217,12 @@ namespace Obneza.Meal
                                 }
                             }
 
-                            if (condsto.PricePromotionDis * condsto.Quantity != sum4Tc)
+                            if (suitHeaderRow.PricePromotionDis * suitHeaderRow.Quantity != sum4Tc)
                             {
-                                singleFoods = ComputeSuitFoodPrice(singleFoods, condsto.PricePromotionDis * condsto.Quantity, foodSum4Price);
+                                singleFoods = ComputeSuitFoodPrice(singleFoods, suitHeaderRow.PricePromotionDis * suitHeaderRow.Quantity, foodSum4Price);
                                 foreach (MealBusinessDataSet.OrderFoodsRow foodRow in this.dispayOrderFoodsDT)
                                 {
-                                    if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == condsto.CaptainsOrderId)
+                                    if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == suitHeaderRow.CaptainsOrderId)
                                     {
                                         foreach (DataRow row in singleFoods.Rows)
                                         {
@@ -240,7 +240,7 @@ namespace Obneza.Meal
                             // net price. The formula matches orderFoodsDiscount.
                             foreach (MealBusinessDataSet.OrderFoodsRow foodRow in this.dispayOrderFoodsDT)
                             {
-                                if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == condsto.CaptainsOrderId)
+                                if (foodRow.IsSuitDetail && foodRow.CaptainsOrderId == suitHeaderRow.CaptainsOrderId)
                                 {
                                     //重算人工费用//人工费用要计算次数，可以有赠送次数，赠送次数的那条计算等于赠送价
                                     foodRow.Charge4Food = Math.Round(((foodRow.Price - foodRow.SuitPriceDis - foodRow.ClubPriceDis - foodRow.PricePromotionDis) * foodRow.Quantity + foodRow.ProductionAmount) * (decimal)foodRow.Discount / 100, 2);

@@ -230,7 +230,7 @@ namespace Obneza.Meal
 
                                 #region 添加套餐子菜
                                 int iCounter = 0;
-                                bool isIessted = true;
+                                bool isAllSubmitted = true;
                                 bool isFoodInSuit = false;
                                 bool isSetFoodNum = false;
                                 decimal iSetFoodAmount = 0;
@@ -266,7 +266,7 @@ namespace Obneza.Meal
                                         // not submitted once the loop ends.
                                         if (orderFoodRow.IsSubmitted == false)//套餐如果不下单，则下面的子菜肯定不能点
                                         {
-                                            isIessted = false;
+                                            isAllSubmitted = false;
                                         }
 
                                         // A set meal counts as non-empty only if at least one
@@ -308,7 +308,7 @@ namespace Obneza.Meal
                                 // A header with no components is always marked not submitted.
                                 if (iCounter > 0)
                                 {
-                                    orderFoodRows.IsSubmitted = isIessted;
+                                    orderFoodRows.IsSubmitted = isAllSubmitted;
                                 }
                                 else
                                 {

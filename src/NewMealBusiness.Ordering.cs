@@ -128,7 +128,7 @@ namespace Obneza.Meal
             if (true == isFormAdd)
             {
                 string strlog = string.Empty;
-                bool blncking = false;
+                bool isRefused = false;
                 string straskvalue = string.Empty;// 问询值
 
                 // 点菜时检验菜类是否超限
@@ -148,11 +148,11 @@ namespace Obneza.Meal
                     if (false == CheckEstimateFoods(dr.Id, 0, mQty, out straskvalue))
                     {
                         strlog += straskvalue + "\r\n";
-                        blncking = true;
+                        isRefused = true;
                     }
                 }
 
-                if (true == blncking)
+                if (true == isRefused)
                 {
                     strlog += "不能点菜";
                     isMustSaveBill = false;
@@ -369,7 +369,7 @@ namespace Obneza.Meal
             }
             else
             {
-                bool enddis411 = false;
+                bool lastDetailIsDisplay = false;
                 bool flagdeleted = true;
 
                 // 找当前套菜中最后的排序做为本次菜置顶显示并指定是否需要显示
@@ -390,9 +390,9 @@ namespace Obneza.Meal
                                 // The new detail row copies the IsDisplay value of the
                                 // highest-sorted detail row already in the set, so it follows the
                                 // set's expanded or collapsed state.
-                                if (enddis411 != display.IsDisplay)
+                                if (lastDetailIsDisplay != display.IsDisplay)
                                 {
-                                    enddis411 = display.IsDisplay;
+                                    lastDetailIsDisplay = display.IsDisplay;
                                 }
                             }
                         }
@@ -402,7 +402,7 @@ namespace Obneza.Meal
                 mexcurindex = mexcurindex + 50;
                 dr0.SortFlag = mexcurindex;
                 dr0.IsSuitDetail = true;
-                dr0.IsDisplay = enddis411;
+                dr0.IsDisplay = lastDetailIsDisplay;
                 // If the set has no detail row above the starting value, there is no state to copy
                 // and the new row is shown.
                 if (flagdeleted == true)
@@ -441,7 +441,7 @@ namespace Obneza.Meal
         public void AddOneQuantity(NewMealBusinessDataSet.OrderFoodsRow mRow)
         {
             string strlog = string.Empty;
-            bool blncking = false;
+            bool isRefused = false;
             string straskvalue = string.Empty;// 问询值
 
             // 点菜时检验菜类是否超限
@@ -463,11 +463,11 @@ namespace Obneza.Meal
                 if (false == CheckEstimateFoods(mRow.FoodId, 0, 1, out straskvalue))
                 {
                     strlog = strlog + straskvalue + "\r\n";
-                    blncking = true;
+                    isRefused = true;
                 }
             }
 
-            if (true == blncking)
+            if (true == isRefused)
             {
                 strlog += "不能点菜";
                 isMustSaveBill = false;
@@ -922,13 +922,13 @@ namespace Obneza.Meal
                     {
                         prorow.ProductionAmount = Math.Round(prorow.ProductionQuantity * mRow.Price * prorow.Percentage / 100, 2);
 
-                        foreach (NewMealBusinessDataSet.OrderFoodsRow drtextpro in dispayOrderFoodsDT)
+                        foreach (NewMealBusinessDataSet.OrderFoodsRow productionLine in dispayOrderFoodsDT)
                         {
-                            if (drtextpro.FoodTypeId == mRow.Id
-                                && drtextpro.FoodNo == prorow.ProductionNo)
+                            if (productionLine.FoodTypeId == mRow.Id
+                                && productionLine.FoodNo == prorow.ProductionNo)
                             {
-                                drtextpro.Price = Math.Round(mRow.Price * prorow.Percentage / 100, 2);
-                                drtextpro.Dues4Food = drtextpro.Price * drtextpro.Quantity;
+                                productionLine.Price = Math.Round(mRow.Price * prorow.Percentage / 100, 2);
+                                productionLine.Dues4Food = productionLine.Price * productionLine.Quantity;
 
                             }
                         }

@@ -901,17 +901,17 @@ namespace Obneza.Meal
             //判断菜金合计是否超上限
             if (MealCaptainsOrderRow.FoodId != Guid.Empty)
             {
-                MealBusinessBaseInfoDataSet.SuitsRow mSautsRow = suitDT.FindById(MealCaptainsOrderRow.FoodId);
-                if (mSautsRow != null)
+                MealBusinessBaseInfoDataSet.SuitsRow mSuitsRow = suitDT.FindById(MealCaptainsOrderRow.FoodId);
+                if (mSuitsRow != null)
                 {
                     // A MaxFoodsTotal of zero means there is no cap. The cap is per suit, so it is
                     // multiplied by the suit quantity.
-                    if (!mSautsRow.MaxFoodsTotal.Equals(0M))
+                    if (!mSuitsRow.MaxFoodsTotal.Equals(0M))
                     {
-                        if (Total > mSautsRow.MaxFoodsTotal * MealCaptainsOrderRow.Quantity)
+                        if (Total > mSuitsRow.MaxFoodsTotal * MealCaptainsOrderRow.Quantity)
                         {
                             throw new Exception(string.Format("套餐“{2}”菜金合计“{0}”超过菜金上限“{1}”，不能落单"
-                            , Total.ToString("0.00"), mSautsRow.MaxFoodsTotal.ToString("0.00"), MealCaptainsOrderRow.FoodName));
+                            , Total.ToString("0.00"), mSuitsRow.MaxFoodsTotal.ToString("0.00"), MealCaptainsOrderRow.FoodName));
                         }
                     }
                 }

@@ -81,7 +81,7 @@ namespace Obneza.Meal
             // yyyyMMdd, for example 20240105, which can differ from businessdatetime computed
             // above.
             sysNo = MealEnvironment.BusinessDate.ToString("yyyyMMdd");
-            NewMealBusinessDataSet.Meal_Meal_CaptainsOrdersRow capgitxrow = null;
+            NewMealBusinessDataSet.Meal_Meal_CaptainsOrdersRow captainsOrderRow = null;
             // Platform 5 books onto a real dining table named in the order, opening it if needed
             // and adding to its existing bill; every other platform creates a fresh, already
             // checked-out bill on the shared takeaway table.
@@ -150,7 +150,7 @@ namespace Obneza.Meal
                     }
                 }
                 mbillNo = BillRow.No;
-                capgitxrow = capDT.NewMeal_Meal_CaptainsOrdersRow();
+                captainsOrderRow = capDT.NewMeal_Meal_CaptainsOrdersRow();
                 if (!mTKOrderRow.IsRemarkNull() && (!mTKOrderRow.Remark.Equals(string.Empty)))
                 {
                     mPrimaryArr.Comment = mTKOrderRow.Remark;
@@ -339,18 +339,18 @@ namespace Obneza.Meal
             }
             else
             {
-                capgitxrow = capDT.NewMeal_Meal_CaptainsOrdersRow();
-                capgitxrow.Id = Guid.NewGuid();
-                capgitxrow.CaptainsOrderId = mOrderCaptainRow.Id;
-                capgitxrow.CaptainsOrderName = mOrderCaptainRow.CaptainsOrderName;
-                capgitxrow.No = string.Empty;
-                capgitxrow.ArrangedTableId = mPrimaryArr.Id;
-                capgitxrow.SequenceNo = 0;
-                capgitxrow.OrderDatetime = HsHotelEnvironment.GetServerDatetime();
-                capgitxrow.OperatorId = mOperRow.Id;
-                capgitxrow.OrdererId = mOperRow.Id;
-                capDT.AddMeal_Meal_CaptainsOrdersRow(capgitxrow);
-                mOrderCaptionId = capgitxrow.Id;
+                captainsOrderRow = capDT.NewMeal_Meal_CaptainsOrdersRow();
+                captainsOrderRow.Id = Guid.NewGuid();
+                captainsOrderRow.CaptainsOrderId = mOrderCaptainRow.Id;
+                captainsOrderRow.CaptainsOrderName = mOrderCaptainRow.CaptainsOrderName;
+                captainsOrderRow.No = string.Empty;
+                captainsOrderRow.ArrangedTableId = mPrimaryArr.Id;
+                captainsOrderRow.SequenceNo = 0;
+                captainsOrderRow.OrderDatetime = HsHotelEnvironment.GetServerDatetime();
+                captainsOrderRow.OperatorId = mOperRow.Id;
+                captainsOrderRow.OrdererId = mOperRow.Id;
+                capDT.AddMeal_Meal_CaptainsOrdersRow(captainsOrderRow);
+                mOrderCaptionId = captainsOrderRow.Id;
             }
             // Dishes and set-meal details are walked in their Sort order so they are booked in the
             // same order as on the platform.
@@ -502,7 +502,7 @@ namespace Obneza.Meal
                     payedlist.PaymentMethodId = mTakeAwayPayMethodRow.Id;
                     payedlist.PayAmount = mTKOrderRow.RestaurantIncome;
                     payedlist.OperatorId = mOperRow.Id;
-                    payedlist.PayDateTime = capgitxrow.OrderDatetime;
+                    payedlist.PayDateTime = captainsOrderRow.OrderDatetime;
                     payedlist.CardNo = string.Empty;
                     payedlist.IsPayed = true;
                     payedlist.ArrangedTableId = mPrimaryArr.Id;

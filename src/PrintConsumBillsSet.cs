@@ -137,13 +137,13 @@ namespace Obneza.Meal
             #region  填充底部栏
 
             int tfWidth = Convert.ToInt32(ds.GetProperty("t_footall.Width"));
-            string dearheart = "─";
+            string dividerLine = "─";
             double ck = 16;
             // Builds a divider line sized to the footer width at about 16 units per character,
             // plus a few spare characters.
             for (int Nu = 0; Nu <= Convert.ToInt32(Math.Round(tfWidth / ck)) + 1; Nu++)
             {
-                dearheart += "─";
+                dividerLine += "─";
             }
 
             bool IsDistinguishWind = GetConfigurationValue("IsDistinguishWine");
@@ -156,17 +156,17 @@ namespace Obneza.Meal
                 // both totals are printed, even when both are zero.
                 if (FoodSum == 0 && WineSum != 0)
                 {
-                    foottext = dearheart + "\r\n酒水合计:" + setDot(Math.Round(WineSum, 2));
+                    foottext = dividerLine + "\r\n酒水合计:" + setDot(Math.Round(WineSum, 2));
                 }
                 else
                 {
-                    foottext = dearheart + "\r\n菜例合计:" + setDot(Math.Round(FoodSum, 2));
+                    foottext = dividerLine + "\r\n菜例合计:" + setDot(Math.Round(FoodSum, 2));
                     foottext = foottext + "\r\n酒水合计:" + setDot(Math.Round(WineSum, 2));
                 }
             }
             else
             {
-                foottext = dearheart + "\r\n菜金合计:" + setDot(Math.Round(FoodSumPrice, 2));
+                foottext = dividerLine + "\r\n菜金合计:" + setDot(Math.Round(FoodSumPrice, 2));
             }
             ds.SetProperty("t_footall.text", foottext);
             ds.SetProperty("t_footinsummary.text",foottext);

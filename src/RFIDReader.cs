@@ -890,8 +890,7 @@ namespace Obneza.Meal
         {
             // A new dictionary with the same entries; changes to the copy do not affect the
             // argument.
-            Dictionary<string, Guid> mtary = new Dictionary<string, Guid>(mDic);
-            return mtary;
+            return new Dictionary<string, Guid>(mDic);
 
         }
     }

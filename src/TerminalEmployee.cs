@@ -397,16 +397,16 @@ namespace Obneza.Meal
         /// <summary>
         /// 通过PIP获取员工
         /// </summary>
-        /// <param name="mYPIP"></param>
+        /// <param name="mPdaIp"></param>
         /// <param name="mPdaNo"></param>
         /// <returns></returns>
-        public EmployeeDataSet.EmployeesRow GetEmployeeByPdaNo(string mYPIP, out string mPdaNo)
+        public EmployeeDataSet.EmployeesRow GetEmployeeByPdaNo(string mPdaIp, out string mPdaNo)
         {
             mPdaNo = string.Empty;
             EmployeeDataSet.EmployeesRow mEmpRow = null;
             Guid mEmpId;
             // Only the first matching terminal row is used when several share the same IP.
-            TerminalEmployeeDataSet.Meal_TerminalEmployeeDataTable mTDT = mTEta.GetDataByPdaIP(mYPIP);
+            TerminalEmployeeDataSet.Meal_TerminalEmployeeDataTable mTDT = mTEta.GetDataByPdaIP(mPdaIp);
             if (mTDT != null && mTDT.Rows.Count > 0)
             {
                 TerminalEmployeeDataSet.Meal_TerminalEmployeeRow mTRow = mTDT[0];

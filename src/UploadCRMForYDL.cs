@@ -197,8 +197,8 @@ namespace Obneza.Meal
             //插入或更新上传分店信息
             if (isUpdataBranchInfo)
             {
-                HotelBaseInfo HBFLL = new HotelBaseInfo();
-                Obneza.HsHotelDAL.HotelBaseInfoDataSet.HotelBaseInfoRow HotelBaseinfo = HBFLL.GetHotelBaseInfo();
+                HotelBaseInfo baseInfo = new HotelBaseInfo();
+                Obneza.HsHotelDAL.HotelBaseInfoDataSet.HotelBaseInfoRow HotelBaseinfo = baseInfo.GetHotelBaseInfo();
                 sqlCommand = "SELECT id FROM dbo.BranchStores where DogId = @DogId";
 
                 bool bolSelect;
@@ -586,14 +586,14 @@ namespace Obneza.Meal
                         isuse = "0";
                     }
 
-                    string isbingding;
+                    string isScore;
                     if (row.IsScore)
                     {
-                        isbingding = "1";
+                        isScore = "1";
                     }
                     else
                     {
-                        isbingding = "0";
+                        isScore = "0";
                     }
                     sqlCommand = "SELECT id FROM dbo.ClubCards where id = @Id";
                     bool bolSelect;
@@ -609,7 +609,7 @@ namespace Obneza.Meal
                                           ClubCardTypeId  = @ClubCardTypeId ,
                                           OwnerId  = @OwnerId ,
                                           Password  = @Password ,
-                                          IsScore  = " + isbingding + @" ,
+                                          IsScore  = " + isScore + @" ,
                                           IsSaving  = " + isuse + @" ,
                                           ValidDate  = @ValidDate ,
                                           Status  = @Status ,
@@ -665,7 +665,7 @@ namespace Obneza.Meal
                                           @No,
                                           @OwnerId,
                                           @Password,
-                                          " + isbingding + @",
+                                          " + isScore + @",
                                           " + isuse + @",
                                           0,
                                           0,
