@@ -365,7 +365,7 @@ namespace Obneza.Meal
         /// record directly. Reordering or removing a field, including the private ones, shifts
         /// every later offset.
         /// </summary>
-        public struct Ji1
+        public struct JOB_INFO_1
         {
             public UInt32 JobId;
             public string PrinterName;
@@ -381,7 +381,7 @@ namespace Obneza.Meal
             public UInt32 PagesPrinted;
             public SYSTEMTIME Submitted;
         }
-        public struct Ji2
+        public struct JOB_INFO_2
         {
             public UInt32 JobId;
             public string PrinterName;
@@ -1325,7 +1325,7 @@ namespace Obneza.Meal
         /// <param name="printerName">打印机名称</param>
         /// <param name="isSuccessed">操作是否成功</param>
         /// <returns>打印任务集合</returns>
-        public static Ji1[] GetJobs(string printerName, out bool isSuccessed)
+        public static JOB_INFO_1[] GetJobs(string printerName, out bool isSuccessed)
         {
             IntPtr hPrinter = IntPtr.Zero;
             structPrinterDefaults pd = new structPrinterDefaults();
@@ -1374,16 +1374,16 @@ namespace Obneza.Meal
                                     // still built from pcReturned even if the call fails.
                                     isSuccessed = EnumJobs(hPrinter, nFirstJob, nNoJobs, 1, pJob, cbBuf, out pcbNeeded, out pcReturned);
 
-                                    Ji1[] JobInfo = new Ji1[pcReturned];
+                                    JOB_INFO_1[] JobInfo = new JOB_INFO_1[pcReturned];
 
                                     IntPtr jBase = pJob;
                                     for (int i = 0; i < pcReturned; i++)
                                     {
-                                        // Each entry is stepped by the managed size of Ji1, which
+                                        // Each entry is stepped by the managed size of the struct, which
                                         // must equal the native JOB_INFO_1 size for the offsets to
                                         // line up. The Int32 cast limits this to 32-bit addresses.
-                                        if (i > 0) jBase = new IntPtr((Int32)jBase + Marshal.SizeOf(typeof(Ji1)));
-                                        Ji1 job = (Ji1)Marshal.PtrToStructure(jBase, typeof(Ji1));
+                                        if (i > 0) jBase = new IntPtr((Int32)jBase + Marshal.SizeOf(typeof(JOB_INFO_1)));
+                                        JOB_INFO_1 job = (JOB_INFO_1)Marshal.PtrToStructure(jBase, typeof(JOB_INFO_1));
                                         JobInfo[i] = job;
                                     }
                                     return JobInfo;
@@ -1432,11 +1432,11 @@ namespace Obneza.Meal
         /// <param name="JobId">打印任务ID</param>
         /// <param name="isSuccessed">操作是否成功</param>
         /// <returns>返回打印任务信息</returns>
-        public static Ji1 GetAJob(string printerName, UInt32 JobId, out bool isSuccessed)
+        public static JOB_INFO_1 GetAJob(string printerName, UInt32 JobId, out bool isSuccessed)
         {
             IntPtr hPrinter = IntPtr.Zero;
             structPrinterDefaults pd = new structPrinterDefaults();
-            Ji1 job = new Ji1();
+            JOB_INFO_1 job = new JOB_INFO_1();
             IntPtr pJob = IntPtr.Zero;
             if (OpenPrinter(printerName, out hPrinter, ref pd))
             {
@@ -1455,7 +1455,7 @@ namespace Obneza.Meal
                     if (Job1)
                     {
                         int o = pJob.ToInt32();
-                        job = (Ji1)Marshal.PtrToStructure(new IntPtr(o), typeof(Ji1));
+                        job = (JOB_INFO_1)Marshal.PtrToStructure(new IntPtr(o), typeof(JOB_INFO_1));
                     }
                 }
                 finally
@@ -1484,10 +1484,10 @@ namespace Obneza.Meal
         public static UInt32 GetJobId(string jobName, string printerName)
         {
             bool isSuccess = false;
-            Ji1[] allJob = GetJobs(printerName, out isSuccess);
+            JOB_INFO_1[] allJob = GetJobs(printerName, out isSuccess);
             if (allJob != null)
             {
-                foreach (Ji1 j in allJob)
+                foreach (JOB_INFO_1 j in allJob)
                 {
                     if (j.Document == jobName)
                     {
