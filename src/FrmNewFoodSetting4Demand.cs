@@ -410,7 +410,7 @@ namespace Obneza.Meal
                         // label and the row stay in step.
                         DataRow.ProductionQuantity += 1;
 
-                         switch ((int)DataRow.IncreaseTypes)
+                         switch (DataRow.IncreaseTypes)
                         {
                             case (int)ProcessCalcMethod.不加:
                                 DataRow.ProductionAmount = 0;
@@ -452,7 +452,7 @@ namespace Obneza.Meal
                     NewMealBusinessDataSet.Meal_OrderFoodProductionMethodsRow DataRow = DTOrderProduction.FindById(selectRow.Id);
                     DataRow.ProductionQuantity = 2;
 
-                    switch ((int)DataRow.IncreaseTypes)
+                    switch (DataRow.IncreaseTypes)
                     {
                         case (int)ProcessCalcMethod.不加:
                             DataRow.ProductionAmount = 0;
@@ -513,7 +513,7 @@ namespace Obneza.Meal
                             NewMealBusinessDataSet.Meal_OrderFoodProductionMethodsRow DataRow = DTOrderProduction.FindById(selectRow.Id);
                             DataRow.ProductionQuantity -= 1;
 
-                            switch ((int)DataRow.IncreaseTypes)
+                            switch (DataRow.IncreaseTypes)
                             {
                                 case (int)ProcessCalcMethod.不加:
                                     DataRow.ProductionAmount = 0;
@@ -546,7 +546,7 @@ namespace Obneza.Meal
 
                             NewMealBusinessDataSet.Meal_OrderFoodProductionMethodsRow DataRow = DTOrderProduction.FindById(selectRow.Id);
                             DataRow.ProductionQuantity = 1;
-                            switch ((int)DataRow.IncreaseTypes)
+                            switch (DataRow.IncreaseTypes)
                             {
                                 case (int)ProcessCalcMethod.不加:
                                     DataRow.ProductionAmount = 0;
@@ -765,11 +765,11 @@ namespace Obneza.Meal
 
                     // Per-quantity methods show their charge, percentage methods their percentage,
                     // and others the name only.
-                    if ((int)mRow.IncreaseTypes == (int)EnumIncreaseTypes.按量加价)
+                    if (mRow.IncreaseTypes == (int)EnumIncreaseTypes.按量加价)
                     {
                         mPanel.Add(NewBtn(mRow, mRow.ProductionMethodName + "\r\n" + MealEnvironment.GetDecString(mRow.ProcessCharge) + "元"));
                     }
-                    else if ((int)mRow.IncreaseTypes == (int)EnumIncreaseTypes.按比例加价)
+                    else if (mRow.IncreaseTypes == (int)EnumIncreaseTypes.按比例加价)
                     {
                         mPanel.Add(NewBtn(mRow, mRow.ProductionMethodName + "\r\n" + mRow.Percentage +"%"));
                     }
@@ -784,11 +784,11 @@ namespace Obneza.Meal
                 for (int i = 0; i < mTable.Rows.Count; i++)
                 {
                     mRow = mTable.Rows[i] as FoodDataSet.ProductionMethodsRow;
-                    if ((int)mRow.IncreaseTypes == (int)EnumIncreaseTypes.按量加价)
+                    if (mRow.IncreaseTypes == (int)EnumIncreaseTypes.按量加价)
                     {
                         mPanel.Add(NewBtn(mRow, mRow.ProductionMethodName + "\r\n" + MealEnvironment.GetDecString(mRow.ProcessCharge) + "元"));
                     }
-                    else if ((int)mRow.IncreaseTypes == (int)EnumIncreaseTypes.按比例加价)
+                    else if (mRow.IncreaseTypes == (int)EnumIncreaseTypes.按比例加价)
                     {
                         mPanel.Add(NewBtn(mRow, mRow.ProductionMethodName + "\r\n" + mRow.Percentage + "%"));
                     }
@@ -819,7 +819,7 @@ namespace Obneza.Meal
 
                 // These labels use the same "×n" suffix that btn_Click and the quantity buttons
                 // parse back; quantity 1 gets no suffix.
-                if ((int)dr.IncreaseTypes == (int)EnumIncreaseTypes.按量加价)
+                if (dr.IncreaseTypes == (int)EnumIncreaseTypes.按量加价)
                 {
                     if (dr.ProductionQuantity > 1)
                     {
@@ -830,7 +830,7 @@ namespace Obneza.Meal
                         panelProductionMethod.Add(NewProductionBtn(dr, dr.ProductionMethodName + "\r\n" + MealEnvironment.GetDecString(dr.ProcessCharge) + "元"));
                     }
                 }
-                else if ((int)dr.IncreaseTypes == (int)EnumIncreaseTypes.按比例加价)
+                else if (dr.IncreaseTypes == (int)EnumIncreaseTypes.按比例加价)
                 {
                     if (dr.ProductionQuantity > 1)
                     {
@@ -1028,7 +1028,7 @@ namespace Obneza.Meal
                                  }
 
                                 DataRow.ProductionQuantity += 1;
-                                switch ((int)DataRow.IncreaseTypes)
+                                switch (DataRow.IncreaseTypes)
                                 {
                                     case (int)ProcessCalcMethod.不加:
                                         DataRow.ProductionAmount = 0;
@@ -1085,7 +1085,7 @@ namespace Obneza.Meal
                                 }
 
                                 DataRow.ProductionQuantity = 2;
-                                switch ((int)DataRow.IncreaseTypes)
+                                switch (DataRow.IncreaseTypes)
                                 {
                                     case (int)ProcessCalcMethod.不加:
                                         DataRow.ProductionAmount = 0;

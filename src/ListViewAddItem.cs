@@ -132,7 +132,7 @@ namespace Obneza.Meal
         {
             int imgindex;
             EnumDiningTableStatus tablestatus = (EnumDiningTableStatus)dtrow.TableStatus;
-            SelectImage((EnumDiningTableLevelType)dtrow.LevelType, (EnumDiningTableStatus)tablestatus, out imgindex);
+            SelectImage((EnumDiningTableLevelType)dtrow.LevelType, tablestatus, out imgindex);
 
             string ci = dtrow.IsCustomerAndCompanyNull() ? "" : dtrow.CustomerAndCompany;
             string te = dtrow.IsTelephoneNull() ? "" : dtrow.Telephone;
@@ -254,7 +254,7 @@ namespace Obneza.Meal
         {
             int imgindex;
             EnumDiningTableStatus tablestatus = (EnumDiningTableStatus)dtrow.TableStatus;
-            SelectImage((EnumDiningTableLevelType)dtrow.LevelType, (EnumDiningTableStatus)tablestatus, out imgindex);
+            SelectImage((EnumDiningTableLevelType)dtrow.LevelType, tablestatus, out imgindex);
 
             string ci = dtrow.IsCustomerAndCompanyNull() ? "" : dtrow.CustomerAndCompany;
             string te = dtrow.IsTelephoneNull() ? "" : dtrow.Telephone;
@@ -406,7 +406,7 @@ namespace Obneza.Meal
             foreach (MealBusinessDataSet.V_DiningTablesRow dr in diningtableDatatable.Rows)
             {
                 tablestatus = (EnumDiningTableStatus)dr.TableStatus;
-                this.SelectImage((EnumDiningTableLevelType)dr.LevelType, (EnumDiningTableStatus)tablestatus, out imgindex);
+                this.SelectImage((EnumDiningTableLevelType)dr.LevelType, tablestatus, out imgindex);
                 this.ListViewAddMap(imgindex, dr.DiningTableName, dr);
             }
             this.lvTableInfo.View = View.LargeIcon;
@@ -442,7 +442,7 @@ namespace Obneza.Meal
                 {
                     MealBusinessDataSet.V_DiningTablesRow newDr = (MealBusinessDataSet.V_DiningTablesRow)isexist[0];
                     tablestatus = (EnumDiningTableStatus)newDr.TableStatus;
-                    this.SelectImage((EnumDiningTableLevelType)newDr.LevelType, (EnumDiningTableStatus)tablestatus, out imgindex);
+                    this.SelectImage((EnumDiningTableLevelType)newDr.LevelType, tablestatus, out imgindex);
                     this.ListViewModifyMap(itemli, imgindex, newDr);
                 }
                 if (isexist.Length == 0)
@@ -469,7 +469,7 @@ namespace Obneza.Meal
                 if (isnew)
                 {
                     tablestatus = (EnumDiningTableStatus)dr.TableStatus;
-                    this.SelectImage((EnumDiningTableLevelType)dr.LevelType, (EnumDiningTableStatus)tablestatus, out imgindex);
+                    this.SelectImage((EnumDiningTableLevelType)dr.LevelType, tablestatus, out imgindex);
                     this.ListViewAddMap(imgindex, dr.DiningTableName, dr);
                 }
             }

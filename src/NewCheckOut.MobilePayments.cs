@@ -109,7 +109,7 @@ namespace Obneza.Meal
             Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.Meal_AliPayLogsDataTable
                 rptPayDT = new Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.Meal_AliPayLogsDataTable();
             // The log is read through mbillRow, so mbillRow must be set before this is called.
-            rptPayDT = aliPayTa.GetABillPayData((Guid)mbillRow.Id);
+            rptPayDT = aliPayTa.GetABillPayData(mbillRow.Id);
             int result = 0;
             if (rptPayDT == null)
             {
@@ -436,7 +436,7 @@ namespace Obneza.Meal
             {
                 Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.Meal_AliPayLogsDataTable
                     rptPayDT = new Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.Meal_AliPayLogsDataTable();
-                rptPayDT = aliPayTa.GetABillPayData((Guid)mbillRow.Id);
+                rptPayDT = aliPayTa.GetABillPayData(mbillRow.Id);
                 if (rptPayDT != null && rptPayDT.Rows.Count > 0)
                 {
                     foreach (Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.Meal_AliPayLogsRow Row in rptPayDT)
@@ -475,7 +475,7 @@ namespace Obneza.Meal
         {
             Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.Meal_AliPayLogsDataTable
                 rptPayDT = new Obneza.HsHotelDAL.MealDAL.NewMealBusinessDataSet.Meal_AliPayLogsDataTable();
-            rptPayDT = aliPayTa.GetABillPayData((Guid)mbillRow.Id);
+            rptPayDT = aliPayTa.GetABillPayData(mbillRow.Id);
             if (rptPayDT == null)
             {
                 return false;

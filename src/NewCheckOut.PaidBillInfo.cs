@@ -668,7 +668,7 @@ namespace Obneza.Meal
                                                 // percentage of the dish price, rounded to 2 places.
                                                 // For example, a price of 38.00 at Percentage 15
                                                 // gives 5.70.
-                                                orderFoodsRow.Price = Math.Round((row.Price * ((decimal)(ofProductionRow.Percentage)) / 100), 2);
+                                                orderFoodsRow.Price = Math.Round((row.Price * ofProductionRow.Percentage / 100), 2);
                                             }
                                             orderFoodsRow.IsBasis = true;
                                             orderFoodsRow.IsDisableDiscount = false;
@@ -740,7 +740,7 @@ namespace Obneza.Meal
                                                 }
                                                 else
                                                 {
-                                                    orderFoodsRow2.Price = Math.Round((row.Price * ((decimal)(ofProductionRow.Percentage)) / 100), 2);
+                                                    orderFoodsRow2.Price = Math.Round((row.Price * ofProductionRow.Percentage / 100), 2);
                                                 }
                                                 orderFoodsRow2.IsBasis = true;
                                                 orderFoodsRow2.IsDisableDiscount = false;

@@ -2898,7 +2898,7 @@ namespace Obneza.Meal
             }
 
             currNewCheckOut.PdaUseClubCard = true;
-            currNewCheckOut.IniPayInfo((Guid)dataBillsT[0].DiningTableId, null);
+            currNewCheckOut.IniPayInfo(dataBillsT[0].DiningTableId, null);
             EmployeeDataSet.EmployeesRow OperRow = new TerminalEmployee().GetEmployeeByPdaNo(mPDAno);
 
             if (OperRow == null)

@@ -92,7 +92,7 @@ namespace Obneza.Meal
             {
                 if ((!r.IsSerialNoNull()))
                 {
-                    ds.SetItemString(insertRow, "serialno", "流水:" + ((NewMealBusinessDataSet.Meal_FoodsPrintInfoRow)r).SerialNo);
+                    ds.SetItemString(insertRow, "serialno", "流水:" + r.SerialNo);
                 }
             }
             // With no printer title configured in the tag, the slip is titled "划菜单".
@@ -121,7 +121,7 @@ namespace Obneza.Meal
                 if ((!r.IsOrderFoodCategoryNull()))
                 {
                     // Category 2 marks a dish as a gift.
-                    ds.SetItemString(insertRow, "gritisfood", ((NewMealBusinessDataSet.Meal_FoodsPrintInfoRow)r).OrderFoodCategory == 2 ? "赠" : string.Empty);
+                    ds.SetItemString(insertRow, "gritisfood", r.OrderFoodCategory == 2 ? "赠" : string.Empty);
                 }
             }
             ds.SetItemString(insertRow, "wait", kr.IsServing ? "启" : "叫");

@@ -12,7 +12,7 @@ namespace Obneza.Meal
     /// </summary>
     public class TempFood
     {
-        private string mTempFoodNo = ((int)99).ToString();
+        private string mTempFoodNo = "99";
         private BalanceUpdate mbalanceupdate = new BalanceUpdate();
         private OrderFoodsPrint mOrderFoodsPrint = new OrderFoodsPrint();
         ProductionDataSet.Production_GetFoodPrinterDataTable dtGetFoodPrinter = new ProductionDataSet.Production_GetFoodPrinterDataTable();
