@@ -121,7 +121,7 @@ namespace Obneza.Meal
                 if ((!r.IsOrderFoodCategoryNull()))
                 {
                     // Category 2 marks a dish as a gift.
-                    ds.SetItemString(insertRow, "gritisfood", r.OrderFoodCategory == 2 ? "赠" : string.Empty);
+                    ds.SetItemString(insertRow, "gritisfood", r.OrderFoodCategory == (byte)EnumOrderFoodCategory.Gratis ? "赠" : string.Empty);
                 }
             }
             ds.SetItemString(insertRow, "wait", kr.IsServing ? "启" : "叫");
@@ -451,7 +451,7 @@ namespace Obneza.Meal
                 ds.SetItemString(insertRow, "employeename", foodPrintList.OrdererName);//根据要求打印点菜员
 
                 ds.SetItemString(insertRow, "foodtype", foodPrintList.FoodTypeName);
-                ds.SetItemString(insertRow, "gritisfood", foodPrintList.OrderFoodCategory == 2 ? "赠" : string.Empty);
+                ds.SetItemString(insertRow, "gritisfood", foodPrintList.OrderFoodCategory == (byte)EnumOrderFoodCategory.Gratis ? "赠" : string.Empty);
                 ds.SetItemString(insertRow, "wait", foodPrintList.IsServing ? "启" : "叫");
                 ds.SetItemString(insertRow, "foodname", foodPrintList.FoodName);
                 ds.SetItemString(insertRow, "quatity", "数：" + foodPrintList.Quantity);//数量

@@ -74,8 +74,7 @@ namespace Obneza.Common
         {
             try
             {
-                JObject reply = Call("pay/" + channel, param);
-                return (string)reply["msg"] ?? "出错：网关无应答";
+                return (string)Call("pay/" + channel, param)["msg"] ?? "出错：网关无应答";
             }
             catch (Exception e)
             {

@@ -103,8 +103,7 @@ namespace Obneza.Generic
 
         private DataTable Rows()
         {
-            object source = Importdatasource == null ? null : Importdatasource.DataSource;
-            return source as DataTable ?? new DataTable();
+            return (Importdatasource == null ? null : Importdatasource.DataSource) as DataTable ?? new DataTable();
         }
 
         private void ShowMatches()

@@ -364,12 +364,12 @@ namespace MealBusiness.Tests
                 checkout.ClubCardRow = card;
                 checkout.CalcPayValue(Method(checkout, 3), 8m);
 
-                checkout.PayListDT.Cast<NewMealBusinessDataSet.Meal_PaymentListRow>().Single(p => p.PaymentMethodId == 1).PayAmount = 79m;
+                checkout.PayListDT.Cast<NewMealBusinessDataSet.Meal_PaymentListRow>().Single(p => p.PaymentMethodId == (int)EnumPaymentMethods.Cash).PayAmount = 79m;
                 Exception refused = Assert.Throws<Exception>(() => Settle(checkout));
                 Assert.Equal("付款金额与结账金额不等，不能结账！", refused.Message);
                 Assert.False(Convert.ToBoolean(Value("select IsCheckedOut from dbo.Meal_Bills where Id = '{0}'", s.Bill)));
 
-                checkout.PayListDT.Cast<NewMealBusinessDataSet.Meal_PaymentListRow>().Single(p => p.PaymentMethodId == 1).PayAmount = 80m;
+                checkout.PayListDT.Cast<NewMealBusinessDataSet.Meal_PaymentListRow>().Single(p => p.PaymentMethodId == (int)EnumPaymentMethods.Cash).PayAmount = 80m;
                 Settle(checkout);
                 DataRow bill = DBHelper.ExecuteQuery(string.Format("select IsCheckedOut, PayAmount, VolumeOfConsumption, ClubCardNo, CashierCounterNo from dbo.Meal_Bills where Id = '{0}'", s.Bill)).Rows[0];
                 Assert.Equal(new object[] { true, 88m, 88m, card.ClubCardNo, "S1" }, bill.ItemArray);
@@ -448,7 +448,7 @@ namespace MealBusiness.Tests
             Assert.Equal(new[] { 88m, 88m, 0m }, new[] { reprint.VolumeOfConsumption, reprint.PaiedAmount, reprint.PayAmount });
             Assert.Equal(new[] { "1:58.00", "5:20.00" }, reprint.PayedListDT.Cast<NewMealBusinessDataSet.PayedListRow>().Where(p => p.PaymentMethodId <= 5)
                 .Select(p => p.PaymentMethodId + ":" + p.PayAmount.ToString("0.00")));
-            Assert.Equal(card.ClubCardNo, reprint.PayedListDT.Cast<NewMealBusinessDataSet.PayedListRow>().Single(p => p.PaymentMethodId == 5).CardNo);
+            Assert.Equal(card.ClubCardNo, reprint.PayedListDT.Cast<NewMealBusinessDataSet.PayedListRow>().Single(p => p.PaymentMethodId == (int)EnumPaymentMethods.ClubCard).CardNo);
             Assert.Equal(2, reprint.DispayOrderFoodsDT.Count);
             Assert.Equal(10m, Convert.ToDecimal(Value("select Balance from dbo.ClubCards where ClubCardNo = '{0}'", card.ClubCardNo)));
             Assert.StartsWith("J" + DateTime.Today.ToString("yyyyMMdd"), reprint.BalanceSerialNo);

@@ -25,8 +25,7 @@ namespace MealBusiness.Tests
 
         private static string Scalar(string format, params object[] args)
         {
-            object value = DBHelper.ExecuteQuery(string.Format(format, args)).Rows[0][0];
-            return Convert.ToString(value);
+            return Convert.ToString(DBHelper.ExecuteQuery(string.Format(format, args)).Rows[0][0]);
         }
 
         private static bool Stopped(AutomaticCarryOver station)

@@ -201,7 +201,7 @@ namespace MealBusiness.Tests
             method.Id = 601;
             method.ProductionMethodNo = no;
             method.ProductionMethodName = "红烧";
-            method.IncreaseTypes = 0;
+            method.IncreaseTypes = (int)ProcessCalcMethod.不加;
             method.ProcessCharge = 5m;
             method.Percentage = 0m;
             method.QuantityIncrease = 0;

@@ -115,7 +115,7 @@ namespace MealBusiness.Tests
             dish.Specification = "例";
             dish.Price = 38;
             dish.Quantity = 1;
-            dish.OrderFoodCategory = 1;
+            dish.OrderFoodCategory = (byte)EnumOrderFoodCategory.Food;
             dish.IsServing = dish.IsReturnSale = dish.IsHurried = false;
             dish.DiningTableId = diningTable;
             dish.DiningTableNo = "A01";

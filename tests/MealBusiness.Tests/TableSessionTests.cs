@@ -492,7 +492,7 @@ namespace MealBusiness.Tests
             NewCheckOut checkout = CheckOut(floor.Tables[2]);
             Assert.Equal(50m, checkout.PaiedAmount);
             checkout.CalcPayValue(checkout.PaymentMethodsDT.FindById(3), 20m);
-            checkout.PayListDT.RemoveMeal_PaymentListRow(checkout.PayListDT.Cast<NewMealBusinessDataSet.Meal_PaymentListRow>().Single(p => p.PaymentMethodId == 1));
+            checkout.PayListDT.RemoveMeal_PaymentListRow(checkout.PayListDT.Cast<NewMealBusinessDataSet.Meal_PaymentListRow>().Single(p => p.PaymentMethodId == (int)EnumPaymentMethods.Cash));
             checkout.PayPartAmount("", Guid.Empty, Guid.Empty, "", 0, 0m, "", false);
             checkout.SetCheckOutPro();
             checkout.PayBill("", Guid.Empty, Guid.Empty, "", 0, 0m, "", false);
@@ -641,7 +641,7 @@ namespace MealBusiness.Tests
             deposit.Id = Guid.NewGuid();
             deposit.ArrangedTableId = dining.ArrangedTable.Id;
             deposit.DepositAmount = 20m;
-            deposit.PaymentMethodId = 1;
+            deposit.PaymentMethodId = (int)EnumPaymentMethods.Cash;
             deposit.DepositDatetime = DateTime.Now;
             deposits.AddMealDepositRow(deposit);
             Assert.Equal(1, business.UpdateMealDeposit(deposits));
@@ -983,7 +983,7 @@ namespace MealBusiness.Tests
             row.Specification = "例";
             row.Price = 38m;
             row.Quantity = 1m;
-            row.OrderFoodCategory = 1;
+            row.OrderFoodCategory = (byte)EnumOrderFoodCategory.Food;
             row.IsServing = false;
             row.IsReturnSale = false;
             row.IsHurried = true;
