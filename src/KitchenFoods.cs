@@ -426,6 +426,9 @@ namespace Obneza.Meal
             }
         }
 
+        /// <summary>
+        /// The distinct FoodIds of one table's dishes in the batch, in first-seen order.
+        /// </summary>
         private IList<Guid> GetTableFoodIds(MealKitchenDataSet.V_KitchenFoodsDataTable dt, Guid DiningTableId)
         {
             IList<Guid> ids = new List<Guid>();
@@ -447,8 +450,6 @@ namespace Obneza.Meal
         {
             MealKitchenDataSet.V_KitchenFoodsDataTable dt = new MealKitchenDataSet.V_KitchenFoodsDataTable();
             MealKitchenDataSet.V_KitchenFoodsRow row;
-            IList<Guid> foodtypeids = new List<Guid>();
-            bool isadd;
 
             if (orderfoodlist.Count > 0)
             {
@@ -460,22 +461,6 @@ namespace Obneza.Meal
                     if (row != null)
                     {
                         dt.ImportRow(row);
-                        isadd = true;
-                        // Builds a list of distinct FoodIds in first-seen order across all
-                        // requested dishes, so the same dish ordered twice appears once.
-                        foreach (Guid foodtypeid in foodtypeids)
-                        {
-                            if (foodtypeid == row.FoodId)
-                            {
-                                isadd = false;
-                                break;
-                            }
-                        }
-                        if (isadd)
-                        {
-
-                            foodtypeids.Add(row.FoodId);
-                        }
                     }
                 }
 
@@ -743,8 +728,6 @@ namespace Obneza.Meal
         {
             MealKitchenDataSet.V_KitchenFoodsDataTable dt = new MealKitchenDataSet.V_KitchenFoodsDataTable();
             MealKitchenDataSet.V_KitchenFoodsRow row;
-            IList<Guid> foodtypeids = new List<Guid>();
-            bool isadd;
 
             if (orderfoodlist.Count > 0)
             {
@@ -753,25 +736,11 @@ namespace Obneza.Meal
                     row = iKitchenFoods.GetAV_KitchenFoodByOrderFood(OrderfoodId);
                     if (row != null)
                     {
-                        // Dishes already serving are left out of the batch. Their FoodId is still
-                        // added to the list below, but each slip names only the dishes of its
-                        // table started in this batch.
+                        // Dishes already serving are left out of the batch; each slip names only
+                        // the dishes of its table started in this batch.
                         if (!row.IsServing)
                         {
                             dt.ImportRow(row);
-                        }
-                        isadd = true;
-                        foreach (Guid foodtypeid in foodtypeids)
-                        {
-                            if (foodtypeid == row.FoodId)
-                            {
-                                isadd = false;
-                                break;
-                            }
-                        }
-                        if (isadd)
-                        {
-                            foodtypeids.Add(row.FoodId);
                         }
                     }
                 }                                  
