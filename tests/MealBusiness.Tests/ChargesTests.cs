@@ -53,6 +53,15 @@ namespace MealBusiness.Tests
             return bill;
         }
 
+        /// <summary>
+        /// The session's charge state: opened 150 minutes ago, timing stopped 60 minutes ago.
+        /// </summary>
+        private static void ChargeState(Guid session, Guid diningTable)
+        {
+            Sql("insert into dbo.ArrangedTableState values ('{0}', '{1}', '{2}', localtimestamp - interval '150 minutes', localtimestamp - interval '150 minutes', true, true, localtimestamp - interval '60 minutes', false, false, 0, false)",
+                Guid.NewGuid(), session, diningTable);
+        }
+
         private static Guid Session(Guid bill, Guid diningTable, int adults)
         {
             Guid arranged = Guid.NewGuid();
@@ -93,11 +102,8 @@ namespace MealBusiness.Tests
 
             Guid bill = Bill(), room = Guid.NewGuid(), hall = Guid.NewGuid();
             Guid roomSession = Session(bill, room, 2), hallSession = Session(bill, hall, 4);
-            foreach (Guid session in new[] { roomSession, hallSession })
-            {
-                Sql("insert into dbo.ArrangedTableState values ('{0}', '{1}', '{2}', localtimestamp - interval '150 minutes', localtimestamp - interval '150 minutes', true, true, localtimestamp - interval '60 minutes', false, false, 0, false)",
-                    Guid.NewGuid(), session, session == roomSession ? room : hall);
-            }
+            ChargeState(roomSession, room);
+            ChargeState(hallSession, hall);
             Dish(roomSession, 300, 1);
             Dish(roomSession, 50, 2);
             Dish(hallSession, 250, 1);
@@ -140,8 +146,7 @@ namespace MealBusiness.Tests
             // is taken of the 300 sold.
             Guid paidBill = Bill(), paidTable = Guid.NewGuid();
             Guid paidSession = Session(paidBill, paidTable, 2);
-            Sql("insert into dbo.ArrangedTableState values ('{0}', '{1}', '{2}', localtimestamp - interval '150 minutes', localtimestamp - interval '150 minutes', true, true, localtimestamp - interval '60 minutes', false, false, 0, false)",
-                Guid.NewGuid(), paidSession, paidTable);
+            ChargeState(paidSession, paidTable);
             Dish(paidSession, 300, 1);
             Charge(paidTable, "bz", 2, 0, 5);
             Charge(paidTable, "fw", 2, 0, 10);
