@@ -238,6 +238,7 @@ namespace Obneza.Meal
             if (this.txtCount.Text.Trim().Length < 1)
             {
                 HshotelMessage.CheckInformationMessage("重量不能为空");
+                timer1.Start();
                 return;
             }
 
@@ -250,6 +251,15 @@ namespace Obneza.Meal
                 HshotelMessage.CheckInformationMessage("获取到的重量不能小于等于零，请重新称重");
                 timer1.Start();
                 return;
+            }
+            // The port opened at load is closed as on cancel; a failure to close is only logged.
+            try
+            {
+                AclasDllClass.__Close();
+            }
+            catch (Exception ex)
+            {
+                TxtLogs.Write("关闭顶尖电子秤OS2X串口失败", "错误原因：" + ex.Message + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss fff"));
             }
             this.DialogResult = DialogResult.OK;
         }

@@ -22,15 +22,15 @@ namespace Obneza.Meal
         /// </summary>
         private void ListenMonitorHelper()
         {
-            try
+            while (MonitorStatic)
             {
-                while (MonitorStatic)
+                //在ThreadWait(300)之前之传输进程异常退出，那么当ThreadWait方法执行完毕之后，数据传输进程再次启动
+                if (!this.ThreadWait(300))
                 {
-                    //在ThreadWait(300)之前之传输进程异常退出，那么当ThreadWait方法执行完毕之后，数据传输进程再次启动
-                    if (!this.ThreadWait(300))
-                    {
-                        return;
-                    }
+                    return;
+                }
+                try
+                {
                     //获取数据库当前日期
                     dbDatetime = HsHotelEnvironment.GetServerDatetime();
                     string token = HsHotelEnvironment.HelperCloudToken;
@@ -38,8 +38,7 @@ namespace Obneza.Meal
                     {
                         string[] tmp = token.Split(';');
                         // The token must hold at least two ';'-separated parts with a parseable
-                        // date second; otherwise the exception ends the whole watchdog loop and it
-                        // is only logged.
+                        // date second; otherwise the exception is logged and the watchdog goes on.
                         TimeSpan span = dbDatetime - Convert.ToDateTime(tmp[1]);
                         //如果上次传输时间间隔大于60秒，这可能表明数据库连接已经断掉或者传输进程异常，那么启动好助手
                         if (span.TotalSeconds > 60.0)
@@ -49,10 +48,10 @@ namespace Obneza.Meal
                         }
                     }
                 }
-            }
-            catch (Exception e)
-            {
-                TxtLogs.Write("MonitorHelper",e.Message);
+                catch (Exception e)
+                {
+                    TxtLogs.Write("MonitorHelper",e.Message);
+                }
             }
         }
         private bool ThreadWait(int Second)

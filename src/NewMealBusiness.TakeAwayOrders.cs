@@ -380,9 +380,13 @@ namespace Obneza.Meal
                     }
                     // When the platform price differs, the set-meal price is overwritten and the
                     // per-guest price recomputed, for example 120 over 4 guests gives 30;
-                    // NumberOfGuests must not be 0 here.
+                    // NumberOfGuests must not be 0 here. The row is copied first, as the dishes
+                    // below are, so that the menu's set meal in suitDT keeps its price.
                     if (suitrow.Price != mTKOrderRow1.Price)
                     {
+                        MealBusinessBaseInfoDataSet.SuitsDataTable suit = new MealBusinessBaseInfoDataSet.SuitsDataTable();
+                        suit.ImportRow(suitrow);
+                        suitrow = suit[0];
                         suitrow.Price = mTKOrderRow1.Price;
                         suitrow.Price4OneGuest = suitrow.Price / suitrow.NumberOfGuests;
                     }

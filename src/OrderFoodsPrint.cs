@@ -587,6 +587,7 @@ namespace Obneza.Meal
             }
             catch (Exception)
             {
+                throw;
             }
 
 
@@ -655,6 +656,7 @@ namespace Obneza.Meal
             }
             catch
             {
+                throw;
             }
            
 

@@ -785,9 +785,8 @@ namespace Obneza.Meal
                 this.gbxOtherInterface.Visible = false;
                 this.gb_CHG.Visible = false;
                 this.gbGjp.Top = this.gbxOtherInterface.Top;
-                return;
             }
-            if (this.MdiParent.Text == "基本信息")
+            else if (this.MdiParent.Text == "基本信息")
             {
                 this.gbxPDA.Visible = false;
                 this.gbxOtherInterface.Visible = false;

@@ -158,6 +158,9 @@ namespace MealBusiness.Tests
                 Pump(() => false, 10);
                 Assert.Equal(new[] { "获取到的重量不能小于等于零，请重新称重" }, Ui.Click(form, "btnOK"));
                 Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                // An empty weight is refused too, and the dialog goes on reading the scale.
+                Ui.Type(form, "txtCount", "");
+                Assert.Equal(new[] { "重量不能为空" }, Ui.Click(form, "btnOK"));
 
                 // 1.5 kg is 3 斤; the 大盘 (0.5 kg, 1 斤) leaves 2 斤 at 30.00 a 斤.
                 scale.Device.Write("ST,GS,+001500kg\r\n");

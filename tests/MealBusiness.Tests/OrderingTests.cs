@@ -491,6 +491,8 @@ namespace MealBusiness.Tests
                 + "insert into dbo.PaymentMethods (PaymentMethodNo, PaymentMethodName) select '09', '外卖支付' where not exists (select 1 from dbo.PaymentMethods where PaymentMethodName = '外卖支付')");
             MealEnvironment.TakeAwayDiningTableId = takeaway.ToString();
             MealEnvironment.Pack4FoodId = box.Id.ToString();
+            Guid set = Guid.NewGuid();
+            Ordering.Sql("insert into dbo.Suits (Id, SuitNo, SuitName, NumberOfGuests, Price) values ('{0}', 'S{1}', '外卖套餐', 2, 60)", set, Ordering.Tag());
             try
             {
                 NewMealBusiness receiver = Ordering.Engine();
@@ -522,6 +524,18 @@ namespace MealBusiness.Tests
                 Assert.All(stored.Cast<NewMealBusinessDataSet.OrderFoodsRow>(), f => Assert.True(f.IsSubmitted));
                 Assert.True((bool)Ordering.Scalar("select IsCheckedOut from dbo.Meal_Bills where Id = '{0}' and TakeAwayPlatTypeId = 6 and SaleType = 10", order.MKDisheDetailsId));
                 Assert.Equal(order.BillId, Ordering.Scalar("select OrderId from dbo.Meal_MobileOrederIdList where ArrangedTableId = '{0}'", order.MKDisheDetailsId));
+
+                // A set meal sold on the platform at a price of its own leaves the menu's price as it is.
+                MKTakeAwayDataSet.Meal_MKTakeAwayOrderRow second = orders.NewMeal_MKTakeAwayOrderRow();
+                second.ItemArray = order.ItemArray;
+                second.Id = second.MKDisheDetailsId = Guid.NewGuid();
+                second.BillId = "MK" + Ordering.Tag();
+                orders.AddMeal_MKTakeAwayOrderRow(second);
+                dishes.Clear();
+                dishes.AddMeal_MKBillDishRow(Guid.NewGuid(), Guid.NewGuid(), true, "外卖套餐", "", 50m, 50m, 1m, "", "", 0);
+                receiver.TakeAwayOrderFoods(second, dishes, new MKTakeAwayDataSet.Meal_MKSuitDetialDataTable(), new MKTakeAwayDataSet.Meal_MobileOrederPayListDataTable());
+                Assert.Equal(50m, Ordering.Scalar("select Price4Suit from dbo.Meal_CaptainsOrders4Suits where SuitId = '{0}'", set));
+                Assert.Equal(60m, receiver.suitDT.FindById(set).Price);
             }
             finally
             {

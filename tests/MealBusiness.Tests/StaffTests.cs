@@ -194,6 +194,11 @@ namespace MealBusiness.Tests
                 Assert.Equal("WX-0001", Ui.Text(interfaces, "txtWXZFCustomer"));
                 window.Close();
             }
+            // Opened on its own, the page shows the stored payment settings, and saving keeps them.
+            TabPageMealPDASettings alone = Ui.Open(new TabPageMealPDASettings());
+            Assert.Equal("http://alipay.example/pay", Ui.Text(alone, "txtZHFBServerAddress"));
+            Assert.Equal(new[] { "保存成功！" }, Ui.Click(alone, "btnOk"));
+            Assert.Equal("WX-0001", HsHotelEnvironment.WXZFCustomers);
         }
 
         [Fact]
